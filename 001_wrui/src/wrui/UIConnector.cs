@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace wrui {
+	public class UIConnector : MonoBehaviour {
+
+	}
+}
