@@ -134,7 +134,7 @@ public class AdvancedMissionManager : MonoBehaviour
     /// Ignored while tutorialStep is 0. Indexing "H", "M" and "L" directly throws if a tier was
     /// left out because its saved index passed the end of its table.
     /// </summary>
-    public void ProgressMissionData(string type_p, int value_p, bool isMaximumValue_p)
+    public void ProgressMissionData(string type_p, int value_p, bool isMaximumValue_p = false)
     {
         if (PlayerInfo.GetInstance().tutorialStep == 0)
             return;

@@ -33,7 +33,7 @@ public class CharacterPerview : MonoBehaviour
 	public void Init(string charType_p,
 		int decoLv, string vehicle_p, int vehicleDecoLv_p,
 		int evolutionLevel_p, PetData petData_p,
-		PetData petData2_p, string runeStone_p)
+		PetData petData2_p, string runeStone_p = null)
 	{
 		_charType = charType_p;
 		_decoLevel = decoLv;

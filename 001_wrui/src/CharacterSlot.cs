@@ -79,7 +79,7 @@ public class CharacterSlot : MonoBehaviour
     // ------------------------------------------------------------------------------------- Interface
 
     // IconSmall 갱신.
-    public void RefreshIconSmall(string code_p,int evolutionLevel_p)
+    public void RefreshIconSmall(string code_p,int evolutionLevel_p = 0)
     {
         this.codeSmallIcon =  code_p;
         string nameFormat = "ranking_btn_c{0}{1}";

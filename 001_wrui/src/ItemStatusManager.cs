@@ -288,11 +288,11 @@ public class ItemStatusManager : MonoBehaviour {
 	}
 	
 	//Magnetアイテムを使う
-	public void StartMagnetItem(float per_p, bool isGameItem_p)
+	public void StartMagnetItem(float per_p, bool isGameItem_p = true)
 	{
 		StartMagnetItem(GetMagnetItemTime(), per_p, isGameItem_p);
 	}
-	public void StartMagnetItem(float sec_p, float per_p, bool isGameItem_p)
+	public void StartMagnetItem(float sec_p, float per_p, bool isGameItem_p = false)
 	{
 		// Only items picked up in play count toward IsUsingItem; magnets started by the booster or
 		// by fever pass false.
@@ -362,11 +362,11 @@ public class ItemStatusManager : MonoBehaviour {
 	}
 
 	//Boosterアイテムを使う
-	public void StartBoosterItem(bool isGameItem_p)
+	public void StartBoosterItem(bool isGameItem_p = true)
 	{
 		StartBoosterItem(GetBoosterItemTime(), isGameItem_p);
 	}
-	public void StartBoosterItem(float sec_p, bool isGameItem_p)
+	public void StartBoosterItem(float sec_p, bool isGameItem_p = false)
 	{
 		// Set before the on-check so a pickup during an active booster still keeps the trail
 		// effects following the player.
@@ -534,11 +534,11 @@ public class ItemStatusManager : MonoBehaviour {
 		return _li.timeBridge + _tmpTimeBonus;
 	}
 	//Bridgeアイテムを使う
-	public void StartBridgeItem(bool isGameItem_p)
+	public void StartBridgeItem(bool isGameItem_p = true)
 	{
 		StartBridgeItem(GetBridgeItemTime(), isGameItem_p);
 	}
-	public void StartBridgeItem(float sec_p, bool isGameItem_p)
+	public void StartBridgeItem(float sec_p, bool isGameItem_p = false)
 	{
 		if (isGameItem_p) SetUsingItemTime(sec_p);
 		
@@ -582,11 +582,11 @@ public class ItemStatusManager : MonoBehaviour {
 		return _li.timeBig + _tmpTimeBonus;
 	}
 	//Bombアイテムを使う
-	public void StartBombItem(bool isGameItem_p)
+	public void StartBombItem(bool isGameItem_p = true)
 	{
 		StartBombItem(GetBombItemTime(), isGameItem_p);
 	}
-	public void StartBombItem(float sec_p, bool isGameItem_p)
+	public void StartBombItem(float sec_p, bool isGameItem_p = false)
 	{
 		if (isGameItem_p) SetUsingItemTime(sec_p);
 		

@@ -53,6 +53,7 @@ public class Main : MonoBehaviour
 	public const int STATUS_INTRO = 10;
 	public const int STATUS_PLAY = 20;
 	public const int STATUS_GAMEOVER = 30;
+	public enum STAGE_NUM { FOREST = 0, VOLCANO = 2, DESERT = 3 }	// GetStageNum() is mapSelect - 1; the map menus name map 4 the desert
 	
 	public PlayerInfo startedGameData;
 	public Player player_src;
@@ -3172,7 +3173,7 @@ public class Main : MonoBehaviour
 		return _tmpParticle3D;
 	}
 
-	public FieldLabel CreateFieldLabel(string text_p, float x_p, float y_p, string subText_p)
+	public FieldLabel CreateFieldLabel(string text_p, float x_p, float y_p, string subText_p = null)
 	{
 		return CreateFieldLabel(text_p, x_p, y_p, true, subText_p);
 	}

@@ -21,6 +21,7 @@ public class Options : MonoBehaviour
 	private static Options instance;
 
 	public static int staticPerformanceLevel;
+	public enum PERFORMANCE_LEVEL { LOW = 1, HIGH = 3 }
 
 	private float sndVol;
 

@@ -1070,7 +1070,7 @@ public class Player : FieldObject
 
             if (nonstopPressNum > 0)
             {
-                AdvancedMissionManager.GetInstance().ProgressMissionData(AdvancedMissionData.TYPE_MAX_MONSTERCOMBO, (int)nonstopPressNum);
+                AdvancedMissionManager.GetInstance().ProgressMissionData(AdvancedMissionData.TYPE_MAX_MONSTERCOMBO, (int)nonstopPressNum, true);
             }
 
             // Press always restarts the jump count at 1, so more air jumps become available after
@@ -1110,7 +1110,7 @@ public class Player : FieldObject
 
             if (nonstopPressNum > 0)
             {
-                AdvancedMissionManager.GetInstance().ProgressMissionData(AdvancedMissionData.TYPE_MAX_MONSTERCOMBO, (int)nonstopPressNum);
+                AdvancedMissionManager.GetInstance().ProgressMissionData(AdvancedMissionData.TYPE_MAX_MONSTERCOMBO, (int)nonstopPressNum, true);
             }
 
             isJump.Set(true);

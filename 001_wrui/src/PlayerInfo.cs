@@ -2045,11 +2045,11 @@ public class PlayerInfo : MonoBehaviour
             {
                 PlayerPrefs.SetInt("ISAchievementList" + (i + 1), 0);
             }
-            string[] temp = UIPopupAchievement.strAchievementList[i].Split('|');
+            string[] tempAchievement = UIPopupAchievement.strAchievementList[i].Split('|');
 
-            if (!PlayerPrefs.HasKey(temp[0]))
+            if (!PlayerPrefs.HasKey(tempAchievement[0]))
             {
-                PlayerPrefs.SetInt(temp[0], 0);
+                PlayerPrefs.SetInt(tempAchievement[0], 0);
             }
         }
 
@@ -2678,7 +2678,7 @@ public class PlayerInfo : MonoBehaviour
     /// Balances are clamped to 0 after subtracting instead of being rejected. code indexes
     /// boughtItems and must be 0 to 7.
     /// </summary>
-    public void BuyItem(int code, int buycount,int reqMoney,int reqGold)
+    public void BuyItem(int code, int buycount,int reqMoney = 0,int reqGold = 0)
     {
         //소지 금액
         money -= reqMoney;
@@ -2702,7 +2702,7 @@ public class PlayerInfo : MonoBehaviour
     /// DoubleScore costs a fixed 2000, and the other potions use their table price. Only LP001,
     /// LP012, LP021 and DoubleScore have a count slot.
     /// </summary>
-    public void BuyLockyPotionItemRhino(int buycount, bool isBuy)
+    public void BuyLockyPotionItemRhino(int buycount, bool isBuy = false)
     {
         if (reserveluckyPotion != "EMPTY")
         {

@@ -242,7 +242,7 @@ public class ResourceManager : MonoBehaviour {
 		return GetSprite (path);
 	}
 	
-	public void GetRunnerSprite(string name, tk2dAnimatedSprite targetAnimatedSprite, bool isVehicle_p) {
+	public void GetRunnerSprite(string name, tk2dAnimatedSprite targetAnimatedSprite, bool isVehicle_p = false) {
 		if(isVehicle_p){
 			targetAnimatedSprite.anim = GetSprite("08_DLC/rides/" + name + "/" + name);
 		}else{
@@ -250,7 +250,7 @@ public class ResourceManager : MonoBehaviour {
 		}
 	}
 
-	public void GetRunnerSprite(string name, tk2dAnimatedSprite targetAnimatedSprite, string motionName_p, bool isVehicle_p) {
+	public void GetRunnerSprite(string name, tk2dAnimatedSprite targetAnimatedSprite, string motionName_p, bool isVehicle_p = false) {
 		if(isVehicle_p){
 			targetAnimatedSprite.anim = GetSprite("08_DLC/rides/" + name + "/" + name);
 		}else{
@@ -264,7 +264,7 @@ public class ResourceManager : MonoBehaviour {
 		targetAnimatedSprite.anim = GetSprite("08_DLC/rides/" + name + "/" + name + "_wing");
 	}
 	
-	public void GetRunnerDecoSprite(string name, int decolevel, tk2dAnimatedSprite targetAnimatedSprite, bool ride) {
+	public void GetRunnerDecoSprite(string name, int decolevel, tk2dAnimatedSprite targetAnimatedSprite, bool ride = false) {
 		targetAnimatedSprite.anim = temporarySpriteAnimatioForBeforeLoad;
 		if(ride){
 			targetAnimatedSprite.anim = GetSprite("08_DLC/rides/" + name + "/" + name +"_deco" + decolevel);			

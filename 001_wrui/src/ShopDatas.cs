@@ -869,7 +869,7 @@ public class ShopDatas : MonoBehaviour
     /// evolutionLevel is used. For example, RIDE7 at level 3 with evolution 1 reads "RIDE7_EV1" →
     /// LVEV1[3] = 1000.
     /// </summary>
-    public  int	 GetLevelUpPrice(string code, int	nowLevel, int	evolutionLevel)
+    public  int	 GetLevelUpPrice(string code, int	nowLevel, int	evolutionLevel = 0)
     {
         string	levelUpPriceName = "";
         string	type = "";

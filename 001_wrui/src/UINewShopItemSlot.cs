@@ -98,7 +98,7 @@ public class UINewShopItemSlot : MonoBehaviour {
 	/// owned items. With it false it buys one of each kept selection that is not owned, or clears
 	/// the selection when money is short.
 	/// </summary>
-	public void RefreshItemNumberAndCheckBox(bool isStatusMenu)
+	public void RefreshItemNumberAndCheckBox(bool isStatusMenu = true)
 	{
 		ShopDatas shopData = ShopDatas.GetInstance();
 		PlayerInfo player = PlayerInfo.GetInstance();

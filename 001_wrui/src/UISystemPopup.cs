@@ -160,7 +160,7 @@ public class UISystemPopup : MonoBehaviour
 	{
 		OpenPopup(title_p, content_p, type_p, method_p, false, 0, 0, sizeType_p,null);
 	}
-	public static void OpenPopup(string title_p, string content_p,string type_p, ExcuteAfterClose method_p, bool isOpenOnlyOne_p, int titleIconType_p, float delayTime_p ,int sizeType_p)
+	public static void OpenPopup(string title_p, string content_p,string type_p, ExcuteAfterClose method_p, bool isOpenOnlyOne_p, int titleIconType_p, float delayTime_p = 0 ,int sizeType_p = 0)
 	{
 		OpenPopup(title_p, content_p, type_p, method_p, isOpenOnlyOne_p, titleIconType_p, delayTime_p, sizeType_p, null);
 	}
