@@ -25,23 +25,16 @@ namespace UnityEngine
 
 		public bool isDone { get { return m_IsDone; } }
 		public float progress { get { return m_Progress; } }
-		public int priority;
-		public bool allowSceneActivation = true;
 	}
 
 	public static class Application
 	{
 		public static int targetFrameRate = -1;
-		public static bool runInBackground;
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
 		public static string loadedLevelName { get { return Engine.LoadedScene ?? ""; } }
 		public static int loadedLevel { get { return Engine.SceneOrder.IndexOf(Engine.LoadedScene); } }
-		public static int levelCount { get { return Engine.SceneOrder.Count; } }
-		public static bool isLoadingLevel { get { return Engine.Loading; } }
 
 		// Takes effect at the end of the frame.
 		public static void LoadLevel(string name) { Engine.RequestScene(name); }
@@ -63,11 +56,6 @@ namespace UnityEngine
 			op.m_Scene = name;
 			Engine.RequestSceneAsync(op);
 			return op;
-		}
-
-		public static AsyncOperation LoadLevelAsync(int index)
-		{
-			return LoadLevelAsync(index >= 0 && index < Engine.SceneOrder.Count ? Engine.SceneOrder[index] : null);
 		}
 
 		public static void Quit()

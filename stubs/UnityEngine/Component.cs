@@ -20,12 +20,6 @@ namespace UnityEngine
 			set { if (m_GameObject != null) m_GameObject.name = value; else base.name = value; }
 		}
 
-		public string tag
-		{
-			get { return m_GameObject.tag; }
-			set { m_GameObject.tag = value; }
-		}
-
 		public T GetComponent<T>() where T : Component { return m_GameObject.GetComponent<T>(); }
 		public Component GetComponent(System.Type type) { return m_GameObject.GetComponent(type); }
 		public T[] GetComponents<T>() where T : Component { return m_GameObject.GetComponents<T>(); }
@@ -116,7 +110,6 @@ namespace UnityEngine
 
 		public void Rotate(Vector3 eulerAngles) { m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulerAngles); }
 		public void Rotate(Vector3 axis, float angle) { m_LocalRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
 		public Transform parent
 		{
@@ -153,12 +146,5 @@ namespace UnityEngine
 		public int childCount { get { return m_Children.Count; } }
 		public Transform GetChild(int index) { return m_Children[index]; }
 		public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
-
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; t != null; t = t.m_Parent)
-				if (t == parent) return true;
-			return false;
-		}
 	}
 }

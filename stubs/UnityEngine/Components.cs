@@ -3,7 +3,6 @@
 // ParticleRenderer, ParticleSystem, LineRenderer, TrailRenderer, Material, Shader, Texture,
 // Texture2D): plain values, nothing drawn or played. Animation and AudioSource keep what is playing.
 using System.Collections.Generic;
-using UnityEngine.Hosting;
 
 namespace UnityEngine
 {
@@ -22,33 +21,25 @@ namespace UnityEngine
 
 	public class Shader : Object
 	{
-		public static Shader Find(string name) { Shader s = new Shader(); s.name = name; return s; }
 	}
 
 	public class Material : Object
 	{
 		public Shader shader;
 		public Texture mainTexture;
-		public Color color = Color.white;
 
 		public Material(Material source)
 		{
 			name = source.name;
 			shader = source.shader;
 			mainTexture = source.mainTexture;
-			color = source.color;
 		}
 
-		public Material(Shader shader) { this.shader = shader; }
 		internal Material() { }
 	}
 
 	public class Camera : Behaviour
 	{
-		public float orthographicSize = 1f;
-		public bool orthographic = true;
-		public float depth;
-
 		public Ray ScreenPointToRay(Vector3 position) { return new Ray(position, Vector3.forward); }
 	}
 
@@ -70,7 +61,6 @@ namespace UnityEngine
 		[SerializeField] internal bool m_Enabled = true;
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 		public Material material;
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 	}
 
 	public class LineRenderer : Renderer
@@ -88,7 +78,6 @@ namespace UnityEngine
 	public class ParticleRenderer : Renderer
 	{
 		public int uvAnimationXTile = 1;
-		public int uvAnimationYTile = 1;
 	}
 
 	public class ParticleEmitter : Component
@@ -121,10 +110,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
-		public bool playOnAwake = true;
 		internal bool m_Playing;
 		public bool isPlaying { get { return m_Playing; } }
 		public void Play() { m_Playing = true; }
@@ -132,21 +118,16 @@ namespace UnityEngine
 		public void Pause() { m_Playing = false; }
 	}
 
-	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
-
 	// A placeholder clip lasts one second of game time.
 	public class AnimationClip : Object
 	{
 		public float length = 1f;
-		public WrapMode wrapMode;
 	}
 
 	// Play keeps the clip and isPlaying for the clip's length (or until Stop); any clip name works.
 	public class Animation : Behaviour
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true;
-		public WrapMode wrapMode;
 		readonly Dictionary<string, AnimationClip> m_Clips = new Dictionary<string, AnimationClip>();
 		AnimationClip m_Playing;
 		float m_StartTime;
@@ -176,17 +157,6 @@ namespace UnityEngine
 
 		public void Stop() { m_Playing = null; }
 
-		public bool isPlaying
-		{
-			get
-			{
-				if (m_Playing == null) return false;
-				WrapMode mode = m_Playing.wrapMode != WrapMode.Default ? m_Playing.wrapMode : wrapMode;
-				if (mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever) return true;
-				return Time.time - m_StartTime < m_Playing.length;
-			}
-		}
-
-		public bool IsPlaying(string name) { return isPlaying && m_Playing.name == name; }
+		public bool isPlaying { get { return m_Playing != null && Time.time - m_StartTime < m_Playing.length; } }
 	}
 }

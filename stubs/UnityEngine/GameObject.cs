@@ -18,16 +18,8 @@ namespace UnityEngine
 		internal bool m_Asset;
 		readonly Transform m_Transform;
 
-		public int layer;
-		public string tag = "Untagged";
-
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
-
-		public GameObject(string name, params Type[] components) : this(name, false)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 
 		internal GameObject(string name, bool asset)
 		{

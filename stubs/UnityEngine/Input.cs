@@ -14,14 +14,9 @@ namespace UnityEngine
 	}
 
 	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
-		public TouchPhase phase;
 	}
 
 	public static class Input
@@ -29,7 +24,6 @@ namespace UnityEngine
 		static readonly System.Collections.Generic.HashSet<KeyCode> s_Keys = new System.Collections.Generic.HashSet<KeyCode>();
 		static readonly bool[] s_PrevMouse = new bool[3];
 		static readonly bool[] s_MouseDown = new bool[3];
-		static readonly bool[] s_MouseUp = new bool[3];
 
 		internal static void BeginFrame()
 		{
@@ -39,7 +33,6 @@ namespace UnityEngine
 			for (int i = 0; i < 3; i++)
 			{
 				s_MouseDown[i] = Engine.s_MouseHeld[i] && !s_PrevMouse[i];
-				s_MouseUp[i] = !Engine.s_MouseHeld[i] && s_PrevMouse[i];
 				s_PrevMouse[i] = Engine.s_MouseHeld[i];
 			}
 		}
@@ -48,7 +41,6 @@ namespace UnityEngine
 		{
 			s_Keys.Clear();
 			System.Array.Clear(s_MouseDown, 0, 3);
-			System.Array.Clear(s_MouseUp, 0, 3);
 		}
 
 		public static bool GetKeyDown(KeyCode key) { return s_Keys.Contains(key); }
@@ -56,7 +48,6 @@ namespace UnityEngine
 		public static bool GetKeyUp(KeyCode key) { return s_Keys.Contains(key); }
 		public static bool GetMouseButton(int button) { return Engine.s_MouseHeld[button]; }
 		public static bool GetMouseButtonDown(int button) { return s_MouseDown[button]; }
-		public static bool GetMouseButtonUp(int button) { return s_MouseUp[button]; }
 		public static Vector3 mousePosition { get { return Engine.MousePosition; } }
 		public static int touchCount { get { return Engine.TouchCount; } }
 		public static DeviceOrientation deviceOrientation { get { return Engine.DeviceOrientation; } }
@@ -64,9 +55,7 @@ namespace UnityEngine
 		public static Touch GetTouch(int index)
 		{
 			Touch t = new Touch();
-			t.fingerId = index;
 			t.position = Engine.MousePosition;
-			t.phase = TouchPhase.Stationary;
 			return t;
 		}
 	}

@@ -10,8 +10,6 @@ namespace UnityEngine
 {
 	public static class Debug
 	{
-		public static bool isDebugBuild { get { return true; } }
-
 		static void Write(string prefix, object message)
 		{
 			string s = message == null ? "Null" : message.ToString();
@@ -29,18 +27,12 @@ namespace UnityEngine
 
 	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
 
-	public static class SleepTimeout
-	{
-		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
-	}
-
 	public static class Screen
 	{
 		public static int width { get { return 1280; } }
 		public static int height { get { return 720; } }
 		public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
-		public static int sleepTimeout = SleepTimeout.SystemSetting;
+		public static int sleepTimeout = -2;
 	}
 
 	public static class SystemInfo
@@ -62,7 +54,6 @@ namespace UnityEngine
 		}
 
 		public static string operatingSystem { get { return "Android OS 4.4.2 / API-19 (KOT49H/eng)"; } }
-		public static string deviceModel { get { return "Stand-in Phone"; } }
 	}
 
 	public static class Physics

@@ -22,8 +22,6 @@ namespace UnityEngine
 			set { m_Name = value ?? ""; }
 		}
 
-		public int GetInstanceID() { return m_InstanceID; }
-
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		// Unity's comparison: a destroyed object equals null; two live objects are equal when they are
@@ -121,8 +119,6 @@ namespace UnityEngine
 		{
 			GameObject go = new GameObject(src.name, false);
 			go.m_ActiveSelf = src.m_ActiveSelf;
-			go.layer = src.layer;
-			go.tag = src.tag;
 			Transform t = go.transform;
 			t.m_LocalPosition = src.transform.m_LocalPosition;
 			t.m_LocalRotation = src.transform.m_LocalRotation;

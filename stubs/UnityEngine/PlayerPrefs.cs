@@ -62,9 +62,13 @@ namespace UnityEngine
 				s_Dirty = false;
 				string path = Engine.PrefsPath;
 				if (string.IsNullOrEmpty(path)) return;
-				string dir = Path.GetDirectoryName(Path.GetFullPath(path));
-				if (!Directory.Exists(dir)) Directory.CreateDirectory(dir);
-				File.WriteAllText(path, JsonSerializer.Serialize(s_Store, new JsonSerializerOptions { WriteIndented = true }));
+				try
+				{
+					string dir = Path.GetDirectoryName(Path.GetFullPath(path));
+					if (!Directory.Exists(dir)) Directory.CreateDirectory(dir);
+					File.WriteAllText(path, JsonSerializer.Serialize(s_Store, new JsonSerializerOptions { WriteIndented = true }));
+				}
+				catch (Exception e) { Debug.LogError("PlayerPrefs: cannot write " + path + ": " + e.Message); }
 			}
 		}
 

@@ -25,7 +25,7 @@ namespace UnityEngine
 
 	public sealed class WWW : IDisposable
 	{
-		static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+		static readonly HttpClient s_Client = new HttpClient(new SocketsHttpHandler { UseProxy = false }) { Timeout = TimeSpan.FromSeconds(30) };
 
 		readonly string m_Url;
 		readonly Task m_Task;

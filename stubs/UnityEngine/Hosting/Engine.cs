@@ -499,6 +499,14 @@ namespace UnityEngine.Hosting
 			s_Coroutines.RemoveAll(c => c.m_Done);
 		}
 
+		// A coroutine waiting on one that has just finished goes on at once, as in Unity.
+		static void ResumeWaiters(Coroutine finished)
+		{
+			foreach (Coroutine co in s_Coroutines.ToArray())
+				if (co.m_Wait == (object)finished && !co.m_Done && !co.m_Owner.m_Destroyed && co.m_Owner.m_GameObject.activeInHierarchy)
+					Step(co);
+		}
+
 		static bool Ready(Coroutine co)
 		{
 			object w = co.m_Wait;
@@ -529,7 +537,11 @@ namespace UnityEngine.Hosting
 				if (!more)
 				{
 					co.m_Stack.Pop();
-					if (co.m_Stack.Count == 0) co.m_Done = true;
+					if (co.m_Stack.Count == 0)
+					{
+						co.m_Done = true;
+						ResumeWaiters(co);
+					}
 					continue;
 				}
 				object y = top.Current;
