@@ -8,6 +8,8 @@
 //   float FrameStep = 1/30                 unscaled seconds per Frame(); Time.deltaTime = step * timeScale
 //   string PrefsPath                       PlayerPrefs file (JSON); null = kept in memory only.
 //                                          Setting it drops the loaded values (reloaded on next use).
+//                                          Changes are written at the end of each Frame(), on
+//                                          PlayerPrefs.Save(), Application.Quit() and process exit.
 //   string ResourcesPath                   folder Resources.Load reads (default: <program dir>/Resources)
 //   Dictionary<string,string> HostMap      "host[:port]" -> "host:port" rewrite for WWW; an unmapped
 //                                          203.0.113.x address fails at once with an error
@@ -23,6 +25,8 @@
 //                                          meanwhile), then Awake for every component on active objects
 //                                          in creation order, then OnEnable. Start comes in Frame().
 //                                          Application.LoadLevel*/LoadLevelAsync do the same at frame end.
+//                                          Outside a builder, AddComponent on an active object runs
+//                                          Awake and OnEnable at once (as Unity does).
 //   bool Loading                           true while a scene builder runs
 //   string LoadedScene                     name of the scene loaded last
 //   void Frame()                           one frame: time advances (frameCount++, time += deltaTime),
@@ -35,8 +39,8 @@
 //                                          components on active objects
 //   IEnumerable<GameObject> Roots          live root objects in creation order (DontDestroyOnLoad ones
 //                                          too); walk children with Transform.childCount/GetChild/foreach
-//   void Reset()                           drops every object, schedule and time/input state (not the
-//                                          settings above) and the loaded PlayerPrefs (for tests)
+//   void Reset()                           drops every object (no messages), schedule, time/input state
+//                                          and the PlayerPrefs/Resources caches; keeps the settings above
 // Input (read by UnityEngine.Input during the next Frame()):
 //   void PressKey(KeyCode)                 GetKeyDown/GetKey/GetKeyUp true during the next frame only
 //   void SetMouseButton(int button, bool down)   held state; GetMouseButtonDown on the frame it goes down
