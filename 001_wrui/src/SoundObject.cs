@@ -19,8 +19,6 @@ public class SoundObject : MonoBehaviour
 
 	private float _lastPlayedTime = -1000f;
 
-	private bool _isPlaying;
-
 	private bool _isPaused;
 
 	void Awake()
@@ -88,7 +86,6 @@ public class SoundObject : MonoBehaviour
 	{
 		InitAudioSource();
 		audioSource.Stop();
-		_isPlaying = false;
 		_isPaused = false;
 	}
 
@@ -97,7 +94,8 @@ public class SoundObject : MonoBehaviour
 	/// </summary>
 	public void Pause()
 	{
-		if (_isPlaying && !_isPaused)
+		InitAudioSource();
+		if (audioSource.isPlaying)
 		{
 			audioSource.Pause();
 			_isPaused = true;
@@ -120,7 +118,6 @@ public class SoundObject : MonoBehaviour
 	{
 		InitAudioSource();
 		audioSource.Play();
-		_isPlaying = true;
 		_isPaused = false;
 	}
 }
