@@ -1,0 +1,4 @@
+// Named by "using IParse;" in Main.cs; nothing in it is used.
+namespace IParse
+{
+}

@@ -1,0 +1,996 @@
+// Stands in for the game server behind EpiServer: one in-memory player whose state each command
+// changes as the command says (buy, level up, unlock, explore, ...), answered with the command's
+// ToC_* packet built from the request and that state.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using LitJson;
+
+namespace GameServer
+{
+	/// <summary>
+	/// A rune-stone zone as sent: P_RuneStoneZone (status 'wait', 'unlocking' or 'locked') plus the
+	/// fields the screens need beside it.
+	/// </summary>
+	public class Zone : P_RuneStoneZone
+	{
+		public string charCode;
+		public string locktype;
+		public int unlockvalue;
+		public int unlockvalueOP;
+		internal DateTime endTime;
+	}
+
+	/// <summary>
+	/// A hybrid room as sent: P_HybridRoom plus the fields the screens need beside it.
+	/// </summary>
+	public class Room : P_HybridRoom
+	{
+		public string statusType;
+		public string locktype;
+		public int unlockvalue;
+		public int goldPerHybrid;
+		public int moneyPerHybrid;
+		internal DateTime endTime;
+	}
+
+	/// <summary>
+	/// A refused command: answered as ToC_ERROR with errAct "1" (the client shows errMsg).
+	/// </summary>
+	public class Refusal : Exception
+	{
+		public Refusal(string message) : base(message) { }
+	}
+
+	public class Player
+	{
+		// prices and rules of this stand-in
+		public const int LifeMax = 5;
+		public const int LifeSeconds = 600;
+		public const int GoldPerLife = 1;
+		public const int MoneyPerGold = 1000;
+		public const int ItemMoney = 500;
+		public const int CharacterMoney = 3000;
+		public const int LevelUpMoney = 1000;
+		public const int RideGold = 20;
+		public const int EvolutionGold = 50;
+		public const int PetMoney = 1000;
+		public const int PremiumPetMoney = 3000;
+		public const int BestPetGold = 30;
+		public const int PetSlotGold = 30;
+		public const int CombineMoney = 1000;
+		public const int RuneStoneMoney = 2000;
+		public const int RuneStoneGold = 20;
+		public const int SGradeRideGold = 100;
+		public const int BGradeRideMoney = 20000;
+		public const int LuckyPotionMoney = 2000;
+		public const int LuckyRepurchaseMoney = 1000;
+		public const int WRPointBoxPrice = 100;
+		public const int ExploreSeconds = 3600;
+		public const int HybridSeconds = 3600;
+		public const int SendLifeSeconds = 3600;
+		public static readonly Dictionary<string, int> GoldProducts = new Dictionary<string, int>()
+		{
+			{ "wr_gold_1", 50 }, { "wr_gold_2", 120 }, { "wr_gold_3", 195 }, { "wr_gold_4", 280 }, { "wr_gold_5", 450 },
+		};
+		private static readonly string[] NormalPets = { "PET_N_001", "PET_N_002", "PET_N_003", "PET_N_004", "PET_N_005", "PET_N_006", "PET_N_007", "PET_N_008" };
+		private static readonly string[] PremiumPets = { "PET_P_001", "PET_P_002", "PET_P_003", "PET_P_004", "PET_P_005", "PET_P_006" };
+		private static readonly string[] RarePets = { "PET_R_001", "PET_R_002", "PET_R_003", "PET_R_004" };
+		private static readonly string[] StoneKinds = { "RSTA", "RSTB", "RSTC", "RSTD", "RSTE", "RSTF" };
+		private static readonly string[] GradeRides = { "RIDE7", "RIDE8", "RIDE9" };
+		private static readonly string[] BoxRewards = { "MONEY:1000", "LIFE:2", "GOLD:5", "MONEY:3000" };
+
+		public string userId;
+		public string accessToken;
+		public bool agreed;
+		public int money = 5000;
+		public int gold = 30;
+		public int life = LifeMax;
+		public DateTime lifeTime;
+		public int wrPoint;
+		public int rewardBoxes;
+		public int bestScore;
+		public int weekScore;
+		public string weekOpts;
+		public string luckyPotion = "EMPTY";
+		public string msgBlock = "N";
+		public int petSlots = 1;
+		public Dictionary<string, int> items = new Dictionary<string, int>();
+		public Dictionary<string, P_Character> characters = new Dictionary<string, P_Character>();
+		public Dictionary<string, P_Ride> rides = new Dictionary<string, P_Ride>();
+		public Dictionary<string, P_Pet> pets = new Dictionary<string, P_Pet>();
+		public Dictionary<string, P_RuneStoneData> runeStones = new Dictionary<string, P_RuneStoneData>();
+		public Dictionary<string, int> runeBook = new Dictionary<string, int>();
+		public Dictionary<string, Zone> zones = new Dictionary<string, Zone>();
+		public Dictionary<string, Room> rooms = new Dictionary<string, Room>();
+		public Dictionary<string, P_Message> messages = new Dictionary<string, P_Message>();
+		public Dictionary<string, string> gameOptions = new Dictionary<string, string>();
+		public Dictionary<string, string> lastOptions = new Dictionary<string, string>();
+		public Dictionary<string, string> stats = new Dictionary<string, string>();
+		public Dictionary<string, int> eventCounts = new Dictionary<string, int>();
+		public Dictionary<string, DateTime> sentLifeTimes = new Dictionary<string, DateTime>();
+		public List<string> invited = new List<string>();
+		public List<string> payments = new List<string>();
+		private ToS_PLAYGAME _lastPlay;
+		private int _serial;
+
+		public Player()
+		{
+			Reset(null);
+		}
+
+		/// <summary>
+		/// A new player: the first character, the first zone and room open, the others locked.
+		/// </summary>
+		private void Reset(string userId_p)
+		{
+			userId = userId_p;
+			accessToken = null;
+			agreed = false;
+			money = 5000;
+			gold = 30;
+			life = LifeMax;
+			wrPoint = 0;
+			rewardBoxes = 0;
+			bestScore = 0;
+			weekScore = 0;
+			weekOpts = null;
+			luckyPotion = "EMPTY";
+			petSlots = 1;
+			items.Clear();
+			characters.Clear();
+			characters["CHAR1"] = new P_Character() { level = "1", runeStone = string.Empty };
+			rides.Clear();
+			pets.Clear();
+			runeStones.Clear();
+			runeBook.Clear();
+			zones.Clear();
+			zones["RSZ01"] = new Zone() { status = "wait", text = "-" };
+			zones["RSZ02"] = new Zone() { status = "locked", locktype = "GOLD", unlockvalue = 30, text = "-" };
+			zones["RSZ03"] = new Zone() { status = "locked", locktype = "MONEY", unlockvalue = 30000, text = "-" };
+			zones["RSZ04"] = new Zone() { status = "locked", locktype = "GOLD", unlockvalue = 60, text = "-" };
+			rooms.Clear();
+			rooms["HR01"] = new Room() { status = "wait", moneyPerHybrid = 3000, text = string.Empty };
+			rooms["HR02"] = new Room() { status = "locked", locktype = "GOLD", unlockvalue = 50, goldPerHybrid = 10, text = string.Empty };
+			messages.Clear();
+			gameOptions.Clear();
+			lastOptions.Clear();
+			lastOptions["CHARACTER"] = "CHAR1";
+			lastOptions["RIDE"] = string.Empty;
+			lastOptions["PET"] = string.Empty;
+			stats.Clear();
+			stats["PLAY"] = "0";
+			stats["DIST"] = "0";
+			stats["BEAT"] = "0";
+			stats["MONEY"] = "0";
+			eventCounts.Clear();
+			sentLifeTimes.Clear();
+			invited.Clear();
+			payments.Clear();
+			_lastPlay = null;
+		}
+
+		/// <summary>
+		/// Answers one EpiServer request (the "data" form field); baseUrl is this server's address.
+		/// </summary>
+		public string Answer(string data, string baseUrl)
+		{
+			if (string.IsNullOrEmpty(data))
+			{
+				return Error("none", "5", "no request");
+			}
+			JsonData request = JsonMapper.ToObject(data);
+			string cmd = request.ContainsKey("cmd") && request["cmd"] != null ? request["cmd"].ToString() : string.Empty;
+			try
+			{
+				switch (cmd)
+				{
+					case "check":
+						return JsonMapper.ToJson(new ToC_CHECK() { MODE = 0, MSG = string.Empty, URL = baseUrl + "start" });
+					case "start":
+						return JsonMapper.ToJson(new ToC_START() { cmd = cmd, noticeMode = string.Empty, noticeMsg = string.Empty, noticeUrl = string.Empty, tip = string.Empty, authUrl = baseUrl + "auth", ccs = "N" });
+					case "auth":
+						return Auth(JsonMapper.ToObject<ToS_AUTH>(data), baseUrl);
+				}
+
+				ToS_PACKETBASE packet = JsonMapper.ToObject<ToS_PACKETBASE>(data);
+				if (string.IsNullOrEmpty(packet.accessToken))
+				{
+					return Error(cmd, "5", "not signed in");
+				}
+				if (packet.accessToken != accessToken || packet.userId != userId)
+				{
+					return "{\"cmd\":\"restart\"}";
+				}
+
+				RegainLives();
+				int boxesBefore = rewardBoxes;
+				ToC_PACKETBASE reply = Command(cmd, data);
+				reply.cmd = cmd;
+				reply.C_RewardBoxCount = Math.Max(0, rewardBoxes - boxesBefore);
+				FillCommon(reply);
+				return JsonMapper.ToJson(reply);
+			}
+			catch (Refusal refusal)
+			{
+				return Error(cmd, "1", refusal.Message);
+			}
+		}
+
+		private static string Error(string cmd, string errAct, string msg)
+		{
+			return JsonMapper.ToJson(new ToC_ERROR() { cmd = cmd, errAct = errAct, errMsg = msg });
+		}
+
+		private string Auth(ToS_AUTH packet, string baseUrl)
+		{
+			if (string.IsNullOrEmpty(packet.userId) || string.IsNullOrEmpty(packet.kakaoToken))
+			{
+				return Error("auth", "5", "sign in first");
+			}
+			if (packet.userId != userId)
+			{
+				Reset(packet.userId);
+			}
+			accessToken = Guid.NewGuid().ToString("N");
+			return JsonMapper.ToJson(new ToC_AUTH() { cmd = "auth", gameUrl = baseUrl + "game", accessToken = accessToken, valvotoPlatformViewUrl = string.Empty });
+		}
+
+		private ToC_PACKETBASE Command(string cmd, string data)
+		{
+			switch (cmd)
+			{
+				case "init": return Init();
+				case "agree": agreed = true; return new ToC_AGREE();
+				case "playgame": return PlayGame(JsonMapper.ToObject<ToS_PLAYGAME>(data));
+				case "finishgame": return FinishGame(JsonMapper.ToObject<ToS_FINISHGAME>(data));
+				case "lifetick": return new ToC_LIFETICK();
+				case "buylife": return BuyLife(JsonMapper.ToObject<ToS_BUYLIFE>(data));
+				case "buymoney": return BuyMoney(JsonMapper.ToObject<ToS_BUYMONEY>(data));
+				case "buyitem": return BuyItem(JsonMapper.ToObject<ToS_BUYITEM>(data));
+				case "buyluckypotion": return BuyLuckyPotion();
+				case "characterunlock": return CharacterUnlock(JsonMapper.ToObject<ToS_CHARACTERUNLOCK>(data));
+				case "characterlevelup": return CharacterLevelUp(JsonMapper.ToObject<ToS_CHARACTERLEVELUP>(data));
+				case "rideunlock": return RideUnlock(JsonMapper.ToObject<ToS_RIDEUNLOCK>(data));
+				case "ridelevelup": return RideLevelUp(JsonMapper.ToObject<ToS_RIDELEVELUP>(data));
+				case "rideevolution": return RideEvolution(JsonMapper.ToObject<ToS_RIDEEVOLUTION>(data));
+				case "buypet": return BuyPet(JsonMapper.ToObject<ToS_BUYPET>(data));
+				case "addpetslot": return AddPetSlot();
+				case "combinepet": return CombinePet(JsonMapper.ToObject<ToS_COMBINEPET>(data));
+				case "collectpetproduct": return CollectPetProduct(JsonMapper.ToObject<ToS_COLLECTPETPRODUCT>(data));
+				case "payment": return Payment(JsonMapper.ToObject<ToS_PAYMENT>(data));
+				case "event": return Event(JsonMapper.ToObject<ToS_EVENT>(data));
+				case "systemalert": return new ToC_SYSTEMALERT() { systemAlertCode = JsonMapper.ToObject<ToS_SYSTEMALERT>(data).systemAlertCode };
+				case "removedata": return RemoveData();
+				case "openrewardbox": return OpenRewardBox();
+				case "openmissionbox": throw new Refusal("no mission box to open");
+				case "messagelist": return new ToC_MESSAGELIST() { messages = new Dictionary<string, P_Message>(messages) };
+				case "acceptmessage": return AcceptMessage(JsonMapper.ToObject<ToS_ACCEPTMESSAGE>(data));
+				case "sendmessage": return SendMessage(JsonMapper.ToObject<ToS_SENDMESSAGE>(data));
+				case "msgblocktoggle": msgBlock = JsonMapper.ToObject<ToS_MSGBLOCKTOGGLE>(data).msgBlock; return new ToC_MSGBLOCKTOGGLE() { msgBlock = msgBlock };
+				case "invitefriend": return InviteFriend(JsonMapper.ToObject<ToS_INVITEFRIEND>(data));
+				case "invitedlist": return InvitedList();
+				case "detailfrienddata": return DetailFriendData(JsonMapper.ToObject<ToS_DETAILFRIENDDATA>(data));
+				case "wrpointboxinfo": return new ToC_WRPOINTBOXINFO() { priceWRPoint = WRPointBoxPrice, boxTitle = "WR", bannerImage = string.Empty, bannerText = string.Empty, wrPoint = wrPoint };
+				case "openwrpointbox": return OpenWRPointBox(JsonMapper.ToObject<ToS_OPENWRPOINTBOX>(data));
+				case "unlockstonezone": return UnlockZone(JsonMapper.ToObject<ToS_UNLOCKSTONEZONE>(data));
+				case "startexplorezone": return StartExplore(JsonMapper.ToObject<ToS_STARTEXPLOREZONE>(data));
+				case "instantcompletezone": return InstantCompleteZone(JsonMapper.ToObject<ToS_INSTANTCOMPLETEZONE>(data));
+				case "finishexplorezone": return FinishExplore(JsonMapper.ToObject<ToS_FINISHEXPLOREZONE>(data));
+				case "buyrunestone": return BuyRuneStone(JsonMapper.ToObject<ToS_BUYRUNESTONE>(data));
+				case "equiprunestone": return EquipRuneStone(JsonMapper.ToObject<ToS_EQUIPRUNESTONE>(data));
+				case "runestonelevelup": return RuneStoneLevelUp(JsonMapper.ToObject<ToS_RUNESTONELEVELUP>(data));
+				case "unlockhybridroom": return UnlockRoom(JsonMapper.ToObject<ToS_UNLOCKHYBRIDROOM>(data));
+				case "starthybridrides": return StartHybrid(JsonMapper.ToObject<ToS_STARTHYBRIDRIDES>(data));
+				case "instantcompleterides": return InstantCompleteRoom(JsonMapper.ToObject<ToS_INSTANTCOMPLETERIDES>(data));
+				case "finishhybridrides": return FinishHybrid(JsonMapper.ToObject<ToS_FINISHHYBRIDRIDES>(data));
+				case "buy_sgrade_ride": return new ToC_BUY_SGRADE_RIDE() { rideCode = BuyGradeRide(0, SGradeRideGold) };
+				case "buy_bgrade_ride": return new ToC_BUY_BGRADE_RIDE() { rideCode = BuyGradeRide(BGradeRideMoney, 0) };
+				case "changeoption": return ChangeOption(JsonMapper.ToObject<ToS_CHANGEOPTION>(data));
+			}
+			throw new Refusal("unknown command " + cmd);
+		}
+
+		/// <summary>
+		/// The state every reply carries (the C_ part).
+		/// </summary>
+		private void FillCommon(ToC_PACKETBASE reply)
+		{
+			reply.C_PlayerDatas = new Dictionary<string, string>()
+			{
+				{ "MONEY", money.ToString() },
+				{ "GOLD", gold.ToString() },
+				{ "LIFE", life.ToString() },
+				{ "LIFETICK", (life >= LifeMax ? 0 : Math.Max(0, (int)(lifeTime - DateTime.Now).TotalSeconds)).ToString() },
+				{ "WRPOINT", wrPoint.ToString() },
+			};
+			reply.C_ItemDatas = new Dictionary<string, int>(items);
+			reply.C_CharacterDatas = characters.ToDictionary(pair => pair.Key, pair => new P_Character() { level = pair.Value.level, runeStone = pair.Value.runeStone });
+			reply.C_RideDatas = new Dictionary<string, P_Ride>(rides);
+			reply.C_PetDatas = new Dictionary<string, P_Pet>(pets);
+			reply.C_LuckyPotion = luckyPotion;
+			reply.C_EventDatas = new Dictionary<string, Dictionary<string, string>>();
+			reply.C_RuneStoneDatas = new Dictionary<string, P_RuneStoneData>(runeStones);
+			reply.C_RuneStoneBook = new Dictionary<string, int>(runeBook);
+			reply.C_RuneStoneZones = new Dictionary<string, P_RuneStoneZone>();
+			foreach (KeyValuePair<string, Zone> pair in zones)
+			{
+				pair.Value.leftTimeSec = LeftSeconds(pair.Value.endTime);
+				reply.C_RuneStoneZones[pair.Key] = pair.Value;
+			}
+			reply.C_HybridRooms = new Dictionary<string, P_HybridRoom>();
+			foreach (KeyValuePair<string, Room> pair in rooms)
+			{
+				pair.Value.leftTimeSec = LeftSeconds(pair.Value.endTime);
+				reply.C_HybridRooms[pair.Key] = pair.Value;
+			}
+		}
+
+		private static int LeftSeconds(DateTime end)
+		{
+			return Math.Max(0, (int)Math.Ceiling((end - DateTime.Now).TotalSeconds));
+		}
+
+		private void RegainLives()
+		{
+			while (life < LifeMax && DateTime.Now >= lifeTime)
+			{
+				life++;
+				lifeTime = lifeTime.AddSeconds(LifeSeconds);
+			}
+		}
+
+		private void Pay(int money_p, int gold_p)
+		{
+			if (money < money_p) throw new Refusal("not enough money");
+			if (gold < gold_p) throw new Refusal("not enough gold");
+			money -= money_p;
+			gold -= gold_p;
+		}
+
+		private string NextId(string prefix)
+		{
+			_serial++;
+			return prefix + _serial;
+		}
+
+		private static int Level(string level)
+		{
+			int value;
+			return int.TryParse(level, out value) ? value : 0;
+		}
+
+		private ToC_INIT Init()
+		{
+			ToC_INIT reply = new ToC_INIT();
+			reply.agreed = agreed ? 1 : 0;
+			reply.bestScore = bestScore;
+			reply.weekScore = weekScore;
+			reply.weekOpts = weekOpts;
+			reply.friendDatas = new Dictionary<string, P_FriendData>();
+			reply.lastOptions = new Dictionary<string, string>(lastOptions);
+			reply.gameOptions = new Dictionary<string, string>(gameOptions);
+			reply.totalPetSlot = petSlots;
+			reply.messageCount = messages.Count;
+			reply.todayMissionDatas = new Dictionary<string, P_MissionData>();
+			reply.eventDatas = new Dictionary<string, int>(eventCounts);
+			reply.statDatas = new Dictionary<string, string>(stats);
+			reply.textDatas = new Dictionary<string, string>();
+			reply.msgBlock = msgBlock;
+			reply.rcmClientVer = 2.1f;
+			reply.rcmClientMsg = string.Empty;
+			reply.eventButton = string.Empty;
+			reply.couponUrl = string.Empty;
+			reply.initOptions = new Dictionary<string, string>();
+			reply.wrLastWeekGroupDatas = new Dictionary<string, P_WRGroupData>();
+			reply.wrPoint = wrPoint;
+			reply.resetRecordTime = SecondsToWeekEnd();
+			reply.wrResetRecordTime = reply.resetRecordTime;
+			reply.C_PriceList = new P_PriceList()
+			{
+				runeStonePrice = new Dictionary<string, string>() { { "NORMAL", RuneStoneMoney.ToString() }, { "PREMIUM", RuneStoneGold.ToString() } },
+				specialPrice = new Dictionary<string, string>() { { "SGRADE_RIDE_GOLD", SGradeRideGold.ToString() }, { "BGRADE_RIDE_MONEY", BGradeRideMoney.ToString() } },
+				luckyPotionPrice = new Dictionary<string, string>() { { "PRICE", LuckyPotionMoney.ToString() }, { "REPURCHASE", LuckyRepurchaseMoney.ToString() } },
+			};
+			return reply;
+		}
+
+		private static int SecondsToWeekEnd()
+		{
+			DateTime now = DateTime.Now;
+			DateTime monday = now.Date.AddDays(((int)DayOfWeek.Monday - (int)now.DayOfWeek + 7) % 7);
+			if (monday <= now) monday = monday.AddDays(7);
+			return (int)(monday - now).TotalSeconds;
+		}
+
+		private ToC_PLAYGAME PlayGame(ToS_PLAYGAME packet)
+		{
+			if (!characters.ContainsKey(packet.characterCode ?? string.Empty)) throw new Refusal("character not owned");
+			if (life <= 0) throw new Refusal("no life left");
+			if (life == LifeMax) lifeTime = DateTime.Now.AddSeconds(LifeSeconds);
+			life--;
+			_lastPlay = packet;
+			lastOptions["CHARACTER"] = packet.characterCode;
+			lastOptions["RIDE"] = packet.rideCode ?? string.Empty;
+			lastOptions["PET"] = packet.petId ?? string.Empty;
+			lastOptions["PET2"] = packet.petId2 ?? string.Empty;
+			if (!string.IsNullOrEmpty(packet.relayChar)) lastOptions["RELAY"] = packet.relayChar;
+
+			ToC_PLAYGAME reply = new ToC_PLAYGAME();
+			reply.mode = packet.mode;
+			reply.characterCode = packet.characterCode;
+			reply.rideCode = packet.rideCode;
+			reply.petId = packet.petId;
+			reply.petId2 = packet.petId2;
+			reply.playItems = string.Empty;
+			if (luckyPotion != "EMPTY")
+			{
+				reply.playItems = luckyPotion;
+				luckyPotion = "EMPTY";
+			}
+			reply.random = new Random().Next().ToString();
+			reply.sKey = Guid.NewGuid().ToString("N");
+			reply.playOptions = new string[0];
+			reply.gameNotice = string.Empty;
+			return reply;
+		}
+
+		private ToC_FINISHGAME FinishGame(ToS_FINISHGAME packet)
+		{
+			if (_lastPlay == null) throw new Refusal("no game started");
+			stats["PLAY"] = (int.Parse(stats["PLAY"]) + 1).ToString();
+			stats["DIST"] = (int.Parse(stats["DIST"]) + packet.playDistance).ToString();
+			stats["BEAT"] = (int.Parse(stats["BEAT"]) + packet.beatCount).ToString();
+			stats["MONEY"] = (int.Parse(stats["MONEY"]) + packet.playMoney).ToString();
+			money += packet.playMoney;
+			wrPoint += packet.playScore / 10000;
+			if (packet.playScore > weekScore)
+			{
+				weekScore = packet.playScore;
+				weekOpts = string.Join(",", new string[] { _lastPlay.characterCode, _lastPlay.rideCode, _lastPlay.petId, "", "", "", _lastPlay.petId2, "" });
+				rewardBoxes++;
+			}
+			if (packet.playScore > bestScore) bestScore = packet.playScore;
+			_lastPlay = null;
+
+			ToC_FINISHGAME reply = new ToC_FINISHGAME();
+			reply.mode = packet.mode;
+			reply.bestScore = bestScore;
+			reply.weekScore = weekScore;
+			reply.weekOpts = weekOpts;
+			reply.messageCount = messages.Count;
+			reply.statDatas = new Dictionary<string, string>(stats);
+			reply.todayMissionDatas = new Dictionary<string, P_MissionData>();
+			return reply;
+		}
+
+		private ToC_BUYLIFE BuyLife(ToS_BUYLIFE packet)
+		{
+			if (packet.lifeCount <= 0) throw new Refusal("bad count");
+			Pay(0, packet.lifeCount * GoldPerLife);
+			life += packet.lifeCount;
+			return new ToC_BUYLIFE();
+		}
+
+		private ToC_BUYMONEY BuyMoney(ToS_BUYMONEY packet)
+		{
+			if (packet.moneyCount <= 0) throw new Refusal("bad count");
+			Pay(0, (packet.moneyCount + MoneyPerGold - 1) / MoneyPerGold);
+			money += packet.moneyCount;
+			return new ToC_BUYMONEY();
+		}
+
+		/// <summary>
+		/// itemCode: an item id, or "SET<n>:id" for n of them.
+		/// </summary>
+		private ToC_BUYITEM BuyItem(ToS_BUYITEM packet)
+		{
+			string code = packet.itemCode ?? string.Empty;
+			int count = 1;
+			if (code.StartsWith("SET") && code.Contains(":"))
+			{
+				if (!int.TryParse(code.Substring(3, code.IndexOf(':') - 3), out count) || count <= 0) throw new Refusal("bad item");
+				code = code.Substring(code.IndexOf(':') + 1);
+			}
+			if (code.Length == 0) throw new Refusal("bad item");
+			Pay(count * ItemMoney, 0);
+			int have;
+			items.TryGetValue(code, out have);
+			items[code] = have + count;
+			return new ToC_BUYITEM();
+		}
+
+		private ToC_BUYLUCKYPOTION BuyLuckyPotion()
+		{
+			Pay(luckyPotion == "EMPTY" ? LuckyPotionMoney : LuckyRepurchaseMoney, 0);
+			luckyPotion = "DoubleScore";
+			return new ToC_BUYLUCKYPOTION();
+		}
+
+		private ToC_CHARACTERUNLOCK CharacterUnlock(ToS_CHARACTERUNLOCK packet)
+		{
+			if (string.IsNullOrEmpty(packet.characterCode) || characters.ContainsKey(packet.characterCode)) throw new Refusal("character already owned");
+			Pay(CharacterMoney, 0);
+			characters[packet.characterCode] = new P_Character() { level = "1", runeStone = string.Empty };
+			return new ToC_CHARACTERUNLOCK() { characterCode = packet.characterCode };
+		}
+
+		private ToC_CHARACTERLEVELUP CharacterLevelUp(ToS_CHARACTERLEVELUP packet)
+		{
+			P_Character character;
+			if (packet.characterCode == null || !characters.TryGetValue(packet.characterCode, out character)) throw new Refusal("character not owned");
+			int level = Level(character.level);
+			Pay(LevelUpMoney * level, 0);
+			character.level = (level + 1).ToString();
+			return new ToC_CHARACTERLEVELUP() { characterCode = packet.characterCode };
+		}
+
+		private ToC_RIDEUNLOCK RideUnlock(ToS_RIDEUNLOCK packet)
+		{
+			if (string.IsNullOrEmpty(packet.rideCode) || rides.ContainsKey(packet.rideCode)) throw new Refusal("ride already owned");
+			Pay(0, RideGold);
+			rides[packet.rideCode] = new P_Ride() { level = "1", evolution = "0" };
+			return new ToC_RIDEUNLOCK() { rideCode = packet.rideCode };
+		}
+
+		/// <summary>
+		/// useGold > 0 pays the level in gold instead of money.
+		/// </summary>
+		private ToC_RIDELEVELUP RideLevelUp(ToS_RIDELEVELUP packet)
+		{
+			P_Ride ride;
+			if (packet.rideCode == null || !rides.TryGetValue(packet.rideCode, out ride)) throw new Refusal("ride not owned");
+			int level = Level(ride.level);
+			if (packet.useGold > 0) Pay(0, packet.useGold);
+			else Pay(LevelUpMoney * level, 0);
+			ride.level = (level + 1).ToString();
+			return new ToC_RIDELEVELUP() { rideCode = packet.rideCode, useGold = packet.useGold };
+		}
+
+		private ToC_RIDEEVOLUTION RideEvolution(ToS_RIDEEVOLUTION packet)
+		{
+			P_Ride ride;
+			if (packet.rideCode == null || !rides.TryGetValue(packet.rideCode, out ride)) throw new Refusal("ride not owned");
+			if (ride.evolution == "1") throw new Refusal("ride already evolved");
+			Pay(0, EvolutionGold);
+			ride.evolution = "1";
+			return new ToC_RIDEEVOLUTION() { rideCode = packet.rideCode };
+		}
+
+		/// <summary>
+		/// type: "" one normal pet, "SET10" ten, "PRM" a premium pet, "SET10:PRM" ten, "BST" a
+		/// premium pet for gold, "SPOINT"/"APOINT" a normal pet for free.
+		/// </summary>
+		private ToC_BUYPET BuyPet(ToS_BUYPET packet)
+		{
+			string type = packet.type ?? string.Empty;
+			string[] pool = NormalPets;
+			int count = 1;
+			switch (type)
+			{
+				case "": Pay(PetMoney, 0); break;
+				case "SET10": Pay(PetMoney * 9, 0); count = 10; break;
+				case "PRM": Pay(PremiumPetMoney, 0); pool = PremiumPets; break;
+				case "SET10:PRM": Pay(PremiumPetMoney * 9, 0); pool = PremiumPets; count = 10; break;
+				case "BST": Pay(0, BestPetGold); pool = PremiumPets; break;
+				case "SPOINT":
+				case "APOINT": break;
+				default: throw new Refusal("unknown pet type");
+			}
+			List<string> got = new List<string>();
+			for (int i = 0; i < count; i++)
+			{
+				got.Add(AddPet(pool));
+			}
+			return new ToC_BUYPET() { mode = type, newPetId = string.Join(",", got) };
+		}
+
+		/// <summary>
+		/// Pets come in turn from the pool, by the number of pets owned.
+		/// </summary>
+		private string AddPet(string[] pool)
+		{
+			int owned = pets.Values.Sum(pet => pet.count);
+			string code = pool[owned % pool.Length];
+			P_Pet have;
+			if (!pets.TryGetValue(code, out have))
+			{
+				have = new P_Pet() { type = code, product = "MONEY" };
+				pets[code] = have;
+			}
+			have.count++;
+			return code;
+		}
+
+		private ToC_ADDPETSLOT AddPetSlot()
+		{
+			if (petSlots >= 2) throw new Refusal("all pet slots open");
+			Pay(0, PetSlotGold);
+			petSlots++;
+			return new ToC_ADDPETSLOT() { totalPetSlot = petSlots };
+		}
+
+		/// <summary>
+		/// The material pet is used up; useItem ("ICP1"/"ICP2") is taken from the items.
+		/// </summary>
+		private ToC_COMBINEPET CombinePet(ToS_COMBINEPET packet)
+		{
+			P_Pet main, material;
+			if (packet.mainPetId == null || !pets.TryGetValue(packet.mainPetId, out main)) throw new Refusal("pet not owned");
+			if (packet.materialPetId == null || !pets.TryGetValue(packet.materialPetId, out material)) throw new Refusal("pet not owned");
+			if (main == material && main.count < 2) throw new Refusal("pet not owned");
+			if (!string.IsNullOrEmpty(packet.useItem))
+			{
+				int have;
+				if (!items.TryGetValue(packet.useItem, out have) || have <= 0) throw new Refusal("item not owned");
+				items[packet.useItem] = have - 1;
+			}
+			Pay(CombineMoney, 0);
+			material.count--;
+			if (material.count <= 0) pets.Remove(packet.materialPetId);
+			string newPet = AddPet(RarePets);
+			return new ToC_COMBINEPET() { mainPetId = packet.mainPetId, materialPetId = packet.materialPetId, useItem = packet.useItem, newPetId = newPet };
+		}
+
+		private ToC_COLLECTPETPRODUCT CollectPetProduct(ToS_COLLECTPETPRODUCT packet)
+		{
+			P_Pet pet;
+			if (packet.petId == null || !pets.TryGetValue(packet.petId, out pet)) throw new Refusal("pet not owned");
+			money += 100 * pet.count;
+			return new ToC_COLLECTPETPRODUCT() { petId = packet.petId };
+		}
+
+		/// <summary>
+		/// signedData is "productId:order" from the platform; transactionData "SET:code|GIFT:userId".
+		/// Each order is paid out once.
+		/// </summary>
+		private ToC_PAYMENT Payment(ToS_PAYMENT packet)
+		{
+			string signed = packet.signedData ?? string.Empty;
+			if (string.IsNullOrEmpty(packet.signature) || !signed.Contains(":")) throw new Refusal("payment not signed");
+			if (payments.Contains(signed)) throw new Refusal("order already paid");
+			string product = signed.Substring(0, signed.LastIndexOf(':'));
+			int amount;
+			if (!GoldProducts.TryGetValue(product, out amount)) throw new Refusal("unknown product " + product);
+			payments.Add(signed);
+
+			string giftUser = string.Empty;
+			foreach (string part in (packet.transactionData ?? string.Empty).Split('|'))
+			{
+				if (part.StartsWith("GIFT:")) giftUser = part.Substring(5);
+			}
+			ToC_PAYMENT reply = new ToC_PAYMENT();
+			reply.ok_orderIdList = signed;
+			if (giftUser.Length > 0)
+			{
+				reply.giftToIdList = giftUser + ":" + amount;
+			}
+			else
+			{
+				gold += amount;
+				reply.addedGold = amount;
+			}
+			return reply;
+		}
+
+		private ToC_EVENT Event(ToS_EVENT packet)
+		{
+			if (string.IsNullOrEmpty(packet.eventCode)) throw new Refusal("no event");
+			int count;
+			eventCounts.TryGetValue(packet.eventCode, out count);
+			eventCounts[packet.eventCode] = count + 1;
+			return new ToC_EVENT() { eventId = packet.eventCode, eventVal = packet.eventValue };
+		}
+
+		private ToC_REMOVEDATA RemoveData()
+		{
+			Reset(null);
+			return new ToC_REMOVEDATA();
+		}
+
+		private ToC_OPENREWARDBOX OpenRewardBox()
+		{
+			if (rewardBoxes <= 0) throw new Refusal("no reward box");
+			rewardBoxes--;
+			string reward = BoxRewards[_serial++ % BoxRewards.Length];
+			Grant(reward);
+			return new ToC_OPENREWARDBOX() { reward = reward };
+		}
+
+		/// <summary>
+		/// reward: "MONEY:n", "GOLD:n" or "LIFE:n".
+		/// </summary>
+		private void Grant(string reward)
+		{
+			string[] parts = reward.Split(':');
+			int amount = int.Parse(parts[1]);
+			switch (parts[0])
+			{
+				case "MONEY": money += amount; break;
+				case "GOLD": gold += amount; break;
+				case "LIFE": life += amount; break;
+			}
+		}
+
+		/// <summary>
+		/// msgCode: a message's code, or "ALL". A LIFE message gives a life.
+		/// </summary>
+		private ToC_ACCEPTMESSAGE AcceptMessage(ToS_ACCEPTMESSAGE packet)
+		{
+			List<string> codes = packet.msgCode == "ALL" ? messages.Keys.ToList() : new List<string>() { packet.msgCode };
+			foreach (string code in codes)
+			{
+				P_Message message;
+				if (code == null || !messages.TryGetValue(code, out message)) throw new Refusal("no such message");
+				if (message.type == "LIFE") life++;
+				messages.Remove(code);
+			}
+			return new ToC_ACCEPTMESSAGE();
+		}
+
+		/// <summary>
+		/// A life can go to each friend once an hour.
+		/// </summary>
+		private ToC_SENDMESSAGE SendMessage(ToS_SENDMESSAGE packet)
+		{
+			if (string.IsNullOrEmpty(packet.friendId) || packet.friendId == userId) throw new Refusal("no such friend");
+			DateTime next;
+			if (sentLifeTimes.TryGetValue(packet.friendId, out next) && next > DateTime.Now) throw new Refusal("sent already");
+			sentLifeTimes[packet.friendId] = DateTime.Now.AddSeconds(SendLifeSeconds);
+			return new ToC_SENDMESSAGE() { friendId = packet.friendId, type = packet.type, msgCode = NextId(userId + ":M"), nextSendLifeTime = SendLifeSeconds };
+		}
+
+		private ToC_INVITEFREIND InviteFriend(ToS_INVITEFRIEND packet)
+		{
+			if (string.IsNullOrEmpty(packet.friendId) || invited.Contains(packet.friendId)) throw new Refusal("invited already");
+			invited.Add(packet.friendId);
+			if (invited.Count % 10 == 0) rewardBoxes++;
+			return new ToC_INVITEFREIND() { invitedCount = invited.Count, invitePopupText = "{from} -> {to}" };
+		}
+
+		private ToC_INVITEDLIST InvitedList()
+		{
+			return new ToC_INVITEDLIST()
+			{
+				invitedList = invited.ToArray(),
+				invitedCount = invited.Count,
+				inviteFriendText = string.Empty,
+				invitePopupText = "{from} -> {to}",
+				recommendationDatas = new Dictionary<string, string>(),
+			};
+		}
+
+		/// <summary>
+		/// Only the player itself is known.
+		/// </summary>
+		private ToC_DETAILFRIENDDATA DetailFriendData(ToS_DETAILFRIENDDATA packet)
+		{
+			if (packet.friendId != userId) throw new Refusal("no such user");
+			return new ToC_DETAILFRIENDDATA() { friendType = packet.friendType, friendId = userId, bestScore = bestScore, wrBestScore = bestScore, wrMedalData = "CLASS:A,G:0,S:0,B:0,DESC:" };
+		}
+
+		/// <summary>
+		/// Three boxes; openBox is the index picked, whose product is given.
+		/// </summary>
+		private ToC_OPENWRPOINTBOX OpenWRPointBox(ToS_OPENWRPOINTBOX packet)
+		{
+			if (packet.openBox < 0 || packet.openBox > 2) throw new Refusal("no such box");
+			if (wrPoint < WRPointBoxPrice) throw new Refusal("not enough WR points");
+			wrPoint -= WRPointBoxPrice;
+			string[] products = new string[3];
+			for (int i = 0; i < products.Length; i++)
+			{
+				products[i] = BoxRewards[(_serial + i) % BoxRewards.Length];
+			}
+			_serial++;
+			Grant(products[packet.openBox]);
+			return new ToC_OPENWRPOINTBOX() { openBox = packet.openBox, productList = products, rewardPopups = new P_ActionPopup[0], wrPoint = wrPoint };
+		}
+
+		private void Unlock(string locktype, int value)
+		{
+			if (locktype == "GOLD") Pay(0, value);
+			else if (locktype == "MONEY") Pay(value, 0);
+			else throw new Refusal("cannot be bought");
+		}
+
+		private Zone GetZone(string code)
+		{
+			Zone zone;
+			if (code == null || !zones.TryGetValue(code, out zone)) throw new Refusal("no such zone");
+			return zone;
+		}
+
+		private ToC_UNLOCKSTONEZONE UnlockZone(ToS_UNLOCKSTONEZONE packet)
+		{
+			Zone zone = GetZone(packet.zoneCode);
+			if (zone.status != "locked") throw new Refusal("zone open already");
+			Unlock(zone.locktype, zone.unlockvalueOP > 0 ? zone.unlockvalueOP : zone.unlockvalue);
+			zone.status = "wait";
+			zone.locktype = null;
+			return new ToC_UNLOCKSTONEZONE() { zoneCode = packet.zoneCode };
+		}
+
+		private ToC_STARTEXPLOREZONE StartExplore(ToS_STARTEXPLOREZONE packet)
+		{
+			Zone zone = GetZone(packet.zoneCode);
+			if (zone.status != "wait") throw new Refusal("zone busy");
+			if (packet.characterCode == null || !characters.ContainsKey(packet.characterCode)) throw new Refusal("character not owned");
+			if (zones.Values.Any(other => other.status == "unlocking" && other.charCode == packet.characterCode)) throw new Refusal("character exploring");
+			zone.status = "unlocking";
+			zone.charCode = packet.characterCode;
+			zone.endTime = DateTime.Now.AddSeconds(ExploreSeconds);
+			return new ToC_STARTEXPLOREZONE() { zoneCode = packet.zoneCode, characterCode = packet.characterCode };
+		}
+
+		private ToC_INSTANTCOMPLETEZONE InstantCompleteZone(ToS_INSTANTCOMPLETEZONE packet)
+		{
+			Zone zone = GetZone(packet.zoneCode);
+			if (zone.status != "unlocking") throw new Refusal("zone not exploring");
+			Pay(0, Math.Max(0, packet.useGold));
+			zone.endTime = DateTime.Now;
+			return new ToC_INSTANTCOMPLETEZONE() { zoneCode = packet.zoneCode, useGold = packet.useGold };
+		}
+
+		/// <summary>
+		/// Gives a rune stone of the zone's kind and a power stone.
+		/// </summary>
+		private ToC_FINISHEXPLOREZONE FinishExplore(ToS_FINISHEXPLOREZONE packet)
+		{
+			Zone zone = GetZone(packet.zoneCode);
+			if (zone.status != "unlocking") throw new Refusal("zone not exploring");
+			if (zone.endTime > DateTime.Now) throw new Refusal("exploring still");
+			zone.status = "wait";
+			zone.charCode = null;
+			int index = zones.Keys.ToList().IndexOf(packet.zoneCode);
+			string stone = AddRuneStone(StoneKinds[index % StoneKinds.Length] + (1 + _serial % 3));
+			string power = AddRuneStone("POWER");
+			return new ToC_FINISHEXPLOREZONE() { zoneCode = packet.zoneCode, gainedRuneStoneId = stone, gainedPowerStoneId = power };
+		}
+
+		private string AddRuneStone(string type)
+		{
+			string id = NextId("RS");
+			runeStones[id] = new P_RuneStoneData() { type = type, exp = 0 };
+			if (type != "POWER" && type != "SUPER") runeBook[type] = 1;
+			return id;
+		}
+
+		/// <summary>
+		/// type: "NORMAL" for money, "PREMIUM" for gold (a better stone).
+		/// </summary>
+		private ToC_BUYRUNESTONE BuyRuneStone(ToS_BUYRUNESTONE packet)
+		{
+			int grade;
+			if (packet.type == "NORMAL") { Pay(RuneStoneMoney, 0); grade = 1; }
+			else if (packet.type == "PREMIUM") { Pay(0, RuneStoneGold); grade = 3; }
+			else throw new Refusal("unknown rune stone");
+			string type = StoneKinds[_serial % StoneKinds.Length] + grade;
+			string id = AddRuneStone(type);
+			return new ToC_BUYRUNESTONE() { type = type, runeStoneId = id };
+		}
+
+		private ToC_EQUIPRUNESTONE EquipRuneStone(ToS_EQUIPRUNESTONE packet)
+		{
+			P_Character character;
+			if (packet.characterCode == null || !characters.TryGetValue(packet.characterCode, out character)) throw new Refusal("character not owned");
+			if (packet.runeStoneId == "none")
+			{
+				character.runeStone = string.Empty;
+			}
+			else
+			{
+				if (packet.runeStoneId == null || !runeStones.ContainsKey(packet.runeStoneId)) throw new Refusal("no such rune stone");
+				foreach (P_Character other in characters.Values)
+				{
+					if (other.runeStone == packet.runeStoneId) other.runeStone = string.Empty;
+				}
+				character.runeStone = packet.runeStoneId;
+			}
+			return new ToC_EQUIPRUNESTONE() { characterCode = packet.characterCode, runeStoneId = packet.runeStoneId };
+		}
+
+		/// <summary>
+		/// The materials (ids joined with ',') are used up; the target gains their experience and
+		/// 100 for each.
+		/// </summary>
+		private ToC_RUNESTONELEVELUP RuneStoneLevelUp(ToS_RUNESTONELEVELUP packet)
+		{
+			P_RuneStoneData target;
+			if (packet.targetRunestoneId == null || !runeStones.TryGetValue(packet.targetRunestoneId, out target)) throw new Refusal("no such rune stone");
+			string[] materials = (packet.materialRunestoneIds ?? string.Empty).Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+			if (materials.Length == 0) throw new Refusal("no material");
+			foreach (string id in materials)
+			{
+				if (id == packet.targetRunestoneId || !runeStones.ContainsKey(id)) throw new Refusal("no such rune stone");
+				if (characters.Values.Any(character => character.runeStone == id)) throw new Refusal("rune stone equipped");
+			}
+			foreach (string id in materials.Distinct())
+			{
+				target.exp += runeStones[id].exp + 100;
+				runeStones.Remove(id);
+			}
+			return new ToC_RUNESTONELEVELUP() { targetRunestoneId = packet.targetRunestoneId, materialRunestoneIds = packet.materialRunestoneIds };
+		}
+
+		private Room GetRoom(string code)
+		{
+			Room room;
+			if (code == null || !rooms.TryGetValue(code, out room)) throw new Refusal("no such room");
+			return room;
+		}
+
+		private ToC_UNLOCKHYBRIDROOM UnlockRoom(ToS_UNLOCKHYBRIDROOM packet)
+		{
+			Room room = GetRoom(packet.roomCode);
+			if (room.status != "locked") throw new Refusal("room open already");
+			Unlock(room.locktype, room.unlockvalue);
+			room.status = "wait";
+			room.locktype = null;
+			return new ToC_UNLOCKHYBRIDROOM() { roomCode = packet.roomCode };
+		}
+
+		private ToC_STARTHYBRIDRIDES StartHybrid(ToS_STARTHYBRIDRIDES packet)
+		{
+			Room room = GetRoom(packet.roomCode);
+			if (room.status != "wait") throw new Refusal("room busy");
+			if (packet.rideCode1 == null || packet.rideCode2 == null || !rides.ContainsKey(packet.rideCode1) || !rides.ContainsKey(packet.rideCode2)) throw new Refusal("ride not owned");
+			Pay(room.moneyPerHybrid, room.goldPerHybrid);
+			room.status = "unlocking";
+			room.statusType = packet.rideCode1 + "+" + packet.rideCode2;
+			room.endTime = DateTime.Now.AddSeconds(HybridSeconds);
+			return new ToC_STARTHYBRIDRIDES() { roomCode = packet.roomCode, rideCode1 = packet.rideCode1, rideCode2 = packet.rideCode2 };
+		}
+
+		private ToC_INSTANTCOMPLETERIDES InstantCompleteRoom(ToS_INSTANTCOMPLETERIDES packet)
+		{
+			Room room = GetRoom(packet.roomCode);
+			if (room.status != "unlocking") throw new Refusal("room not racing");
+			Pay(0, Math.Max(0, packet.useGold));
+			room.endTime = DateTime.Now;
+			return new ToC_INSTANTCOMPLETERIDES() { roomCode = packet.roomCode, useGold = packet.useGold };
+		}
+
+		/// <summary>
+		/// The result is money and a level-up item ("MONEY:n;K:code"), which is added to the items.
+		/// </summary>
+		private ToC_FINISHHYBRIDRIDES FinishHybrid(ToS_FINISHHYBRIDRIDES packet)
+		{
+			Room room = GetRoom(packet.roomCode);
+			if (room.status != "unlocking") throw new Refusal("room not racing");
+			if (room.endTime > DateTime.Now) throw new Refusal("racing still");
+			string item = "RE" + room.statusType.Split('+')[0].Replace("RIDE", string.Empty).PadLeft(2, '0');
+			int have;
+			items.TryGetValue(item, out have);
+			items[item] = have + 1;
+			money += 1000;
+			room.status = "wait";
+			room.statusType = null;
+			return new ToC_FINISHHYBRIDRIDES() { roomCode = packet.roomCode, hybridResult = "MONEY:1000;K:" + item };
+		}
+
+		/// <summary>
+		/// Gives the first S/B-grade ride not yet owned.
+		/// </summary>
+		private string BuyGradeRide(int money_p, int gold_p)
+		{
+			string code = GradeRides.FirstOrDefault(ride => !rides.ContainsKey(ride));
+			if (code == null) throw new Refusal("all rides owned");
+			Pay(money_p, gold_p);
+			rides[code] = new P_Ride() { level = "1", evolution = "0" };
+			return code;
+		}
+
+		private ToC_CHANGEOPTION ChangeOption(ToS_CHANGEOPTION packet)
+		{
+			if (packet.gameOptions != null)
+			{
+				foreach (KeyValuePair<string, string> pair in packet.gameOptions)
+				{
+					gameOptions[pair.Key] = pair.Value;
+				}
+			}
+			return new ToC_CHANGEOPTION() { gameOptions = new Dictionary<string, string>(gameOptions) };
+		}
+	}
+}
