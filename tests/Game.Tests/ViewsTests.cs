@@ -20,10 +20,10 @@ public class ViewsTests
 		return grid.panels.FindAll(p => p.activeSelf);
 	}
 
-	// The mailbox list: one row per message, each row writes its own message; a shorter list later
-	// hides the rows it does not need. The grid has one row in the scene and clones the others.
+	// The mailbox list: one row per message, each row writing its own message. The grid has one row
+	// in the scene and clones the others.
 	[Fact]
-	public void MessageListShowsOneRowPerMessageAndHidesTheRest()
+	public void MessageListShowsOneRowPerMessage()
 	{
 		Engine.Reset();
 		GameObject popupGo = new GameObject("popupMessage");
@@ -52,17 +52,12 @@ public class ViewsTests
 		Assert.Equal("Bob sent shoes", shown[1].GetComponent<MessagePanel>().lblContent.text);
 		Assert.Equal("Cid sent shoes", shown[2].GetComponent<MessagePanel>().lblContent.text);
 		Assert.True(popup.btnReceiveAll.isEnabled);
-
-		popup.RefreshMassage(new List<MessageData> { new MessageData { name = "Dee", message = "{from} sent shoes", face_url = "" } });
-
-		shown = ShownRows(popup.messageListGrid);
-		Assert.Single(shown);
-		Assert.Equal("Dee sent shoes", shown[0].GetComponent<MessagePanel>().lblContent.text);
 	}
 
-	// The 360 friend ranking from the Android reply: rows in rank order, the player's own row marked.
+	// The 360 friend ranking from the Android reply: rows in rank order, the player's own row marked;
+	// a later, shorter reply hides the rows it does not need.
 	[Fact]
-	public void FriendRankingListsThePlayersByRankAndMarksThePlayer()
+	public void FriendRankingListsThePlayersByRankAndHidesTheRest()
 	{
 		Engine.Reset();
 		GameObject popupGo = new GameObject("popupWorldRank");
@@ -100,6 +95,41 @@ public class ViewsTests
 			Assert.Equal(i == 1 ? "bg_ranking_list01" : "bg_ranking_list02", r.background.spriteName);
 		}
 		Assert.False(popup.netLoadingPanel.activeSelf);
+
+		popup.Is360Login(true, "{\"data\":{\"self\":{\"rank\":1},\"all\":["
+			+ "{\"qid\":\"q2\",\"nick\":\"Me\",\"score\":\"500\",\"phone\":\"\",\"rank\":1,\"avatar\":\"\"}]}}");
+		for (int i = 0; i < 40; i++) Engine.Frame();
+
+		shown = ShownRows(popup.myListGrid);
+		Assert.Single(shown);
+		Assert.Equal("Me", shown[0].GetComponent<MyFriendRankPanel>().lblNick.text);
+	}
+
+	// After a run the result screen asks how many friends the player passed this week; the rank-up
+	// popup shows the friend passed last (the one now right below).
+	[Fact]
+	public void RankUpStepCountsTheFriendsPassed()
+	{
+		epi.GAME_DATA.appFriendDic.Clear();
+		epi.GAME_DATA.appFriendDic["ann"] = new epi.GameUser { userID = "ann", nickname = "Ann", weekScore = 300 };
+		epi.GAME_DATA.appFriendDic["bob"] = new epi.GameUser { userID = "bob", nickname = "Bob", weekScore = 200 };
+		epi.GAME_DATA.localUser = new epi.GameUser { userID = "me", nickname = "Me", weekScore = 100 };
+		try
+		{
+			RankingManager.GetInstance().GetRankUpStep();
+			Assert.Equal(3, RankingManager.GetInstance().GetMyRankerData().rank);
+
+			epi.GAME_DATA.localUser.weekScore = 350;
+			Assert.Equal(2, RankingManager.GetInstance().GetRankUpStep());
+			Assert.Equal(1, RankingManager.GetInstance().GetMyRankerData().rank);
+			Assert.Equal("Ann", RankingManager.GetInstance().GetMyLoserRankerData().name);
+			Assert.Equal(0, RankingManager.GetInstance().GetRankUpStep());
+		}
+		finally
+		{
+			epi.GAME_DATA.appFriendDic.Clear();
+			epi.GAME_DATA.localUser = new epi.GameUser();
+		}
 	}
 
 	// Escape on the first screen asks whether to quit: no closes the question, yes quits.
