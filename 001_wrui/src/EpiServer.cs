@@ -79,7 +79,7 @@ public class EpiServer : MonoBehaviour
 
 	public void serverCheck()
 	{
-		State("check");
+		State();
 		StartCoroutine(Post(serverUrl + "check", "{\"cmd\":\"check\"}", "CHECK", delegate(string text, JsonData jd)
 		{
 			ToC_CHECK check = JsonMapper.ToObject<ToC_CHECK>(text);
@@ -100,7 +100,7 @@ public class EpiServer : MonoBehaviour
 
 	public void serverStart(string url)
 	{
-		State("start");
+		State();
 		ToS_START packet = new ToS_START();
 		packet.cmd = "start";
 		packet.clientVersion = _clientVer;
@@ -131,7 +131,7 @@ public class EpiServer : MonoBehaviour
 	/// </summary>
 	private void Login()
 	{
-		State("login");
+		State();
 		PandoraManager.instance.login(delegate(string userId, string token)
 		{
 			_userId = userId;
@@ -854,9 +854,12 @@ public class EpiServer : MonoBehaviour
 		if (onServerReqError != null) onServerReqError(callbackId, msg, errCode, 0);
 	}
 
-	private void State(string msg)
+	/// <summary>
+	/// Tells the title's loading label that a request is under way.
+	/// </summary>
+	private void State()
 	{
-		if (onServerState != null) onServerState(msg);
+		if (onServerState != null) onServerState(TextDatas.LOADING);
 	}
 
 	/// <summary>

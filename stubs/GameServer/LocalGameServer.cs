@@ -17,7 +17,7 @@ namespace GameServer
 	/// maps the code's fixed addresses to Port, and stops it at the end.
 	/// EpiServer's protocol: POST to any other path with the form field "data" holding a ToS_*
 	/// packet as JSON; the reply is the ToC_* packet as JSON, a ToC_ERROR (errAct: "1" refused,
-	/// "5" not signed in) or {"cmd":"restart"} when the session is unknown.
+	/// "2" client too old, "5" not signed in) or {"cmd":"restart"} when the session is unknown.
 	/// </summary>
 	public class LocalGameServer : IDisposable
 	{

@@ -69,6 +69,10 @@ namespace GameServer
 		public const int ExploreSeconds = 3600;
 		public const int HybridSeconds = 3600;
 		public const int SendLifeSeconds = 3600;
+		/// <summary>
+		/// Older clients are refused at sign-in with errAct "2" (update from the store).
+		/// </summary>
+		public const double MinClientVersion = 1.0;
 		public static readonly Dictionary<string, int> GoldProducts = new Dictionary<string, int>()
 		{
 			{ "wr_gold_1", 50 }, { "wr_gold_2", 120 }, { "wr_gold_3", 195 }, { "wr_gold_4", 280 }, { "wr_gold_5", 450 },
@@ -83,8 +87,8 @@ namespace GameServer
 		public string userId;
 		public string accessToken;
 		public bool agreed;
-		public int money = 5000;
-		public int gold = 30;
+		public int money;
+		public int gold;
 		public int life = LifeMax;
 		public DateTime lifeTime;
 		public int wrPoint;
@@ -127,8 +131,8 @@ namespace GameServer
 			userId = userId_p;
 			accessToken = null;
 			agreed = false;
-			money = 5000;
-			gold = 30;
+			money = 50000;
+			gold = 100;
 			life = LifeMax;
 			wrPoint = 0;
 			rewardBoxes = 0;
@@ -227,6 +231,11 @@ namespace GameServer
 			if (string.IsNullOrEmpty(packet.userId) || string.IsNullOrEmpty(packet.kakaoToken))
 			{
 				return Error("auth", "5", "sign in first");
+			}
+			double version;
+			if (!double.TryParse(packet.clientVersion, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out version) || version < MinClientVersion)
+			{
+				return Error("auth", "2", "update required");
 			}
 			if (packet.userId != userId)
 			{

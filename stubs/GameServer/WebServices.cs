@@ -147,7 +147,7 @@ namespace GameServer
 		/// </summary>
 		private List<string> Ranking()
 		{
-			return _firstPosts.OrderByDescending(duid => Number(records[duid]["score"])).ToList();
+			return _firstPosts.Where(records.ContainsKey).OrderByDescending(duid => Number(records[duid]["score"])).ToList();
 		}
 
 		private JsonData Row(string duid, int rank)
