@@ -1,0 +1,82 @@
+// Stands in for the phone's Android side of the game: receives what the code sends with
+// AndroidJavaObject.Call("sendToEclipse", msg) and answers every message on the next frame through
+// UnitySendMessage("AndroidManager", "FromAndroidMsg", reply), as the phone would. At start it says
+// who it is (whoareyou). Billing is never paid: only a test's own PayNext() pays the next request.
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Hosting;
+
+namespace UnityPlayer
+{
+	public sealed class AndroidSide
+	{
+		// The store channel and the operator the phone reports. "Local" is no channel the code
+		// switches on (exit asks to quit, no store ranking or ad); the operator allows the paid revives.
+		public const string Channel = "Local";
+		public const string Telecom = "Dianxin";
+
+		static readonly string[] Billing = { "buyruby", "buychar", "buyride", "charfulllevelup", "ridefulllevelup", "buyrivive", "jinhua", "buydalibao", "shouchonglibao" };
+
+		readonly Queue<string> replies = new Queue<string>();
+		readonly List<string> log = new List<string>();
+		bool payNext;
+
+		public AndroidSide()
+		{
+			replies.Enqueue("whoareyou:::" + Channel + ":::" + Telecom + ":::" + SystemInfo.deviceUniqueIdentifier);
+		}
+
+		// For tests only: the next billing request is answered paid ("9:::<request>").
+		public void PayNext() { payNext = true; }
+
+		internal void Call(string method, object[] args)
+		{
+			if (method != "sendToEclipse" || args.Length == 0) return;
+			string msg = args[0] as string ?? "";
+			log.Add("android got: " + msg);
+			replies.Enqueue(Answer(msg));
+		}
+
+		string Answer(string msg)
+		{
+			string kind = msg.Split(new[] { ":::" }, System.StringSplitOptions.None)[0];
+			if (kind == "login360") return "login360:::2";
+			if (kind == "friendlist") return "friendlist:::0:::{\"data\":{\"all\":[],\"self\":{\"rank\":0}}}";
+			if (System.Array.IndexOf(Billing, kind) >= 0)
+			{
+				bool paid = payNext;
+				payNext = false;
+				// AndroidManager grants goods only on "9"; any other answer just lets the next send go.
+				return (paid ? "9:::" : "0:::") + msg;
+			}
+			return msg;
+		}
+
+		// Delivers the answers queued so far (called before each frame).
+		internal void Deliver()
+		{
+			while (replies.Count > 0)
+			{
+				string reply = replies.Dequeue();
+				GameObject target = null;
+				foreach (GameObject root in Engine.Roots)
+					if (root.name == "AndroidManager" && root.activeInHierarchy) target = root;
+				if (target == null)
+				{
+					log.Add("android answer dropped (no AndroidManager): " + reply);
+					continue;
+				}
+				log.Add("android answered: " + reply);
+				target.SendMessage("FromAndroidMsg", reply);
+			}
+		}
+
+		// The exchanges since the last call.
+		internal List<string> TakeLog()
+		{
+			List<string> lines = new List<string>(log);
+			log.Clear();
+			return lines;
+		}
+	}
+}

@@ -1,0 +1,230 @@
+// Stands in for the Unity player on the phone: sets up the engine stand-in (scenes from SceneTable,
+// PlayerPrefs file, Resources folder, the game server stand-in on loopback and the host mapping of
+// the code's fixed addresses, the Android side), loads scene_loading and runs frames while it takes
+// typed commands: click/press/release <path>, type <path> <text>, key <KeyCode>, wait <seconds>,
+// show, quit. A path is object names from a root joined with '/', or a unique name.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using GameServer;
+using UnityEngine;
+using UnityEngine.Hosting;
+
+namespace UnityPlayer
+{
+	public static class Host
+	{
+		static LocalGameServer server;
+		static readonly StringBuilder output = new StringBuilder();
+
+		public static AndroidSide Android { get; private set; }
+		public static bool Finished { get; private set; }
+
+		// Starts the server stand-in and the game on scene_loading; returns what happened on the way.
+		public static string Start(string prefsPath)
+		{
+			server = new LocalGameServer(0);
+			server.Start();
+			EpiServer.serverUrl = server.Url;
+			foreach (string host in new[] { "203.0.113.10", "203.0.113.20", "patch.example" })
+				Engine.HostMap[host] = "127.0.0.1:" + server.Port;
+
+			Engine.PrefsPath = prefsPath;
+			string dir = Path.GetDirectoryName(typeof(Host).Assembly.Location);
+			Engine.ResourcesPath = Directory.Exists(Path.Combine(dir, "Resources")) ? Path.Combine(dir, "Resources") : Path.Combine(dir, "001_wrui", "Resources");
+			foreach (KeyValuePair<string, SceneTable.Scene> s in SceneTable.Scenes)
+			{
+				SceneTable.Scene scene = s.Value;
+				Engine.Scenes[s.Key] = () => SceneBuilder.Build(scene);
+				Engine.SceneOrder.Add(s.Key);
+			}
+			Android = new AndroidSide();
+			Engine.Android = Android.Call;
+
+			Engine.LoadScene("scene_loading");
+			Frames(1);
+			return Flush();
+		}
+
+		public static void Stop()
+		{
+			Finished = true;
+			if (server != null) server.Stop();
+			server = null;
+			PlayerPrefs.Save();
+		}
+
+		// Runs one typed command; returns what it printed.
+		public static string Run(string line)
+		{
+			line = line.Trim();
+			int sp = line.IndexOf(' ');
+			string verb = sp < 0 ? line : line.Substring(0, sp);
+			string rest = sp < 0 ? "" : line.Substring(sp + 1).Trim();
+			if (Finished && verb != "") return "the game has ended\n";
+			switch (verb)
+			{
+				case "":
+					break;
+				case "click":
+				case "press":
+				case "release":
+				{
+					GameObject go = Find(rest);
+					if (go == null) break;
+					bool taken = verb == "click" ? UICamera.Click(go) : UICamera.Press(go, verb == "press");
+					if (!taken) Print("not clickable: " + rest);
+					Frames(1);
+					break;
+				}
+				case "type":
+				{
+					int p = rest.IndexOf(' ');
+					GameObject go = Find(p < 0 ? rest : rest.Substring(0, p));
+					if (go == null) break;
+					UIInput input = go.GetComponent<UIInput>();
+					if (input == null || !go.activeInHierarchy) Print("no active input: " + rest);
+					else input.text = p < 0 ? "" : rest.Substring(p + 1);
+					Frames(1);
+					break;
+				}
+				case "key":
+				{
+					KeyCode key;
+					if (!Enum.TryParse(rest, true, out key)) { Print("unknown key: " + rest); break; }
+					Engine.PressKey(key);
+					Frames(1);
+					break;
+				}
+				case "wait":
+				{
+					float seconds;
+					if (!float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds) || seconds < 0f) { Print("wait needs seconds"); break; }
+					Frames(Math.Max(1, (int)Math.Ceiling(seconds / Engine.FrameStep - 1e-4)));
+					break;
+				}
+				case "show":
+					Show();
+					break;
+				case "quit":
+					Stop();
+					Print("bye");
+					break;
+				default:
+					Print("commands: click|press|release <path>, type <path> <text>, key <KeyCode>, wait <seconds>, show, quit");
+					break;
+			}
+			return Flush();
+		}
+
+		// A scene loaded at the end of the last frame shows after its first frame (its Starts), as in Unity.
+		static void Frames(int n)
+		{
+			for (int i = 0; i < n && !Finished; i++)
+			{
+				string scene = Engine.LoadedScene;
+				Android.Deliver();
+				Engine.Frame();
+				if (i == n - 1 && Engine.LoadedScene != scene) n++;
+				if (Engine.QuitRequested)
+				{
+					Print("the application quit");
+					Stop();
+				}
+			}
+		}
+
+		static void Print(string line) { output.Append(line).Append('\n'); }
+
+		static string Flush()
+		{
+			List<string> android = Android.TakeLog();
+			string printed = output.ToString();
+			output.Clear();
+			return (android.Count > 0 ? string.Join("\n", android) + "\n" : "") + printed;
+		}
+
+		// ------------------------------------------------------------------ paths
+
+		static IEnumerable<KeyValuePair<string, GameObject>> Walk(bool activeOnly)
+		{
+			Stack<KeyValuePair<string, GameObject>> todo = new Stack<KeyValuePair<string, GameObject>>();
+			List<GameObject> roots = new List<GameObject>(Engine.Roots);
+			for (int i = roots.Count - 1; i >= 0; i--) todo.Push(new KeyValuePair<string, GameObject>(roots[i].name, roots[i]));
+			while (todo.Count > 0)
+			{
+				KeyValuePair<string, GameObject> n = todo.Pop();
+				if (activeOnly && !n.Value.activeSelf) continue;
+				yield return n;
+				Transform t = n.Value.transform;
+				for (int i = t.childCount - 1; i >= 0; i--)
+				{
+					GameObject c = t.GetChild(i).gameObject;
+					todo.Push(new KeyValuePair<string, GameObject>(n.Key + "/" + c.name, c));
+				}
+			}
+		}
+
+		// By full path, else by a unique name (an active object wins over inactive ones).
+		static GameObject Find(string path)
+		{
+			List<KeyValuePair<string, GameObject>> hits = new List<KeyValuePair<string, GameObject>>();
+			foreach (KeyValuePair<string, GameObject> n in Walk(false))
+				if (n.Key == path || (path.IndexOf('/') < 0 && n.Value.name == path)) hits.Add(n);
+			if (hits.Count > 1)
+			{
+				List<KeyValuePair<string, GameObject>> active = hits.FindAll(n => n.Value.activeInHierarchy);
+				if (active.Count > 0) hits = active;
+			}
+			if (hits.Count == 1) return hits[0].Value;
+			if (hits.Count == 0) Print("no object: " + path);
+			else Print("several objects: " + string.Join(", ", hits.ConvertAll(n => n.Key)));
+			return null;
+		}
+
+		// ------------------------------------------------------------------ show
+
+		// The active screen: scene and screen state, open popups, labels with text, checkboxes,
+		// sliders and the objects that take clicks.
+		static void Show()
+		{
+			StringBuilder head = new StringBuilder("scene: " + Engine.LoadedScene);
+			if (SceneManager.GetInstance() != null) head.Append("  screen: " + SceneManager.GetInstance().status);
+			if (UIManager.GetInstance() != null && SceneManager.GetInstance() != null && SceneManager.GetInstance().status == SceneManager.STATUS_MENU)
+				head.Append("  page: " + UIManager.GetInstance().nowPageName);
+			Print(head.ToString());
+
+			List<string> popups = new List<string>(), lines = new List<string>(), buttons = new List<string>();
+			Dictionary<string, int> names = new Dictionary<string, int>();
+			foreach (KeyValuePair<string, GameObject> n in Walk(false))
+			{
+				int count;
+				names.TryGetValue(n.Value.name, out count);
+				names[n.Value.name] = count + 1;
+			}
+			foreach (KeyValuePair<string, GameObject> n in Walk(true))
+			{
+				GameObject go = n.Value;
+				foreach (MonoBehaviour b in go.GetComponents<MonoBehaviour>())
+				{
+					string cls = b.GetType().Name;
+					if ((cls.StartsWith("UIPopup") || cls == "UISystemPopup") && !SceneTable.NotPopups.Contains(b.GetType())) popups.Add(n.Key);
+				}
+				UILabel label = go.GetComponent<UILabel>();
+				if (label != null && label.text.Length > 0) lines.Add("label " + n.Key + ": " + label.text.Replace("\r", "").Replace("\n", " | "));
+				UICheckbox box = go.GetComponent<UICheckbox>();
+				if (box != null) lines.Add("checkbox " + n.Key + ": " + (box.isChecked ? "[x]" : "[ ]"));
+				UISlider slider = go.GetComponent<UISlider>();
+				if (slider != null) lines.Add("slider " + n.Key + ": " + slider.sliderValue.ToString("0.00", CultureInfo.InvariantCulture));
+				UIEventListener listener = go.GetComponent<UIEventListener>();
+				bool clicks = box != null || listener != null && (listener.onClick != null || listener.onPress != null);
+				if (clicks && UICamera.IsClickable(go)) buttons.Add(names[go.name] == 1 ? go.name : n.Key);
+			}
+			Print("popups: " + (popups.Count > 0 ? string.Join(", ", popups) : "none"));
+			foreach (string l in lines) Print(l);
+			Print("buttons: " + string.Join(" ", buttons));
+		}
+	}
+}

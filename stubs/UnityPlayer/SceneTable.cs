@@ -1,0 +1,198 @@
+// Stands in for the game's two scene files (scene_loading, scene_play): for each scene, the objects it
+// holds at load, in the order they start, and the few facts of the scene the code relies on that the
+// fill rules of SceneBuilder cannot know (array lengths, shared objects, components the code reads
+// through GetComponent or .animation, where a screen's widgets sit, templates the code clones).
+// Keys are "Class.field" (the field's owner) or "Class" (every object of that class).
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace UnityPlayer
+{
+	static class SceneTable
+	{
+		public sealed class Obj
+		{
+			public string Path;
+			public Type[] Types;
+			public bool Active = true;
+		}
+
+		public sealed class Scene
+		{
+			public Obj[] Objects;
+			// Links the scene sets that are not fields of a class (e.g. checkbox receivers).
+			public Action<Func<string, GameObject>> Wire;
+		}
+
+		static Obj O(string path, params Type[] types) { return new Obj { Path = path, Types = types }; }
+		static Obj O(Type type) { return new Obj { Path = type.Name, Types = new[] { type } }; }
+		static Obj Off(string path, params Type[] types) { return new Obj { Path = path, Types = types, Active = false }; }
+
+		public static readonly Dictionary<string, Scene> Scenes = new Dictionary<string, Scene>
+		{
+			{
+				"scene_loading", new Scene
+				{
+					Objects = new[]
+					{
+						O(typeof(LoadScene)), O(typeof(wrui.UIConnector)), O(typeof(NetworkManager)), O(typeof(AndroidManager)),
+					},
+				}
+			},
+			{
+				// Screens are switched by SceneManager.title/menu/gameplay/gameui; the lobby's parts sit
+				// under menu, Main is the gameplay object. Starts run in this order: the ones UIManager
+				// and the first GoMenu read come before SceneManager, which switches menu off.
+				"scene_play", new Scene
+				{
+					Objects = new[]
+					{
+						O("title"), O("menu"), O("gameui"), O("netLoadingPanel"),
+						O("menu/mainPanel", typeof(Animation)), O("menu/shopPanel", typeof(Animation)),
+						O("menu/mainPanel/rankPageObject_weekely"), O("menu/mainPanel/rankPageObject_wr"),
+						O("menu/mainPanel/UIMapManager", typeof(UIMapManager)),
+						// The quick shop (the second tab of the main page) starts hidden; its Start reads the
+						// shop data GoMenu loads.
+						Off("menu/mainPanel/mainPanelShop", typeof(UIMainShopManager)),
+						O("menu/mainPanel/UINewShopItemSlot", typeof(UINewShopItemSlot)),
+						O("menu/shopPanel/UIShopPanel", typeof(UIShopPanel)),
+						O(typeof(Options)), O(typeof(NetWorkADManager)), O(typeof(UIPopupNewbieGuide)),
+						O(typeof(PlayerInfo)), O(typeof(ShopDatas)), O(typeof(SoundManager)),
+						O("UISystemPopup", typeof(UISystemPopup), typeof(Camera)),
+						O(typeof(LoadingCameraManager)), O(typeof(CameraManager)), O(typeof(PlayUIPositionManager)),
+						O(typeof(ResourceManager)), O("menu/TryOut", typeof(TryOut)), O(typeof(AdvancedMissionManager)),
+						O(typeof(EffectManager)), O(typeof(MainUIEffectManager)), O(typeof(PrefabManager)),
+						O(typeof(MapDataStrChamp)), O("menu/PrivilegeGiftManager", typeof(PrivilegeGiftManager)), O(typeof(AndroidManager)),
+						O("gameui/UICharAbilityDisplayer", typeof(UICharAbilityDisplayer)),
+						O("gameplay", typeof(Main)),
+						O(typeof(UIManager)), O(typeof(SceneManager)),
+					},
+					Wire = find =>
+					{
+						// The scene sends each boost checkbox's change to UINewShopItemSlot.OnActivate1..8.
+						UINewShopItemSlot slot = find("UINewShopItemSlot").GetComponent<UINewShopItemSlot>();
+						for (int i = 0; i < slot.checkBox.Count; i++)
+						{
+							slot.checkBox[i].eventReceiver = slot.gameObject;
+							slot.checkBox[i].functionName = "OnActivate" + (i + 1);
+						}
+					},
+				}
+			},
+		};
+
+		// Where blank children of a class (or of one field) go, by the name of a table object.
+		public static readonly Dictionary<string, string> Places = new Dictionary<string, string>();
+
+		static readonly string[] TitleFields = { "btnLogin", "btnGuest", "pnlAgreement", "cbxAgreement0", "cbxAgreement1", "btnSkipPreDownload", "loadingGuidMessageLabel", "lblVersion", "lblPolicy1", "lblPolicy2" };
+
+		static readonly string[] HudFields =
+		{
+			"distanceLabel", "scoreLabel", "speedGauge", "feverGauge", "bonus", "pnlBigStarEvent", "lblBigStarEvent", "speedup",
+			"feverNumberLabel", "lblBonus", "lblBonusMultiple", "pauseBtn", "noticeRolling", "usingItems", "usingItems_back",
+			"usingItemsSprite", "usingSkills", "usingSkills_back", "sldSkills", "sldUseItemAbillity", "btnUseItemAbillity",
+			"pnlUseItemAbillity_gauge", "pnlUseItemAbillity_back", "pnlUseItemAbillity", "pnlMissionInfo", "lblMissionTitle",
+			"lblMissionTitle_sub", "lblMissionTitle2", "missionInfoPanel", "missionPanelBack", "missionCharName",
+			"missionCharName_sub", "playingRuneStone", "effFeverTime", "effFeverTime_super", "effFeverTime_magic", "effRudolphReady", "lblFps",
+		};
+
+		// Fields that name one object of the scene under another name: both take the object named here.
+		public static readonly Dictionary<string, string> Aliases = new Dictionary<string, string>
+		{
+			{ "SceneManager.MenuPop_vehicle", "Pop_vehicle" }, { "UIPopupResult.Pop_vehicle", "Pop_vehicle" },
+			{ "UIManager.panel", "mapListPanel" }, { "UIMapManager.panel", "mapListPanel" },
+		};
+
+		// Lengths of arrays and lists the code indexes with fixed numbers.
+		public static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
+		{
+			{ "SceneManager.MenuPop_vehicle", 4 }, { "UIManager.Pop_vehicle", 4 }, { "UIPopupResult.Pop_vehicle", 4 },
+			{ "UIManager.usingItems", 5 }, { "UIManager.usingItems_back", 5 }, { "UIManager.usingItemsSprite", 4 },
+			{ "UIManager.usingSkills", 3 }, { "UIManager.usingSkills_back", 3 }, { "UIManager.sldSkills", 3 },
+			{ "UIMapManager.maps", 5 }, { "UIMapManager.new_map_tips", 5 },
+			{ "UINewShopItemSlot.checkBox", 8 }, { "UINewShopItemSlot.background", 8 }, { "UINewShopItemSlot.lblItemNum", 8 },
+			{ "UIShopPanel.itemSlots", 7 }, { "UIShopPanel.itemSlots_premium", 9 }, { "UIShopPanel.pnlCategories", 3 },
+			{ "UIMainShopManager.itemSlots", 7 },
+			{ "UIPopupNewbieGuide.TriggerEventBtn", 2 }, { "UIPopupNewbieGuide.TriggerEventView", 13 },
+			{ "UIPopupNewbieGuide.PetBtn", 2 }, { "UIPopupNewbieGuide.PetView", 2 },
+			{ "UIPopupDailyReward.day", 7 }, { "UIPopupDailyReward.daySign", 7 },
+			{ "UIPopupResult.missionSlots", 3 }, { "UIPopupMission.missionSlots", 3 },
+			{ "Vehicle.decos", 3 }, { "Devil.talks", 10 },
+		};
+
+		// Fields the code clones with Instantiate: kept under the inactive "Prefabs" holder.
+		public static readonly HashSet<string> Templates = new HashSet<string>
+		{
+			"Main.player_src", "Main.vehicle_src", "Main.itemStatusManager_ori", "Main.advPanels",
+			"FieldObjectManager.targetObject", "FieldLabelManager.targetLabel", "PrefabManager.flyCoin",
+			"UIPopupChangePet.slotPrefab", "UIPopupAchievement.miss_Slot",
+		};
+
+		// Components the scene gives objects besides the field's own class.
+		public static readonly Dictionary<string, Type[]> Extras = new Dictionary<string, Type[]>
+		{
+			{ "UIManager.pnlMissionInfo", new[] { typeof(Animation) } }, { "UIManager.usingItems", new[] { typeof(Animation) } },
+			{ "UIManager.bonus", new[] { typeof(Animation) } }, { "UIManager.speedup", new[] { typeof(Animation) } },
+			{ "UISystemPopup.defaultPanel", new[] { typeof(Animation) } },
+			{ "UIPopupResult", new[] { typeof(Animation) } }, { "UIPopupResult.resultTipAni", new[] { typeof(Animation) } },
+			{ "UIPopupResult.wrPnl", new[] { typeof(wrPanelConnectManager) } },
+			{ "UIPopupCredit.totAnim", new[] { typeof(Animation) } }, { "UIPopupDrawLottery.AllCard", new[] { typeof(Animation) } },
+			{ "UIPopupDrawLottery.objCard", new[] { typeof(Animation) } }, { "AchievementReward.pnlResult", new[] { typeof(Animation) } },
+			{ "UISystemPopupReward.pnlResult", new[] { typeof(Animation) } }, { "PetSlot.pnlBody", new[] { typeof(Animation) } },
+			{ "Main.petSky", new[] { typeof(Animation) } }, { "CharacterPerview.displayPetSky", new[] { typeof(Animation) } },
+			{ "Options.sound1", new[] { typeof(AudioSource) } }, { "Options.sound2", new[] { typeof(AudioSource) } },
+			{ "Options.sound3", new[] { typeof(AudioSource) } }, { "Options.sound4", new[] { typeof(AudioSource) } },
+			{ "UIPopupLevelup", new[] { typeof(AudioSource) } }, { "UIPopup_unlock_next", new[] { typeof(AudioSource) } },
+			{ "UISystemPopupReward", new[] { typeof(AudioSource) } },
+			{ "UINewShopItemSlot.itemDragPanelContents", new[] { typeof(BoxCollider) } },
+			// The first screen's terms box: a checkbox sprite on the button that LoadScene toggles.
+			{ "LoadScene.btnCheckBox", new[] { typeof(UICheckbox) } },
+		};
+
+		// Fields whose object the scene keeps hidden until the code shows it.
+		public static readonly HashSet<string> InactiveAtLoad = new HashSet<string>
+		{
+			"SceneManager.popupKillMonsterTip", "UIManager.popupCover", "TryOut.popup_get_cv",
+			"PrivilegeGiftManager.PopupPrivilegeGiftInput", "PrivilegeGiftManager.PopupPrivilegeGift",
+			"UIPopupNewbieGuide.RootTriggerventView", "UIPopupNewbieGuide.DialogueView", "UIPopupNewbieGuide.PlayGameDialogueView",
+			"UIPopupNewbieGuide.TriggerEventView", "UIPopupNewbieGuide.PetView", "UIPopupNewbieGuide.Tirggerbtn1_Arrow",
+		};
+
+		// Classes named UIPopup* that are always-on controllers, not windows.
+		public static readonly HashSet<Type> NotPopups = new HashSet<Type> { typeof(UIPopupNewbieGuide) };
+
+		// Popups whose Awake runs at load (they hide themselves, or set their static in Start).
+		public static readonly HashSet<Type> AwakeAtLoad = new HashSet<Type>
+		{
+			typeof(UIPopupNewbieGuide), typeof(UIPopupRivie), typeof(UIPopup_IAPconfirm), typeof(UIPopup_EventPanel),
+		};
+
+		// Plug-in components whose fields the scene sets too.
+		public static readonly HashSet<Type> FilledPluginTypes = new HashSet<Type> { typeof(UIDraggablePanel) };
+
+		static SceneTable()
+		{
+			Places["UIManager"] = "menu";
+			foreach (string f in HudFields) Places["UIManager." + f] = "gameui";
+			foreach (string f in TitleFields) Places["SceneManager." + f] = "title";
+			Places["SceneManager.popupKillMonsterTip"] = "menu";
+			// ".field": inside the panel the owner's field names.
+			Places["SceneManager.btnPopupKillMonsterTipClose"] = ".popupKillMonsterTip";
+			Places["SceneManager.popupKillMonsterTipLabel"] = ".popupKillMonsterTip";
+			Places["TryOut.btn_close"] = ".popup_get_cv";
+			Places["UIMapManager.maps"] = ".listGrid";
+			Places["UIMapManager.new_map_tips"] = ".listGrid";
+			foreach (string f in new[] { "inputPrivilegeGift", "btnOK_inputPanel", "btnClose_inputPanel" })
+				Places["PrivilegeGiftManager." + f] = ".PopupPrivilegeGiftInput";
+			foreach (string f in new[] { "btnOK_giftPanel", "pg_gold", "pg_money", "pg_item1", "pg_item2", "pg_item3", "pg_item4" })
+				Places["PrivilegeGiftManager." + f] = ".PopupPrivilegeGift";
+			Places["UIPopupNewbieGuide.TriggerEventDialogueBtn"] = ".DialogueView";
+			Places["UIPopupNewbieGuide.lbl_Meun_duihua"] = ".DialogueView";
+			Places["UIPopupNewbieGuide.PlayGameTriggerEventDialogueBtn"] = ".PlayGameDialogueView";
+			Places["UIPopupNewbieGuide.lbl_Play_duihua"] = ".PlayGameDialogueView";
+			foreach (string f in new[] { "TriggerEventBtn", "TriggerEventView", "PetBtn", "PetView", "Tirggerbtn1_Arrow" })
+				Places["UIPopupNewbieGuide." + f] = ".RootTriggerventView";
+		}
+	}
+}
