@@ -118,13 +118,14 @@ namespace UnityPlayer
 			{ "UIPopupNewbieGuide.PetBtn", 2 }, { "UIPopupNewbieGuide.PetView", 2 },
 			{ "UIPopupDailyReward.day", 7 }, { "UIPopupDailyReward.daySign", 7 },
 			{ "UIPopupResult.missionSlots", 3 }, { "UIPopupMission.missionSlots", 3 },
-			{ "Vehicle.decos", 3 }, { "Devil.talks", 10 },
+			{ "Vehicle.decos", 3 }, { "Devil.talks", 10 }, { "EffectManager.snowMats", 5 }, { "MainUIEffectManager.snowMats", 5 },
 		};
 
-		// Fields the code clones with Instantiate: kept under the inactive "Prefabs" holder.
+		// Fields the code clones with Instantiate: kept under the inactive "Prefabs" holder. (Main's
+		// player_src and vehicle_src are scene objects: the clones copy their bodies, set up in Awake.)
 		public static readonly HashSet<string> Templates = new HashSet<string>
 		{
-			"Main.player_src", "Main.vehicle_src", "Main.itemStatusManager_ori", "Main.advPanels",
+			"Main.itemStatusManager_ori", "Main.advPanels",
 			"FieldObjectManager.targetObject", "FieldLabelManager.targetLabel", "PrefabManager.flyCoin",
 			"UIPopupChangePet.slotPrefab", "UIPopupAchievement.miss_Slot",
 		};
