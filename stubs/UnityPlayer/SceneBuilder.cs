@@ -35,10 +35,10 @@ namespace UnityPlayer
 			SceneBuilder b = new SceneBuilder(scene);
 			foreach (SceneTable.Obj o in scene.Objects) b.Make(o);
 			foreach (Component c in b.tableComponents) b.Fill(c, new List<Component>());
-			if (scene.Wire != null) scene.Wire(b.Find);
+			if (scene.Wire != null) scene.Wire(t => b.shared[t]);
 		}
 
-		// The object of that name the table made (or a named/aliased object made while filling).
+		// The object of that name the table made (or a popup or aliased object made while filling).
 		GameObject Find(string name)
 		{
 			GameObject go;

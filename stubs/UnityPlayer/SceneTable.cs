@@ -21,8 +21,9 @@ namespace UnityPlayer
 		public sealed class Scene
 		{
 			public Obj[] Objects;
-			// Links the scene sets that are not fields of a class (e.g. checkbox receivers).
-			public Action<Func<string, GameObject>> Wire;
+			// Links the scene sets that are not fields of a class (checkbox receivers), given the
+			// scene's object of a table or popup class.
+			public Action<Func<Type, Component>> Wire;
 		}
 
 		static Obj O(string path, params Type[] types) { return new Obj { Path = path, Types = types }; }
@@ -68,15 +69,21 @@ namespace UnityPlayer
 						O("gameplay", typeof(Main)),
 						O(typeof(UIManager)), O(typeof(SceneManager)),
 					},
-					Wire = find =>
+					Wire = get =>
 					{
-						// The scene sends each boost checkbox's change to UINewShopItemSlot.OnActivate1..8.
-						UINewShopItemSlot slot = find("UINewShopItemSlot").GetComponent<UINewShopItemSlot>();
+						// Each boost checkbox reports to UINewShopItemSlot.OnActivate1..8, the result and
+						// ranking tabs to their popup's OnActivate.
+						UINewShopItemSlot slot = (UINewShopItemSlot)get(typeof(UINewShopItemSlot));
 						for (int i = 0; i < slot.checkBox.Count; i++)
 						{
 							slot.checkBox[i].eventReceiver = slot.gameObject;
 							slot.checkBox[i].functionName = "OnActivate" + (i + 1);
 						}
+						UIPopupResult result = (UIPopupResult)get(typeof(UIPopupResult));
+						foreach (UICheckbox tab in new[] { result.cb_wr, result.cb_mission, result.cb_fr, result.cb_Event })
+							tab.eventReceiver = result.gameObject;
+						UIPopupWorldRank_360 rank = (UIPopupWorldRank_360)get(typeof(UIPopupWorldRank_360));
+						rank.cb_wr.eventReceiver = rank.cb_fr.eventReceiver = rank.gameObject;
 					},
 				}
 			},
