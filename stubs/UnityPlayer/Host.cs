@@ -33,7 +33,7 @@ namespace UnityPlayer
 
 			Engine.PrefsPath = prefsPath;
 			string dir = Path.GetDirectoryName(typeof(Host).Assembly.Location);
-			Engine.ResourcesPath = Directory.Exists(Path.Combine(dir, "Resources")) ? Path.Combine(dir, "Resources") : Path.Combine(dir, "001_wrui", "Resources");
+			Engine.ResourcesPath = Path.Combine(dir, "Resources");
 			foreach (KeyValuePair<string, SceneTable.Scene> s in SceneTable.Scenes)
 			{
 				SceneTable.Scene scene = s.Value;

@@ -15,7 +15,7 @@ sealed class HostRun : AssemblyLoadContext, IDisposable
 
 	public HostRun(string prefsPath) : base(true)
 	{
-		dir = HostDirectory();
+		dir = AppContext.BaseDirectory;
 		host = LoadFromAssemblyPath(Path.Combine(dir, "UnityPlayer.dll")).GetType("UnityPlayer.Host", true);
 		StartOutput = (string)Call("Start", prefsPath);
 	}
@@ -37,18 +37,5 @@ sealed class HostRun : AssemblyLoadContext, IDisposable
 	{
 		string path = Path.Combine(dir, name.Name + ".dll");
 		return File.Exists(path) ? LoadFromAssemblyPath(path) : null;
-	}
-
-	// Beside the tests when the test project references the host, else the host's own build output.
-	static string HostDirectory()
-	{
-		string here = AppContext.BaseDirectory;
-		if (File.Exists(Path.Combine(here, "UnityPlayer.dll"))) return here;
-		DirectoryInfo d = new DirectoryInfo(here);
-		string config = d.Parent.Name, framework = d.Name;
-		while (d != null && !File.Exists(Path.Combine(d.FullName, "Game.csproj"))) d = d.Parent;
-		string built = Path.Combine(d.FullName, "stubs", "UnityPlayer", "bin", config, framework);
-		if (!File.Exists(Path.Combine(built, "UnityPlayer.dll"))) throw new FileNotFoundException("build stubs/UnityPlayer first", built);
-		return built;
 	}
 }
