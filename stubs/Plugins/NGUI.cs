@@ -120,13 +120,21 @@ public class UICheckbox : MonoBehaviour
 {
 	public UISprite checkSprite;
 	public bool startsChecked = true;
+	// Checkboxes under one root with the same root form a radio group: checking one unchecks the
+	// others, and a checked one is not unchecked (unless optionCanBeNone).
+	public Transform radioButtonRoot;
+	public bool optionCanBeNone;
 	public GameObject eventReceiver;
 	public string functionName = "OnActivate";
 
 	bool mChecked = true;
 	bool mStarted;
 
-	public bool isChecked { get { return mChecked; } set { Set(value); } }
+	public bool isChecked
+	{
+		get { return mChecked; }
+		set { if (radioButtonRoot == null || value || optionCanBeNone || !mStarted) Set(value); }
+	}
 
 	void Awake()
 	{
@@ -157,6 +165,9 @@ public class UICheckbox : MonoBehaviour
 			return;
 		}
 		if (mChecked == state) return;
+		if (radioButtonRoot != null && state)
+			foreach (UICheckbox cb in radioButtonRoot.GetComponentsInChildren<UICheckbox>(true))
+				if (cb != this && cb.radioButtonRoot == radioButtonRoot) cb.Set(false);
 		mChecked = state;
 		if (checkSprite != null) checkSprite.alpha = state ? 1f : 0f;
 		if (eventReceiver != null && !string.IsNullOrEmpty(functionName))

@@ -125,9 +125,18 @@ namespace UnityEngine
 	}
 
 	// Play keeps the clip and isPlaying for the clip's length (or until Stop); any clip name works.
+	// With playAutomatically the default clip plays each time the object is activated.
 	public class Animation : Behaviour
 	{
 		public AnimationClip clip;
+		public bool playAutomatically = true;
+		bool m_Active;
+
+		internal void Activate(bool active)
+		{
+			if (active && !m_Active && playAutomatically) Play();
+			m_Active = active;
+		}
 		readonly Dictionary<string, AnimationClip> m_Clips = new Dictionary<string, AnimationClip>();
 		AnimationClip m_Playing;
 		float m_StartTime;

@@ -68,6 +68,9 @@ namespace UnityPlayer
 						O("gameui/UICharAbilityDisplayer", typeof(UICharAbilityDisplayer)),
 						O("gameplay", typeof(Main)),
 						O(typeof(UIManager)), O(typeof(SceneManager)),
+						// The help window: PlayerInfo's version window (shown once after an update); closing
+						// it shows the new-feature notice (its version_newfeature).
+						Off("popupHelp", typeof(UIPopupHelp)),
 					},
 					Wire = get =>
 					{
@@ -84,10 +87,45 @@ namespace UnityPlayer
 							tab.eventReceiver = result.gameObject;
 						UIPopupWorldRank_360 rank = (UIPopupWorldRank_360)get(typeof(UIPopupWorldRank_360));
 						rank.cb_wr.eventReceiver = rank.cb_fr.eventReceiver = rank.gameObject;
+						// The ranking tabs are one radio group, the world tab first; the six rows of each
+						// world ranking list are myWRPanel1..6 (its player buttons are found by that name).
+						rank.cb_wr.radioButtonRoot = rank.cb_fr.radioButtonRoot = rank.transform;
+						rank.cb_fr.isChecked = false;
+						WorldRankingRows(rank.wrpcm.wrPnl);
+						WorldRankingRows(result.wrPnl.GetComponent<wrPanelConnectManager>().wrPnl);
+						// The settings' two categories are one radio group, options first; the credits roll
+						// (its length is not known: 15 s) plays whenever the credits open.
+						UIPopupEtc etc = (UIPopupEtc)get(typeof(UIPopupEtc));
+						etc.cbxCateOptions.radioButtonRoot = etc.cbxCateRecords.radioButtonRoot = etc.transform;
+						etc.cbxCateRecords.isChecked = false;
+						etc.popupCredit.totAnim.animation.clip = new AnimationClip { name = "credit", length = 15f };
+						// The newbie guide's button of step n (TriggerEventBtn[n-1]) sits in the view that step
+						// shows; the first two (stage 1) start hidden. Each pet button sits in its pet view.
+						UIPopupNewbieGuide guide = (UIPopupNewbieGuide)get(typeof(UIPopupNewbieGuide));
+						for (int i = 0; i < guide.TriggerEventBtn.Length; i++)
+							guide.TriggerEventBtn[i].transform.parent = guide.TriggerEventView[Math.Max(0, i - 1)].transform;
+						guide.TriggerEventBtn[0].gameObject.SetActive(false);
+						guide.TriggerEventBtn[1].gameObject.SetActive(false);
+						for (int i = 0; i < guide.PetBtn.Length; i++)
+							guide.PetBtn[i].transform.parent = guide.PetView[i].transform;
 					},
 				}
 			},
 		};
+
+		static void WorldRankingRows(WorldRankingPanel p)
+		{
+			for (int i = 0; i < 6; i++)
+			{
+				Transform row = new GameObject("myWRPanel" + (i + 1)).transform;
+				row.parent = p.transform;
+				p.bgPlayer[i].transform.parent = p.lblPlayerName[i].transform.parent = p.lblPlayerScore[i].transform.parent = row;
+				p.btnChangeNick[i].transform.parent = row;
+				(i < 3 ? p.lblRank123[i].transform : p.lblRank456[i - 3].transform).parent = row;
+				p.btnPlayer[i].transform.parent = p.bgPlayer[i].transform;
+				p.btnSprite[i].transform.parent = p.btnPlayer[i].transform;
+			}
+		}
 
 		// Where blank children of a class (or of one field) go, by the name of a table object.
 		public static readonly Dictionary<string, string> Places = new Dictionary<string, string>();
@@ -109,6 +147,7 @@ namespace UnityPlayer
 		{
 			{ "SceneManager.MenuPop_vehicle", "Pop_vehicle" }, { "UIPopupResult.Pop_vehicle", "Pop_vehicle" },
 			{ "UIManager.panel", "mapListPanel" }, { "UIMapManager.panel", "mapListPanel" },
+			{ "PlayerInfo.version_window", "popupHelp" }, { "UIPopupHelp.version_newfeature", "popupnewfeature" },
 		};
 
 		// Lengths of arrays and lists the code indexes with fixed numbers.
@@ -121,10 +160,13 @@ namespace UnityPlayer
 			{ "UINewShopItemSlot.checkBox", 8 }, { "UINewShopItemSlot.background", 8 }, { "UINewShopItemSlot.lblItemNum", 8 },
 			{ "UIShopPanel.itemSlots", 7 }, { "UIShopPanel.itemSlots_premium", 9 }, { "UIShopPanel.pnlCategories", 3 },
 			{ "UIMainShopManager.itemSlots", 7 },
-			{ "UIPopupNewbieGuide.TriggerEventBtn", 2 }, { "UIPopupNewbieGuide.TriggerEventView", 13 },
+			{ "UIPopupNewbieGuide.TriggerEventBtn", 14 }, { "UIPopupNewbieGuide.TriggerEventView", 13 },
 			{ "UIPopupNewbieGuide.PetBtn", 2 }, { "UIPopupNewbieGuide.PetView", 2 },
 			{ "UIPopupDailyReward.day", 7 }, { "UIPopupDailyReward.daySign", 7 },
 			{ "UIPopupResult.missionSlots", 3 }, { "UIPopupMission.missionSlots", 3 },
+			{ "WorldRankingPanel.lblRank123", 3 }, { "WorldRankingPanel.lblRank456", 3 }, { "WorldRankingPanel.lblPlayerName", 6 },
+			{ "WorldRankingPanel.lblPlayerScore", 6 }, { "WorldRankingPanel.btnPlayer", 6 }, { "WorldRankingPanel.btnChangeNick", 6 },
+			{ "WorldRankingPanel.btnSprite", 6 }, { "WorldRankingPanel.bgPlayer", 6 },
 			{ "Vehicle.decos", 3 }, { "Devil.talks", 10 }, { "EffectManager.snowMats", 5 }, { "MainUIEffectManager.snowMats", 5 },
 		};
 
@@ -165,6 +207,13 @@ namespace UnityPlayer
 			"PrivilegeGiftManager.PopupPrivilegeGiftInput", "PrivilegeGiftManager.PopupPrivilegeGift",
 			"UIPopupNewbieGuide.RootTriggerventView", "UIPopupNewbieGuide.DialogueView", "UIPopupNewbieGuide.PlayGameDialogueView",
 			"UIPopupNewbieGuide.TriggerEventView", "UIPopupNewbieGuide.PetView", "UIPopupNewbieGuide.Tirggerbtn1_Arrow",
+			"WorldRankingPanel.inputNick", "WorldRankingPanel.wrPreviewPanel",
+		};
+
+		// The first row of a list grid (its template for more rows), by the grid's field.
+		public static readonly Dictionary<string, Type> Rows = new Dictionary<string, Type>
+		{
+			{ "UIPopupWorldRank_360.myListGrid", typeof(MyFriendRankPanel) }, { "UIPopupResult.myListGrid", typeof(MyFriendRankPanel) },
 		};
 
 		// Classes named UIPopup* that are always-on controllers, not windows.
@@ -201,6 +250,20 @@ namespace UnityPlayer
 			Places["UIPopupNewbieGuide.lbl_Play_duihua"] = ".PlayGameDialogueView";
 			foreach (string f in new[] { "TriggerEventBtn", "TriggerEventView", "PetBtn", "PetView", "Tirggerbtn1_Arrow" })
 				Places["UIPopupNewbieGuide." + f] = ".RootTriggerventView";
+			// The ranking panels: the world list inside wrPanel, the 360 friends' login and list panels
+			// inside the friends' tab.
+			Places["wrPanelConnectManager.wrPnl"] = ".wrPanel";
+			Places["wrPanelConnectManager.errText"] = ".connectErr";
+			foreach (string owner in new[] { "UIPopupWorldRank_360.", "UIPopupResult." })
+			{
+				Places[owner + "connect360Pnl"] = Places[owner + "frListPnl"] = ".frPnl";
+				Places[owner + "myListGrid"] = ".frListPnl";
+			}
+			Places["UIPopupWorldRank_360.btn360Login"] = ".connect360Pnl";
+			foreach (string f in new[] { "cbxOptionSound", "cbxOptionMusic", "cbxOptionPerformanceLevel", "btnOpenCredit", "btnEvent", "lblSystemInfo" })
+				Places["UIPopupEtc." + f] = ".pnlCateOptions";
+			foreach (string f in new[] { "lblScore", "lblScoreSub", "lblDistance", "lblPlayCount", "lblGetMoney" })
+				Places["UIPopupEtc." + f] = ".pnlCateRecords";
 		}
 	}
 }

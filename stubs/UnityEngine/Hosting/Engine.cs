@@ -320,6 +320,8 @@ namespace UnityEngine.Hosting
 				if (n.m_Destroyed) continue;
 				foreach (Component c in n.m_Components.ToArray())
 				{
+					Animation a = c as Animation;
+					if ((object)a != null && !Loading) a.Activate(n.activeInHierarchy);
 					MonoBehaviour b = c as MonoBehaviour;
 					if ((object)b == null || b.m_Destroyed) continue;
 					if (n.activeInHierarchy)
