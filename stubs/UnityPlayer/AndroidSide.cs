@@ -1,7 +1,8 @@
 // Stands in for the phone's Android side of the game: receives what the code sends with
 // AndroidJavaObject.Call("sendToEclipse", msg) and answers every message on the next frame through
 // UnitySendMessage("AndroidManager", "FromAndroidMsg", reply), as the phone would. At start it says
-// who it is (whoareyou). Billing is never paid: only a test's own PayNext() pays the next request.
+// who it is (whoareyou). Billing is never paid: only a test's own PayNext() pays the next request;
+// the 360 friend list is empty unless a test's own SetFriends gives one.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Hosting;
@@ -20,6 +21,7 @@ namespace UnityPlayer
 		readonly Queue<string> replies = new Queue<string>();
 		readonly List<string> log = new List<string>();
 		bool payNext;
+		string friends = "[]";
 
 		public AndroidSide()
 		{
@@ -28,6 +30,10 @@ namespace UnityPlayer
 
 		// For tests only: the next billing request is answered paid ("9:::<request>").
 		public void PayNext() { payNext = true; }
+
+		// For tests only: the 360 friends later friendlist answers list (a JSON array of rows with
+		// qid, nick, score, phone, rank, avatar and optionally src); none otherwise.
+		public void SetFriends(string json) { friends = json; }
 
 		internal void Call(string method, object[] args)
 		{
@@ -41,7 +47,7 @@ namespace UnityPlayer
 		{
 			string kind = msg.Split(new[] { ":::" }, System.StringSplitOptions.None)[0];
 			if (kind == "login360") return "login360:::2";
-			if (kind == "friendlist") return "friendlist:::0:::{\"data\":{\"all\":[],\"self\":{\"rank\":0}}}";
+			if (kind == "friendlist") return "friendlist:::0:::{\"data\":{\"all\":" + friends + ",\"self\":{\"rank\":0}}}";
 			if (System.Array.IndexOf(Billing, kind) >= 0)
 			{
 				bool paid = payNext;

@@ -1,0 +1,175 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Xunit;
+
+// Rankings, profile, settings and the newbie guide through the host program: each test starts on
+// scene_loading (a later launch: the tutorial, the day's sign-in and the notices done) and types
+// what a user types, reading what show prints.
+public class SocialTests : IDisposable
+{
+	const string World = "popupWorldRank/wrpcm/wrPanel/wrPnl/";
+
+	readonly string prefs = Path.Combine(Path.GetTempPath(), "social-" + Guid.NewGuid().ToString("N") + ".json");
+
+	public void Dispose() { File.Delete(prefs); }
+
+	// A later launch with these extra ints (and strings) in PlayerPrefs.
+	HostRun Launch(string ints = "", string strings = "\"Version_gp\":\"1.3.0\"")
+	{
+		File.WriteAllText(prefs, "{\"ints\":{\"tutorialStep\":1,\"LoadSignedDay\":99991231,\"isFirstPlayGame\":1,\"Newfeature\":2,\"xinshouyindao_view\":-1"
+			+ (ints.Length > 0 ? "," + ints : "") + "},\"strings\":{" + strings + "}}");
+		HostRun host = new HostRun(prefs);
+		host.Run("click btnStartGame");
+		host.Run("wait 1");
+		return host;
+	}
+
+	static string Prefs(string path) { return File.ReadAllText(path); }
+
+	[Fact]
+	public void ViewTheWorldAndFriendRankings()
+	{
+		using (HostRun host = Launch("\"recordScore\":1234,\"recordDistance\":5670"))
+		{
+			host.Run("click btnOpenInvite");
+			host.Run("wait 2");
+			string world = host.Run("show");
+			Assert.Contains("checkbox popupWorldRank/cb_wr: [x]", world);
+			Assert.Contains(World + "myWRPanel1/lblPlayerName0: Player", world);
+			Assert.Contains(World + "myWRPanel1/lblPlayerScore0: 1,234", world);
+			Assert.Contains(World + "myWRPanel6/lblRank4562: 1", world);
+			Assert.Contains(World + "myWRPanel6/btnChangeNick5", world);
+
+			Friends(host, "[{\"qid\":\"2\",\"nick\":\"Bo\",\"score\":\"900\",\"phone\":\"\",\"rank\":2,\"avatar\":\"\"},"
+				+ "{\"qid\":\"1\",\"nick\":\"Al\",\"score\":\"5000\",\"phone\":\"\",\"rank\":1,\"avatar\":\"\"}]");
+			Assert.Contains("android answered: friendlist:::0:::", host.Run("click cb_fr"));
+			host.Run("wait 1.5");
+			string friends = host.Run("show");
+			Assert.Contains("checkbox popupWorldRank/cb_wr: [ ]", friends);
+			Assert.DoesNotContain(World, friends);
+			Assert.Contains("frListPnl/myListGrid/row/lblNick: Al", friends);
+			Assert.Contains("frListPnl/myListGrid/row/lblScore: 5,000", friends);
+			Assert.Contains("frListPnl/myListGrid/row1/lblNick: Bo", friends);
+		}
+	}
+
+	[Fact]
+	public void ChangeTheRankingNicknameAndViewAProfile()
+	{
+		using (HostRun host = Launch("\"recordScore\":1234,\"recordDistance\":5670"))
+		{
+			host.Run("click btnOpenInvite");
+			host.Run("wait 2");
+			host.Run("click btnChangeNick5");
+			host.Run("type inputNickName Runner");
+			host.Run("click " + World + "inputNick/btnOK");
+			host.Run("wait 2");
+			string renamed = host.Run("show");
+			Assert.Contains(World + "myWRPanel1/lblPlayerName0: Runner", renamed);
+			Assert.DoesNotContain(World + "inputNick/btnOK", renamed);
+
+			host.Run("click btnPlayer0");
+			string profile = host.Run("show");
+			Assert.Contains(World + "wrPreviewPanel/lblName: Runner", profile);
+			Assert.Contains(World + "wrPreviewPanel/lblBestScore: 1,234", profile);
+			Assert.Contains(World + "wrPreviewPanel/lblBestDistance: 567", profile);
+			host.Run("click " + World + "wrPreviewPanel/btnClose");
+			Assert.DoesNotContain("wrPreviewPanel", host.Run("show"));
+
+			// An empty name is kept empty and sent as "Player".
+			host.Run("click btnChangeNick5");
+			host.Run("type inputNickName");
+			host.Run("click " + World + "inputNick/btnOK");
+			host.Run("wait 2");
+			Assert.Contains(World + "myWRPanel1/lblPlayerName0: Player", host.Run("show"));
+			host.Run("quit");
+		}
+		Assert.Contains("\"UsingPlayerNick\": \"\"", Prefs(prefs));
+	}
+
+	[Fact]
+	public void ChangeSettingsAndViewRecordsAndCredits()
+	{
+		using (HostRun host = Launch("\"recordScore\":1234,\"recordDistance\":5670,\"recordPlayCount\":3"))
+		{
+			host.Run("click btnOpenEtc");
+			string options = host.Run("show");
+			Assert.Contains("checkbox popupEtc/pnlCateOptions/cbxOptionSound: [x]", options);
+			Assert.Contains("checkbox popupEtc/pnlCateOptions/cbxOptionPerformanceLevel: [ ]", options);
+			Assert.DoesNotContain("pnlCateRecords", options);
+			host.Run("click cbxOptionSound");
+			host.Run("click cbxOptionPerformanceLevel");
+
+			host.Run("click popupEtc/cbxCateRecords");
+			string records = host.Run("show");
+			Assert.Contains("checkbox popupEtc/cbxCateOptions: [ ]", records);
+			Assert.Contains("label popupEtc/pnlCateRecords/lblScore: 1,234", records);
+			Assert.Contains("label popupEtc/pnlCateRecords/lblDistance: 567m", records);
+			Assert.Contains("label popupEtc/pnlCateRecords/lblPlayCount: 3 runs", records);
+			Assert.DoesNotContain("pnlCateOptions", records);
+
+			host.Run("click popupEtc/cbxCateOptions");
+			host.Run("click btnOpenCredit");
+			host.Run("wait 1");
+			Assert.Contains("label popupCredit/CompanyInfo: ", host.Run("show"));
+			host.Run("wait 15");
+			Assert.DoesNotContain("popupCredit", host.Run("show"));
+			host.Run("quit");
+		}
+		using (HostRun host = new HostRun(prefs))
+		{
+			host.Run("click btnStartGame");
+			host.Run("wait 1");
+			host.Run("click btnOpenEtc");
+			string options = host.Run("show");
+			Assert.Contains("checkbox popupEtc/pnlCateOptions/cbxOptionSound: [ ]", options);
+			Assert.Contains("checkbox popupEtc/pnlCateOptions/cbxOptionMusic: [x]", options);
+			Assert.Contains("checkbox popupEtc/pnlCateOptions/cbxOptionPerformanceLevel: [x]", options);
+		}
+	}
+
+	[Fact]
+	public void FollowTheNewbieGuideToTheFirstRun()
+	{
+		using (HostRun host = Launch("\"xinshouyindao_view\":0,\"money\":5000"))
+		{
+			Assert.Contains("label UIPopupNewbieGuide/DialogueView/lbl_Meun_duihua: ", host.Run("show"));
+			host.Run("click TriggerEventDialogueBtn");
+			string step1 = host.Run("show");
+			Assert.DoesNotContain("DialogueView", step1);
+			Assert.Contains(" TriggerEventBtn0", step1);
+			host.Run("click TriggerEventBtn0");
+			host.Run("wait 0.5");
+			host.Run("click TriggerEventBtn1");
+			string step3 = host.Run("show");
+			Assert.Contains("checkbox menu/mainPanel/UINewShopItemSlot/checkBox4: [x]", step3);
+			Assert.Contains(" TriggerEventBtn2", step3);
+			host.Run("click TriggerEventBtn2");
+			host.Run("wait 1");
+			Assert.Contains("screen: gameplay", host.Run("show"));
+		}
+	}
+
+	[Fact]
+	public void AfterAnUpdateTheHelpWindowLeadsToTheNewFeatures()
+	{
+		using (HostRun host = Launch("", "\"Version_gp\":\"1.2.0\""))
+		{
+			Assert.Contains("popups: popupHelp", host.Run("show"));
+			host.Run("click popupHelp/btnClose");
+			string after = host.Run("show");
+			Assert.Contains("popupnewfeature", after);
+			Assert.Contains("popup_task", after);
+		}
+	}
+
+	// The host's Android side answers the 360 friend list with these friends (a test's own call).
+	static void Friends(HostRun host, string json)
+	{
+		Assembly player = host.Assemblies.First(a => a.GetName().Name == "UnityPlayer");
+		object android = player.GetType("UnityPlayer.Host", true).GetProperty("Android").GetValue(null);
+		android.GetType().GetMethod("SetFriends").Invoke(android, new object[] { json });
+	}
+}
