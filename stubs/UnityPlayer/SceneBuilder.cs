@@ -11,8 +11,7 @@
 //     needs it; an owner with two fields of one popup class gets two popups;
 //   - arrays and lists get the table's length (otherwise 1 for objects, 0 for values), each element
 //     filled as above and named field + index; strings become "" (Unity never leaves them null).
-//   - the table's extra components of an object are filled too; a list grid the table names in
-//     Rows gets its first row (a child "row" of the row class).
+//   - a list grid the table names in Rows gets its first row (a child "row" of the row class).
 // New blank children are filled the same way, depth first.
 using System;
 using System.Collections;
@@ -75,14 +74,12 @@ namespace UnityPlayer
 			return t.Name.StartsWith("UIPopup") && t.Assembly == typeof(SceneManager).Assembly;
 		}
 
-		List<Component> AddExtras(string key, GameObject go)
+		void AddExtras(string key, GameObject go)
 		{
-			List<Component> added = new List<Component>();
 			Type[] extra;
 			if (SceneTable.Extras.TryGetValue(key, out extra))
 				foreach (Type t in extra)
-					if (go.GetComponent(t) == null) added.Add(go.AddComponent(t));
-			return added;
+					if (go.GetComponent(t) == null) go.AddComponent(t);
 		}
 
 		// A list grid's first row: its child "row" with the row's class, filled, in its panels.
@@ -222,12 +219,14 @@ namespace UnityPlayer
 				if (IsPopup(t) && !shared.ContainsKey(t)) shared[t] = made;
 				AddExtras(t.Name, child);
 			}
-			foreach (Component extra in AddExtras(key, child))
-				if (IsFilled(extra.GetType())) Fill(extra, chain);
+			AddExtras(key, child);
 			Type row;
 			if (made is listGrid && SceneTable.Rows.TryGetValue(key, out row)) Row((listGrid)made, row, chain);
 			if (IsPopup(t) && !SceneTable.AwakeAtLoad.Contains(t) || SceneTable.InactiveAtLoad.Contains(key)) child.SetActive(false);
 			if (made != null && IsFilled(t)) Fill(made, chain);
+			// A game class the table adds to a field's object (a row template) is filled too.
+			foreach (MonoBehaviour extra in child.GetComponents<MonoBehaviour>())
+				if (extra != made && IsFilled(extra.GetType())) Fill(extra, chain);
 			return t == typeof(GameObject) ? (object)child : made;
 		}
 

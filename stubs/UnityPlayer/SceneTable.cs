@@ -85,33 +85,40 @@ namespace UnityPlayer
 						UIPopupResult result = (UIPopupResult)get(typeof(UIPopupResult));
 						foreach (UICheckbox tab in new[] { result.cb_wr, result.cb_mission, result.cb_fr, result.cb_Event })
 							tab.eventReceiver = result.gameObject;
+						Social(get);
 						UIPopupWorldRank_360 rank = (UIPopupWorldRank_360)get(typeof(UIPopupWorldRank_360));
 						rank.cb_wr.eventReceiver = rank.cb_fr.eventReceiver = rank.gameObject;
-						// The ranking tabs are one radio group, the world tab first; the six rows of each
-						// world ranking list are myWRPanel1..6 (its player buttons are found by that name).
-						rank.cb_wr.radioButtonRoot = rank.cb_fr.radioButtonRoot = rank.transform;
-						rank.cb_fr.isChecked = false;
-						WorldRankingRows(rank.wrpcm.wrPnl);
-						WorldRankingRows(result.wrPnl.GetComponent<wrPanelConnectManager>().wrPnl);
-						// The settings' two categories are one radio group, options first; the credits roll
-						// (its length is not known: 15 s) plays whenever the credits open.
-						UIPopupEtc etc = (UIPopupEtc)get(typeof(UIPopupEtc));
-						etc.cbxCateOptions.radioButtonRoot = etc.cbxCateRecords.radioButtonRoot = etc.transform;
-						etc.cbxCateRecords.isChecked = false;
-						etc.popupCredit.totAnim.animation.clip = new AnimationClip { name = "credit", length = 15f };
-						// The newbie guide's button of step n (TriggerEventBtn[n-1]) sits in the view that step
-						// shows; the first two (stage 1) start hidden. Each pet button sits in its pet view.
-						UIPopupNewbieGuide guide = (UIPopupNewbieGuide)get(typeof(UIPopupNewbieGuide));
-						for (int i = 0; i < guide.TriggerEventBtn.Length; i++)
-							guide.TriggerEventBtn[i].transform.parent = guide.TriggerEventView[Math.Max(0, i - 1)].transform;
-						guide.TriggerEventBtn[0].gameObject.SetActive(false);
-						guide.TriggerEventBtn[1].gameObject.SetActive(false);
-						for (int i = 0; i < guide.PetBtn.Length; i++)
-							guide.PetBtn[i].transform.parent = guide.PetView[i].transform;
 					},
 				}
 			},
 		};
+
+		// The ranking, settings and guide screens.
+		static void Social(Func<Type, Component> get)
+		{
+			// The ranking tabs are one radio group, the world tab first; the six rows of each world
+			// ranking list are myWRPanel1..6 (its player buttons are found by that name).
+			UIPopupWorldRank_360 rank = (UIPopupWorldRank_360)get(typeof(UIPopupWorldRank_360));
+			rank.cb_wr.radioButtonRoot = rank.cb_fr.radioButtonRoot = rank.transform;
+			rank.cb_fr.isChecked = false;
+			WorldRankingRows(rank.wrpcm.wrPnl);
+			WorldRankingRows(((UIPopupResult)get(typeof(UIPopupResult))).wrPnl.GetComponent<wrPanelConnectManager>().wrPnl);
+			// The settings' two categories are one radio group, options first; the credits roll (its
+			// length is not known: 15 s) plays whenever the credits open.
+			UIPopupEtc etc = (UIPopupEtc)get(typeof(UIPopupEtc));
+			etc.cbxCateOptions.radioButtonRoot = etc.cbxCateRecords.radioButtonRoot = etc.transform;
+			etc.cbxCateRecords.isChecked = false;
+			etc.popupCredit.totAnim.animation.clip = new AnimationClip { name = "credit", length = 15f };
+			// The newbie guide's button of step n (TriggerEventBtn[n-1]) sits in the view that step
+			// shows; the first two (stage 1) start hidden. Each pet button sits in its pet view.
+			UIPopupNewbieGuide guide = (UIPopupNewbieGuide)get(typeof(UIPopupNewbieGuide));
+			for (int i = 0; i < guide.TriggerEventBtn.Length; i++)
+				guide.TriggerEventBtn[i].transform.parent = guide.TriggerEventView[Math.Max(0, i - 1)].transform;
+			guide.TriggerEventBtn[0].gameObject.SetActive(false);
+			guide.TriggerEventBtn[1].gameObject.SetActive(false);
+			for (int i = 0; i < guide.PetBtn.Length; i++)
+				guide.PetBtn[i].transform.parent = guide.PetView[i].transform;
+		}
 
 		static void WorldRankingRows(WorldRankingPanel p)
 		{
@@ -160,13 +167,13 @@ namespace UnityPlayer
 			{ "UINewShopItemSlot.checkBox", 8 }, { "UINewShopItemSlot.background", 8 }, { "UINewShopItemSlot.lblItemNum", 8 },
 			{ "UIShopPanel.itemSlots", 7 }, { "UIShopPanel.itemSlots_premium", 9 }, { "UIShopPanel.pnlCategories", 3 },
 			{ "UIMainShopManager.itemSlots", 7 },
+			{ "WorldRankingPanel.lblRank123", 3 }, { "WorldRankingPanel.lblRank456", 3 }, { "WorldRankingPanel.lblPlayerName", 6 },
+			{ "WorldRankingPanel.lblPlayerScore", 6 }, { "WorldRankingPanel.btnPlayer", 6 }, { "WorldRankingPanel.btnChangeNick", 6 },
+			{ "WorldRankingPanel.btnSprite", 6 }, { "WorldRankingPanel.bgPlayer", 6 },
 			{ "UIPopupNewbieGuide.TriggerEventBtn", 14 }, { "UIPopupNewbieGuide.TriggerEventView", 13 },
 			{ "UIPopupNewbieGuide.PetBtn", 2 }, { "UIPopupNewbieGuide.PetView", 2 },
 			{ "UIPopupDailyReward.day", 7 }, { "UIPopupDailyReward.daySign", 7 },
 			{ "UIPopupResult.missionSlots", 3 }, { "UIPopupMission.missionSlots", 3 },
-			{ "WorldRankingPanel.lblRank123", 3 }, { "WorldRankingPanel.lblRank456", 3 }, { "WorldRankingPanel.lblPlayerName", 6 },
-			{ "WorldRankingPanel.lblPlayerScore", 6 }, { "WorldRankingPanel.btnPlayer", 6 }, { "WorldRankingPanel.btnChangeNick", 6 },
-			{ "WorldRankingPanel.btnSprite", 6 }, { "WorldRankingPanel.bgPlayer", 6 },
 			{ "Vehicle.decos", 3 }, { "Devil.talks", 10 }, { "EffectManager.snowMats", 5 }, { "MainUIEffectManager.snowMats", 5 },
 		};
 
@@ -177,6 +184,12 @@ namespace UnityPlayer
 			"Main.itemStatusManager_ori", "Main.advPanels",
 			"FieldObjectManager.targetObject", "FieldLabelManager.targetLabel", "PrefabManager.flyCoin",
 			"UIPopupChangePet.slotPrefab", "UIPopupAchievement.miss_Slot",
+		};
+
+		// The first row of a list grid (its template for more rows), by the grid's field.
+		public static readonly Dictionary<string, Type> Rows = new Dictionary<string, Type>
+		{
+			{ "UIPopupWorldRank_360.myListGrid", typeof(MyFriendRankPanel) }, { "UIPopupResult.myListGrid", typeof(MyFriendRankPanel) },
 		};
 
 		// Components the scene gives objects besides the field's own class.
@@ -203,17 +216,11 @@ namespace UnityPlayer
 		// Fields whose object the scene keeps hidden until the code shows it.
 		public static readonly HashSet<string> InactiveAtLoad = new HashSet<string>
 		{
+			"WorldRankingPanel.inputNick", "WorldRankingPanel.wrPreviewPanel",
 			"SceneManager.popupKillMonsterTip", "UIManager.popupCover", "TryOut.popup_get_cv",
 			"PrivilegeGiftManager.PopupPrivilegeGiftInput", "PrivilegeGiftManager.PopupPrivilegeGift",
 			"UIPopupNewbieGuide.RootTriggerventView", "UIPopupNewbieGuide.DialogueView", "UIPopupNewbieGuide.PlayGameDialogueView",
 			"UIPopupNewbieGuide.TriggerEventView", "UIPopupNewbieGuide.PetView", "UIPopupNewbieGuide.Tirggerbtn1_Arrow",
-			"WorldRankingPanel.inputNick", "WorldRankingPanel.wrPreviewPanel",
-		};
-
-		// The first row of a list grid (its template for more rows), by the grid's field.
-		public static readonly Dictionary<string, Type> Rows = new Dictionary<string, Type>
-		{
-			{ "UIPopupWorldRank_360.myListGrid", typeof(MyFriendRankPanel) }, { "UIPopupResult.myListGrid", typeof(MyFriendRankPanel) },
 		};
 
 		// Classes named UIPopup* that are always-on controllers, not windows.
@@ -240,16 +247,6 @@ namespace UnityPlayer
 			Places["TryOut.btn_close"] = ".popup_get_cv";
 			Places["UIMapManager.maps"] = ".listGrid";
 			Places["UIMapManager.new_map_tips"] = ".listGrid";
-			foreach (string f in new[] { "inputPrivilegeGift", "btnOK_inputPanel", "btnClose_inputPanel" })
-				Places["PrivilegeGiftManager." + f] = ".PopupPrivilegeGiftInput";
-			foreach (string f in new[] { "btnOK_giftPanel", "pg_gold", "pg_money", "pg_item1", "pg_item2", "pg_item3", "pg_item4" })
-				Places["PrivilegeGiftManager." + f] = ".PopupPrivilegeGift";
-			Places["UIPopupNewbieGuide.TriggerEventDialogueBtn"] = ".DialogueView";
-			Places["UIPopupNewbieGuide.lbl_Meun_duihua"] = ".DialogueView";
-			Places["UIPopupNewbieGuide.PlayGameTriggerEventDialogueBtn"] = ".PlayGameDialogueView";
-			Places["UIPopupNewbieGuide.lbl_Play_duihua"] = ".PlayGameDialogueView";
-			foreach (string f in new[] { "TriggerEventBtn", "TriggerEventView", "PetBtn", "PetView", "Tirggerbtn1_Arrow" })
-				Places["UIPopupNewbieGuide." + f] = ".RootTriggerventView";
 			// The ranking panels: the world list inside wrPanel, the 360 friends' login and list panels
 			// inside the friends' tab.
 			Places["wrPanelConnectManager.wrPnl"] = ".wrPanel";
@@ -264,6 +261,16 @@ namespace UnityPlayer
 				Places["UIPopupEtc." + f] = ".pnlCateOptions";
 			foreach (string f in new[] { "lblScore", "lblScoreSub", "lblDistance", "lblPlayCount", "lblGetMoney" })
 				Places["UIPopupEtc." + f] = ".pnlCateRecords";
+			foreach (string f in new[] { "inputPrivilegeGift", "btnOK_inputPanel", "btnClose_inputPanel" })
+				Places["PrivilegeGiftManager." + f] = ".PopupPrivilegeGiftInput";
+			foreach (string f in new[] { "btnOK_giftPanel", "pg_gold", "pg_money", "pg_item1", "pg_item2", "pg_item3", "pg_item4" })
+				Places["PrivilegeGiftManager." + f] = ".PopupPrivilegeGift";
+			Places["UIPopupNewbieGuide.TriggerEventDialogueBtn"] = ".DialogueView";
+			Places["UIPopupNewbieGuide.lbl_Meun_duihua"] = ".DialogueView";
+			Places["UIPopupNewbieGuide.PlayGameTriggerEventDialogueBtn"] = ".PlayGameDialogueView";
+			Places["UIPopupNewbieGuide.lbl_Play_duihua"] = ".PlayGameDialogueView";
+			foreach (string f in new[] { "TriggerEventBtn", "TriggerEventView", "PetBtn", "PetView", "Tirggerbtn1_Arrow" })
+				Places["UIPopupNewbieGuide." + f] = ".RootTriggerventView";
 		}
 	}
 }
