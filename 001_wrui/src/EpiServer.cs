@@ -127,7 +127,9 @@ public class EpiServer : MonoBehaviour
 
 	/// <summary>
 	/// Platform sign-in ("kakao_login"), then auth ("AUTH"). A failed auth reports
-	/// "kakao_loginCekck", which shows the login buttons again.
+	/// "kakao_loginCekck", which shows the login buttons again. After the auth the life tick is
+	/// asked for: its reply, like every game reply, carries the player's server state (rune
+	/// stones, zones, hybrid rooms, prices), which this build's start gets from no init.
 	/// </summary>
 	private void Login()
 	{
@@ -155,6 +157,7 @@ public class EpiServer : MonoBehaviour
 				_gameUrl = reply.gameUrl;
 				epi.GAME_DATA.localUser.userID = _userId;
 				Complete("AUTH");
+				checkLifeTick();
 			}));
 		});
 	}
@@ -711,7 +714,11 @@ public class EpiServer : MonoBehaviour
 	{
 		ToS_BUYRUNESTONE packet = Packet<ToS_BUYRUNESTONE>("buyrunestone");
 		packet.type = type;
-		Send(packet, "RUNESTONE_BUY", delegate(ToC_BUYRUNESTONE reply, JsonData jd) { });
+		Send(packet, "RUNESTONE_BUY", delegate(ToC_BUYRUNESTONE reply, JsonData jd)
+		{
+			epi.GAME_DATA.runeStoneGetId = reply.runeStoneId;
+			epi.GAME_DATA.runeStoneGetId_powerStone = null;
+		});
 	}
 
 	/// <summary>

@@ -353,6 +353,10 @@ public class HybridizationPlaceSlot : MonoBehaviour
 					this._isPopuping = true;
 					UISystemPopup.OpenPopup("", string.Format(TextDatas.POPUP_BUY_HYBRIDIZATION_COMPLETE,(int)this._instantPrice), "ok_cancel", this.InstantCompleteNow);
 				}
+				else
+				{
+					NetworkManager.GetInstance().SendFinishHybridRoom(this.targetRoomCode);
+				}
 			}
 			else if(this.targetData.status == "OPENED")
 			{
@@ -403,10 +407,12 @@ public class HybridizationPlaceSlot : MonoBehaviour
 	private void InstantCompleteNow()
 	{
 		this._isPopuping = false;
+		NetworkManager.GetInstance().SendInstantCompleteHybridRoom(this.targetRoomCode, (int)this._instantPrice);
 	}
 
 	void BuyHybridRoomNow()
 	{
+		NetworkManager.GetInstance().SendBuyHybridRoom(this.targetRoomCode, this.targetData.locktype == "GOLD" ? this.targetData.unlockvalue : 0);
 	}
 
 	public void ReadyExplore(string charCode_p)

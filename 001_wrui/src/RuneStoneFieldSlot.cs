@@ -408,6 +408,33 @@ public class RuneStoneFieldSlot : MonoBehaviour
 	/// </summary>
 	private void OnSelect ( GameObject go ) 
 	{
+		if ( targetData == null ) return;
+
+		_isPopuping = false;
+		if ( targetData.status == "LOCKED" )
+		{
+			if ( targetData.locktype == "MONEY" )
+			{
+				UISystemPopup.OpenPopup( string.Empty, string.Format( TextDatas.POPUP_BUY_ITEM_FORMONEY, TextDatas.RUNESTONE_ZONE, ZonePrice() ), "ok_cancel", BuyRuneStoneZoneNow );
+			}
+			else if ( targetData.locktype == "GOLD" )
+			{
+				UISystemPopup.OpenPopup( string.Empty, string.Format( TextDatas.POPUP_BUY_ITEM_FORGOLD, TextDatas.RUNESTONE_ZONE, ZonePrice() ), "ok_cancel", BuyRuneStoneZoneNow );
+			}
+		}
+		else if ( targetData.status == "EXPLORE" )
+		{
+			// Above the free-completion limit the rest is bought; at or below it the zone is done.
+			if ( _leftTotalSec > GAME_DATA.runeStoneCompelableSec )
+			{
+				_isPopuping = true;
+				UISystemPopup.OpenPopup( string.Empty, string.Format( TextDatas.POPUP_BUY_RUNESTONEZONE_COMPLETE, _instantPrice ), "ok_cancel", InstantCompleteNow );
+			}
+			else
+			{
+				NetworkManager.GetInstance().SendFinishExploreRuneStoneZone( targetZoneCode );
+			}
+		}
 	}
 
 	/// <summary>
@@ -416,6 +443,7 @@ public class RuneStoneFieldSlot : MonoBehaviour
 	private void InstantCompleteNow () 
 	{
 		_isPopuping = false;
+		NetworkManager.GetInstance().SendInstantCompleteExploreRuneStoneZone( targetZoneCode, _instantPrice );
 	}
 
 	/// <summary>
@@ -423,6 +451,15 @@ public class RuneStoneFieldSlot : MonoBehaviour
 	/// </summary>
 	private void BuyRuneStoneZoneNow ()
 	{
+		NetworkManager.GetInstance().SendBuyRuneStoneZone( targetZoneCode, targetData.locktype == "GOLD" ? ZonePrice() : 0 );
+	}
+
+	/// <summary>
+	/// The key's price: the discounted one when the zone shows one.
+	/// </summary>
+	private int ZonePrice ()
+	{
+		return targetData.unlockvalueOP > 0 ? targetData.unlockvalueOP : targetData.unlockvalue;
 	}
 	
 	#endregion

@@ -1,8 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// Start of scene_play. ResourceManager.Update calls StartMain on the scene's first frame; with no
-/// server to sign in to, the title hands over to the lobby through SceneManager.InitData.
+/// Start of scene_play. ResourceManager.Update calls StartMain on the scene's first frame: the
+/// title signs in to the game server (NetworkManager.SendKakaoLogin, what the title's btnLogin
+/// does; the reply hides the title's login buttons) and hands over to the lobby through
+/// SceneManager.InitData, the offline stand-in for the server's init.
 /// </summary>
 public class Starter_PlayScene {
 
@@ -16,6 +18,7 @@ public class Starter_PlayScene {
 	}
 
 	public void StartMain() {
+		NetworkManager.GetInstance().SendKakaoLogin();
 		SceneManager.GetInstance().InitData();
 	}
 }

@@ -490,6 +490,7 @@ public class TextDatas
 	public static string LIFE = "Shoes";
 	public static string RUNESTONE_PREMIUM = "Premium Rune Stone";
 	public static string NEST_NORMAL = "Breeding Nest";
+	public static string RUNESTONE_ZONE = "Exploration Zone";
 
 	public static string STARTPACK_A_NAME = "Starter Pack A";
 	public static string STARTPACK_B_NAME = "Starter Pack B";

@@ -997,6 +997,7 @@ public class UIManager : MonoBehaviour
 
   private void OnSelectShop2(GameObject go)
   {
+    popupMessage.Open();
   }
 
   private void OnSelectShop3(GameObject go)
@@ -1285,6 +1286,7 @@ public class UIManager : MonoBehaviour
 
   private void OnOpenChampSetting(GameObject go)
   {
+    popupChampSetting.Open();
   }
 
   /// <summary>

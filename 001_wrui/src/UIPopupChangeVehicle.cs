@@ -36,7 +36,8 @@ public class UIPopupChangeVehicle : UIPopupBase
         UIEventListener.Get(btnPrev.gameObject).onClick += OnBtnPrevPage;
         UIEventListener.Get(btnNext.gameObject).onClick -= OnBtnNextPage;
         UIEventListener.Get(btnNext.gameObject).onClick += OnBtnNextPage;
-        btnGoHybrid.gameObject.SetActive(false);
+        UIEventListener.Get(btnGoHybrid.gameObject).onClick -= OnGoHybrid;
+        UIEventListener.Get(btnGoHybrid.gameObject).onClick += OnGoHybrid;
     }
     
     /// <summary>
@@ -260,6 +261,7 @@ public class UIPopupChangeVehicle : UIPopupBase
 
     private void OnGoHybrid(GameObject go)
     {
+        UIManager.GetInstance().popupHybridizationPlace.Open();
     }
 
     private void OnBtnGetOff(GameObject go)

@@ -33,8 +33,8 @@ public class UIPopupHybridizationPlace : UIPopupBase
         popupSelectChar.gameObject.SetActive(false);
         popupResult.gameObject.SetActive(false);
 
-        // Without zone data the popup closes straight away.
-        if(epi.GAME_DATA.runeStoneZones == null)
+        // Without room data the popup closes straight away.
+        if(epi.GAME_DATA.hybridRooms == null)
         {
             Close();
             return;
@@ -46,7 +46,7 @@ public class UIPopupHybridizationPlace : UIPopupBase
         lblEventTitle.text = epi.GAME_DATA.titleTextHybridization;
 
         startIndex = 0;
-        totalCount = epi.GAME_DATA.runeStoneZones.Count;
+        totalCount = epi.GAME_DATA.hybridRooms.Count;
 
         RefreshAll();
     }

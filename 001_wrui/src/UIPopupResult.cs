@@ -885,6 +885,11 @@ public class UIPopupResult : MonoBehaviour {
 	/// 결과창에 나올 팝업들 체크을 체크해서 한번에 열어주기
 	/// </summary>
 	public void CheckPopupStart() {
+		if(_isRankup && !_isCheckedRankup) {
+			_isCheckedRankup = true;
+			popupRankup.Open(_rankUpStep);
+		}
+		
 		// Each branch after the first needs _isCheckedBest to be false. Once the best-score popup
 		// has opened, only the gift branch can still run.
 		if(!_isCheckedBest && isBest) {

@@ -592,6 +592,7 @@ public class UIShopPanel : MonoBehaviour
 	
 	void OnClickRuneStone(GameObject go)
 	{
+		UIManager.GetInstance().popupRuneStoneBack.Open();
 	}
 	
 	void OnClickAmount10(GameObject go)

@@ -22,7 +22,8 @@ namespace GameServer
 	}
 
 	/// <summary>
-	/// A hybrid room as sent: P_HybridRoom plus the fields the screens need beside it.
+	/// A hybrid room as sent: P_HybridRoom plus the fields the screens need beside it. The rides
+	/// bred are the phone's (this build keeps rides there), so the server takes them as named.
 	/// </summary>
 	public class Room : P_HybridRoom
 	{
@@ -68,6 +69,8 @@ namespace GameServer
 		public const int WRPointBoxPrice = 100;
 		public const int ExploreSeconds = 3600;
 		public const int HybridSeconds = 3600;
+		public const int HybridItemMax = 5;
+		public const int HybridMoney = 1000;
 		public const int SendLifeSeconds = 3600;
 		/// <summary>
 		/// Older clients are refused at sign-in with errAct "2" (update from the store).
@@ -82,6 +85,11 @@ namespace GameServer
 		private static readonly string[] RarePets = { "PET_R_001", "PET_R_002", "PET_R_003", "PET_R_004" };
 		private static readonly string[] StoneKinds = { "RSTA", "RSTB", "RSTC", "RSTD", "RSTE", "RSTF" };
 		private static readonly string[] GradeRides = { "RIDE7", "RIDE8", "RIDE9" };
+		/// <summary>
+		/// The game's characters. This build keeps which are unlocked on the phone; the server keeps
+		/// each one's record (the rune stone it wears), which the screens read for every character.
+		/// </summary>
+		private static readonly string[] Characters = { "CHAR1", "CHAR2", "CHAR3", "CHAR4", "CHAR5", "CHAR6", "CHAR7", "CHAR8", "CHAR9", "CHAR10", "CHAR11", "CHAR12", "CHAR13" };
 		private static readonly string[] BoxRewards = { "MONEY:1000", "LIFE:2", "GOLD:5", "MONEY:3000" };
 
 		public string userId;
@@ -124,7 +132,7 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// A new player: the first character, the first zone and room open, the others locked.
+		/// A new player: every character's record, the first zone and room open, the others locked.
 		/// </summary>
 		private void Reset(string userId_p)
 		{
@@ -143,7 +151,10 @@ namespace GameServer
 			petSlots = 1;
 			items.Clear();
 			characters.Clear();
-			characters["CHAR1"] = new P_Character() { level = "1", runeStone = string.Empty };
+			foreach (string code in Characters)
+			{
+				characters[code] = new P_Character() { level = "1", runeStone = string.Empty };
+			}
 			rides.Clear();
 			pets.Clear();
 			runeStones.Clear();
@@ -154,8 +165,8 @@ namespace GameServer
 			zones["RSZ03"] = new Zone() { status = "locked", locktype = "MONEY", unlockvalue = 30000, text = "-" };
 			zones["RSZ04"] = new Zone() { status = "locked", locktype = "GOLD", unlockvalue = 60, text = "-" };
 			rooms.Clear();
-			rooms["HR01"] = new Room() { status = "wait", moneyPerHybrid = 3000, text = string.Empty };
-			rooms["HR02"] = new Room() { status = "locked", locktype = "GOLD", unlockvalue = 50, goldPerHybrid = 10, text = string.Empty };
+			rooms["HBR01"] = new Room() { status = "wait", moneyPerHybrid = 3000, text = string.Empty };
+			rooms["HBR02"] = new Room() { status = "locked", locktype = "GOLD", unlockvalue = 50, goldPerHybrid = 10, text = string.Empty };
 			messages.Clear();
 			gameOptions.Clear();
 			lastOptions.Clear();
@@ -301,10 +312,17 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The state every reply carries (the C_ part).
+		/// The state every reply carries (the C_ part), the price list too: this build's client
+		/// sends no init.
 		/// </summary>
 		private void FillCommon(ToC_PACKETBASE reply)
 		{
+			reply.C_PriceList = new P_PriceList()
+			{
+				runeStonePrice = new Dictionary<string, string>() { { "NORMAL", RuneStoneMoney.ToString() }, { "PREMIUM", RuneStoneGold.ToString() } },
+				specialPrice = new Dictionary<string, string>() { { "SGRADE_RIDE_GOLD", SGradeRideGold.ToString() }, { "BGRADE_RIDE_MONEY", BGradeRideMoney.ToString() } },
+				luckyPotionPrice = new Dictionary<string, string>() { { "PRICE", LuckyPotionMoney.ToString() }, { "REPURCHASE", LuckyRepurchaseMoney.ToString() } },
+			};
 			reply.C_PlayerDatas = new Dictionary<string, string>()
 			{
 				{ "MONEY", money.ToString() },
@@ -395,12 +413,6 @@ namespace GameServer
 			reply.wrPoint = wrPoint;
 			reply.resetRecordTime = SecondsToWeekEnd();
 			reply.wrResetRecordTime = reply.resetRecordTime;
-			reply.C_PriceList = new P_PriceList()
-			{
-				runeStonePrice = new Dictionary<string, string>() { { "NORMAL", RuneStoneMoney.ToString() }, { "PREMIUM", RuneStoneGold.ToString() } },
-				specialPrice = new Dictionary<string, string>() { { "SGRADE_RIDE_GOLD", SGradeRideGold.ToString() }, { "BGRADE_RIDE_MONEY", BGradeRideMoney.ToString() } },
-				luckyPotionPrice = new Dictionary<string, string>() { { "PRICE", LuckyPotionMoney.ToString() }, { "REPURCHASE", LuckyRepurchaseMoney.ToString() } },
-			};
 			return reply;
 		}
 
@@ -943,7 +955,7 @@ namespace GameServer
 		{
 			Room room = GetRoom(packet.roomCode);
 			if (room.status != "wait") throw new Refusal("room busy");
-			if (packet.rideCode1 == null || packet.rideCode2 == null || !rides.ContainsKey(packet.rideCode1) || !rides.ContainsKey(packet.rideCode2)) throw new Refusal("ride not owned");
+			if (string.IsNullOrEmpty(packet.rideCode1) || string.IsNullOrEmpty(packet.rideCode2)) throw new Refusal("two rides needed");
 			Pay(room.moneyPerHybrid, room.goldPerHybrid);
 			room.status = "unlocking";
 			room.statusType = packet.rideCode1 + "+" + packet.rideCode2;
@@ -961,7 +973,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The result is money and a level-up item ("MONEY:n;K:code"), which is added to the items.
+		/// The result is a level-up item of the first ride ("REnn:1"), added to the items; a player
+		/// who holds HybridItemMax of it gets money instead ("MONEY:n;K:REnn").
 		/// </summary>
 		private ToC_FINISHHYBRIDRIDES FinishHybrid(ToS_FINISHHYBRIDRIDES packet)
 		{
@@ -971,11 +984,20 @@ namespace GameServer
 			string item = "RE" + room.statusType.Split('+')[0].Replace("RIDE", string.Empty).PadLeft(2, '0');
 			int have;
 			items.TryGetValue(item, out have);
-			items[item] = have + 1;
-			money += 1000;
+			string result;
+			if (have >= HybridItemMax)
+			{
+				money += HybridMoney;
+				result = "MONEY:" + HybridMoney + ";K:" + item;
+			}
+			else
+			{
+				items[item] = have + 1;
+				result = item + ":1";
+			}
 			room.status = "wait";
 			room.statusType = null;
-			return new ToC_FINISHHYBRIDRIDES() { roomCode = packet.roomCode, hybridResult = "MONEY:1000;K:" + item };
+			return new ToC_FINISHHYBRIDRIDES() { roomCode = packet.roomCode, hybridResult = result };
 		}
 
 		/// <summary>

@@ -26,6 +26,8 @@ namespace UnityEngine
 	public sealed class WWW : IDisposable
 	{
 		static readonly HttpClient s_Client = new HttpClient(new SocketsHttpHandler { UseProxy = false }) { Timeout = TimeSpan.FromSeconds(30) };
+		// Requests sent and not yet answered (Engine.WaitForRequests).
+		internal static int s_InFlight;
 
 		readonly string m_Url;
 		readonly Task m_Task;
@@ -50,6 +52,7 @@ namespace UnityEngine
 			}
 			HttpRequestMessage request = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, target);
 			if (form != null) request.Content = new FormUrlEncodedContent(form.m_Fields);
+			System.Threading.Interlocked.Increment(ref s_InFlight);
 			m_Task = Run(request);
 		}
 
@@ -72,6 +75,7 @@ namespace UnityEngine
 			{
 				request.Dispose();
 				m_Done = true;
+				System.Threading.Interlocked.Decrement(ref s_InFlight);
 			}
 		}
 

@@ -120,11 +120,14 @@ namespace UnityPlayer
 		}
 
 		// A scene loaded at the end of the last frame shows after its first frame (its Starts), as in Unity.
+		// The loopback servers answer within a frame, as a quick network would: each frame waits
+		// for the requests of the frames before.
 		static void Frames(int n)
 		{
 			for (int i = 0; i < n && !Finished; i++)
 			{
 				string scene = Engine.LoadedScene;
+				Engine.WaitForRequests(10f);
 				Android.Deliver();
 				Engine.Frame();
 				if (i == n - 1 && Engine.LoadedScene != scene) n++;

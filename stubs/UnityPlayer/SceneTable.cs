@@ -109,6 +109,9 @@ namespace UnityPlayer
 		{
 			{ "SceneManager.MenuPop_vehicle", "Pop_vehicle" }, { "UIPopupResult.Pop_vehicle", "Pop_vehicle" },
 			{ "UIManager.panel", "mapListPanel" }, { "UIMapManager.panel", "mapListPanel" },
+			// The rune-stone and breeding results (the run's result screen is popupResult).
+			{ "UIPopupFindRuneStone.popupResult", "popupRuneStoneResult" }, { "UIPopupRuneStoneBack.popupResult", "popupRuneStoneResult" },
+			{ "UIPopupHybridizationPlace.popupResult", "popupHybridResult" },
 		};
 
 		// Lengths of arrays and lists the code indexes with fixed numbers.
@@ -126,6 +129,10 @@ namespace UnityPlayer
 			{ "UIPopupDailyReward.day", 7 }, { "UIPopupDailyReward.daySign", 7 },
 			{ "UIPopupResult.missionSlots", 3 }, { "UIPopupMission.missionSlots", 3 },
 			{ "Vehicle.decos", 3 }, { "Devil.talks", 10 }, { "EffectManager.snowMats", 5 }, { "MainUIEffectManager.snowMats", 5 },
+			{ "UIPopupFindRuneStone.runeStoneFieldSlots", 4 }, { "UIPopupFindRuneStone_Book.slots", 3 },
+			{ "RuneStoneBookSlot.pnlIcons", 3 }, { "RuneStoneBookSlot.pnlSelect", 3 }, { "RuneStoneBookSlot.lblInfos", 3 },
+			{ "UIPopupRuneStoneBack.btnSelectedRuneStone_materials", 4 }, { "UIPopupRuneStoneBack.runeStoneSlotMaterials", 4 },
+			{ "UIPopupHybridizationPlace.hybridizationPlaceSlots", 4 },
 		};
 
 		// Fields the code clones with Instantiate: kept under the inactive "Prefabs" holder. (Main's
@@ -153,6 +160,7 @@ namespace UnityPlayer
 			{ "Options.sound3", new[] { typeof(AudioSource) } }, { "Options.sound4", new[] { typeof(AudioSource) } },
 			{ "UIPopupLevelup", new[] { typeof(AudioSource) } }, { "UIPopup_unlock_next", new[] { typeof(AudioSource) } },
 			{ "UISystemPopupReward", new[] { typeof(AudioSource) } },
+			{ "UIPopupRankup", new[] { typeof(Animation) } },
 			{ "UINewShopItemSlot.itemDragPanelContents", new[] { typeof(BoxCollider) } },
 			// The first screen's terms box: a checkbox sprite on the button that LoadScene toggles.
 			{ "LoadScene.btnCheckBox", new[] { typeof(UICheckbox) } },
@@ -201,6 +209,28 @@ namespace UnityPlayer
 			Places["UIPopupNewbieGuide.lbl_Play_duihua"] = ".PlayGameDialogueView";
 			foreach (string f in new[] { "TriggerEventBtn", "TriggerEventView", "PetBtn", "PetView", "Tirggerbtn1_Arrow" })
 				Places["UIPopupNewbieGuide." + f] = ".RootTriggerventView";
+			// The rune-stone bag's pages: the buy and go buttons, the stone list, the reinforcement
+			// target and materials.
+			foreach (string f in new[] { "btnGoReinforcement", "btnGoExplore", "btnBuyRuneStone0", "btnBuyRuneStone1", "lblRuneStonePrice0", "lblRuneStonePrice1" })
+				Places["UIPopupRuneStoneBack." + f] = ".pnlListAll";
+			foreach (string f in new[] { "slots", "btnNext", "btnPrev" })
+				Places["UIPopupRuneStoneBack." + f] = ".pnlList";
+			foreach (string f in new[] { "btnSelectedRuneStone_target", "btnSelectedRuneStone_materials", "runeStoneSlot_target", "runeStoneSlotMaterials", "lblTargetRuneStoneExp",
+				"barTargetRuneStoneExp", "previewSlot", "barPreview_before", "barPreview_after", "lblPreviewInfoBefore", "lblPreviewInfoAfter", "lblPreviewExp", "lblPreviewName" })
+				Places["UIPopupRuneStoneBack." + f] = ".pnlSelectRuneStone";
+			// The breeding popup's pages: the pair and its fee, the ride list.
+			foreach (string f in new[] { "btnGoSelectTarget0", "btnGoSelectTarget1", "targetHybridSlot0", "targetHybridSlot1", "btnGoHybridization", "btnGoHybridizationPrimium", "pnlGoldPerHybrid", "pnlMoneyPerHybrid" })
+				Places["UIPopupHybridization." + f] = ".pnlMenu";
+			foreach (string f in new[] { "slots", "btnPagePrev", "btnPageNext" })
+				Places["UIPopupHybridization." + f] = ".pnlList";
+			Places["UIPopupHybridization.lblGoldPerHybrid"] = ".pnlGoldPerHybrid";
+			Places["UIPopupHybridization.lblMoneyPerHybrid"] = ".pnlMoneyPerHybrid";
+			// A zone's or a breeding room's countdown and instant price sit in their panels.
+			foreach (string c in new[] { "RuneStoneFieldSlot.", "HybridizationPlaceSlot." })
+			{
+				Places[c + "lblLeftTime"] = ".pnlLeftTime";
+				Places[c + "lblInstantPrice"] = ".pnlInstantComplete";
+			}
 		}
 	}
 }

@@ -35,6 +35,8 @@
 //                                          LateUpdate, end of frame (due Destroys, async scene loads and
 //                                          LoadLevel, PlayerPrefs written if changed), input edges cleared
 //   bool QuitRequested                     set by Application.Quit()
+//   void WaitForRequests(float seconds)    blocks (at most that long) until every WWW sent has its
+//                                          answer, so a reply is read on the next frame
 //   void SendApplicationPause(bool) / SendApplicationFocus(bool)   OnApplicationPause/Focus to all
 //                                          components on active objects
 //   IEnumerable<GameObject> Roots          live root objects in creation order (DontDestroyOnLoad ones
@@ -167,6 +169,13 @@ namespace UnityEngine.Hosting
 		}
 
 		internal static void RequestScene(string name) { s_PendingScene = name; }
+
+		public static void WaitForRequests(float seconds)
+		{
+			DateTime end = DateTime.UtcNow.AddSeconds(seconds);
+			while (System.Threading.Volatile.Read(ref WWW.s_InFlight) > 0 && DateTime.UtcNow < end)
+				System.Threading.Thread.Sleep(1);
+		}
 
 		internal static void RequestSceneAsync(AsyncOperation op) { s_AsyncLoads.Add(op); }
 
