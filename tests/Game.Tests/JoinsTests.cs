@@ -1,0 +1,227 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Xunit;
+
+// The parts reached through the game server: rune stones, breeding, the inbox and the championship
+// settings. Each test starts a later launch (tutorial, guide and today's reward done; coins, rubies
+// and two rides on the phone) on scene_loading and types what a user types.
+public class JoinsTests : IDisposable
+{
+	readonly string prefs = Path.Combine(Path.GetTempPath(), "joins-" + Guid.NewGuid().ToString("N") + ".json");
+
+	public JoinsTests()
+	{
+		File.WriteAllText(prefs, "{\"ints\":{\"tutorialStep\":1,\"xinshouyindao_view\":-1,\"xinshouyindao_btn\":-1,\"Newfeature\":2,"
+			+ "\"money\":50000,\"gold\":100,\"LoadSignedDay\":" + DateTime.Now.ToString("yyyyMMdd") + ",\"360CheckBox\":1,"
+			+ "\"unlockCharsCount\":1,\"unlockVehicleCount\":2},\"floats\":{},\"strings\":{\"unlockChars0\":\"CHAR1\",\"type\":\"CHAR1\","
+			+ "\"unlockVehicle0\":\"RIDE1\",\"unlockVehicle1\":\"RIDE2\"}}");
+	}
+
+	public void Dispose() { File.Delete(prefs); }
+
+	HostRun EnterLobby()
+	{
+		HostRun host = new HostRun(prefs);
+		host.Run("click btnStartGame");
+		host.Run("wait 1");
+		return host;
+	}
+
+	static string Buttons(string shown)
+	{
+		return shown.Split('\n').First(l => l.StartsWith("buttons: "));
+	}
+
+	// Shop -> rune stone bag -> explore: send the character to the open zone, finish it early for
+	// rubies, collect the stone found.
+	[Fact]
+	public void ExploreARuneStoneZone()
+	{
+		using (HostRun host = EnterLobby())
+		{
+			host.Run("click goShopInMainBtn");
+			host.Run("click btnRuneStone");
+			host.Run("click btnGoExplore");
+			host.Run("click popupFindRuneStone/runeStoneFieldSlots0/btnSetChar");
+			host.Run("wait 0.1");
+			host.Run("click popupSelectChar/0");
+			host.Run("click btnAccept");
+			Assert.Contains("runeStoneFieldSlots0/pnlLeftTime/lblLeftTime: Done in 59m", host.Run("show"));
+
+			host.Run("click popupFindRuneStone/runeStoneFieldSlots0/btnSelect");
+			Assert.Contains("label UISystemPopup/lblContent: Finish exploring now for ", host.Run("show"));
+			host.Run("click UISystemPopup/btnOk");
+			Assert.Contains("runeStoneFieldSlots0/pnlLeftTime/lblLeftTime: Exploring done!", host.Run("show"));
+
+			host.Run("click popupFindRuneStone/runeStoneFieldSlots0/btnSelect");
+			string result = host.Run("show");
+			Assert.Contains("popups: popupFindRuneStone, popupRuneStoneResult", result);
+			Assert.Contains("label popupRuneStoneResult/lblName: You found a ", result);
+		}
+	}
+
+	// Buy two stones, reinforce one with the other, equip it: the stone info then offers to take
+	// it off.
+	[Fact]
+	public void BuyReinforceAndEquipRuneStones()
+	{
+		using (HostRun host = EnterLobby())
+		{
+			host.Run("click goShopInMainBtn");
+			host.Run("click btnRuneStone");
+			host.Run("click btnBuyRuneStone0");
+			string bought = host.Run("show");
+			Assert.Contains("label popupRuneStoneResult/lblName: You found a ", bought);
+			Assert.Contains("label popupRuneStoneBack/pnlList/slots0/lblLevel: [FFFFFF]Lv.1", bought);
+			host.Run("click popupRuneStoneResult/btnClose");
+			host.Run("click btnBuyRuneStone0");
+			host.Run("click popupRuneStoneResult/btnClose");
+
+			host.Run("click btnGoReinforcement");
+			host.Run("click btnSelectedRuneStone_target");
+			host.Run("wait 0.1");
+			host.Run("click popupRuneStoneBack/pnlList/slots0/btnClick");
+			host.Run("click popupRuneStoneBack/pnlSelectRuneStone/0");
+			host.Run("wait 0.1");
+			host.Run("click popupRuneStoneBack/pnlList/slots0/btnClick");
+			host.Run("click btnStartReinforcement");
+			host.Run("wait 2");
+			Assert.Contains("label popupRuneStoneInfo/runeStone/lblLevel: [FFFFFF]Lv.2", host.Run("show"));
+
+			host.Run("click popupRuneStoneInfo/0");
+			host.Run("click popupRuneStoneInfo/btnClose");
+			host.Run("click popupRuneStoneBack/pnlSelectRuneStone/runeStoneSlot_target/btnClick");
+			Assert.DoesNotContain("btnTakeOff", Buttons(host.Run("show")));
+			host.Run("click popupRuneStoneBack/btnCloseSub");
+			host.Run("wait 0.1");
+			host.Run("click popupRuneStoneBack/pnlList/slots0/btnClick");
+			Assert.Contains(" btnTakeOff ", Buttons(host.Run("show")));
+		}
+	}
+
+	// A stone at level 40 is not offered for reinforcement, a power stone not even as a target, and
+	// a power stone cannot be equipped.
+	[Fact]
+	public void MaxedStonesAreNotReinforcedAndPowerStonesNotEquipped()
+	{
+		using (HostRun host = EnterLobby())
+		{
+			host.Run("click goShopInMainBtn");
+			host.Run("click btnRuneStone");
+			host.Run("click btnBuyRuneStone0");
+			host.Run("click popupRuneStoneResult/btnClose");
+			host.Run("click btnBuyRuneStone0");
+			host.Run("click popupRuneStoneResult/btnClose");
+			IList stones = ServerStones(host);
+			Field(stones[0], "exp", 78000);
+			Field(stones[1], "type", "POWER");
+			// Buying a zone brings the server's stones along.
+			host.Run("click btnGoExplore");
+			host.Run("click popupFindRuneStone/runeStoneFieldSlots1/btnSelect");
+			host.Run("click UISystemPopup/btnOk");
+			host.Run("click btnRuneStoneBack");
+			host.Run("wait 0.1");
+			string bag = host.Run("show");
+			Assert.Contains("label popupRuneStoneBack/pnlList/slots0/lblLevel: [FF0000]Lv.40", bag);
+			Assert.Contains("label popupRuneStoneBack/pnlList/slots0(Clone)/lblLevel: Power Stone", bag);
+
+			host.Run("click btnGoReinforcement");
+			host.Run("click btnSelectedRuneStone_target");
+			host.Run("wait 0.1");
+			Assert.DoesNotContain("pnlList/slots0", host.Run("show"));
+
+			host.Run("click popupRuneStoneBack/btnCloseSub");
+			host.Run("click popupRuneStoneBack/btnCloseSub");
+			host.Run("wait 0.1");
+			host.Run("click popupRuneStoneBack/pnlList/slots0(Clone)/btnClick");
+			host.Run("click popupRuneStoneInfo/0");
+			Assert.Contains("label UISystemPopup/lblContent: A power stone cannot be equipped.", host.Run("show"));
+		}
+	}
+
+	// The game server's rune stones, in the order bought (set up as a long-playing player's).
+	static IList ServerStones(HostRun host)
+	{
+		Assembly player = host.Assemblies.First(a => a.GetName().Name == "UnityPlayer");
+		object server = player.GetType("UnityPlayer.Host").GetField("server", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		object state = server.GetType().GetProperty("Player").GetValue(server);
+		IDictionary stones = (IDictionary)state.GetType().GetField("runeStones").GetValue(state);
+		return stones.Values.Cast<object>().ToList();
+	}
+
+	static void Field(object target, string name, object value)
+	{
+		target.GetType().GetField(name).SetValue(target, value);
+	}
+
+	// Vehicle popup -> breeding nests: breed Fenrir (grade C) with Unicorn (the only grade D
+	// partner), finish early for rubies and collect the essence bred.
+	[Fact]
+	public void BreedTwoRides()
+	{
+		using (HostRun host = EnterLobby())
+		{
+			host.Run("click changeVehicleBtn");
+			host.Run("click btnGoHybrid");
+			Assert.Contains("label popupHybridizationPlace/hybridizationPlaceSlots0/lblInfo: 3000 coins per breeding", host.Run("show"));
+			host.Run("click popupHybridizationPlace/hybridizationPlaceSlots0/btnSelect");
+			host.Run("click btnGoSelectTarget0");
+			host.Run("wait 0.5");
+			host.Run("click popupHybridization/pnlList/slots0/btnSelect");
+			host.Run("click btnGoSelectTarget1");
+			host.Run("wait 0.5");
+			string partners = host.Run("show");
+			Assert.Contains("label popupHybridization/pnlList/slots0/lblInfo: Lv.0 Unicorn", partners);
+			Assert.DoesNotContain("Fenrir", partners);
+			host.Run("click popupHybridization/pnlList/slots0/btnSelect");
+			host.Run("click btnGoHybridizationPrimium");
+			Assert.Contains("label UISystemPopup/lblContent: Breed for 3000 coins?", host.Run("show"));
+			host.Run("click UISystemPopup/btnOk");
+			host.Run("wait 2.1");
+			Assert.Contains("hybridizationPlaceSlots0/pnlLeftTime/lblLeftTime: Done in 59m", host.Run("show"));
+
+			host.Run("click popupHybridizationPlace/hybridizationPlaceSlots0/btnSelect");
+			host.Run("click UISystemPopup/btnOk");
+			Assert.Contains("hybridizationPlaceSlots0/pnlLeftTime/lblLeftTime: Breeding done!", host.Run("show"));
+			host.Run("click popupHybridizationPlace/hybridizationPlaceSlots0/btnSelect");
+			Assert.Contains("label popupHybridResult/lblName: You got [B21010]Fenrir Essence[-]!", host.Run("show"));
+		}
+	}
+
+	// The lobby's inbox button opens the inbox, which asks the server for the messages.
+	[Fact]
+	public void OpenTheInbox()
+	{
+		using (HostRun host = EnterLobby())
+		{
+			host.Run("click btnOpenMessage");
+			string inbox = host.Run("show");
+			Assert.Contains("popups: popupMessage\n", inbox);
+			Assert.DoesNotContain("btnReceiveAll", Buttons(inbox));
+		}
+	}
+
+	// The championship nickname is sent on submit and comes back from the server on the next
+	// opening; a cancelled edit is not sent.
+	[Fact]
+	public void SetTheChampionshipNickname()
+	{
+		using (HostRun host = EnterLobby())
+		{
+			host.Run("click btnOpenChampSetting");
+			host.Run("type iptNickname Rex");
+			host.Run("click popupChampSetting/btnCloseSubmit");
+			host.Run("click btnOpenChampSetting");
+			host.Run("type iptNickname Q");
+			host.Run("click popupChampSetting/btnCloseCancel");
+			host.Run("click btnOpenChampSetting");
+			host.Run("wait 0.1");
+			string setting = host.Run("show");
+			Assert.Contains("label popupChampSetting/lblChecks0: R\nlabel popupChampSetting/lblChecks1: e\nlabel popupChampSetting/lblChecks2: x\n", setting);
+			Assert.Contains("checkbox popupChampSetting/cbxOptionJoinChamp: [x]", setting);
+		}
+	}
+}
