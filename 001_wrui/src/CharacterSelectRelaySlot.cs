@@ -79,6 +79,7 @@ public class CharacterSelectRelaySlot : MonoBehaviour
         if(info.IsUnlockedCharacter(slotCode) && info.type != slotCode)
         {
             info.relayReadyCharacter = slotCode;
+            info.SaveLocalDatas();
             UIManager.GetInstance().popupChangeChartacter.RefreshMyCharacters();
         }
         

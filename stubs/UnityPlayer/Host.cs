@@ -2,7 +2,8 @@
 // PlayerPrefs file, Resources folder, the game server stand-in on loopback and the host mapping of
 // the code's fixed addresses, the Android side), loads scene_loading and runs frames while it takes
 // typed commands: click/press/release <path>, type <path> <text>, key <KeyCode>, wait <seconds>,
-// show, quit. A path is object names from a root joined with '/', or a unique name.
+// show, quit. A path is object names from a root joined with '/' (the second child of one name is
+// name#2, and so on), or a unique name.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -159,11 +160,19 @@ namespace UnityPlayer
 				if (activeOnly && !n.Value.activeSelf) continue;
 				yield return n;
 				Transform t = n.Value.transform;
-				for (int i = t.childCount - 1; i >= 0; i--)
+				// Children of one name (clones of a template) are told apart: the second is name#2, and so on.
+				string[] keys = new string[t.childCount];
+				Dictionary<string, int> seen = new Dictionary<string, int>();
+				for (int i = 0; i < keys.Length; i++)
 				{
-					GameObject c = t.GetChild(i).gameObject;
-					todo.Push(new KeyValuePair<string, GameObject>(n.Key + "/" + c.name, c));
+					string name = t.GetChild(i).gameObject.name;
+					int k;
+					seen.TryGetValue(name, out k);
+					seen[name] = ++k;
+					keys[i] = n.Key + "/" + name + (k > 1 ? "#" + k : "");
 				}
+				for (int i = t.childCount - 1; i >= 0; i--)
+					todo.Push(new KeyValuePair<string, GameObject>(keys[i], t.GetChild(i).gameObject));
 			}
 		}
 

@@ -175,7 +175,8 @@ namespace UnityPlayer
 			Type ownerType = owner.GetType();
 			string key = ownerType.Name + "." + f.Name;
 			GameObject go = Find(name);
-			if (go != null)
+			// A field named like its owner's own object (a popup's inner panel) is a child of it.
+			if (go != null && go != owner.gameObject)
 			{
 				if (t == typeof(GameObject)) return go;
 				Component c = go.GetComponent(t);

@@ -84,6 +84,11 @@ namespace UnityPlayer
 							tab.eventReceiver = result.gameObject;
 						UIPopupWorldRank_360 rank = (UIPopupWorldRank_360)get(typeof(UIPopupWorldRank_360));
 						rank.cb_wr.eventReceiver = rank.cb_fr.eventReceiver = rank.gameObject;
+						// The coin and ruby counters of the character and ride popups.
+						UIPopupChangeCharcater chars = (UIPopupChangeCharcater)get(typeof(UIPopupChangeCharcater));
+						UIPopupChangeVehicle rides = (UIPopupChangeVehicle)get(typeof(UIPopupChangeVehicle));
+						chars.viewerMoney.type = rides.viewerMoney.type = "MONEY";
+						chars.viewerGold.type = rides.viewerGold.type = "GOLD";
 					},
 				}
 			},
@@ -126,6 +131,10 @@ namespace UnityPlayer
 			{ "UIPopupDailyReward.day", 7 }, { "UIPopupDailyReward.daySign", 7 },
 			{ "UIPopupResult.missionSlots", 3 }, { "UIPopupMission.missionSlots", 3 },
 			{ "Vehicle.decos", 3 }, { "Devil.talks", 10 }, { "EffectManager.snowMats", 5 }, { "MainUIEffectManager.snowMats", 5 },
+			// The character, vehicle and pet popups: a page of three cards, six relay cards, the pet
+			// detail's ability panels.
+			{ "UIPopupChangeCharcater.characterSlots", 3 }, { "UIPopupChangeVehicle.vehicleSlots", 3 },
+			{ "UIPopupChangeRelayCharacter.characterSlots", 6 }, { "UIPopupChangePet.pnlAbillities", 6 },
 		};
 
 		// Fields the code clones with Instantiate: kept under the inactive "Prefabs" holder. (Main's
@@ -201,6 +210,46 @@ namespace UnityPlayer
 			Places["UIPopupNewbieGuide.lbl_Play_duihua"] = ".PlayGameDialogueView";
 			foreach (string f in new[] { "TriggerEventBtn", "TriggerEventView", "PetBtn", "PetView", "Tirggerbtn1_Arrow" })
 				Places["UIPopupNewbieGuide." + f] = ".RootTriggerventView";
+			// The character and ride cards: prices in the price panel, the level-up price on its
+			// button, the trial time in its panel.
+			foreach (string c in new[] { "CharacterSlot", "VehicleSlot" })
+			{
+				Places[c + ".lblPrice"] = ".pnlPrice";
+				Places[c + ".lblLevelUpPrice"] = ".btnLevelUp";
+				Places[c + ".lblDC"] = ".pnlNamePanel";
+			}
+			Places["CharacterSlot.lblPrice_money_op"] = ".pnlPrice";
+			Places["VehicleSlot.lblPriceOp"] = ".pnlPrice";
+			Places["CharacterSlot.time_left"] = ".time_";
+			Places["VehicleSlot.lab_Time"] = ".time_s";
+			// The pet popup: the detail (summon result) view, the combine view and its list.
+			foreach (string f in new[] { "btnPopupClose", "btnPopupSelect", "btnPopupPetCancel", "btnGetProduct", "lblPetInfo", "nowPetSlot", "pnlSummon",
+				"pnlClass", "txtGetItem", "pnlNoAbillity", "lblSpecialAbillityInfo", "lblSpecialAbillityLeftTime", "pnlSummonTitleText",
+				"pnlCombineTitleText", "pnlSummonAmount10", "pnlAbillities", "pnlTitle" })
+				Places["UIPopupChangePet." + f] = ".popupDetail";
+			Places["UIPopupChangePet.summonPetSlotList"] = ".pnlSummonAmount10";
+			Places["UIPopupChangePet.btnPopupCloseAmount10"] = ".pnlSummonAmount10";
+			foreach (string f in new[] { "btnBuyCombine", "btnCombineStart", "btnCloseCombine", "btnSelectCombinePetTarget", "btnSelectCombinePetMaterial",
+				"lblCombineMoney", "lblCombineSuccessInfo", "combinePetSlotTarget", "combinePetSlotMaterial", "pnlCombinePetSlotTarget",
+				"pnlCombinePetSlotMaterial", "pnlCombinePoint", "pnlCombineItem" })
+				Places["UIPopupChangePet." + f] = ".pnlCombine";
+			foreach (string f in new[] { "cbxUseItem0", "cbxUseItem1", "btnBuyPrimium0", "btnBuyPrimium1", "lblPrimiumPrice0", "lblPrimiumPrice1",
+				"pnlOpLine0", "pnlOpLine1", "lblItemNum0", "lblItemNum1" })
+				Places["UIPopupChangePet." + f] = ".pnlCombineItem";
+			Places["UIPopupChangePet.btnCloseCombineList"] = ".pnlCombineList";
+			// The level-up popup: the before and after stat panels, the max-level panel, the prices on
+			// their buttons.
+			foreach (string f in new[] { "Background", "Icon", "Name", "Time", "Unit", "BounsLbl", "Bouns", "Slider" })
+			{
+				Places["UIPopupLevelup.prevStatus" + f] = ".prevStatusPanel";
+				Places["UIPopupLevelup.nextStatus" + f] = ".nextStatusPanel";
+			}
+			Places["UIPopupLevelup.prevattdis"] = Places["UIPopupLevelup.prevattdisNum"] = ".prevStatusPanel";
+			Places["UIPopupLevelup.nextattdis"] = Places["UIPopupLevelup.nextattdisNum"] = ".nextStatusPanel";
+			foreach (string f in new[] { "lbl_attdis", "lbl_attdisNum", "nowLVBounsLbl", "lbl_score" })
+				Places["UIPopupLevelup." + f] = ".maxLVPanel";
+			Places["UIPopupLevelup.lblLevelUpNeedGold"] = ".btnLevelUp";
+			Places["UIPopupLevelup.lblMaxLevlUpNeedRenminbi"] = ".btnMaxLevelUp";
 		}
 	}
 }
