@@ -22,6 +22,13 @@ sealed class HostRun : AssemblyLoadContext, IDisposable
 
 	public string Run(string command) { return (string)Call("Run", command); }
 
+	// The test's own payment: the Android side answers the next billing request paid.
+	public void Pay()
+	{
+		object android = host.GetProperty("Android").GetValue(null);
+		android.GetType().GetMethod("PayNext").Invoke(android, null);
+	}
+
 	public void Dispose()
 	{
 		Call("Stop");
