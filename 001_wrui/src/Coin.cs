@@ -282,12 +282,12 @@ public class Coin : FieldObject
 		{
 			// コインの内容をランダムにする
 			_type = tmpTypes[UnityEngine.Random.Range(0, tmpTypes.Length)];		
-			// Each pet with a booster multiple above 1 gives up to that many extra rerolls,
-			// stopping as soon as a booster comes up. For example, a multiple of 3 means up to 3
+			// Each pet with a booster multiple above 1 gives up to that many draws in all,
+			// stopping as soon as a booster comes up. For example, a multiple of 3 means up to 2
 			// more draws from the 5 types.
 			if (PlayerInfo.GetInstance().petData != null && PlayerInfo.GetInstance().petData.boosterItemPercentMultiple > 1)
 			{
-				for (Init_i = 0; Init_i < PlayerInfo.GetInstance().petData.boosterItemPercentMultiple; Init_i++)
+				for (Init_i = 1; Init_i < PlayerInfo.GetInstance().petData.boosterItemPercentMultiple; Init_i++)
 				{
 					if (_type != TYPE_BOOSTER)
 					{
@@ -303,7 +303,7 @@ public class Coin : FieldObject
 			// booster is drawn, this loop leaves it alone.
 			if (PlayerInfo.GetInstance().petData2 != null && PlayerInfo.GetInstance().petData2.boosterItemPercentMultiple > 1)
 			{
-				for (Init_i = 0; Init_i < PlayerInfo.GetInstance().petData2.boosterItemPercentMultiple; Init_i++)
+				for (Init_i = 1; Init_i < PlayerInfo.GetInstance().petData2.boosterItemPercentMultiple; Init_i++)
 				{
 					if (_type != TYPE_BOOSTER)
 					{
@@ -315,8 +315,8 @@ public class Coin : FieldObject
 					}
 				}
 			}
-			// Bomb rerolls start at 1, so a multiple of 3 gives 2 extra draws. They run after the
-			// booster loops and can replace a booster that was already drawn.
+			// Bomb rerolls count the same way. They run after the booster loops and can replace a
+			// booster that was already drawn.
 			if (PlayerInfo.GetInstance().petData != null && PlayerInfo.GetInstance().petData.bombItemPercentMultiple > 1)
 			{
 				for (Init_i = 1; Init_i < PlayerInfo.GetInstance().petData.bombItemPercentMultiple; Init_i++)

@@ -462,10 +462,10 @@ public class GameData : MonoBehaviour {
     }
     
     static public int GetTotalScoreWithClassBonus() {
-        // Here distance is added without the ×10 used in GetNowScore. The map multiplier is then
-        // applied. For example, 7000 × 1.5 on map 3 gives 10500.
+        // Distance and its bonus are worth 10 points per unit, as in GetNowScore. The map multiplier
+        // is then applied. For example, 7000 × 1.5 on map 3 gives 10500.
         int bonusScore = Mathf.RoundToInt(
-            (GameData.GetDistance() + GetDistanceBonus_beforeRelay() + GetDistanceBonus_afterRelay() + GetScoreExceptedDistance() + GetTotalRuneStoneScore())
+            ((GameData.GetDistance() + GetDistanceBonus_beforeRelay() + GetDistanceBonus_afterRelay()) * 10 + GetScoreExceptedDistance() + GetTotalRuneStoneScore())
             * (((float)PlayerInfo.GetInstance().nowPlayingRankPointBonusPercent / 100f) + 1)
         );
         

@@ -158,10 +158,9 @@ public class Hurdle : FieldObject {
 				}
 			}
 			
-			// No return after this, so the hit tests below still run on a hurdle that has just
-			// died this frame.
 			if(main.isAllKilling) {
 				Die();
+				goto checkComplete;
 			}
 			
 			if (main.player.isBig) {
@@ -325,13 +324,10 @@ public class Hurdle : FieldObject {
 		}
 		Die();
 	}
-	/// <summary>
-	/// The map-3 kill count is added before the spring return, so a spring also counts toward it.
-	/// </summary>
 	public void Die () {
 		
 		int MapSelect = PlayerPrefs.GetInt("mapSelect");
-		if (MapSelect == 3)
+		if (MapSelect == 3 && isSpring == false)
         {
             ActivityMonsterKill.AddMonsterKillInMap3(1);
         }

@@ -726,9 +726,8 @@ public class ItemStatusManager : MonoBehaviour {
 		
 		_main.createNewMapDelayTime = Time.time + 2.0f;
 		StartAllKill();
-		// number_fever was incremented above, so case 0 is never hit here; the first fever uses
-		// 15%.
-		switch ((int)GameData.number_fever)
+		// number_fever was incremented above, so the first fever is case 0.
+		switch ((int)GameData.number_fever - 1)
 		{
 		case 0:
 			PlayerInfo.GetInstance().superFeverPercent = 10.0f;

@@ -146,20 +146,19 @@ public class MarathonData
         for (int i = 1; i <= 5; i++)
         {
             float mapDistance = PlayerPrefs.GetInt(MapDistanceKey + i);
-            if (mapDistance < 20)
+            if (mapDistance < 20000)
             {
                 continue;
             }
 
-            // Only key presence is tested here, and CleanAllMarathonData writes the keys as 0, so
-            // cleared maps still count as claimed.
-            if (mapDistance >= 40 && !PlayerPrefs.HasKey(MapBonus40 + i))
+            // A missing key or 0 means unclaimed, as in UIPopupMarathonMap.
+            if (mapDistance >= 40000 && PlayerPrefs.GetInt(MapBonus40 + i) == 0)
             {
                 ret = true;
                 break;
             }
 
-            if (mapDistance >= 20 && !PlayerPrefs.HasKey(MapBonus20 + i))
+            if (mapDistance >= 20000 && PlayerPrefs.GetInt(MapBonus20 + i) == 0)
             {
                 ret = true;
                 break;

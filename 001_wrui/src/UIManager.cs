@@ -581,6 +581,7 @@ public class UIManager : MonoBehaviour
         if (isUnlocked)
         {
           FirstOpenVehiclePlan();
+          return;
         }
         if (Pop_vehicle[id] != null)
           Pop_vehicle[id].Open();
@@ -593,6 +594,7 @@ public class UIManager : MonoBehaviour
         if (isUnlocked)
         {
           FirstOpenVehiclePlan();
+          return;
         }
         if (Pop_vehicle[id] != null)
           Pop_vehicle[id].Open();
@@ -2280,12 +2282,12 @@ public class UIManager : MonoBehaviour
   }
 
   /// <summary>
-  /// A record passes only when it is strictly above the standard; a missing key reads as 0.
+  /// A record passes once it reaches the standard; a missing key reads as 0.
   /// </summary>
   public bool Ach_Complete(int RecordStandard, string Type)
   {
     int Ach_Record = PlayerPrefs.GetInt(Type);
-    if (Ach_Record > RecordStandard)
+    if (Ach_Record >= RecordStandard)
     {
       return true;
     }

@@ -26,6 +26,7 @@ public class UIPopupHybridizationPlace_Result : MonoBehaviour
     public void Open()
     {
         // Each source code is cleared once read, so the same result is shown only once.
+        _resultCode = null;
         if(string.IsNullOrEmpty(epi.GAME_DATA.hybridResultCode) == false)
         {
             _resultCode = epi.GAME_DATA.hybridResultCode;
@@ -67,8 +68,7 @@ public class UIPopupHybridizationPlace_Result : MonoBehaviour
             UIManager.GetInstance().popupHybridizationPlace.Open();
         }
 
-        // With nothing new to show, _resultCode still holds the last result, so that result is
-        // shown again.
+        // With nothing new to show, nothing opens.
         if(string.IsNullOrEmpty(_resultCode)) return;
 
         SoundManager.GetInstance().missionSuccess.PlaySound();

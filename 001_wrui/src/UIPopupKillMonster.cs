@@ -138,7 +138,7 @@ public class UIPopupKillMonster : MonoBehaviour
                 }
             }
 
-            m_Days_MKNum[i].text = ActivityMonsterKill.m_DayCondition[i, 1].ToString();
+            m_Days_MKNum[i].text = ActivityMonsterKill.m_DayCondition[i, 2].ToString();
         }
     }
 

@@ -1291,9 +1291,9 @@ public class UIPopupResult : MonoBehaviour {
 			}else if(PlayerPrefs.GetInt("mapSelect") == 3) {
 				lblMapBonusPercent.text = "+50%";
 			}else if(PlayerPrefs.GetInt("mapSelect") == 4) {
-				lblMapBonusPercent.text = "+80%";
-			}else if(PlayerPrefs.GetInt("mapSelect") == 5) {
 				lblMapBonusPercent.text = "+100%";
+			}else if(PlayerPrefs.GetInt("mapSelect") == 5) {
+				lblMapBonusPercent.text = "+200%";
 			}
 			lblMapScore.text = string.Format(TextDatas.RESULT_SCORE, UIManager.GetCommaScore(_nowMapPoint));
 		

@@ -118,13 +118,13 @@ public class UIPopupTry : UIPopupBase
 		{
 			if(!string.IsNullOrEmpty(pif.tryCharCode))
 			{
-				pif.savedType = pif.tryCharCode;
+				pif.savedType = pif.type;
 				pif.SelectCharacter(pif.tryCharCode);
 			}	
 
 			if(!string.IsNullOrEmpty(pif.tryVehicleCode))
 			{
-				pif.savedType = pif.tryCharCode;
+				pif.savedVehicle = pif.vehicle;
 				pif.SelectVehicle(pif.tryVehicleCode);
 			}
 		}

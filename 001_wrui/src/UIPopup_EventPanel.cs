@@ -237,10 +237,6 @@ public class UIPopup_EventPanel : MonoBehaviour {
 			
 			
 			//道具都是2个//这些道具直接保存到下一关
-			playerInfo.reserveluckyPotion = "DoubleScore";
-			// This call and the one below each reserve 2 double-score potions, so code 100 grants
-			// 4 in total.
-			playerInfo.BuyLockyPotionItemRhino(2,false);
 
 			//以下为下一关购买道具
 			PlayerInfo.GetInstance().reserveluckyPotion = "DoubleScore";

@@ -64,12 +64,12 @@ public class UIPopup_unlock_next : MonoBehaviour
 	{
 		gameObject.SetActive(true);
 
-		// Rewards the map after the selected one; selecting map 3 shows map_4 and reads index 3.
+		// Rewards the map after the selected one; selecting map 3 shows map_4 and reads index 2.
 		int m_Select = PlayerPrefs.GetInt("mapSelect") + 1;
 
 		MapID.spriteName = "map_" + m_Select;
-		Next_Prompt.text = prompt[m_Select - 1];
-		Next_Money.text = "+" + Money[m_Select - 1];
+		Next_Prompt.text = prompt[m_Select - 2];
+		Next_Money.text = "+" + Money[m_Select - 2];
 		int num = 0;
 		int.TryParse(this.Next_Money.text, out num);
 		PlayerInfo playerInfo = PlayerInfo.GetInstance();

@@ -455,12 +455,11 @@ public class UIShopPanel : MonoBehaviour
 			}
 
 			// Level-up cost in gold is the summed coin price divided by 500, plus one more unit
-			// when the remainder is 5 or above. For example, 1203 gives 2 remainder 203, so 3;
-			// 1002 gives 2 remainder 2, so 2; 0 gives 0.
+			// for any remainder. For example, 1203 gives 2 remainder 203, so 3; 1002 gives 3; 0
+			// gives 0.
 			costCP = needMoney/500 ;
 			int remainder = needMoney%500;
-			// A remainder of 1 to 4 is dropped, so that much of the coin price goes unpaid.
-			if( remainder>=5 )
+			if( remainder>0 )
 				costCP++;
 			
 			// Only gold is checked and spent here. The coin total only sets the gold price.

@@ -405,10 +405,8 @@ public class VehicleSlot : UnityEngine.MonoBehaviour
                 if (epi.GAME_DATA.localUser.items.ContainsKey(itemCode))
                     itemNum = (int)epi.GAME_DATA.localUser.items[itemCode];
 
-                // The price here is looked up with playerInfo.vehicle, the currently selected
-                // ride, while the level and evolution come from this card's code. The label turns
-                // red when the player holds fewer of the item than the price.
-                int price = ShopDatas.GetInstance().GetLevelUpPrice(playerInfo.vehicle, playerInfo.GetVehicleLevel(code), playerInfo.GetEvolutionVehicleLevel(code));
+                // The label turns red when the player holds fewer of the item than the price.
+                int price = ShopDatas.GetInstance().GetLevelUpPrice(code, playerInfo.GetVehicleLevel(code), playerInfo.GetEvolutionVehicleLevel(code));
                 if (price <= itemNum)
                     lblPrice.text = UIManager.GetCommaScore(price);
                 else
