@@ -38,7 +38,6 @@ public class SlipsTests : IDisposable
 
 			host.Run("click btnStartGame");
 			host.Run("wait 1");
-			host.Run("click popupDR/btnClose");
 			host.Run("click btn_activity");
 			host.Run("click btnRealreward");
 			string reward = host.Run("show");
