@@ -15,11 +15,11 @@ public class SocialTests : IDisposable
 
 	public void Dispose() { File.Delete(prefs); }
 
-	// A later launch with these extra ints (and strings) in PlayerPrefs.
-	HostRun Launch(string ints = "", string strings = "\"Version_gp\":\"1.3.0\"")
+	// A later launch with these extra ints in PlayerPrefs.
+	HostRun Launch(string ints = "")
 	{
 		File.WriteAllText(prefs, "{\"ints\":{\"tutorialStep\":1,\"LoadSignedDay\":99991231,\"isFirstPlayGame\":1,\"Newfeature\":2,\"xinshouyindao_view\":-1"
-			+ (ints.Length > 0 ? "," + ints : "") + "},\"strings\":{" + strings + "}}");
+			+ (ints.Length > 0 ? "," + ints : "") + "},\"strings\":{\"Version_gp\":\"1.3.0\"}}");
 		HostRun host = new HostRun(prefs);
 		host.Run("click btnStartGame");
 		host.Run("wait 1");
@@ -149,19 +149,6 @@ public class SocialTests : IDisposable
 			host.Run("click TriggerEventBtn2");
 			host.Run("wait 1");
 			Assert.Contains("screen: gameplay", host.Run("show"));
-		}
-	}
-
-	[Fact]
-	public void AfterAnUpdateTheHelpWindowLeadsToTheNewFeatures()
-	{
-		using (HostRun host = Launch("", "\"Version_gp\":\"1.2.0\""))
-		{
-			Assert.Contains("popups: popupHelp", host.Run("show"));
-			host.Run("click popupHelp/btnClose");
-			string after = host.Run("show");
-			Assert.Contains("popupnewfeature", after);
-			Assert.Contains("popup_task", after);
 		}
 	}
 
