@@ -202,6 +202,7 @@ namespace UnityPlayer
 		public static readonly Dictionary<string, Type> Rows = new Dictionary<string, Type>
 		{
 			{ "UIPopupWorldRank_360.myListGrid", typeof(MyFriendRankPanel) }, { "UIPopupResult.myListGrid", typeof(MyFriendRankPanel) },
+			{ "UIPopupMessage.messageListGrid", typeof(MessagePanel) },
 		};
 
 		// Components the scene gives objects besides the field's own class.

@@ -152,6 +152,44 @@ public class SocialTests : IDisposable
 		}
 	}
 
+	// The server's inbox holds two lives from friends (a test's own call): take one, then the rest.
+	[Fact]
+	public void ReadTheInboxAndAcceptGifts()
+	{
+		using (HostRun host = Launch())
+		{
+			Host(host, "GiveMessage", "friend1:1", "LIFE", "{from} sent you a life");
+			Host(host, "GiveMessage", "friend2:2", "LIFE", "{from} sent you a life");
+			host.Run("click btnOpenMessage");
+			host.Run("wait 0.5");
+			string inbox = host.Run("show");
+			Assert.Contains("label popupMessage/messageListGrid/row/lblContent:  sent you a life", inbox);
+			Assert.Contains("label popupMessage/messageListGrid/row1/lblContent:  sent you a life", inbox);
+
+			host.Run("click popupMessage/messageListGrid/row/btnReceiveShoes");
+			host.Run("click UISystemPopup/btnReceive");
+			host.Run("wait 0.5");
+			string one = host.Run("show");
+			Assert.Contains("messageListGrid/row/lblContent", one);
+			Assert.DoesNotContain("messageListGrid/row1/", one);
+
+			host.Run("click btnReceiveAll");
+			host.Run("click UISystemPopup/btnOk");
+			host.Run("wait 0.5");
+			string none = host.Run("show");
+			Assert.Contains("popups: popupMessage\n", none);
+			Assert.DoesNotContain("messageListGrid/row", none);
+			Assert.DoesNotContain("btnReceiveAll", none);
+		}
+	}
+
+	// A host call only a test makes.
+	static void Host(HostRun host, string method, params object[] args)
+	{
+		Assembly player = host.Assemblies.First(a => a.GetName().Name == "UnityPlayer");
+		player.GetType("UnityPlayer.Host", true).GetMethod(method).Invoke(null, args);
+	}
+
 	// The host's Android side answers the 360 friend list with these friends (a test's own call).
 	static void Friends(HostRun host, string json)
 	{
