@@ -104,7 +104,12 @@ namespace UnityPlayer
 			rank.cb_wr.radioButtonRoot = rank.cb_fr.radioButtonRoot = rank.transform;
 			rank.cb_fr.isChecked = false;
 			WorldRankingRows(rank.wrpcm.wrPnl);
-			WorldRankingRows(((UIPopupResult)get(typeof(UIPopupResult))).wrPnl.GetComponent<wrPanelConnectManager>().wrPnl);
+			// So are the result screen's tabs, the missions first.
+			UIPopupResult result = (UIPopupResult)get(typeof(UIPopupResult));
+			foreach (UICheckbox tab in new[] { result.cb_wr, result.cb_mission, result.cb_fr, result.cb_Event })
+				tab.radioButtonRoot = result.transform;
+			result.cb_wr.isChecked = result.cb_fr.isChecked = result.cb_Event.isChecked = false;
+			WorldRankingRows(result.wrPnl.GetComponent<wrPanelConnectManager>().wrPnl);
 			// The settings' two categories are one radio group, options first; the credits roll (its
 			// length is not known: 15 s) plays whenever the credits open.
 			UIPopupEtc etc = (UIPopupEtc)get(typeof(UIPopupEtc));
@@ -271,6 +276,7 @@ namespace UnityPlayer
 				Places[owner + "myListGrid"] = ".frListPnl";
 			}
 			Places["UIPopupWorldRank_360.btn360Login"] = ".connect360Pnl";
+			Places["UIPopupResult.missionSlots"] = ".missionPnl";
 			foreach (string f in new[] { "cbxOptionSound", "cbxOptionMusic", "cbxOptionPerformanceLevel", "btnOpenCredit", "btnEvent", "lblSystemInfo" })
 				Places["UIPopupEtc." + f] = ".pnlCateOptions";
 			foreach (string f in new[] { "lblScore", "lblScoreSub", "lblDistance", "lblPlayCount", "lblGetMoney" })
