@@ -221,9 +221,9 @@ namespace UnityPlayer
 				AddExtras(t.Name, child);
 			}
 			AddExtras(key, child);
+			if (IsPopup(t) && !SceneTable.AwakeAtLoad.Contains(t) || SceneTable.InactiveAtLoad.Contains(key)) child.SetActive(false);
 			Type row;
 			if (made is listGrid && SceneTable.Rows.TryGetValue(key, out row)) Row((listGrid)made, row, chain);
-			if (IsPopup(t) && !SceneTable.AwakeAtLoad.Contains(t) || SceneTable.InactiveAtLoad.Contains(key)) child.SetActive(false);
 			if (made != null && IsFilled(t)) Fill(made, chain);
 			// A game class the table adds to a field's object (a row template) is filled too.
 			foreach (MonoBehaviour extra in child.GetComponents<MonoBehaviour>())

@@ -203,13 +203,6 @@ namespace UnityPlayer
 			"UIPopupChangePet.slotPrefab", "UIPopupAchievement.miss_Slot",
 		};
 
-		// The first row of a list grid (its template for more rows), by the grid's field.
-		public static readonly Dictionary<string, Type> Rows = new Dictionary<string, Type>
-		{
-			{ "UIPopupWorldRank_360.myListGrid", typeof(MyFriendRankPanel) }, { "UIPopupResult.myListGrid", typeof(MyFriendRankPanel) },
-			{ "UIPopupMessage.messageListGrid", typeof(MessagePanel) },
-		};
-
 		// Components the scene gives objects besides the field's own class.
 		public static readonly Dictionary<string, Type[]> Extras = new Dictionary<string, Type[]>
 		{
@@ -253,6 +246,13 @@ namespace UnityPlayer
 
 		// Plug-in components whose fields the scene sets too.
 		public static readonly HashSet<Type> FilledPluginTypes = new HashSet<Type> { typeof(UIDraggablePanel) };
+
+		// The first row of a list grid (its template for more rows), by the grid's field.
+		public static readonly Dictionary<string, Type> Rows = new Dictionary<string, Type>
+		{
+			{ "UIPopupWorldRank_360.myListGrid", typeof(MyFriendRankPanel) }, { "UIPopupResult.myListGrid", typeof(MyFriendRankPanel) },
+			{ "UIPopupMessage.messageListGrid", typeof(MessagePanel) },
+		};
 
 		static SceneTable()
 		{
