@@ -95,52 +95,6 @@ namespace UnityPlayer
 			},
 		};
 
-		// The ranking, settings and guide screens.
-		static void Social(Func<Type, Component> get)
-		{
-			// The ranking tabs are one radio group, the world tab first; the six rows of each world
-			// ranking list are myWRPanel1..6 (its player buttons are found by that name).
-			UIPopupWorldRank_360 rank = (UIPopupWorldRank_360)get(typeof(UIPopupWorldRank_360));
-			rank.cb_wr.radioButtonRoot = rank.cb_fr.radioButtonRoot = rank.transform;
-			rank.cb_fr.isChecked = false;
-			WorldRankingRows(rank.wrpcm.wrPnl);
-			// So are the result screen's tabs, the missions first.
-			UIPopupResult result = (UIPopupResult)get(typeof(UIPopupResult));
-			foreach (UICheckbox tab in new[] { result.cb_wr, result.cb_mission, result.cb_fr, result.cb_Event })
-				tab.radioButtonRoot = result.transform;
-			result.cb_wr.isChecked = result.cb_fr.isChecked = result.cb_Event.isChecked = false;
-			WorldRankingRows(result.wrPnl.GetComponent<wrPanelConnectManager>().wrPnl);
-			// The settings' two categories are one radio group, options first; the credits roll (its
-			// length is not known: 15 s) plays whenever the credits open.
-			UIPopupEtc etc = (UIPopupEtc)get(typeof(UIPopupEtc));
-			etc.cbxCateOptions.radioButtonRoot = etc.cbxCateRecords.radioButtonRoot = etc.transform;
-			etc.cbxCateRecords.isChecked = false;
-			etc.popupCredit.totAnim.animation.clip = new AnimationClip { name = "credit", length = 15f };
-			// The newbie guide's button of step n (TriggerEventBtn[n-1]) sits in the view that step
-			// shows; the first two (stage 1) start hidden. Each pet button sits in its pet view.
-			UIPopupNewbieGuide guide = (UIPopupNewbieGuide)get(typeof(UIPopupNewbieGuide));
-			for (int i = 0; i < guide.TriggerEventBtn.Length; i++)
-				guide.TriggerEventBtn[i].transform.parent = guide.TriggerEventView[Math.Max(0, i - 1)].transform;
-			guide.TriggerEventBtn[0].gameObject.SetActive(false);
-			guide.TriggerEventBtn[1].gameObject.SetActive(false);
-			for (int i = 0; i < guide.PetBtn.Length; i++)
-				guide.PetBtn[i].transform.parent = guide.PetView[i].transform;
-		}
-
-		static void WorldRankingRows(WorldRankingPanel p)
-		{
-			for (int i = 0; i < 6; i++)
-			{
-				Transform row = new GameObject("myWRPanel" + (i + 1)).transform;
-				row.parent = p.transform;
-				p.bgPlayer[i].transform.parent = p.lblPlayerName[i].transform.parent = p.lblPlayerScore[i].transform.parent = row;
-				p.btnChangeNick[i].transform.parent = row;
-				(i < 3 ? p.lblRank123[i].transform : p.lblRank456[i - 3].transform).parent = row;
-				p.btnPlayer[i].transform.parent = p.bgPlayer[i].transform;
-				p.btnSprite[i].transform.parent = p.btnPlayer[i].transform;
-			}
-		}
-
 		// Where blank children of a class (or of one field) go, by the name of a table object.
 		public static readonly Dictionary<string, string> Places = new Dictionary<string, string>();
 
@@ -170,15 +124,15 @@ namespace UnityPlayer
 		public static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
 		{
 			{ "SceneManager.MenuPop_vehicle", 4 }, { "UIManager.Pop_vehicle", 4 }, { "UIPopupResult.Pop_vehicle", 4 },
+			{ "WorldRankingPanel.lblRank123", 3 }, { "WorldRankingPanel.lblRank456", 3 }, { "WorldRankingPanel.lblPlayerName", 6 },
+			{ "WorldRankingPanel.lblPlayerScore", 6 }, { "WorldRankingPanel.btnPlayer", 6 }, { "WorldRankingPanel.btnChangeNick", 6 },
+			{ "WorldRankingPanel.btnSprite", 6 }, { "WorldRankingPanel.bgPlayer", 6 },
 			{ "UIManager.usingItems", 5 }, { "UIManager.usingItems_back", 5 }, { "UIManager.usingItemsSprite", 4 },
 			{ "UIManager.usingSkills", 3 }, { "UIManager.usingSkills_back", 3 }, { "UIManager.sldSkills", 3 },
 			{ "UIMapManager.maps", 5 }, { "UIMapManager.new_map_tips", 5 },
 			{ "UINewShopItemSlot.checkBox", 8 }, { "UINewShopItemSlot.background", 8 }, { "UINewShopItemSlot.lblItemNum", 8 },
 			{ "UIShopPanel.itemSlots", 7 }, { "UIShopPanel.itemSlots_premium", 9 }, { "UIShopPanel.pnlCategories", 3 },
 			{ "UIMainShopManager.itemSlots", 7 },
-			{ "WorldRankingPanel.lblRank123", 3 }, { "WorldRankingPanel.lblRank456", 3 }, { "WorldRankingPanel.lblPlayerName", 6 },
-			{ "WorldRankingPanel.lblPlayerScore", 6 }, { "WorldRankingPanel.btnPlayer", 6 }, { "WorldRankingPanel.btnChangeNick", 6 },
-			{ "WorldRankingPanel.btnSprite", 6 }, { "WorldRankingPanel.bgPlayer", 6 },
 			{ "UIPopupNewbieGuide.TriggerEventBtn", 14 }, { "UIPopupNewbieGuide.TriggerEventView", 13 },
 			{ "UIPopupNewbieGuide.PetBtn", 2 }, { "UIPopupNewbieGuide.PetView", 2 },
 			{ "UIPopupDailyReward.day", 7 }, { "UIPopupDailyReward.daySign", 7 },
@@ -353,6 +307,52 @@ namespace UnityPlayer
 				Places["UIPopupLevelup." + f] = ".maxLVPanel";
 			Places["UIPopupLevelup.lblLevelUpNeedGold"] = ".btnLevelUp";
 			Places["UIPopupLevelup.lblMaxLevlUpNeedRenminbi"] = ".btnMaxLevelUp";
+		}
+
+		// The ranking, settings and guide screens.
+		static void Social(Func<Type, Component> get)
+		{
+			// The ranking tabs are one radio group, the world tab first; the six rows of each world
+			// ranking list are myWRPanel1..6 (its player buttons are found by that name).
+			UIPopupWorldRank_360 rank = (UIPopupWorldRank_360)get(typeof(UIPopupWorldRank_360));
+			rank.cb_wr.radioButtonRoot = rank.cb_fr.radioButtonRoot = rank.transform;
+			rank.cb_fr.isChecked = false;
+			WorldRankingRows(rank.wrpcm.wrPnl);
+			// So are the result screen's tabs, the missions first.
+			UIPopupResult result = (UIPopupResult)get(typeof(UIPopupResult));
+			foreach (UICheckbox tab in new[] { result.cb_wr, result.cb_mission, result.cb_fr, result.cb_Event })
+				tab.radioButtonRoot = result.transform;
+			result.cb_wr.isChecked = result.cb_fr.isChecked = result.cb_Event.isChecked = false;
+			WorldRankingRows(result.wrPnl.GetComponent<wrPanelConnectManager>().wrPnl);
+			// The settings' two categories are one radio group, options first; the credits roll (its
+			// length is not known: 15 s) plays whenever the credits open.
+			UIPopupEtc etc = (UIPopupEtc)get(typeof(UIPopupEtc));
+			etc.cbxCateOptions.radioButtonRoot = etc.cbxCateRecords.radioButtonRoot = etc.transform;
+			etc.cbxCateRecords.isChecked = false;
+			etc.popupCredit.totAnim.animation.clip = new AnimationClip { name = "credit", length = 15f };
+			// The newbie guide's button of step n (TriggerEventBtn[n-1]) sits in the view that step
+			// shows; the first two (stage 1) start hidden. Each pet button sits in its pet view.
+			UIPopupNewbieGuide guide = (UIPopupNewbieGuide)get(typeof(UIPopupNewbieGuide));
+			for (int i = 0; i < guide.TriggerEventBtn.Length; i++)
+				guide.TriggerEventBtn[i].transform.parent = guide.TriggerEventView[Math.Max(0, i - 1)].transform;
+			guide.TriggerEventBtn[0].gameObject.SetActive(false);
+			guide.TriggerEventBtn[1].gameObject.SetActive(false);
+			for (int i = 0; i < guide.PetBtn.Length; i++)
+				guide.PetBtn[i].transform.parent = guide.PetView[i].transform;
+		}
+
+		static void WorldRankingRows(WorldRankingPanel p)
+		{
+			for (int i = 0; i < 6; i++)
+			{
+				Transform row = new GameObject("myWRPanel" + (i + 1)).transform;
+				row.parent = p.transform;
+				p.bgPlayer[i].transform.parent = p.lblPlayerName[i].transform.parent = p.lblPlayerScore[i].transform.parent = row;
+				p.btnChangeNick[i].transform.parent = row;
+				(i < 3 ? p.lblRank123[i].transform : p.lblRank456[i - 3].transform).parent = row;
+				p.btnPlayer[i].transform.parent = p.bgPlayer[i].transform;
+				p.btnSprite[i].transform.parent = p.btnPlayer[i].transform;
+			}
 		}
 	}
 }
