@@ -49,18 +49,18 @@ namespace UnityPlayer
 			return Flush();
 		}
 
-		// For tests only: a friend's message waits in the game server's inbox (code "<friend id>:<n>").
-		public static void GiveMessage(string code, string type, string text)
-		{
-			server.Player.messages[code] = new P_Message { type = type, text = text };
-		}
-
 		public static void Stop()
 		{
 			Finished = true;
 			if (server != null) server.Stop();
 			server = null;
 			PlayerPrefs.Save();
+		}
+
+		// For tests only: a friend's message waits in the game server's inbox (code "<friend id>:<n>").
+		public static void GiveMessage(string code, string type, string text)
+		{
+			server.Player.messages[code] = new P_Message { type = type, text = text };
 		}
 
 		// Runs one typed command; returns what it printed.
