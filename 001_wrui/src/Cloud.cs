@@ -181,12 +181,12 @@ public class Cloud : FieldObject
         {
             main.CreateFieldLabel("+" + _monsterScore, body_center_x, body_center_y);
         }
+        main.CreateFieldWingCoin(x, y);
         x = -1000;
         main.cloudFieldManager.RemoveNowSearchingObject();
         
         
         
-        main.CreateFieldWingCoin(x, y);
 
         if (main.player.isDash == true)
         {

@@ -200,7 +200,6 @@ public class Hurdle : FieldObject {
 										if(main.itemStatusManager.isShieldOn == true) {
 											main.itemStatusManager.StopShield();
 											Press();
-											Die();
 										}else {
 											if(main.player.isDied == false) {
 												if(isPressable) {
@@ -227,7 +226,6 @@ public class Hurdle : FieldObject {
 								if(main.itemStatusManager.isShieldOn == true) {
 									main.itemStatusManager.StopShield();
 									Press();
-									Die();
 								}else {
 									if(main.player.isDied == false) {
 										if(isPressable) {
@@ -253,7 +251,6 @@ public class Hurdle : FieldObject {
 								if(main.itemStatusManager.isShieldOn == true) {
 									main.itemStatusManager.StopShield();
 									Press();
-									Die();
 								}else {
 									if(main.player.isDied == false) {
 										if(isPressable) {

@@ -503,9 +503,7 @@ public class ItemStatusManager : MonoBehaviour {
 			effBooster_pet.y = -1000.0f;
 			effBooster_pet.RenderPosition();
 		}
-		// Checks petLand again, not petSky, so effBooster_pet2 is moved off only when the land pet
-		// is not ready.
-		if (_main.petLand.isReady == false) {
+		if (_main.petSky.isReady == true) {
 			effBooster_pet2.x = -1000.0f;
 			effBooster_pet2.y = -1000.0f;
 			effBooster_pet2.RenderPosition();

@@ -1808,7 +1808,7 @@ public class UIManager : MonoBehaviour
     pnlMissionInfo.animation.Play();
 
     lblMissionTitle2.text = string.Format(TextDatas.LEVELUP_NEXT_BONUS_POINT, info.GetPlayingLevelBonusScorePercentUseRound());
-    lblMissionTitle2.text += "\n" + string.Format(TextDatas.LEVELUP_NEXT_BONUS_MONEY, info.GetPlayingLevelBonusScorePercentUseRound());
+    lblMissionTitle2.text += "\n" + string.Format(TextDatas.LEVELUP_NEXT_BONUS_MONEY, info.GetPlayingLevelBonusMoneyPercentUseRound());
 
     this.missionInfoPanel.gameObject.SetActive(false);
     if (info.nowPlayingVehicle == string.Empty) //char

@@ -186,6 +186,45 @@ namespace UnityPlayer
 
 		// ------------------------------------------------------------------ show
 
+		// The run's field, which the phone draws as sprites: the player and what is on screen ahead.
+		static void ShowRun()
+		{
+			Main main = Main.GetInstance();
+			if (main == null || main.player == null || main.mapData == null || main.mapData.Count == 0) return;
+			Player p = main.player;
+			string state = p.isDied == true ? "dead" : p.isDescent == true ? "descending" : p.isAir == true ? "in the air" : "on the ground";
+			string status = main.playStatus == Main.STATUS_TUTORIAL ? "tutorial" : main.playStatus == Main.STATUS_INTRO ? "intro" : main.playStatus == Main.STATUS_PLAY ? "play" : "over";
+			ItemStatusManager items = main.itemStatusManager;
+			List<string> on = new List<string>();
+			if (items.isBoosterOn == true) on.Add("booster");
+			if (items.isMagnetOn == true) on.Add("magnet");
+			if (items.isBombOn == true) on.Add("big");
+			if (items.isBridgeOn == true) on.Add("bridge");
+			if (items.isBigStarOn == true) on.Add("big star");
+			if (items.isShieldOn == true) on.Add("shield");
+			if (items.isGhostOn == true) on.Add("ghost");
+			if (items.isFever == true) on.Add("fever");
+			Print(string.Format(CultureInfo.InvariantCulture, "run: {0}  player x {1:0} y {2:0} {3}{4}", status, p.x, p.y, state, on.Count > 0 ? "  items: " + string.Join(", ", on) : ""));
+			// The tiles on screen, 79 wide from the left edge: the ground level (the player stands at y
+			// 240, 180, 120 on 1, 2, 3) or _ for a gap; footholds are listed with the y one stands at.
+			StringBuilder ground = new StringBuilder();
+			List<string> ahead = new List<string>();
+			for (int i = 0; i < main.lands.Length && main.mapStartIndex + i < main.mapData.Count; i++)
+			{
+				int tile = main.mapStartIndex + i;
+				int level = main.mapData[tile] > 900 ? main.mapData[tile] - 900 : main.mapData[tile];
+				ground.Append(level == 0 ? '_' : (char)('0' + level));
+				if (main.mapFootHoldData[tile] > -9)
+					ahead.Add(string.Format(CultureInfo.InvariantCulture, "foothold {0:0},{1:0}", main.lands[i].x, main.mapFootHoldData[tile] + 78));
+			}
+			Print(string.Format(CultureInfo.InvariantCulture, "ground: {0} from x {1:0}", ground, main.lands[0].x));
+			foreach (FieldObjectManager pool in new[] { main.hurdle1fFieldManager, main.hurdle2fFieldManager, main.tornadoFieldManager, main.icevoltFieldManager, main.cloudFieldManager, main.fireballFieldManager, main.coinFieldManager })
+				foreach (FieldObject o in pool.listFieldObjects)
+					if (o.x > p.x - 100 && o.x < 1170)
+						ahead.Add(string.Format(CultureInfo.InvariantCulture, "{0} {1:0},{2:0}", o.GetType().Name.ToLowerInvariant() + (string.IsNullOrEmpty(o.type) ? "" : " " + o.type), o.x, o.y));
+			if (ahead.Count > 0) Print("field: " + string.Join("; ", ahead));
+		}
+
 		// The active screen: scene and screen state, open popups, labels with text, checkboxes,
 		// sliders and the objects that take clicks.
 		static void Show()
@@ -195,6 +234,7 @@ namespace UnityPlayer
 			if (UIManager.GetInstance() != null && SceneManager.GetInstance() != null && SceneManager.GetInstance().status == SceneManager.STATUS_MENU)
 				head.Append("  page: " + UIManager.GetInstance().nowPageName);
 			Print(head.ToString());
+			if (SceneManager.GetInstance() != null && SceneManager.GetInstance().status == SceneManager.STATUS_GAME_PLAY) ShowRun();
 
 			List<string> popups = new List<string>(), lines = new List<string>(), buttons = new List<string>();
 			Dictionary<string, int> names = new Dictionary<string, int>();

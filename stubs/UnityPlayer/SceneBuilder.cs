@@ -9,6 +9,8 @@
 //     the table places it; templates the code clones go under the inactive "Prefabs" holder);
 //   - a popup class (UIPopup*) is made once, as an inactive root named after the first field that
 //     needs it; an owner with two fields of one popup class gets two popups;
+//   - a field of one object may hold a subclass (SceneTable.Kinds), and a FieldObject gets the hit
+//     boxes the table gives it (SceneTable.Boxes) as BoxCollider children;
 //   - arrays and lists get the table's length (otherwise 1 for objects, 0 for values), each element
 //     filled as above and named field + index; strings become "" (Unity never leaves them null).
 // New blank children are filled the same way, depth first.
@@ -174,6 +176,10 @@ namespace UnityPlayer
 		{
 			Type ownerType = owner.GetType();
 			string key = ownerType.Name + "." + f.Name;
+			// This object's field: the pools share one class but hold templates of different classes.
+			string at = owner.gameObject.name + "." + f.Name;
+			Type kind;
+			if (SceneTable.Kinds.TryGetValue(at, out kind)) t = kind;
 			GameObject go = Find(name);
 			if (go != null)
 			{
@@ -196,6 +202,8 @@ namespace UnityPlayer
 			{
 				string place;
 				if (!SceneTable.Places.TryGetValue(key, out place)) SceneTable.Places.TryGetValue(ownerType.Name, out place);
+				// A place this scene lacks (the other scene's object) leaves the child under its owner.
+				if (place != null && place[0] != '.' && !named.ContainsKey(place)) place = null;
 				parent = place == null ? owner.transform : place[0] == '.' ? FieldObject(owner, place.Substring(1), chain).transform : named[place].transform;
 			}
 
@@ -210,9 +218,27 @@ namespace UnityPlayer
 				AddExtras(t.Name, child);
 			}
 			AddExtras(key, child);
+			Bounds[] boxes;
+			if (made is FieldObject && (SceneTable.Boxes.TryGetValue(at, out boxes) || SceneTable.Boxes.TryGetValue(key, out boxes)))
+				AddBodies((FieldObject)made, boxes);
 			if (IsPopup(t) && !SceneTable.AwakeAtLoad.Contains(t) || SceneTable.InactiveAtLoad.Contains(key)) child.SetActive(false);
 			if (made != null && IsFilled(t)) Fill(made, chain);
 			return t == typeof(GameObject) ? (object)child : made;
+		}
+
+		// The hit boxes of a FieldObject: one BoxCollider child each, read (and destroyed) by its Awake.
+		static void AddBodies(FieldObject fo, Bounds[] boxes)
+		{
+			fo.bodies = new List<BoxCollider>();
+			for (int i = 0; i < boxes.Length; i++)
+			{
+				GameObject b = new GameObject("body" + i);
+				b.transform.parent = fo.transform;
+				BoxCollider c = b.AddComponent<BoxCollider>();
+				c.center = boxes[i].center;
+				c.size = boxes[i].size;
+				fo.bodies.Add(c);
+			}
 		}
 
 		// The object of another field of the owner (a panel its widgets sit in), filled first if need be.

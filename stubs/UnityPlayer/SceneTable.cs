@@ -66,7 +66,7 @@ namespace UnityPlayer
 						O(typeof(EffectManager)), O(typeof(MainUIEffectManager)), O(typeof(PrefabManager)),
 						O(typeof(MapDataStrChamp)), O("menu/PrivilegeGiftManager", typeof(PrivilegeGiftManager)), O(typeof(AndroidManager)),
 						O("gameui/UICharAbilityDisplayer", typeof(UICharAbilityDisplayer)),
-						O("gameplay", typeof(Main)),
+						O("gameplay", typeof(Main)), O(typeof(MathDatas)),
 						O(typeof(UIManager)), O(typeof(SceneManager)),
 					},
 					Wire = get =>
@@ -84,6 +84,11 @@ namespace UnityPlayer
 							tab.eventReceiver = result.gameObject;
 						UIPopupWorldRank_360 rank = (UIPopupWorldRank_360)get(typeof(UIPopupWorldRank_360));
 						rank.cb_wr.eventReceiver = rank.cb_fr.eventReceiver = rank.gameObject;
+
+						// The lobby's ruby and coin counters (a run's coins show there on the way back).
+						UIManager ui = (UIManager)get(typeof(UIManager));
+						ui.leftGold.type = "GOLD";
+						ui.leftMoney.type = "MONEY";
 					},
 				}
 			},
@@ -125,6 +130,8 @@ namespace UnityPlayer
 			{ "UIPopupNewbieGuide.PetBtn", 2 }, { "UIPopupNewbieGuide.PetView", 2 },
 			{ "UIPopupDailyReward.day", 7 }, { "UIPopupDailyReward.daySign", 7 },
 			{ "UIPopupResult.missionSlots", 3 }, { "UIPopupMission.missionSlots", 3 },
+			// The run: 17 tiles cover the screen (PetLand reads lands[16]).
+			{ "Main.lands", 17 }, { "FlyCoin.wingAnimations", 2 },
 			{ "Vehicle.decos", 3 }, { "Devil.talks", 10 }, { "EffectManager.snowMats", 5 }, { "MainUIEffectManager.snowMats", 5 },
 		};
 
@@ -135,6 +142,39 @@ namespace UnityPlayer
 			"Main.itemStatusManager_ori", "Main.advPanels",
 			"FieldObjectManager.targetObject", "FieldLabelManager.targetLabel", "PrefabManager.flyCoin",
 			"UIPopupChangePet.slotPrefab", "UIPopupAchievement.miss_Slot",
+		};
+
+		// The run's pools: each FieldObjectManager's template is of the class its pool hands out.
+		public static readonly Dictionary<string, Type> Kinds = new Dictionary<string, Type>
+		{
+			{ "coinFieldManager.targetObject", typeof(Coin) }, { "hurdle1fFieldManager.targetObject", typeof(Hurdle) },
+			{ "hurdle2fFieldManager.targetObject", typeof(Hurdle) }, { "tornadoFieldManager.targetObject", typeof(Hurdle) },
+			{ "icevoltFieldManager.targetObject", typeof(Hurdle) }, { "cloudFieldManager.targetObject", typeof(Cloud) },
+			{ "fireballFieldManager.targetObject", typeof(Fireball) }, { "effectFieldManager.targetObject", typeof(Effect) },
+			{ "effect3DFieldManager.targetObject", typeof(Particle3D) },
+		};
+
+		static Bounds Box(float x, float y, float width, float height) { return new Bounds(new Vector3(x, y, 0f), new Vector3(width, height, 1f)); }
+
+		// Hit boxes of the run's objects (their prefabs' colliders), keyed "Class.field" or "object.field".
+		// y grows upward. The player's y is the centre of its base box (Hurdle.Press puts its bottom on a
+		// stomped top): standing on level-1 ground y is 240, the feet at 190, and a jump lifts it about
+		// 206. Boxes: 0 base (hurdles, clouds, fireballs), 1 items (coins), 2 land (the tile under the
+		// right edge). A monster stands at tile y + 430: its box reaches down to the ground and up to
+		// 100 above a standing player's feet, so running into it kills and a jump lands on it. An ice
+		// bolt stands at tile y + 260; clouds, fireballs and coins have their pivot in their middle.
+		public static readonly Dictionary<string, Bounds[]> Boxes = new Dictionary<string, Bounds[]>
+		{
+			{ "Main.player_src", new[] { Box(0, 0, 60, 100), Box(0, 0, 80, 120), Box(0, 0, 40, 100) } },
+			{ "Main.vehicle_src", new[] { Box(0, 0, 80, 100), Box(0, 0, 100, 120), Box(0, 0, 60, 100) } },
+			{ "Main.petLand", new[] { Box(0, 0, 60, 60) } }, { "Main.petSky", new[] { Box(0, 0, 60, 60) } },
+			{ "coinFieldManager.targetObject", new[] { Box(0, 0, 40, 40) } },
+			{ "hurdle1fFieldManager.targetObject", new[] { Box(0, -390, 60, 100) } },
+			{ "hurdle2fFieldManager.targetObject", new[] { Box(40, -390, 140, 100) } },
+			{ "tornadoFieldManager.targetObject", new[] { Box(0, -390, 60, 100) } },
+			{ "icevoltFieldManager.targetObject", new[] { Box(0, -220, 40, 100) } },
+			{ "cloudFieldManager.targetObject", new[] { Box(0, 0, 120, 60) } },
+			{ "fireballFieldManager.targetObject", new[] { Box(0, 0, 60, 40) } },
 		};
 
 		// Components the scene gives objects besides the field's own class.
@@ -182,6 +222,9 @@ namespace UnityPlayer
 		static SceneTable()
 		{
 			Places["UIManager"] = "menu";
+			// The player's trails are scene objects beside it (not in the cloned tree): Main.Init calls
+			// Sash.Init on them right after cloning the player, when only a started Sash has its points.
+			Places["Player.sash0"] = Places["Player.sash1"] = "gameplay";
 			foreach (string f in HudFields) Places["UIManager." + f] = "gameui";
 			foreach (string f in TitleFields) Places["SceneManager." + f] = "title";
 			Places["SceneManager.popupKillMonsterTip"] = "menu";

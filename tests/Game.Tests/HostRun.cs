@@ -13,10 +13,15 @@ sealed class HostRun : AssemblyLoadContext, IDisposable
 
 	public string StartOutput { get; }
 
-	public HostRun(string prefsPath) : base(true)
+	public HostRun(string prefsPath) : this(prefsPath, null) { }
+
+	// With a seed, the engine's Random (map blocks, items, golden monsters) draws the same every run.
+	public HostRun(string prefsPath, int? seed) : base(true)
 	{
 		dir = AppContext.BaseDirectory;
 		host = LoadFromAssemblyPath(Path.Combine(dir, "UnityPlayer.dll")).GetType("UnityPlayer.Host", true);
+		if (seed.HasValue)
+			LoadFromAssemblyName(new AssemblyName("UnityEngine")).GetType("UnityEngine.Hosting.Engine", true).GetProperty("RandomSeed").SetValue(null, seed);
 		StartOutput = (string)Call("Start", prefsPath);
 	}
 
