@@ -221,7 +221,11 @@ namespace UnityPlayer
 			foreach (FieldObjectManager pool in new[] { main.hurdle1fFieldManager, main.hurdle2fFieldManager, main.tornadoFieldManager, main.icevoltFieldManager, main.cloudFieldManager, main.fireballFieldManager, main.coinFieldManager })
 				foreach (FieldObject o in pool.listFieldObjects)
 					if (o.x > p.x - 100 && o.x < 1170)
-						ahead.Add(string.Format(CultureInfo.InvariantCulture, "{0} {1:0},{2:0}", o.GetType().Name.ToLowerInvariant() + (string.IsNullOrEmpty(o.type) ? "" : " " + o.type), o.x, o.y));
+					{
+						string name = o.GetType().Name.ToLowerInvariant() + (string.IsNullOrEmpty(o.type) ? "" : " " + o.type);
+						if (o is Hurdle && ((Hurdle)o).isDie) name += " down";
+						ahead.Add(string.Format(CultureInfo.InvariantCulture, "{0} {1:0},{2:0}", name, o.x, o.y));
+					}
 			if (ahead.Count > 0) Print("field: " + string.Join("; ", ahead));
 		}
 

@@ -89,6 +89,18 @@ namespace UnityPlayer
 						UIManager ui = (UIManager)get(typeof(UIManager));
 						ui.leftGold.type = "GOLD";
 						ui.leftMoney.type = "MONEY";
+
+						// The offers shown before a run (a locked character or ride each), and the notice of each
+						// map bought from the result (maps 2 to 5) with the coins it pays.
+						string[][] offers = { new[] { "1", "CHAR2" }, new[] { "1", "CHAR3" }, new[] { "2", "RIDE6" }, new[] { "2", "RIDE16" } };
+						for (int i = 0; i < ui.Pop_vehicle.Length; i++)
+						{
+							ui.Pop_vehicle[i].character_vehicle = offers[i][0];
+							ui.Pop_vehicle[i].code = offers[i][1];
+						}
+						UIPopup_unlock_next next = (UIPopup_unlock_next)get(typeof(UIPopup_unlock_next));
+						next.prompt = new[] { "Candy Land is open!", "Ice Land is open!", "Desert is open!", "Volcano is open!" };
+						next.Money = new[] { "1000", "2000", "3000", "5000" };
 					},
 				}
 			},
