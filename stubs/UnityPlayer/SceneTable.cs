@@ -148,10 +148,11 @@ namespace UnityPlayer
 		};
 
 		// Fields the code clones with Instantiate: kept under the inactive "Prefabs" holder. (Main's
-		// player_src and vehicle_src are scene objects: the clones copy their bodies, set up in Awake.)
+		// player_src and vehicle_src are scene objects: the clones copy their bodies, set up in Awake;
+		// so is itemStatusManager_ori, whose clones sit beside it and run coroutines.)
 		public static readonly HashSet<string> Templates = new HashSet<string>
 		{
-			"Main.itemStatusManager_ori", "Main.advPanels",
+			"Main.advPanels",
 			"FieldObjectManager.targetObject", "FieldLabelManager.targetLabel", "PrefabManager.flyCoin",
 			"UIPopupChangePet.slotPrefab", "UIPopupAchievement.miss_Slot",
 		};

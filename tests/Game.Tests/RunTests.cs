@@ -70,6 +70,7 @@ public class RunTests : IDisposable
 			Assert.Contains("run: play  player x 125 y 240 on the ground", gap);
 			Assert.Contains("label gameui/distanceLabel: 7m", gap);
 			Assert.Contains("label gameui/scoreLabel: 11", gap);
+			Assert.Contains("label gameui/feverNumberLabel: 1%", gap);
 
 			host.Run("press touchBtn");
 			host.Run("release touchBtn");
@@ -79,6 +80,7 @@ public class RunTests : IDisposable
 			Assert.Contains("items: booster, magnet", booster);
 			Assert.Contains("label gameui/distanceLabel: 17m", booster);
 			Assert.Contains("label gameui/scoreLabel: 22", booster);
+			Assert.Contains("label gameui/feverNumberLabel: 2%", booster);
 
 			string revive = WaitFor(host, "popups: popupRivie", 8f);
 			Assert.Contains("dead", revive);
@@ -208,7 +210,7 @@ public class RunTests : IDisposable
 
 	// The reindeer ride has three shields, a descent and the in-run item button: two taps jump twice,
 	// a third held tap descends slowly over the gap until released; the item button uses its item
-	// and empties its gauge.
+	// (this time the big star) and empties its gauge.
 	[Fact]
 	public void RideDescendsAndUsesTheInRunItem()
 	{
@@ -232,11 +234,11 @@ public class RunTests : IDisposable
 			Assert.Contains("player x 125 y 515 descending", host.Run("show"));
 			host.Run("release touchBtn");
 			Assert.Contains("in the air", host.Run("show"));
-			Assert.Contains("on the ground", WaitFor(host, "on the ground", 2f));
+			Assert.DoesNotContain("big star", WaitFor(host, "on the ground", 2f));
 
 			host.Run("click btnUseItemAbillity");
 			string item = host.Run("show");
-			Assert.Contains("items: booster, magnet, shield", item);
+			Assert.Contains("big star", item);
 			Assert.Contains("slider gameui/sldUseItemAbillity: 0.00", item);
 		}
 	}
@@ -414,7 +416,7 @@ public class RunTests : IDisposable
 	}
 
 	// Collisions: landing on a monster fells it (50 points) and bounces the player up; running into
-	// it ends the run.
+	// it ends the run. Footholds over a gap hold a player who lands on them.
 	[Fact]
 	public void MonsterIsStompedFromAboveAndKillsFromTheSide()
 	{
@@ -439,6 +441,11 @@ public class RunTests : IDisposable
 					string felled = host.Run("show");
 					Assert.Contains("label gameui/scoreLabel: 99", felled);
 					Assert.Contains("in the air", felled);
+					// On the ground again, a jump lands on the footholds over the next gap.
+					WaitFor(host, "on the ground", 2f);
+					WaitFor(host, "foothold [2-5][0-9][0-9],408", 4f);
+					Tap(host, "touchBtn");
+					Assert.Contains("player x 125 y 408 on the ground", WaitFor(host, "y 408 on the ground", 1f));
 				}
 				else
 				{
@@ -456,7 +463,7 @@ public class RunTests : IDisposable
 	public void ShieldTakesTheHitAndFellsTheMonsterOnce()
 	{
 		Prefs(("unlockVehicleCount", 1), ("vehicle", "RIDE20"), ("unlockVehicle0", "RIDE20"));
-		using (HostRun host = new HostRun(prefs, 7))
+		using (HostRun host = new HostRun(prefs, 3))
 		{
 			host.Run("click btnStartGame");
 			host.Run("wait 1");
