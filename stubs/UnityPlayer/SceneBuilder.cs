@@ -212,6 +212,9 @@ namespace UnityPlayer
 			AddExtras(key, child);
 			if (IsPopup(t) && !SceneTable.AwakeAtLoad.Contains(t) || SceneTable.InactiveAtLoad.Contains(key)) child.SetActive(false);
 			if (made != null && IsFilled(t)) Fill(made, chain);
+			// A game class the table adds to a field's object (a row template) is filled too.
+			foreach (MonoBehaviour extra in child.GetComponents<MonoBehaviour>())
+				if (extra != made && IsFilled(extra.GetType())) Fill(extra, chain);
 			return t == typeof(GameObject) ? (object)child : made;
 		}
 

@@ -30,6 +30,14 @@ namespace UnityPlayer
 		static Obj O(Type type) { return new Obj { Path = type.Name, Types = new[] { type } }; }
 		static Obj Off(string path, params Type[] types) { return new Obj { Path = path, Types = types, Active = false }; }
 
+		// One object the scene names by two fields: the second takes the place of the first's blank.
+		static GameObject Move(GameObject blank, GameObject go)
+		{
+			go.transform.parent = blank.transform.parent;
+			UnityEngine.Object.DestroyImmediate(blank);
+			return go;
+		}
+
 		public static readonly Dictionary<string, Scene> Scenes = new Dictionary<string, Scene>
 		{
 			{
@@ -84,6 +92,31 @@ namespace UnityPlayer
 							tab.eventReceiver = result.gameObject;
 						UIPopupWorldRank_360 rank = (UIPopupWorldRank_360)get(typeof(UIPopupWorldRank_360));
 						rank.cb_wr.eventReceiver = rank.cb_fr.eventReceiver = rank.gameObject;
+
+						// The lobby's ruby and coin counters; the task popup's tabs (with their check marks) open
+						// on the mission tab.
+						UIManager ui = (UIManager)get(typeof(UIManager));
+						ui.leftGold.type = "GOLD";
+						ui.leftMoney.type = "MONEY";
+						foreach (UICheckbox tab in new[] { ui.popup_task.cbxCateOptions, ui.popup_task.cbxCateRecords })
+						{
+							GameObject mark = new GameObject("checkSprite");
+							mark.transform.parent = tab.transform;
+							tab.checkSprite = mark.AddComponent<UISprite>();
+						}
+						ui.popup_task.cbxCateRecords.startsChecked = false;
+						// The marathon's five map rows sit in its popup, map i+1 in row i, and each row's take
+						// buttons are the popup's bonus buttons of that map.
+						UIPopupMarathon marathon = (UIPopupMarathon)get(typeof(UIPopupMarathon));
+						for (int i = 0; i < marathon.m_MarathonMaps.Length; i++)
+						{
+							UIPopupMarathonMap map = marathon.m_MarathonMaps[i];
+							map.m_MapIndex = i + 1;
+							map.transform.parent = marathon.transform;
+							map.gameObject.SetActive(true);
+							map.m_BtnTake1 = Move(map.m_BtnTake1, marathon.m_BtnBonus20[i].gameObject);
+							map.m_BtnTake2 = Move(map.m_BtnTake2, marathon.m_BtnBonus40[i].gameObject);
+						}
 					},
 				}
 			},
@@ -125,6 +158,8 @@ namespace UnityPlayer
 			{ "UIPopupNewbieGuide.PetBtn", 2 }, { "UIPopupNewbieGuide.PetView", 2 },
 			{ "UIPopupDailyReward.day", 7 }, { "UIPopupDailyReward.daySign", 7 },
 			{ "UIPopupResult.missionSlots", 3 }, { "UIPopupMission.missionSlots", 3 },
+			{ "UIPopupMarathon.m_BtnBonus20", 5 }, { "UIPopupMarathon.m_BtnBonus40", 5 }, { "UIPopupMarathon.m_MarathonMaps", 5 },
+			{ "UIPopupKillMonster.m_Days", 4 }, { "UIPopupKillMonster.m_Days_Finish", 4 }, { "UIPopupKillMonster.m_Days_MKNum", 4 },
 			{ "Vehicle.decos", 3 }, { "Devil.talks", 10 }, { "EffectManager.snowMats", 5 }, { "MainUIEffectManager.snowMats", 5 },
 		};
 
@@ -156,6 +191,8 @@ namespace UnityPlayer
 			{ "UINewShopItemSlot.itemDragPanelContents", new[] { typeof(BoxCollider) } },
 			// The first screen's terms box: a checkbox sprite on the button that LoadScene toggles.
 			{ "LoadScene.btnCheckBox", new[] { typeof(UICheckbox) } },
+			// The achievement list clones its row template.
+			{ "UIPopupAchievement.miss_Slot", new[] { typeof(AchievementList) } },
 		};
 
 		// Fields whose object the scene keeps hidden until the code shows it.
@@ -168,7 +205,7 @@ namespace UnityPlayer
 		};
 
 		// Classes named UIPopup* that are always-on controllers, not windows.
-		public static readonly HashSet<Type> NotPopups = new HashSet<Type> { typeof(UIPopupNewbieGuide) };
+		public static readonly HashSet<Type> NotPopups = new HashSet<Type> { typeof(UIPopupNewbieGuide), typeof(UIPopupMarathonMap) };
 
 		// Popups whose Awake runs at load (they hide themselves, or set their static in Start).
 		public static readonly HashSet<Type> AwakeAtLoad = new HashSet<Type>
