@@ -5,8 +5,8 @@ using LitJson;
 /// <summary>
 /// The ranking event's data, fetched from the event web service beside the ad service
 /// (NetWorkADManager). The reply is {"result":"1","data":{...}}; any other result leaves the data
-/// as it was. The event panel reads it; IsEvent and IsVersion of UIPopup_EventPanel say whether
-/// the event or its notice changed since the player last looked.
+/// as it was. The event panel reads it and is filled (Info) when it arrives; IsEvent and IsVersion
+/// of UIPopup_EventPanel say whether the event or its notice changed since the player last looked.
 /// </summary>
 public class NewEvent
 {
@@ -88,7 +88,18 @@ public class NewEvent
 		TopEventjd = data["toplist"];
 		PnlListjd = data["pnllist"];
 
+		// A money or item prize taken from this event (the panel keeps its number in lin_Event) is
+		// not offered again.
+		if (isreward > 5 && PlayerPrefs.GetInt("event_Complete") == 1 && PlayerPrefs.GetInt("lin_Event") == New_ano)
+		{
+			isreward = 0;
+		}
+
 		UIPopup_EventPanel.IsEvent = New_ano != PlayerPrefs.GetInt("Event");
 		UIPopup_EventPanel.IsVersion = ver != PlayerPrefs.GetString("Version");
+		if (UIPopup_EventPanel.GetInstance() != null)
+		{
+			UIPopup_EventPanel.GetInstance().Info();
+		}
 	}
 }

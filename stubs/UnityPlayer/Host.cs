@@ -48,6 +48,12 @@ namespace UnityPlayer
 			return Flush();
 		}
 
+		// The ad service offers an advert from now on (the program's --ad option); none by default.
+		public static void OfferAd()
+		{
+			server.Web.ad = new WebServices.Ad { id = "1", imgurl = "ad1.png", aosdlurl = "http://patch.example/app.apk" };
+		}
+
 		public static void Stop()
 		{
 			Finished = true;

@@ -1,7 +1,8 @@
 // Stands in for the phone's launcher: starts the Unity player stand-in (Host) and feeds it the
 // commands typed on standard input, one a line, printing what each shows.
-//   dotnet run --project stubs/UnityPlayer [-- --prefs <file>]
-// PlayerPrefs are kept in PlayerPrefs.json beside the program unless --prefs names another file.
+//   dotnet run --project stubs/UnityPlayer [-- --prefs <file>] [--ad]
+// PlayerPrefs are kept in PlayerPrefs.json beside the program unless --prefs names another file;
+// --ad makes the ad service offer an advert.
 using System;
 using System.IO;
 
@@ -12,16 +13,19 @@ namespace UnityPlayer
 		static int Main(string[] args)
 		{
 			string prefs = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.json");
+			bool ad = false;
 			for (int i = 0; i < args.Length; i++)
 			{
 				if (args[i] == "--prefs" && i + 1 < args.Length) prefs = Path.GetFullPath(args[++i]);
+				else if (args[i] == "--ad") ad = true;
 				else
 				{
-					Console.Error.WriteLine("usage: UnityPlayer [--prefs <file>]");
+					Console.Error.WriteLine("usage: UnityPlayer [--prefs <file>] [--ad]");
 					return 2;
 				}
 			}
 			Console.Write(Host.Start(prefs));
+			if (ad) Host.OfferAd();
 			bool prompt = !Console.IsInputRedirected;
 			while (!Host.Finished)
 			{

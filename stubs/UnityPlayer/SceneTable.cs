@@ -159,6 +159,7 @@ namespace UnityPlayer
 			{ "UIPopupDailyReward.day", 7 }, { "UIPopupDailyReward.daySign", 7 },
 			{ "UIPopupResult.missionSlots", 3 }, { "UIPopupMission.missionSlots", 3 },
 			{ "UIPopupMarathon.m_BtnBonus20", 5 }, { "UIPopupMarathon.m_BtnBonus40", 5 }, { "UIPopupMarathon.m_MarathonMaps", 5 },
+			{ "UIPopupWREvent.RewardRes", 2 },
 			{ "UIPopupKillMonster.m_Days", 4 }, { "UIPopupKillMonster.m_Days_Finish", 4 }, { "UIPopupKillMonster.m_Days_MKNum", 4 },
 			{ "Vehicle.decos", 3 }, { "Devil.talks", 10 }, { "EffectManager.snowMats", 5 }, { "MainUIEffectManager.snowMats", 5 },
 		};
@@ -202,6 +203,7 @@ namespace UnityPlayer
 			"PrivilegeGiftManager.PopupPrivilegeGiftInput", "PrivilegeGiftManager.PopupPrivilegeGift",
 			"UIPopupNewbieGuide.RootTriggerventView", "UIPopupNewbieGuide.DialogueView", "UIPopupNewbieGuide.PlayGameDialogueView",
 			"UIPopupNewbieGuide.TriggerEventView", "UIPopupNewbieGuide.PetView", "UIPopupNewbieGuide.Tirggerbtn1_Arrow",
+			"UIPopupMarathon.m_BonusTip", "UIPopupKillMonster.m_BonusTip",
 		};
 
 		// Classes named UIPopup* that are always-on controllers, not windows.
@@ -232,6 +234,12 @@ namespace UnityPlayer
 				Places["PrivilegeGiftManager." + f] = ".PopupPrivilegeGiftInput";
 			foreach (string f in new[] { "btnOK_giftPanel", "pg_gold", "pg_money", "pg_item1", "pg_item2", "pg_item3", "pg_item4" })
 				Places["PrivilegeGiftManager." + f] = ".PopupPrivilegeGift";
+			foreach (string f in new[] { "btnRealreward", "RewardBntImage", "RewardText" })
+				Places["UIPopup_EventPanel." + f] = ".Real_reward";
+			foreach (string f in new[] { "m_BtnCloseTip", "m_BonusTipLabel", "m_BonusGold", "m_BonusGem" })
+				Places["UIPopupMarathon." + f] = ".m_BonusTip";
+			foreach (string f in new[] { "m_BtnBonusTipClose", "m_BonusTipLabel" })
+				Places["UIPopupKillMonster." + f] = ".m_BonusTip";
 			Places["UIPopupNewbieGuide.TriggerEventDialogueBtn"] = ".DialogueView";
 			Places["UIPopupNewbieGuide.lbl_Meun_duihua"] = ".DialogueView";
 			Places["UIPopupNewbieGuide.PlayGameTriggerEventDialogueBtn"] = ".PlayGameDialogueView";

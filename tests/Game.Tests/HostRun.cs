@@ -22,6 +22,15 @@ sealed class HostRun : AssemblyLoadContext, IDisposable
 
 	public string Run(string command) { return (string)Call("Run", command); }
 
+	// The ad service offers an advert (as the program's --ad option does).
+	public void OfferAd() { Call("OfferAd"); }
+
+	// The game server stand-in's address in this run.
+	public string ServerUrl
+	{
+		get { return (string)LoadFromAssemblyName(new AssemblyName("Game")).GetType("EpiServer", true).GetField("serverUrl").GetValue(null); }
+	}
+
 	public void Dispose()
 	{
 		Call("Stop");

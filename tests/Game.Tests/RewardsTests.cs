@@ -1,0 +1,299 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using Xunit;
+
+// Rewards, missions and events through the host program: each test starts on scene_loading (most
+// from a prefs file it writes: the tutorial done, today signed in, the counters a job needs) and
+// types what a user types, reading what show prints.
+public class RewardsTests : IDisposable
+{
+	readonly string prefs = Path.Combine(Path.GetTempPath(), "rewards-" + Guid.NewGuid().ToString("N") + ".json");
+
+	public void Dispose() { File.Delete(prefs); }
+
+	static int Day(int offset) { return int.Parse(DateTime.Today.AddDays(offset).ToString("yyyyMMdd")); }
+
+	// A later launch: the tutorial and the first-play notices done, today signed in, then the values given.
+	void WritePrefs(params (string key, int value)[] ints)
+	{
+		Dictionary<string, int> all = new Dictionary<string, int>
+		{
+			{ "tutorialStep", 1 }, { "Newfeature", 2 }, { "isFirstPlayGame", 1 }, { "LoadSignedDay", Day(0) },
+		};
+		foreach ((string key, int value) in ints) all[key] = value;
+		List<string> pairs = new List<string>();
+		foreach (KeyValuePair<string, int> p in all) pairs.Add("\"" + p.Key + "\":" + p.Value);
+		File.WriteAllText(prefs, "{\"ints\":{" + string.Join(",", pairs) + "}}");
+	}
+
+	static string Lobby(HostRun host)
+	{
+		host.Run("click btnStartGame");
+		host.Run("wait 1");
+		return host.Run("show");
+	}
+
+	// ------------------------------------------------------------------ daily sign-in (job 40)
+
+	[Fact]
+	public void ClaimTheDailySignInReward()
+	{
+		using (HostRun host = new HostRun(prefs))
+		{
+			Lobby(host);
+			host.Run("click popupTutorialStart/btnCancel");
+			host.Run("click btnReward");
+			Assert.Contains("popups: popupDR\n", host.Run("show"));
+			host.Run("click popupDR/btnClose");
+			host.Run("wait 2");
+			string signed = host.Run("show");
+			Assert.Contains("label menu/leftMoney/lblValue: 1,288", signed);
+			Assert.DoesNotContain("popupDR", signed);
+			host.Run("quit");
+		}
+		using (HostRun host = new HostRun(prefs))
+			Assert.DoesNotContain("popupDR", Lobby(host));
+	}
+
+	[Fact]
+	public void TheSignInStreakCountsDaysAndTheSecondCycleUsesTheSecondTable()
+	{
+		WritePrefs(("LoadSignedDay", Day(-1)), ("ContinuousSignedDays", 3));
+		using (HostRun host = new HostRun(prefs))
+		{
+			Assert.Contains("popups: popupDR\n", Lobby(host));
+			host.Run("click popupDR/btnClose");
+			Assert.Contains("label menu/lblPetLandName: Super Rare Pet 4", host.Run("show"));
+		}
+		WritePrefs(("LoadSignedDay", Day(-1)), ("ContinuousSignedDays", 6), ("NotFirst7Days", 1));
+		using (HostRun host = new HostRun(prefs))
+		{
+			Assert.Contains("popups: popupDR2\n", Lobby(host));
+			host.Run("click popupDR2/btnClose");
+			host.Run("wait 2");
+			Assert.Contains("label menu/leftGold/lblValue: 30", host.Run("show"));
+			host.Run("quit");
+		}
+		Assert.Contains("\"ContinuousSignedDays\": 0", File.ReadAllText(prefs));
+	}
+
+	// ------------------------------------------------------------------ missions and achievements (41, 42)
+
+	[Fact]
+	public void ClaimAMissionRewardOnceAndOnlyWhenDone()
+	{
+		WritePrefs(("H_current", 1));
+		using (HostRun host = new HostRun(prefs))
+		{
+			Lobby(host);
+			host.Run("click btnOpenMission");
+			Assert.Contains("label popupMission/missionSlots0/lblProgressValue: 1/1", host.Run("show"));
+			Assert.Contains("not clickable", host.Run("click popupMission/missionSlots1/btnReward"));
+
+			host.Run("click popupMission/missionSlots0/btnReward");
+			string reward = host.Run("show");
+			Assert.Contains("label UISystemPopup/rewardPanel/lblItemQuentity: +10", reward);
+			Assert.Contains("label menu/leftGold/lblValue: 10", reward);
+			Assert.Contains("label popupMission/missionSlots0/lblInfo: Score [FFE648]5000[-] in one run", reward);
+			host.Run("click UISystemPopup/rewardPanel/btnClose");
+			Assert.Contains("not clickable", host.Run("click popupMission/missionSlots0/btnReward"));
+		}
+	}
+
+	[Fact]
+	public void ClaimAnAchievementRewardOnceAndOnlyWhenReached()
+	{
+		WritePrefs(("MT25", 60));
+		using (HostRun host = new HostRun(prefs))
+		{
+			Lobby(host);
+			host.Run("click btnOpenMission");
+			host.Run("click cbxCateRecords");
+			Assert.Contains("not clickable", host.Run("click popup_Achievement/RootObj/AchievementList1/btnReward"));
+			host.Run("click popup_Achievement/RootObj/AchievementList2/btnReward");
+			string claimed = host.Run("show");
+			Assert.Contains("label menu/achReward/lblNumber: +5", claimed);
+			Assert.Contains("label menu/leftGold/lblValue: 5", claimed);
+			Assert.Contains("label popup_task/labNumber: (1/30)", claimed);
+			host.Run("click menu/achReward/btnClose");
+			Assert.Contains("not clickable", host.Run("click popup_Achievement/RootObj/AchievementList2/btnReward"));
+			host.Run("quit");
+		}
+		using (HostRun host = new HostRun(prefs))
+		{
+			Lobby(host);
+			host.Run("click btnOpenMission");
+			host.Run("click cbxCateRecords");
+			Assert.Contains("not clickable", host.Run("click popup_Achievement/RootObj/AchievementList2/btnReward"));
+			Assert.Contains("label menu/leftGold/lblValue: 5", host.Run("show"));
+		}
+	}
+
+	// ------------------------------------------------------------------ tutorial reward, privilege code (43, 44)
+
+	[Fact]
+	public void ClaimTheTutorialRewardAfterSkippingIt()
+	{
+		using (HostRun host = new HostRun(prefs))
+		{
+			Lobby(host);
+			host.Run("click popupTutorialStart/btnCancel");
+			Assert.Contains("popups: popupTutorialReward", host.Run("show"));
+			host.Run("click btnReward");
+			string lobby = host.Run("show");
+			for (int i = 0; i < 4; i++)
+				Assert.Contains("label menu/mainPanel/UINewShopItemSlot/lblItemNum" + i + ": 1", lobby);
+			Assert.Contains("popups: popupDR\n", lobby);
+		}
+	}
+
+	[Fact]
+	public void RedeemAPrivilegeCodeAndRefuseAWrongOrUsedOne()
+	{
+		WritePrefs();
+		using (HostRun host = new HostRun(prefs))
+		{
+			Lobby(host);
+			host.Run("click btnPrivilegeGift");
+			host.Run("type inputPrivilegeGift 123456");
+			host.Run("click btnOK_inputPanel");
+			Assert.Contains("label UISystemPopup/lblContent: 特权码输入错误", host.Run("show"));
+			host.Run("click UISystemPopup/btnOk");
+
+			// A code of the code's own permanent list.
+			host.Run("type inputPrivilegeGift 893144");
+			host.Run("click btnOK_inputPanel");
+			Assert.Contains("label menu/PrivilegeGiftManager/PopupPrivilegeGift/pg_money: 10000", host.Run("show"));
+			host.Run("click btnOK_giftPanel");
+			string granted = host.Run("show");
+			Assert.Contains("label menu/leftMoney/lblValue: 10,000", granted);
+			Assert.Contains("label menu/leftGold/lblValue: 30", granted);
+
+			host.Run("click btnPrivilegeGift");
+			host.Run("type inputPrivilegeGift 893144");
+			host.Run("click btnOK_inputPanel");
+			string used = host.Run("show");
+			Assert.Contains("label UISystemPopup/lblContent: 特权码输入错误", used);
+			Assert.Contains("label menu/leftMoney/lblValue: 10,000", used);
+		}
+	}
+
+	// ------------------------------------------------------------------ marathon, kill-monster (45, 46)
+
+	[Fact]
+	public void ClaimMarathonBonusesOnlyForDistancesReached()
+	{
+		int week = (int)(DateTime.Now - new DateTime(2015, 2, 9)).TotalDays / 7;
+		WritePrefs(("weekIndexCleanData", week), ("weekCleanData", 1), ("MapSelectDistanceIndex1", 40000), ("MapSelectDistanceIndex2", 25000));
+		using (HostRun host = new HostRun(prefs))
+		{
+			Lobby(host);
+			host.Run("click btn_activity");
+			host.Run("click btnMarathon");
+			Assert.Contains("label popupMarathon/m_MarathonMaps1/m_MapDistanceLabel: 25000m", host.Run("show"));
+			Assert.Contains("not clickable", host.Run("click m_BtnBonus401"));
+
+			host.Run("click m_BtnBonus200");
+			string bonus = host.Run("show");
+			Assert.Contains("label popupMarathon/m_BonusTip/m_BonusTipLabel: 恭喜您获得 | 20000金币", bonus);
+			Assert.Contains("label popupMarathon/m_MarathonMaps0/m_PointLabel1: 已领取", bonus);
+			host.Run("click m_BtnCloseTip");
+			host.Run("click m_BtnBonus400");
+			host.Run("click m_BtnCloseTip");
+			string both = host.Run("show");
+			Assert.Contains("label menu/leftMoney/lblValue: 20,000", both);
+			Assert.Contains("label menu/leftGold/lblValue: 20", both);
+			Assert.Contains("not clickable", host.Run("click m_BtnBonus200"));
+		}
+	}
+
+	[Fact]
+	public void ViewTheKillMonsterEvent()
+	{
+		WritePrefs(("monster_k_3", 650), ("mkKillFinishDay", 1), ("mkResetNum" + DateTime.Now.Year + DateTime.Now.Month + DateTime.Now.Day, 1));
+		using (HostRun host = new HostRun(prefs))
+		{
+			Lobby(host);
+			host.Run("click btn_activity");
+			host.Run("click btnKillMonster");
+			string view = host.Run("show");
+			Assert.Contains("popups: popupEvent, popupMonsterKill", view);
+			Assert.Contains("label popupMonsterKill/m_MonsterKillNumLabel1: 600", view);
+			Assert.Contains("label popupMonsterKill/m_MonsterKillNumLabel2: /600", view);
+			host.Run("click popupMonsterKill/m_BtnClose");
+			Assert.DoesNotContain("popupMonsterKill", host.Run("show"));
+		}
+	}
+
+	// ------------------------------------------------------------------ weekly ranking prize, advert, event page (47, 48, 50)
+
+	[Fact]
+	public void ClaimTheWeeklyRankingPrizeOnce()
+	{
+		WritePrefs();
+		using (HostRun host = new HostRun(prefs))
+		{
+			// Last week's world ranking: six players ahead of this phone, which comes seventh.
+			string phone = host.StartOutput.Substring(host.StartOutput.LastIndexOf(":::") + 3).Trim();
+			using (HttpClient http = new HttpClient())
+				for (int i = 0; i <= 6; i++)
+				{
+					FormUrlEncodedContent record = new FormUrlEncodedContent(new Dictionary<string, string> { { "nick", "p" + i }, { "score", (1000 - i * 100).ToString() } });
+					http.PostAsync(host.ServerUrl + "score/" + (i < 6 ? "other" + i : phone), record).Result.EnsureSuccessStatusCode();
+				}
+			Lobby(host);
+			host.Run("click btn_activity");
+			Assert.Contains("label popupEvent/Real_reward/RewardText: 虚拟物品奖励", host.Run("show"));
+			host.Run("click btnRealreward");
+			string prize = host.Run("show");
+			Assert.Contains("label Reward2/RankingText: 恭喜您在本周排行榜活动中获得 | 第[fbd8c2]7[-]名", prize);
+			Assert.Contains("label menu/leftGold/lblValue: 50", prize);
+			Assert.Contains("not clickable", host.Run("click btnRealreward"));
+			host.Run("quit");
+		}
+		using (HostRun host = new HostRun(prefs))
+		{
+			Lobby(host);
+			host.Run("click btn_activity");
+			Assert.Contains("not clickable", host.Run("click btnRealreward"));
+			Assert.Contains("label menu/leftGold/lblValue: 50", host.Run("show"));
+		}
+	}
+
+	[Fact]
+	public void ViewAnAdvertOnlyWhenOneIsOffered()
+	{
+		WritePrefs();
+		using (HostRun host = new HostRun(prefs))
+		{
+			Lobby(host);
+			host.Run("click btn_activity");
+			host.Run("click btnAD");
+			Assert.DoesNotContain("menu_AD", host.Run("show"));
+		}
+		using (HostRun host = new HostRun(prefs))
+		{
+			host.OfferAd();
+			Assert.Contains("popups: menu_AD\n", Lobby(host));
+			host.Run("click menu_AD/btnClose");
+			host.Run("click btn_activity");
+			host.Run("click btnAD");
+			Assert.Contains("popups: menu_AD, popupEvent", host.Run("show"));
+		}
+	}
+
+	[Fact]
+	public void TheEventPageSaysThereIsNoEvent()
+	{
+		WritePrefs();
+		using (HostRun host = new HostRun(prefs))
+		{
+			Lobby(host);
+			host.Run("click btnOpenEtc");
+			host.Run("click btnEvent");
+			Assert.Contains("label UISystemPopup/lblContent: There is no event right now.", host.Run("show"));
+		}
+	}
+}
