@@ -65,7 +65,12 @@ public class RewardsTests : IDisposable
 		{
 			Assert.Contains("popups: popupDR\n", Lobby(host));
 			host.Run("click popupDR/btnClose");
-			Assert.Contains("label menu/lblPetLandName: Super Rare Pet 4", host.Run("show"));
+			host.Run("wait 3.5");
+			string pet = host.Run("show");
+			Assert.Contains("label menu/popupDetail/nowPetSlot/lblName: [042D6D]Super Rare Pet 4[-]", pet);
+			Assert.Contains("label menu/lblPetLandName: Super Rare Pet 4", pet);
+			host.Run("click btnPopupClose");
+			Assert.Contains("popups: popupMission, popup_task\n", host.Run("wait 0.1") + host.Run("show"));
 		}
 		WritePrefs(("LoadSignedDay", Day(-1)), ("ContinuousSignedDays", 6), ("NotFirst7Days", 1));
 		using (HostRun host = new HostRun(prefs))
