@@ -290,12 +290,13 @@ public class RewardsTests : IDisposable
 	}
 
 	[Fact]
-	public void TheEventPageSaysThereIsNoEvent()
+	public void TheEventPageAndViewerHaveNoEventWithoutTheServer()
 	{
 		WritePrefs();
 		using (HostRun host = new HostRun(prefs))
 		{
-			Lobby(host);
+			// Nor does the lobby offer the events viewer: the server has sent no events.
+			Assert.DoesNotContain("btnSpecialProduct", Lobby(host));
 			host.Run("click btnOpenEtc");
 			host.Run("click btnEvent");
 			Assert.Contains("label UISystemPopup/lblContent: There is no event right now.", host.Run("show"));

@@ -65,7 +65,8 @@ namespace epi
 
 		// every reply (the C_ part)
 		public static int rewardBoxCount;
-		public static Dictionary<string, Dictionary<string, string>> eventDatas = new Dictionary<string, Dictionary<string, string>>();
+		// null until a reply brings the server's events (the lobby hides the events button till then)
+		public static Dictionary<string, Dictionary<string, string>> eventDatas;
 		public static List<P_Message> notifyMsgList = new List<P_Message>();
 		public static Dictionary<string, P_Message> systemAlertList;
 		public static P_ActionPopup actionPopup;
