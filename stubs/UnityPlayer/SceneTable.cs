@@ -159,7 +159,7 @@ namespace UnityPlayer
 			{ "UIPopupDailyReward.day", 7 }, { "UIPopupDailyReward.daySign", 7 },
 			{ "UIPopupResult.missionSlots", 3 }, { "UIPopupMission.missionSlots", 3 },
 			{ "UIPopupMarathon.m_BtnBonus20", 5 }, { "UIPopupMarathon.m_BtnBonus40", 5 }, { "UIPopupMarathon.m_MarathonMaps", 5 },
-			{ "UIPopupWREvent.RewardRes", 2 }, { "UIPopupChangePet.pnlAbillities", 6 },
+			{ "UIPopupWREvent.RewardRes", 2 },
 			{ "UIPopupKillMonster.m_Days", 4 }, { "UIPopupKillMonster.m_Days_Finish", 4 }, { "UIPopupKillMonster.m_Days_MKNum", 4 },
 			{ "Vehicle.decos", 3 }, { "Devil.talks", 10 }, { "EffectManager.snowMats", 5 }, { "MainUIEffectManager.snowMats", 5 },
 		};
@@ -234,13 +234,15 @@ namespace UnityPlayer
 				Places["PrivilegeGiftManager." + f] = ".PopupPrivilegeGiftInput";
 			foreach (string f in new[] { "btnOK_giftPanel", "pg_gold", "pg_money", "pg_item1", "pg_item2", "pg_item3", "pg_item4" })
 				Places["PrivilegeGiftManager." + f] = ".PopupPrivilegeGift";
-			// The pet detail (a summoned or gifted pet) shows in the lobby too, outside the pet popup.
+			// The pet detail sits in the lobby, outside the pet popup: the code shows it with the popup
+			// closed too (the day-4 sign-in pet).
 			Places["UIPopupChangePet.popupDetail"] = "menu";
-			foreach (string f in new[] { "pnlTitle", "btnPopupClose", "btnPopupSelect", "btnPopupPetCancel", "btnGetProduct", "btnPopupCloseAmount10",
-				"lblPetInfo", "pnlSummon", "particleSummon", "particleSummon2", "particleCombine", "particleCombine2", "nowPetSlot", "summonPetSlotList",
+			foreach (string f in new[] { "btnPopupClose", "btnPopupSelect", "btnPopupPetCancel", "btnGetProduct", "lblPetInfo", "nowPetSlot", "pnlSummon",
 				"pnlClass", "txtGetItem", "pnlNoAbillity", "lblSpecialAbillityInfo", "lblSpecialAbillityLeftTime", "pnlSummonTitleText",
-				"pnlCombineTitleText", "pnlSummonAmount10", "pnlAbillities" })
+				"pnlCombineTitleText", "pnlSummonAmount10", "pnlAbillities", "pnlTitle" })
 				Places["UIPopupChangePet." + f] = ".popupDetail";
+			Places["UIPopupChangePet.summonPetSlotList"] = ".pnlSummonAmount10";
+			Places["UIPopupChangePet.btnPopupCloseAmount10"] = ".pnlSummonAmount10";
 			foreach (string f in new[] { "btnRealreward", "RewardBntImage", "RewardText" })
 				Places["UIPopup_EventPanel." + f] = ".Real_reward";
 			foreach (string f in new[] { "m_BtnCloseTip", "m_BonusTipLabel", "m_BonusGold", "m_BonusGem" })
