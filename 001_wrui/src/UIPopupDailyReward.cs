@@ -269,8 +269,9 @@ public class UIPopupDailyReward : MonoBehaviour
         }
         else if (PlayerPrefs.GetInt("NotFirst7Days") == 0 || !PlayerPrefs.HasKey("NotFirst7Days"))
         {
-            // On day 4 of the first cycle the pet is shown instead of the task list.
-            if (signNowDay != 4)
+            // On day 4 of the first cycle the new pet is shown instead of the task list; a player who
+            // already had it got money instead and sees the task list.
+            if (signNowDay != 4 || _petCode == null)
             {
                 AdvancedMissionManager.GetInstance().SetTodayMissionData();
                 UIManager.GetInstance().popup_task.Open();

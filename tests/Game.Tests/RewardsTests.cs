@@ -16,16 +16,18 @@ public class RewardsTests : IDisposable
 	static int Day(int offset) { return int.Parse(DateTime.Today.AddDays(offset).ToString("yyyyMMdd")); }
 
 	// A later launch: the tutorial and the first-play notices done, today signed in, then the values given.
-	void WritePrefs(params (string key, int value)[] ints)
+	void WritePrefs(params (string key, object value)[] values)
 	{
-		Dictionary<string, int> all = new Dictionary<string, int>
+		Dictionary<string, object> all = new Dictionary<string, object>
 		{
 			{ "tutorialStep", 1 }, { "Newfeature", 2 }, { "isFirstPlayGame", 1 }, { "LoadSignedDay", Day(0) },
 		};
-		foreach ((string key, int value) in ints) all[key] = value;
-		List<string> pairs = new List<string>();
-		foreach (KeyValuePair<string, int> p in all) pairs.Add("\"" + p.Key + "\":" + p.Value);
-		File.WriteAllText(prefs, "{\"ints\":{" + string.Join(",", pairs) + "}}");
+		foreach ((string key, object value) in values) all[key] = value;
+		List<string> ints = new List<string>(), strings = new List<string>();
+		foreach (KeyValuePair<string, object> p in all)
+			if (p.Value is string) strings.Add("\"" + p.Key + "\":\"" + p.Value + "\"");
+			else ints.Add("\"" + p.Key + "\":" + p.Value);
+		File.WriteAllText(prefs, "{\"ints\":{" + string.Join(",", ints) + "},\"strings\":{" + string.Join(",", strings) + "}}");
 	}
 
 	static string Lobby(HostRun host)
@@ -71,6 +73,17 @@ public class RewardsTests : IDisposable
 			Assert.Contains("label menu/lblPetLandName: Super Rare Pet 4", pet);
 			host.Run("click btnPopupClose");
 			Assert.Contains("popups: popupMission, popup_task\n", host.Run("wait 0.1") + host.Run("show"));
+		}
+		// A player who has that pet already gets 2500 coins, then the task list.
+		WritePrefs(("LoadSignedDay", Day(-1)), ("ContinuousSignedDays", 3), ("unlockPetscountPET_S_004", 1), ("unlockPetsSuperRare3", "PET_S_004"));
+		using (HostRun host = new HostRun(prefs))
+		{
+			Lobby(host);
+			host.Run("click popupDR/btnClose");
+			host.Run("wait 2");
+			string money = host.Run("show");
+			Assert.Contains("label menu/leftMoney/lblValue: 2,500", money);
+			Assert.Contains("popups: popupMission, popup_task\n", money);
 		}
 		WritePrefs(("LoadSignedDay", Day(-1)), ("ContinuousSignedDays", 6), ("NotFirst7Days", 1));
 		using (HostRun host = new HostRun(prefs))
