@@ -147,6 +147,9 @@ namespace UnityPlayer
 		{
 			{ "SceneManager.MenuPop_vehicle", "Pop_vehicle" }, { "UIPopupResult.Pop_vehicle", "Pop_vehicle" },
 			{ "UIManager.panel", "mapListPanel" }, { "UIMapManager.panel", "mapListPanel" },
+			// The rune-stone and breeding results (the run's result screen is popupResult).
+			{ "UIPopupFindRuneStone.popupResult", "popupRuneStoneResult" }, { "UIPopupRuneStoneBack.popupResult", "popupRuneStoneResult" },
+			{ "UIPopupHybridizationPlace.popupResult", "popupHybridResult" },
 		};
 
 		// Lengths of arrays and lists the code indexes with fixed numbers.
@@ -167,6 +170,10 @@ namespace UnityPlayer
 			{ "UIPopupWREvent.RewardRes", 2 },
 			{ "UIPopupKillMonster.m_Days", 4 }, { "UIPopupKillMonster.m_Days_Finish", 4 }, { "UIPopupKillMonster.m_Days_MKNum", 4 },
 			{ "Vehicle.decos", 3 }, { "Devil.talks", 10 }, { "EffectManager.snowMats", 5 }, { "MainUIEffectManager.snowMats", 5 },
+			{ "UIPopupFindRuneStone.runeStoneFieldSlots", 4 }, { "UIPopupFindRuneStone_Book.slots", 3 },
+			{ "RuneStoneBookSlot.pnlIcons", 3 }, { "RuneStoneBookSlot.pnlSelect", 3 }, { "RuneStoneBookSlot.lblInfos", 3 },
+			{ "UIPopupRuneStoneBack.btnSelectedRuneStone_materials", 4 }, { "UIPopupRuneStoneBack.runeStoneSlotMaterials", 4 },
+			{ "UIPopupHybridizationPlace.hybridizationPlaceSlots", 4 },
 			// The character, vehicle and pet popups: a page of three cards, six relay cards, the pet
 			// detail's ability panels.
 			{ "UIPopupChangeCharcater.characterSlots", 3 }, { "UIPopupChangeVehicle.vehicleSlots", 3 },
@@ -198,6 +205,7 @@ namespace UnityPlayer
 			{ "Options.sound3", new[] { typeof(AudioSource) } }, { "Options.sound4", new[] { typeof(AudioSource) } },
 			{ "UIPopupLevelup", new[] { typeof(AudioSource) } }, { "UIPopup_unlock_next", new[] { typeof(AudioSource) } },
 			{ "UISystemPopupReward", new[] { typeof(AudioSource) } },
+			{ "UIPopupRankup", new[] { typeof(Animation) } },
 			{ "UINewShopItemSlot.itemDragPanelContents", new[] { typeof(BoxCollider) } },
 			// The first screen's terms box: a checkbox sprite on the button that LoadScene toggles.
 			{ "LoadScene.btnCheckBox", new[] { typeof(UICheckbox) } },
@@ -258,6 +266,28 @@ namespace UnityPlayer
 			Places["UIPopupNewbieGuide.lbl_Play_duihua"] = ".PlayGameDialogueView";
 			foreach (string f in new[] { "TriggerEventBtn", "TriggerEventView", "PetBtn", "PetView", "Tirggerbtn1_Arrow" })
 				Places["UIPopupNewbieGuide." + f] = ".RootTriggerventView";
+			// The rune-stone bag's pages: the buy and go buttons, the stone list, the reinforcement
+			// target and materials.
+			foreach (string f in new[] { "btnGoReinforcement", "btnGoExplore", "btnBuyRuneStone0", "btnBuyRuneStone1", "lblRuneStonePrice0", "lblRuneStonePrice1" })
+				Places["UIPopupRuneStoneBack." + f] = ".pnlListAll";
+			foreach (string f in new[] { "slots", "btnNext", "btnPrev" })
+				Places["UIPopupRuneStoneBack." + f] = ".pnlList";
+			foreach (string f in new[] { "btnSelectedRuneStone_target", "btnSelectedRuneStone_materials", "runeStoneSlot_target", "runeStoneSlotMaterials", "lblTargetRuneStoneExp",
+				"barTargetRuneStoneExp", "previewSlot", "barPreview_before", "barPreview_after", "lblPreviewInfoBefore", "lblPreviewInfoAfter", "lblPreviewExp", "lblPreviewName" })
+				Places["UIPopupRuneStoneBack." + f] = ".pnlSelectRuneStone";
+			// The breeding popup's pages: the pair and its fee, the ride list.
+			foreach (string f in new[] { "btnGoSelectTarget0", "btnGoSelectTarget1", "targetHybridSlot0", "targetHybridSlot1", "btnGoHybridization", "btnGoHybridizationPrimium", "pnlGoldPerHybrid", "pnlMoneyPerHybrid" })
+				Places["UIPopupHybridization." + f] = ".pnlMenu";
+			foreach (string f in new[] { "slots", "btnPagePrev", "btnPageNext" })
+				Places["UIPopupHybridization." + f] = ".pnlList";
+			Places["UIPopupHybridization.lblGoldPerHybrid"] = ".pnlGoldPerHybrid";
+			Places["UIPopupHybridization.lblMoneyPerHybrid"] = ".pnlMoneyPerHybrid";
+			// A zone's or a breeding room's countdown and instant price sit in their panels.
+			foreach (string c in new[] { "RuneStoneFieldSlot.", "HybridizationPlaceSlot." })
+			{
+				Places[c + "lblLeftTime"] = ".pnlLeftTime";
+				Places[c + "lblInstantPrice"] = ".pnlInstantComplete";
+			}
 			// The character and ride cards: prices in the price panel, the level-up price on its
 			// button, the trial time in its panel.
 			foreach (string c in new[] { "CharacterSlot", "VehicleSlot" })
