@@ -336,7 +336,7 @@ namespace GameServer
 			reply.C_RideDatas = new Dictionary<string, P_Ride>(rides);
 			reply.C_PetDatas = new Dictionary<string, P_Pet>(pets);
 			reply.C_LuckyPotion = luckyPotion;
-			reply.C_EventDatas = new Dictionary<string, Dictionary<string, string>>();
+			// C_EventDatas stays null: this server runs no events (the lobby then shows no events button).
 			reply.C_RuneStoneDatas = new Dictionary<string, P_RuneStoneData>(runeStones);
 			reply.C_RuneStoneBook = new Dictionary<string, int>(runeBook);
 			reply.C_RuneStoneZones = new Dictionary<string, P_RuneStoneZone>();
