@@ -42,12 +42,10 @@ public class RewardsTests : IDisposable
 	[Fact]
 	public void ClaimTheDailySignInReward()
 	{
+		WritePrefs(("LoadSignedDay", Day(-1)));
 		using (HostRun host = new HostRun(prefs))
 		{
-			Lobby(host);
-			host.Run("click popupTutorialStart/btnCancel");
-			host.Run("click btnReward");
-			Assert.Contains("popups: popupDR\n", host.Run("show"));
+			Assert.Contains("popups: popupDR\n", Lobby(host));
 			host.Run("click popupDR/btnClose");
 			host.Run("wait 2");
 			string signed = host.Run("show");
