@@ -538,9 +538,11 @@ public class UIShopPanel : MonoBehaviour
 			}
 			else
 			{
-				// In every other levelable case the vehicle max-out costs no gold, so the gold
-				// check below always passes.
-				costGold = 0;
+				// Priced as the character's max level: the coin prices of the levels left, in
+				// rubies at 500 coins each, rounded up.
+				for( int count = pInfo.GetVehicleLevel(rideId); count < 25; count++ )
+					needMoney += ShopDatas.GetInstance().GetLevelUpPrice(rideId, count, pInfo.GetEvolutionVehicleLevel(rideId));
+				costGold = (needMoney + 499) / 500;
 				passConditions = true;
 			}
 		}

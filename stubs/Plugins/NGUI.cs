@@ -227,10 +227,24 @@ public class UIDraggablePanel : MonoBehaviour
 	}
 
 	public void UpdateScrollbars(bool recalculateBounds) { }
+
+	// A touch on the contents: pressing stops the panel, letting go ends the drag (a tap moves nothing).
+	public void Press(bool pressed)
+	{
+		if (pressed) mMomentum = Vector3.zero;
+		else if (onDragFinished != null) onDragFinished();
+	}
 }
 
+// A collider that hands its touches to the panel it scrolls.
 public class UIDragPanelContents : MonoBehaviour
 {
+	public UIDraggablePanel draggablePanel;
+
+	void OnPress(bool pressed)
+	{
+		if (enabled && draggablePanel != null) draggablePanel.Press(pressed);
+	}
 }
 
 public class UIEventListener : MonoBehaviour

@@ -118,10 +118,13 @@ namespace UnityEngine
 		public void Pause() { m_Playing = false; }
 	}
 
-	// A placeholder clip lasts one second of game time.
+	// A placeholder clip lasts one second of game time. The objects it switches on or off (the scene's
+	// curves of their active state, given by the host with Hosting.Engine.SetClipActive) take that
+	// state when it starts.
 	public class AnimationClip : Object
 	{
 		public float length = 1f;
+		internal readonly List<KeyValuePair<GameObject, bool>> m_Actives = new List<KeyValuePair<GameObject, bool>>();
 	}
 
 	// Play keeps the clip and isPlaying for the clip's length (or until Stop); any clip name works.
@@ -150,6 +153,8 @@ namespace UnityEngine
 
 		bool Start(AnimationClip c)
 		{
+			foreach (KeyValuePair<GameObject, bool> a in c.m_Actives)
+				if (a.Key != null) a.Key.SetActive(a.Value);
 			m_Playing = c;
 			m_StartTime = Time.time;
 			return true;

@@ -1,5 +1,6 @@
 // Stands in for UnityEngine's Debug (to Hosting.Engine.LogHandler, one line each), Screen,
-// SystemInfo (a fixed device id derived from the machine), Physics (nothing to hit) and the script
+// SystemInfo (a fixed device id derived from the machine), Physics (a ray hits what lies under the
+// host's finger, Hosting.Engine.UnderPointer) and the script
 // attributes (plain markers; [RequireComponent] is honoured by AddComponent).
 using System;
 using System.Security.Cryptography;
@@ -58,9 +59,19 @@ namespace UnityEngine
 
 	public static class Physics
 	{
+		// The first object under the finger (front to back) whose collider is on.
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
 		{
 			hitInfo = new RaycastHit();
+			foreach (GameObject go in Engine.UnderPointer)
+			{
+				Collider c = go != null && go.activeInHierarchy ? go.GetComponent<Collider>() : null;
+				if (c != null && c.enabled)
+				{
+					hitInfo.collider = c;
+					return true;
+				}
+			}
 			return false;
 		}
 	}

@@ -74,7 +74,7 @@ namespace UnityPlayer
 				{
 					GameObject go = Find(rest);
 					if (go == null) break;
-					bool taken = verb == "click" ? UICamera.Click(go) : UICamera.Press(go, verb == "press");
+					bool taken = verb == "click" ? Tap(go) : UICamera.Press(go, verb == "press");
 					if (!taken) Print("not clickable: " + rest);
 					Frames(1);
 					break;
@@ -117,6 +117,20 @@ namespace UnityPlayer
 					break;
 			}
 			return Flush();
+		}
+
+		// A tap lands on the first collider under the finger: an object the scene lays over go
+		// (SceneTable.Covers) takes it while its collider is on; a ray cast meanwhile sees both.
+		static bool Tap(GameObject go)
+		{
+			GameObject front;
+			if (SceneTable.Covers.TryGetValue(go, out front) && UICamera.IsClickable(front)) Engine.UnderPointer.Add(front);
+			Engine.UnderPointer.Add(go);
+			Engine.TouchCount = 1;
+			bool taken = UICamera.Click(Engine.UnderPointer[0]);
+			Engine.TouchCount = 0;
+			Engine.UnderPointer.Clear();
+			return taken;
 		}
 
 		// A scene loaded at the end of the last frame shows after its first frame (its Starts), as in Unity.
@@ -186,8 +200,8 @@ namespace UnityPlayer
 
 		// ------------------------------------------------------------------ show
 
-		// The active screen: scene and screen state, open popups, labels with text, checkboxes,
-		// sliders and the objects that take clicks.
+		// The active screen: scene and screen state, open popups, labels with text, sprites the code
+		// named, checkboxes, sliders and the objects that take clicks.
 		static void Show()
 		{
 			StringBuilder head = new StringBuilder("scene: " + Engine.LoadedScene);
@@ -214,6 +228,8 @@ namespace UnityPlayer
 				}
 				UILabel label = go.GetComponent<UILabel>();
 				if (label != null && label.text.Length > 0) lines.Add("label " + n.Key + ": " + label.text.Replace("\r", "").Replace("\n", " | "));
+				UISprite sp = go.GetComponent<UISprite>();
+				if (sp != null && sp.spriteName.Length > 0) lines.Add("sprite " + n.Key + ": " + sp.spriteName);
 				UICheckbox box = go.GetComponent<UICheckbox>();
 				if (box != null) lines.Add("checkbox " + n.Key + ": " + (box.isChecked ? "[x]" : "[ ]"));
 				UISlider slider = go.GetComponent<UISlider>();

@@ -6,6 +6,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Hosting;
 
 namespace UnityPlayer
 {
@@ -71,23 +72,58 @@ namespace UnityPlayer
 					},
 					Wire = get =>
 					{
-						// Each boost checkbox reports to UINewShopItemSlot.OnActivate1..8, the result and
-						// ranking tabs to their popup's OnActivate.
+						// The boost checkboxes Checkbox1..8 lie under the item strip's drag collider, which
+						// takes the tap; UINewShopItemSlot finds the box under the finger by name when
+						// the drag ends. The result and ranking tabs report to their popup's OnActivate.
 						UINewShopItemSlot slot = (UINewShopItemSlot)get(typeof(UINewShopItemSlot));
+						slot.itemDragPanelContents.draggablePanel = slot.itemDraggablePanel;
+						Covers.Clear();
 						for (int i = 0; i < slot.checkBox.Count; i++)
 						{
-							slot.checkBox[i].eventReceiver = slot.gameObject;
-							slot.checkBox[i].functionName = "OnActivate" + (i + 1);
+							slot.checkBox[i].name = "Checkbox" + (i + 1);
+							Covers[slot.checkBox[i].gameObject] = slot.itemDragPanelContents.gameObject;
 						}
 						UIPopupResult result = (UIPopupResult)get(typeof(UIPopupResult));
 						foreach (UICheckbox tab in new[] { result.cb_wr, result.cb_mission, result.cb_fr, result.cb_Event })
 							tab.eventReceiver = result.gameObject;
 						UIPopupWorldRank_360 rank = (UIPopupWorldRank_360)get(typeof(UIPopupWorldRank_360));
 						rank.cb_wr.eventReceiver = rank.cb_fr.eventReceiver = rank.gameObject;
+						// The coin and ruby viewers of the lobby, the shop pages and the lottery.
+						UIManager ui = (UIManager)get(typeof(UIManager));
+						UIShopPanel shop = (UIShopPanel)get(typeof(UIShopPanel));
+						UIMainShopManager quick = (UIMainShopManager)get(typeof(UIMainShopManager));
+						UIPopupDrawLottery lottery = (UIPopupDrawLottery)get(typeof(UIPopupDrawLottery));
+						foreach (UIMoneyViewer v in new[] { ui.leftMoney, slot.moneyViewer, shop.viewerMoney, quick.viewerMoney, lottery.viewerMoney })
+							v.type = "MONEY";
+						foreach (UIMoneyViewer v in new[] { ui.leftGold, shop.viewerGold, quick.viewerGold, lottery.viewerGold })
+							v.type = "GOLD";
+						// The lottery's cards card1..8 hold a face and a back (the pick button); turning
+						// a card shows one and hides the other.
+						for (int i = 0; i < lottery.objCard.Count; i++)
+						{
+							GameObject card = lottery.objCard[i], face = lottery.cardFace[i], back = lottery.btnCard[i].gameObject;
+							card.name = "card" + (i + 1);
+							face.transform.parent = back.transform.parent = card.transform;
+							Engine.SetClipActive(card.animation.GetClip("card_rotation_toBack"), face, false);
+							Engine.SetClipActive(card.animation.GetClip("card_rotation_toBack"), back, true);
+							Engine.SetClipActive(card.animation.GetClip("card_rotation_toFace"), back, false);
+							Engine.SetClipActive(card.animation.GetClip("card_rotation_toFace"), face, true);
+						}
+						// Map rows are numbered from 1. The unlock popup's texts and bonus coins for maps
+						// 2-5 are the scene's own values, which the first commit does not hold: the map
+						// names of UIMapSlotScript.OnClickUnlock and round amounts stand in for them.
+						UIMapManager maps = (UIMapManager)get(typeof(UIMapManager));
+						for (int i = 0; i < maps.maps.Count; i++) maps.maps[i].mapSelectNum = i + 1;
+						UIPopup_unlock_next next = (UIPopup_unlock_next)get(typeof(UIPopup_unlock_next));
+						next.prompt = new[] { "森林", "城堡", "沙漠", "火山" };
+						next.Money = new[] { "1000", "2000", "3000", "4000" };
 					},
 				}
 			},
 		};
+
+		// Objects lying over others under the finger (set by Wire): a tap on the key reaches the value.
+		public static readonly Dictionary<GameObject, GameObject> Covers = new Dictionary<GameObject, GameObject>();
 
 		// Where blank children of a class (or of one field) go, by the name of a table object.
 		public static readonly Dictionary<string, string> Places = new Dictionary<string, string>();
@@ -109,6 +145,8 @@ namespace UnityPlayer
 		{
 			{ "SceneManager.MenuPop_vehicle", "Pop_vehicle" }, { "UIPopupResult.Pop_vehicle", "Pop_vehicle" },
 			{ "UIManager.panel", "mapListPanel" }, { "UIMapManager.panel", "mapListPanel" },
+			// The system popup's currency shop, not the lobby's shop page (menu/shopPanel).
+			{ "UISystemPopup.shopPanel", "currencyShop" },
 		};
 
 		// Lengths of arrays and lists the code indexes with fixed numbers.
@@ -120,7 +158,10 @@ namespace UnityPlayer
 			{ "UIMapManager.maps", 5 }, { "UIMapManager.new_map_tips", 5 },
 			{ "UINewShopItemSlot.checkBox", 8 }, { "UINewShopItemSlot.background", 8 }, { "UINewShopItemSlot.lblItemNum", 8 },
 			{ "UIShopPanel.itemSlots", 7 }, { "UIShopPanel.itemSlots_premium", 9 }, { "UIShopPanel.pnlCategories", 3 },
-			{ "UIMainShopManager.itemSlots", 7 },
+			{ "UIMainShopManager.itemSlots", 7 }, { "UISystemPopup.btns", 6 },
+			{ "UIPopupDrawLottery.objCard", 8 }, { "UIPopupDrawLottery.btnCard", 8 }, { "UIPopupDrawLottery.cardFace", 8 },
+			{ "UIPopupDrawLottery.item", 8 }, { "UIPopupDrawLottery.itemNumber", 8 }, { "UIPopupDrawLottery.lblItemName", 8 },
+			{ "UIPopupDrawLottery.objLight", 8 }, { "UIPopupDrawLottery.itemTry", 8 },
 			{ "UIPopupNewbieGuide.TriggerEventBtn", 2 }, { "UIPopupNewbieGuide.TriggerEventView", 13 },
 			{ "UIPopupNewbieGuide.PetBtn", 2 }, { "UIPopupNewbieGuide.PetView", 2 },
 			{ "UIPopupDailyReward.day", 7 }, { "UIPopupDailyReward.daySign", 7 },
@@ -153,7 +194,7 @@ namespace UnityPlayer
 			{ "Options.sound3", new[] { typeof(AudioSource) } }, { "Options.sound4", new[] { typeof(AudioSource) } },
 			{ "UIPopupLevelup", new[] { typeof(AudioSource) } }, { "UIPopup_unlock_next", new[] { typeof(AudioSource) } },
 			{ "UISystemPopupReward", new[] { typeof(AudioSource) } },
-			{ "UINewShopItemSlot.itemDragPanelContents", new[] { typeof(BoxCollider) } },
+			{ "UINewShopItemSlot.itemDragPanelContents", new[] { typeof(BoxCollider) } }, { "UINewShopItemSlot.checkBox", new[] { typeof(BoxCollider) } },
 			// The first screen's terms box: a checkbox sprite on the button that LoadScene toggles.
 			{ "LoadScene.btnCheckBox", new[] { typeof(UICheckbox) } },
 		};
@@ -189,6 +230,13 @@ namespace UnityPlayer
 			Places["SceneManager.btnPopupKillMonsterTipClose"] = ".popupKillMonsterTip";
 			Places["SceneManager.popupKillMonsterTipLabel"] = ".popupKillMonsterTip";
 			Places["TryOut.btn_close"] = ".popup_get_cv";
+			// The currency shop's widgets sit in its panel (UISystemPopup.shopPanel).
+			foreach (string f in new[] { "btns", "btnShopOk", "btnGoShoesShop", "btnGoGoldShop", "btnGoMoneyShop", "btnGoGiftShop", "btnCoupon", "lblMyGold", "lblMyMoney", "shopPanel_giftTitle", "shopPanel_hadMoneyGold" })
+				Places["UISystemPopup." + f] = ".shopPanel";
+			// The pet detail panel shows a pet won outside the pet popup too (lottery, rewards).
+			Places["UIPopupChangePet.popupDetail"] = "menu";
+			foreach (string f in new[] { "lblPetInfo", "pnlTitle", "btnPopupClose", "btnPopupSelect", "btnPopupPetCancel", "pnlSummon" })
+				Places["UIPopupChangePet." + f] = ".popupDetail";
 			Places["UIMapManager.maps"] = ".listGrid";
 			Places["UIMapManager.new_map_tips"] = ".listGrid";
 			foreach (string f in new[] { "inputPrivilegeGift", "btnOK_inputPanel", "btnClose_inputPanel" })

@@ -22,6 +22,20 @@ sealed class HostRun : AssemblyLoadContext, IDisposable
 
 	public string Run(string command) { return (string)Call("Run", command); }
 
+	// A test's own calls (no command does these): the Android side answers the next billing request
+	// paid; UnityEngine.Random starts again from seed.
+	public void Pay()
+	{
+		object android = host.GetProperty("Android").GetValue(null);
+		android.GetType().GetMethod("PayNext").Invoke(android, null);
+	}
+
+	public void Seed(int seed)
+	{
+		Type engine = LoadFromAssemblyName(new AssemblyName("UnityEngine")).GetType("UnityEngine.Hosting.Engine", true);
+		engine.GetProperty("RandomSeed").SetValue(null, (int?)seed);
+	}
+
 	public void Dispose()
 	{
 		Call("Stop");

@@ -45,6 +45,11 @@
 //   void PressKey(KeyCode)                 GetKeyDown/GetKey/GetKeyUp true during the next frame only
 //   void SetMouseButton(int button, bool down)   held state; GetMouseButtonDown on the frame it goes down
 //   Vector3 MousePosition; int TouchCount; DeviceOrientation DeviceOrientation
+//   List<GameObject> UnderPointer          objects under the finger, front to back, while the host taps;
+//                                          Physics.Raycast hits the first whose collider is on
+// Scene data:
+//   void SetClipActive(AnimationClip clip, GameObject target, bool active)   the clip switches target
+//                                          on or off when it starts playing
 // NGUI clicks are sent by the host with UICamera.Click/Press (Plugins, NGUI.cs).
 // =======================================================================================================
 using System;
@@ -89,10 +94,16 @@ namespace UnityEngine.Hosting
 		internal static readonly bool[] s_MouseHeld = new bool[3];
 		public static Vector3 MousePosition;
 		public static int TouchCount;
+		public static readonly List<GameObject> UnderPointer = new List<GameObject>();
 		public static DeviceOrientation DeviceOrientation = DeviceOrientation.LandscapeLeft;
 
 		public static void PressKey(KeyCode key) { s_QueuedKeys.Add(key); }
 		public static void SetMouseButton(int button, bool down) { s_MouseHeld[button] = down; }
+
+		public static void SetClipActive(AnimationClip clip, GameObject target, bool active)
+		{
+			clip.m_Actives.Add(new KeyValuePair<GameObject, bool>(target, active));
+		}
 
 		// ---------------------------------------------------------------- live state
 		static readonly List<GameObject> s_Objects = new List<GameObject>();
@@ -296,6 +307,7 @@ namespace UnityEngine.Hosting
 			Array.Clear(s_MouseHeld, 0, s_MouseHeld.Length);
 			MousePosition = Vector3.zero;
 			TouchCount = 0;
+			UnderPointer.Clear();
 			QuitRequested = false;
 			Loading = false;
 			LoadedScene = null;
