@@ -3759,7 +3759,7 @@ public class PlayerInfo : MonoBehaviour
             return null;
         }
 
-        if (!string.IsNullOrEmpty(luckyPotion))
+        if (!string.IsNullOrEmpty(luckyPotion) && luckyPotionDatas.ContainsKey(luckyPotion))
         {
             return luckyPotionDatas[luckyPotion];
         }

@@ -346,7 +346,7 @@ public class UIMainShopManager : MonoBehaviour {
 			   // data this writes.
 			   if(_selectedItemSlot == 6){
                  
-                 if (PlayerInfo.GetInstance().luckyPotion == null || PlayerInfo.GetInstance().luckyPotion == "EMPTY")
+                 if (PlayerInfo.GetInstance().GetLuckyPotionData() == null)
                  {
                      if (PlayerInfo.GetInstance().reserveluckyPotion == "EMPTY")
                      {

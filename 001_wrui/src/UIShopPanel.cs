@@ -822,8 +822,7 @@ public class UIShopPanel : MonoBehaviour
 				// for the purchase to charge the current potion price.
 				if(_selectedItemSlot == 6)
 				{
-					if(PlayerInfo.GetInstance().luckyPotion == null || 
-						PlayerInfo.GetInstance().luckyPotion == "EMPTY"){
+					if(PlayerInfo.GetInstance().GetLuckyPotionData() == null){
 						// A random potion is picked only while none is reserved, so the shown
 						// price stays the same across refreshes until the reservation changes.
 						if(PlayerInfo.GetInstance().reserveluckyPotion == "EMPTY")

@@ -76,23 +76,25 @@ public class ShopTests : IDisposable
 		}
 	}
 
-	// Job 30: boosts one or ten at a time, and the lucky potion at the price the shop shows.
+	// Job 30: boosts one or ten at a time, and the lucky potion at the price the shop shows, also
+	// with a double-score boost (2000 coins) bought on the boost strip.
 	[Fact]
 	public void BuyBoostsAndTheLuckyPotionInTheShop()
 	{
 		using (HostRun host = Launch(20000, 0))
 		{
+			host.Run("click Checkbox8");
 			host.Run("click goShopInMainBtn");
 			host.Run("click itemSlots2");
 			host.Run("click btnBuyItem");
 			host.Run("click " + Shop + "cbxAmount10");
 			string ten = host.Run("click btnBuyItem") + host.Run("show");
 			Assert.Contains(Shop + "itemNums2: 11", ten);
-			Assert.Contains(Shop + "viewerMoney/lblValue: 18,900", ten);
+			Assert.Contains(Shop + "viewerMoney/lblValue: 16,900", ten);
 			string potion = host.Run("click itemSlots6") + host.Run("show");
 			int price = int.Parse(Regex.Match(potion, "lblItemMoney: ([0-9,]+)").Groups[1].Value.Replace(",", ""));
 			string bought = host.Run("click btnBuyItem") + host.Run("show");
-			Assert.Contains(Shop + "viewerMoney/lblValue: " + (18900 - price).ToString("N0"), bought);
+			Assert.Contains(Shop + "viewerMoney/lblValue: " + (16900 - price).ToString("N0"), bought);
 		}
 	}
 
