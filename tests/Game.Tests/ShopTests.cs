@@ -27,7 +27,8 @@ public class ShopTests : IDisposable
 	}
 
 	// Job 6: ticking a boost not owned buys one, unticking refunds it, slot n and n+4 exclude each
-	// other. The tap lands on the item strip, which finds the box under the finger.
+	// other, the relay boost needs a second character. The tap lands on the item strip, which finds
+	// the box under the finger.
 	[Fact]
 	public void ChooseBoostItems()
 	{
@@ -43,6 +44,9 @@ public class ShopTests : IDisposable
 			string untick = host.Run("click Checkbox5") + host.Run("show");
 			Assert.Contains("checkbox " + Boosts + "Checkbox5: [ ]", untick);
 			Assert.Contains(Boosts + "moneyViewer/lblValue: 3,000", untick);
+			string relay = host.Run("click Checkbox3") + host.Run("show");
+			Assert.Contains("checkbox " + Boosts + "Checkbox3: [ ]", relay);
+			Assert.Contains("You need another character to use a relay.", relay);
 		}
 	}
 
