@@ -88,6 +88,11 @@ namespace UnityPlayer
 							tab.eventReceiver = result.gameObject;
 						UIPopupWorldRank_360 rank = (UIPopupWorldRank_360)get(typeof(UIPopupWorldRank_360));
 						rank.cb_wr.eventReceiver = rank.cb_fr.eventReceiver = rank.gameObject;
+						// The coin and ruby counters of the character and ride popups.
+						UIPopupChangeCharcater chars = (UIPopupChangeCharcater)get(typeof(UIPopupChangeCharcater));
+						UIPopupChangeVehicle rides = (UIPopupChangeVehicle)get(typeof(UIPopupChangeVehicle));
+						chars.viewerMoney.type = rides.viewerMoney.type = "MONEY";
+						chars.viewerGold.type = rides.viewerGold.type = "GOLD";
 						// The coin and ruby viewers of the lobby, the shop pages and the lottery.
 						UIManager ui = (UIManager)get(typeof(UIManager));
 						UIShopPanel shop = (UIShopPanel)get(typeof(UIShopPanel));
@@ -145,6 +150,9 @@ namespace UnityPlayer
 		{
 			{ "SceneManager.MenuPop_vehicle", "Pop_vehicle" }, { "UIPopupResult.Pop_vehicle", "Pop_vehicle" },
 			{ "UIManager.panel", "mapListPanel" }, { "UIMapManager.panel", "mapListPanel" },
+			// The rune-stone and breeding results (the run's result screen is popupResult).
+			{ "UIPopupFindRuneStone.popupResult", "popupRuneStoneResult" }, { "UIPopupRuneStoneBack.popupResult", "popupRuneStoneResult" },
+			{ "UIPopupHybridizationPlace.popupResult", "popupHybridResult" },
 			// The system popup's currency shop, not the lobby's shop page (menu/shopPanel).
 			{ "UISystemPopup.shopPanel", "currencyShop" },
 		};
@@ -167,6 +175,14 @@ namespace UnityPlayer
 			{ "UIPopupDailyReward.day", 7 }, { "UIPopupDailyReward.daySign", 7 },
 			{ "UIPopupResult.missionSlots", 3 }, { "UIPopupMission.missionSlots", 3 },
 			{ "Vehicle.decos", 3 }, { "Devil.talks", 10 }, { "EffectManager.snowMats", 5 }, { "MainUIEffectManager.snowMats", 5 },
+			{ "UIPopupFindRuneStone.runeStoneFieldSlots", 4 }, { "UIPopupFindRuneStone_Book.slots", 3 },
+			{ "RuneStoneBookSlot.pnlIcons", 3 }, { "RuneStoneBookSlot.pnlSelect", 3 }, { "RuneStoneBookSlot.lblInfos", 3 },
+			{ "UIPopupRuneStoneBack.btnSelectedRuneStone_materials", 4 }, { "UIPopupRuneStoneBack.runeStoneSlotMaterials", 4 },
+			{ "UIPopupHybridizationPlace.hybridizationPlaceSlots", 4 },
+			// The character, vehicle and pet popups: a page of three cards, six relay cards, the pet
+			// detail's ability panels.
+			{ "UIPopupChangeCharcater.characterSlots", 3 }, { "UIPopupChangeVehicle.vehicleSlots", 3 },
+			{ "UIPopupChangeRelayCharacter.characterSlots", 6 }, { "UIPopupChangePet.pnlAbillities", 6 },
 		};
 
 		// Fields the code clones with Instantiate: kept under the inactive "Prefabs" holder. (Main's
@@ -194,6 +210,7 @@ namespace UnityPlayer
 			{ "Options.sound3", new[] { typeof(AudioSource) } }, { "Options.sound4", new[] { typeof(AudioSource) } },
 			{ "UIPopupLevelup", new[] { typeof(AudioSource) } }, { "UIPopup_unlock_next", new[] { typeof(AudioSource) } },
 			{ "UISystemPopupReward", new[] { typeof(AudioSource) } },
+			{ "UIPopupRankup", new[] { typeof(Animation) } },
 			{ "UINewShopItemSlot.itemDragPanelContents", new[] { typeof(BoxCollider) } }, { "UINewShopItemSlot.checkBox", new[] { typeof(BoxCollider) } },
 			// The first screen's terms box: a checkbox sprite on the button that LoadScene toggles.
 			{ "LoadScene.btnCheckBox", new[] { typeof(UICheckbox) } },
@@ -233,10 +250,9 @@ namespace UnityPlayer
 			// The currency shop's widgets sit in its panel (UISystemPopup.shopPanel).
 			foreach (string f in new[] { "btns", "btnShopOk", "btnGoShoesShop", "btnGoGoldShop", "btnGoMoneyShop", "btnGoGiftShop", "btnCoupon", "lblMyGold", "lblMyMoney", "shopPanel_giftTitle", "shopPanel_hadMoneyGold" })
 				Places["UISystemPopup." + f] = ".shopPanel";
-			// The pet detail panel shows a pet won outside the pet popup too (lottery, rewards).
+			// The pet detail panel shows a pet won outside the pet popup too (lottery, daily reward,
+			// privilege gift), so it is no child of the popup.
 			Places["UIPopupChangePet.popupDetail"] = "menu";
-			foreach (string f in new[] { "lblPetInfo", "pnlTitle", "btnPopupClose", "btnPopupSelect", "btnPopupPetCancel", "pnlSummon" })
-				Places["UIPopupChangePet." + f] = ".popupDetail";
 			Places["UIMapManager.maps"] = ".listGrid";
 			Places["UIMapManager.new_map_tips"] = ".listGrid";
 			foreach (string f in new[] { "inputPrivilegeGift", "btnOK_inputPanel", "btnClose_inputPanel" })
@@ -249,6 +265,68 @@ namespace UnityPlayer
 			Places["UIPopupNewbieGuide.lbl_Play_duihua"] = ".PlayGameDialogueView";
 			foreach (string f in new[] { "TriggerEventBtn", "TriggerEventView", "PetBtn", "PetView", "Tirggerbtn1_Arrow" })
 				Places["UIPopupNewbieGuide." + f] = ".RootTriggerventView";
+			// The rune-stone bag's pages: the buy and go buttons, the stone list, the reinforcement
+			// target and materials.
+			foreach (string f in new[] { "btnGoReinforcement", "btnGoExplore", "btnBuyRuneStone0", "btnBuyRuneStone1", "lblRuneStonePrice0", "lblRuneStonePrice1" })
+				Places["UIPopupRuneStoneBack." + f] = ".pnlListAll";
+			foreach (string f in new[] { "slots", "btnNext", "btnPrev" })
+				Places["UIPopupRuneStoneBack." + f] = ".pnlList";
+			foreach (string f in new[] { "btnSelectedRuneStone_target", "btnSelectedRuneStone_materials", "runeStoneSlot_target", "runeStoneSlotMaterials", "lblTargetRuneStoneExp",
+				"barTargetRuneStoneExp", "previewSlot", "barPreview_before", "barPreview_after", "lblPreviewInfoBefore", "lblPreviewInfoAfter", "lblPreviewExp", "lblPreviewName" })
+				Places["UIPopupRuneStoneBack." + f] = ".pnlSelectRuneStone";
+			// The breeding popup's pages: the pair and its fee, the ride list.
+			foreach (string f in new[] { "btnGoSelectTarget0", "btnGoSelectTarget1", "targetHybridSlot0", "targetHybridSlot1", "btnGoHybridization", "btnGoHybridizationPrimium", "pnlGoldPerHybrid", "pnlMoneyPerHybrid" })
+				Places["UIPopupHybridization." + f] = ".pnlMenu";
+			foreach (string f in new[] { "slots", "btnPagePrev", "btnPageNext" })
+				Places["UIPopupHybridization." + f] = ".pnlList";
+			Places["UIPopupHybridization.lblGoldPerHybrid"] = ".pnlGoldPerHybrid";
+			Places["UIPopupHybridization.lblMoneyPerHybrid"] = ".pnlMoneyPerHybrid";
+			// A zone's or a breeding room's countdown and instant price sit in their panels.
+			foreach (string c in new[] { "RuneStoneFieldSlot.", "HybridizationPlaceSlot." })
+			{
+				Places[c + "lblLeftTime"] = ".pnlLeftTime";
+				Places[c + "lblInstantPrice"] = ".pnlInstantComplete";
+			}
+			// The character and ride cards: prices in the price panel, the level-up price on its
+			// button, the trial time in its panel.
+			foreach (string c in new[] { "CharacterSlot", "VehicleSlot" })
+			{
+				Places[c + ".lblPrice"] = ".pnlPrice";
+				Places[c + ".lblLevelUpPrice"] = ".btnLevelUp";
+				Places[c + ".lblDC"] = ".pnlNamePanel";
+			}
+			Places["CharacterSlot.lblPrice_money_op"] = ".pnlPrice";
+			Places["VehicleSlot.lblPriceOp"] = ".pnlPrice";
+			Places["CharacterSlot.time_left"] = ".time_";
+			Places["VehicleSlot.lab_Time"] = ".time_s";
+			// The pet popup: the detail (summon result) view, the combine view and its list.
+			foreach (string f in new[] { "btnPopupClose", "btnPopupSelect", "btnPopupPetCancel", "btnGetProduct", "lblPetInfo", "nowPetSlot", "pnlSummon",
+				"pnlClass", "txtGetItem", "pnlNoAbillity", "lblSpecialAbillityInfo", "lblSpecialAbillityLeftTime", "pnlSummonTitleText",
+				"pnlCombineTitleText", "pnlSummonAmount10", "pnlAbillities", "pnlTitle" })
+				Places["UIPopupChangePet." + f] = ".popupDetail";
+			Places["UIPopupChangePet.summonPetSlotList"] = ".pnlSummonAmount10";
+			Places["UIPopupChangePet.btnPopupCloseAmount10"] = ".pnlSummonAmount10";
+			foreach (string f in new[] { "btnBuyCombine", "btnCombineStart", "btnCloseCombine", "btnSelectCombinePetTarget", "btnSelectCombinePetMaterial",
+				"lblCombineMoney", "lblCombineSuccessInfo", "combinePetSlotTarget", "combinePetSlotMaterial", "pnlCombinePetSlotTarget",
+				"pnlCombinePetSlotMaterial", "pnlCombinePoint", "pnlCombineItem" })
+				Places["UIPopupChangePet." + f] = ".pnlCombine";
+			foreach (string f in new[] { "cbxUseItem0", "cbxUseItem1", "btnBuyPrimium0", "btnBuyPrimium1", "lblPrimiumPrice0", "lblPrimiumPrice1",
+				"pnlOpLine0", "pnlOpLine1", "lblItemNum0", "lblItemNum1" })
+				Places["UIPopupChangePet." + f] = ".pnlCombineItem";
+			Places["UIPopupChangePet.btnCloseCombineList"] = ".pnlCombineList";
+			// The level-up popup: the before and after stat panels, the max-level panel, the prices on
+			// their buttons.
+			foreach (string f in new[] { "Background", "Icon", "Name", "Time", "Unit", "BounsLbl", "Bouns", "Slider" })
+			{
+				Places["UIPopupLevelup.prevStatus" + f] = ".prevStatusPanel";
+				Places["UIPopupLevelup.nextStatus" + f] = ".nextStatusPanel";
+			}
+			Places["UIPopupLevelup.prevattdis"] = Places["UIPopupLevelup.prevattdisNum"] = ".prevStatusPanel";
+			Places["UIPopupLevelup.nextattdis"] = Places["UIPopupLevelup.nextattdisNum"] = ".nextStatusPanel";
+			foreach (string f in new[] { "lbl_attdis", "lbl_attdisNum", "nowLVBounsLbl", "lbl_score" })
+				Places["UIPopupLevelup." + f] = ".maxLVPanel";
+			Places["UIPopupLevelup.lblLevelUpNeedGold"] = ".btnLevelUp";
+			Places["UIPopupLevelup.lblMaxLevlUpNeedRenminbi"] = ".btnMaxLevelUp";
 		}
 	}
 }
