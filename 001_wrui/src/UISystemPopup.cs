@@ -1368,8 +1368,8 @@ public class UISystemPopup : MonoBehaviour
     }
 	
 	/// <summary>
-	/// Shows only gold items marked gift "Y", spaced 118 apart and centred for 6. Each button keeps
-	/// its item's index in the full goldPriceMenu, where OnBtnBuyItem looks it up.
+	/// Shows only gold items marked gift "Y", spaced 118 apart and centred for 6. Each stays on the
+	/// button of its goldPriceMenu index, which OnBtnBuyItem buys.
 	/// </summary>
 	private void ChangeToGiftShop(string targetId_p, string targetName_p)
     {
@@ -1403,28 +1403,29 @@ public class UISystemPopup : MonoBehaviour
         
         pos = -297 + (6 - ShopItemGiftDatas_l.Count) * 59;
 
+        int giftPos_l = 0;
         for(int i=0; i<btns.Length; i++)
         {
-            if(i < ShopItemGiftDatas_l.Count)
+            if(i < shopDatas_l.goldPriceMenu.Length && shopDatas_l.goldPriceMenu[i].gift == "Y")
             {
                 btns[i].gameObject.SetActive(true);
-                btns[i].transform.localPosition = new Vector3(pos + i * 118, btns[i].transform.localPosition.y, btns[i].transform.localPosition.z);
+                btns[i].transform.localPosition = new Vector3(pos + giftPos_l++ * 118, btns[i].transform.localPosition.y, btns[i].transform.localPosition.z);
                 btns[i].panel.spriteName = spriteName_l;
                 
-                if(ShopItemGiftDatas_l[i].cash != null && ShopItemGiftDatas_l[i].cash != string.Empty) {
-					btns[i].lblPrice.text = ShopItemGiftDatas_l[i].cash;
-				} else if(ShopItemGiftDatas_l[i].cost_money > 0) {
-					btns[i].lblPrice.text = UIManager.GetCommaScore(ShopItemGiftDatas_l[i].cost_money);
-				} else if(ShopItemGiftDatas_l[i].cost_gold > 0) {
-					btns[i].lblPrice.text = UIManager.GetCommaScore(ShopItemGiftDatas_l[i].cost_gold);
+                if(shopDatas_l.goldPriceMenu[i].cash != null && shopDatas_l.goldPriceMenu[i].cash != string.Empty) {
+					btns[i].lblPrice.text = shopDatas_l.goldPriceMenu[i].cash;
+				} else if(shopDatas_l.goldPriceMenu[i].cost_money > 0) {
+					btns[i].lblPrice.text = UIManager.GetCommaScore(shopDatas_l.goldPriceMenu[i].cost_money);
+				} else if(shopDatas_l.goldPriceMenu[i].cost_gold > 0) {
+					btns[i].lblPrice.text = UIManager.GetCommaScore(shopDatas_l.goldPriceMenu[i].cost_gold);
 				} else {
 					btns[i].lblPrice.text = string.Empty;
 				}
 				
-                btns[i].lblNum.text = "x" + UIManager.GetCommaScore(ShopItemGiftDatas_l[i].quentity);
-                btns[i].lblInfo.text = ShopItemGiftDatas_l[i].info;
+                btns[i].lblNum.text = "x" + UIManager.GetCommaScore(shopDatas_l.goldPriceMenu[i].quentity);
+                btns[i].lblInfo.text = shopDatas_l.goldPriceMenu[i].info;
 
-                btns[i].index = System.Array.IndexOf(shopDatas_l.goldPriceMenu, ShopItemGiftDatas_l[i]);
+                btns[i].index = i;
                 btns[i].type = SHOP_TYPE_GOLD;
 				
                 UIEventListener.Get(btns[i].gameObject).onClick -= OnBtnBuyItem;
