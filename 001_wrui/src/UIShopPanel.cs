@@ -455,12 +455,11 @@ public class UIShopPanel : MonoBehaviour
 			}
 
 			// Level-up cost in gold is the summed coin price divided by 500, plus one more unit
-			// when the remainder is 5 or above. For example, 1203 gives 2 remainder 203, so 3;
-			// 1002 gives 2 remainder 2, so 2; 0 gives 0.
+			// for any remainder. For example, 1203 gives 2 remainder 203, so 3; 1002 gives 3; 0
+			// gives 0.
 			costCP = needMoney/500 ;
 			int remainder = needMoney%500;
-			// A remainder of 1 to 4 is dropped, so that much of the coin price goes unpaid.
-			if( remainder>=5 )
+			if( remainder>0 )
 				costCP++;
 			
 			// Only gold is checked and spent here. The coin total only sets the gold price.
@@ -538,9 +537,11 @@ public class UIShopPanel : MonoBehaviour
 			}
 			else
 			{
-				// In every other levelable case the vehicle max-out costs no gold, so the gold
-				// check below always passes.
-				costGold = 0;
+				// Priced as the character's max level: the coin prices of the levels left, in
+				// rubies at 500 coins each, rounded up.
+				for( int count = pInfo.GetVehicleLevel(rideId); count < 25; count++ )
+					needMoney += ShopDatas.GetInstance().GetLevelUpPrice(rideId, count, pInfo.GetEvolutionVehicleLevel(rideId));
+				costGold = (needMoney + 499) / 500;
 				passConditions = true;
 			}
 		}
@@ -592,6 +593,7 @@ public class UIShopPanel : MonoBehaviour
 	
 	void OnClickRuneStone(GameObject go)
 	{
+		UIManager.GetInstance().popupRuneStoneBack.Open();
 	}
 	
 	void OnClickAmount10(GameObject go)
@@ -820,8 +822,7 @@ public class UIShopPanel : MonoBehaviour
 				// for the purchase to charge the current potion price.
 				if(_selectedItemSlot == 6)
 				{
-					if(PlayerInfo.GetInstance().luckyPotion == null || 
-						PlayerInfo.GetInstance().luckyPotion == "EMPTY"){
+					if(PlayerInfo.GetInstance().GetLuckyPotionData() == null){
 						// A random potion is picked only while none is reserved, so the shown
 						// price stays the same across refreshes until the reservation changes.
 						if(PlayerInfo.GetInstance().reserveluckyPotion == "EMPTY")

@@ -2,7 +2,8 @@
 // PlayerPrefs file, Resources folder, the game server stand-in on loopback and the host mapping of
 // the code's fixed addresses, the Android side), loads scene_loading and runs frames while it takes
 // typed commands: click/press/release <path>, type <path> <text>, key <KeyCode>, wait <seconds>,
-// show, quit. A path is object names from a root joined with '/', or a unique name.
+// show, quit. A path is object names from a root joined with '/' (the second child of one name is
+// name#2, and so on), or a unique name.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -48,6 +49,12 @@ namespace UnityPlayer
 			return Flush();
 		}
 
+		// The ad service offers an advert from now on (the program's --ad option); none by default.
+		public static void OfferAd()
+		{
+			server.Web.ad = new WebServices.Ad { id = "1", imgurl = "ad1.png", aosdlurl = "http://patch.example/app.apk" };
+		}
+
 		public static void Stop()
 		{
 			Finished = true;
@@ -74,7 +81,7 @@ namespace UnityPlayer
 				{
 					GameObject go = Find(rest);
 					if (go == null) break;
-					bool taken = verb == "click" ? UICamera.Click(go) : UICamera.Press(go, verb == "press");
+					bool taken = verb == "click" ? Tap(go) : UICamera.Press(go, verb == "press");
 					if (!taken) Print("not clickable: " + rest);
 					Frames(1);
 					break;
@@ -119,12 +126,29 @@ namespace UnityPlayer
 			return Flush();
 		}
 
+		// A tap lands on the first collider under the finger: an object the scene lays over go
+		// (SceneTable.Covers) takes it while its collider is on; a ray cast meanwhile sees both.
+		static bool Tap(GameObject go)
+		{
+			GameObject front;
+			if (SceneTable.Covers.TryGetValue(go, out front) && UICamera.IsClickable(front)) Engine.UnderPointer.Add(front);
+			Engine.UnderPointer.Add(go);
+			Engine.TouchCount = 1;
+			bool taken = UICamera.Click(Engine.UnderPointer[0]);
+			Engine.TouchCount = 0;
+			Engine.UnderPointer.Clear();
+			return taken;
+		}
+
 		// A scene loaded at the end of the last frame shows after its first frame (its Starts), as in Unity.
+		// The loopback servers answer within a frame, as a quick network would: each frame waits
+		// for the requests of the frames before.
 		static void Frames(int n)
 		{
 			for (int i = 0; i < n && !Finished; i++)
 			{
 				string scene = Engine.LoadedScene;
+				Engine.WaitForRequests(10f);
 				Android.Deliver();
 				Engine.Frame();
 				if (i == n - 1 && Engine.LoadedScene != scene) n++;
@@ -159,11 +183,19 @@ namespace UnityPlayer
 				if (activeOnly && !n.Value.activeSelf) continue;
 				yield return n;
 				Transform t = n.Value.transform;
-				for (int i = t.childCount - 1; i >= 0; i--)
+				// Children of one name (clones of a template) are told apart: the second is name#2, and so on.
+				string[] keys = new string[t.childCount];
+				Dictionary<string, int> seen = new Dictionary<string, int>();
+				for (int i = 0; i < keys.Length; i++)
 				{
-					GameObject c = t.GetChild(i).gameObject;
-					todo.Push(new KeyValuePair<string, GameObject>(n.Key + "/" + c.name, c));
+					string name = t.GetChild(i).gameObject.name;
+					int k;
+					seen.TryGetValue(name, out k);
+					seen[name] = ++k;
+					keys[i] = n.Key + "/" + name + (k > 1 ? "#" + k : "");
 				}
+				for (int i = t.childCount - 1; i >= 0; i--)
+					todo.Push(new KeyValuePair<string, GameObject>(keys[i], t.GetChild(i).gameObject));
 			}
 		}
 
@@ -229,8 +261,8 @@ namespace UnityPlayer
 			if (ahead.Count > 0) Print("field: " + string.Join("; ", ahead));
 		}
 
-		// The active screen: scene and screen state, open popups, labels with text, checkboxes,
-		// sliders and the objects that take clicks.
+		// The active screen: scene and screen state, open popups, labels with text, sprites the code
+		// named, checkboxes, sliders and the objects that take clicks.
 		static void Show()
 		{
 			StringBuilder head = new StringBuilder("scene: " + Engine.LoadedScene);
@@ -258,6 +290,8 @@ namespace UnityPlayer
 				}
 				UILabel label = go.GetComponent<UILabel>();
 				if (label != null && label.text.Length > 0) lines.Add("label " + n.Key + ": " + label.text.Replace("\r", "").Replace("\n", " | "));
+				UISprite sp = go.GetComponent<UISprite>();
+				if (sp != null && sp.spriteName.Length > 0) lines.Add("sprite " + n.Key + ": " + sp.spriteName);
 				UICheckbox box = go.GetComponent<UICheckbox>();
 				if (box != null) lines.Add("checkbox " + n.Key + ": " + (box.isChecked ? "[x]" : "[ ]"));
 				UISlider slider = go.GetComponent<UISlider>();

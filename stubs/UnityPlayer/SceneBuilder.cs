@@ -181,7 +181,8 @@ namespace UnityPlayer
 			Type kind;
 			if (SceneTable.Kinds.TryGetValue(at, out kind)) t = kind;
 			GameObject go = Find(name);
-			if (go != null)
+			// A field named like its owner's own object (a popup's inner panel) is a child of it.
+			if (go != null && go != owner.gameObject)
 			{
 				if (t == typeof(GameObject)) return go;
 				Component c = go.GetComponent(t);
@@ -223,6 +224,9 @@ namespace UnityPlayer
 				AddBodies((FieldObject)made, boxes);
 			if (IsPopup(t) && !SceneTable.AwakeAtLoad.Contains(t) || SceneTable.InactiveAtLoad.Contains(key)) child.SetActive(false);
 			if (made != null && IsFilled(t)) Fill(made, chain);
+			// A game class the table adds to a field's object (a row template) is filled too.
+			foreach (MonoBehaviour extra in child.GetComponents<MonoBehaviour>())
+				if (extra != made && IsFilled(extra.GetType())) Fill(extra, chain);
 			return t == typeof(GameObject) ? (object)child : made;
 		}
 

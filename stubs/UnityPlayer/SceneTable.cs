@@ -6,6 +6,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Hosting;
 
 namespace UnityPlayer
 {
@@ -29,6 +30,14 @@ namespace UnityPlayer
 		static Obj O(string path, params Type[] types) { return new Obj { Path = path, Types = types }; }
 		static Obj O(Type type) { return new Obj { Path = type.Name, Types = new[] { type } }; }
 		static Obj Off(string path, params Type[] types) { return new Obj { Path = path, Types = types, Active = false }; }
+
+		// One object the scene names by two fields: the second takes the place of the first's blank.
+		static GameObject Move(GameObject blank, GameObject go)
+		{
+			go.transform.parent = blank.transform.parent;
+			UnityEngine.Object.DestroyImmediate(blank);
+			return go;
+		}
 
 		public static readonly Dictionary<string, Scene> Scenes = new Dictionary<string, Scene>
 		{
@@ -71,40 +80,90 @@ namespace UnityPlayer
 					},
 					Wire = get =>
 					{
-						// Each boost checkbox reports to UINewShopItemSlot.OnActivate1..8, the result and
-						// ranking tabs to their popup's OnActivate.
+						// The boost checkboxes Checkbox1..8 lie under the item strip's drag collider, which
+						// takes the tap; UINewShopItemSlot finds the box under the finger by name when
+						// the drag ends. The result and ranking tabs report to their popup's OnActivate.
 						UINewShopItemSlot slot = (UINewShopItemSlot)get(typeof(UINewShopItemSlot));
+						slot.itemDragPanelContents.draggablePanel = slot.itemDraggablePanel;
+						Covers.Clear();
 						for (int i = 0; i < slot.checkBox.Count; i++)
 						{
-							slot.checkBox[i].eventReceiver = slot.gameObject;
-							slot.checkBox[i].functionName = "OnActivate" + (i + 1);
+							slot.checkBox[i].name = "Checkbox" + (i + 1);
+							Covers[slot.checkBox[i].gameObject] = slot.itemDragPanelContents.gameObject;
 						}
 						UIPopupResult result = (UIPopupResult)get(typeof(UIPopupResult));
 						foreach (UICheckbox tab in new[] { result.cb_wr, result.cb_mission, result.cb_fr, result.cb_Event })
 							tab.eventReceiver = result.gameObject;
 						UIPopupWorldRank_360 rank = (UIPopupWorldRank_360)get(typeof(UIPopupWorldRank_360));
 						rank.cb_wr.eventReceiver = rank.cb_fr.eventReceiver = rank.gameObject;
-
-						// The lobby's ruby and coin counters (a run's coins show there on the way back).
+						// The coin and ruby counters of the character and ride popups.
+						UIPopupChangeCharcater chars = (UIPopupChangeCharcater)get(typeof(UIPopupChangeCharcater));
+						UIPopupChangeVehicle rides = (UIPopupChangeVehicle)get(typeof(UIPopupChangeVehicle));
+						chars.viewerMoney.type = rides.viewerMoney.type = "MONEY";
+						chars.viewerGold.type = rides.viewerGold.type = "GOLD";
+						// The coin and ruby viewers of the lobby, the shop pages and the lottery.
 						UIManager ui = (UIManager)get(typeof(UIManager));
-						ui.leftGold.type = "GOLD";
-						ui.leftMoney.type = "MONEY";
-
-						// The offers shown before a run (a locked character or ride each), and the notice of each
-						// map bought from the result (maps 2 to 5) with the coins it pays.
+						UIShopPanel shop = (UIShopPanel)get(typeof(UIShopPanel));
+						UIMainShopManager quick = (UIMainShopManager)get(typeof(UIMainShopManager));
+						UIPopupDrawLottery lottery = (UIPopupDrawLottery)get(typeof(UIPopupDrawLottery));
+						foreach (UIMoneyViewer v in new[] { ui.leftMoney, slot.moneyViewer, shop.viewerMoney, quick.viewerMoney, lottery.viewerMoney })
+							v.type = "MONEY";
+						foreach (UIMoneyViewer v in new[] { ui.leftGold, shop.viewerGold, quick.viewerGold, lottery.viewerGold })
+							v.type = "GOLD";
+						// The lottery's cards card1..8 hold a face and a back (the pick button); turning
+						// a card shows one and hides the other.
+						for (int i = 0; i < lottery.objCard.Count; i++)
+						{
+							GameObject card = lottery.objCard[i], face = lottery.cardFace[i], back = lottery.btnCard[i].gameObject;
+							card.name = "card" + (i + 1);
+							face.transform.parent = back.transform.parent = card.transform;
+							Engine.SetClipActive(card.animation.GetClip("card_rotation_toBack"), face, false);
+							Engine.SetClipActive(card.animation.GetClip("card_rotation_toBack"), back, true);
+							Engine.SetClipActive(card.animation.GetClip("card_rotation_toFace"), back, false);
+							Engine.SetClipActive(card.animation.GetClip("card_rotation_toFace"), face, true);
+						}
+						// Map rows are numbered from 1. The unlock popup's texts and bonus coins for maps
+						// 2-5 are the scene's own values, which the first commit does not hold: the map
+						// names of UIMapSlotScript.OnClickUnlock and round amounts stand in for them.
+						UIMapManager maps = (UIMapManager)get(typeof(UIMapManager));
+						for (int i = 0; i < maps.maps.Count; i++) maps.maps[i].mapSelectNum = i + 1;
+						UIPopup_unlock_next next = (UIPopup_unlock_next)get(typeof(UIPopup_unlock_next));
+						next.prompt = new[] { "森林", "城堡", "沙漠", "火山" };
+						next.Money = new[] { "1000", "2000", "3000", "4000" };
+						// The task popup's tabs (with their check marks) open on the mission tab.
+						foreach (UICheckbox tab in new[] { ui.popup_task.cbxCateOptions, ui.popup_task.cbxCateRecords })
+						{
+							GameObject mark = new GameObject("checkSprite");
+							mark.transform.parent = tab.transform;
+							tab.checkSprite = mark.AddComponent<UISprite>();
+						}
+						ui.popup_task.cbxCateRecords.startsChecked = false;
+						// The marathon's five map rows sit in its popup, map i+1 in row i, and each row's take
+						// buttons are the popup's bonus buttons of that map.
+						UIPopupMarathon marathon = (UIPopupMarathon)get(typeof(UIPopupMarathon));
+						for (int i = 0; i < marathon.m_MarathonMaps.Length; i++)
+						{
+							UIPopupMarathonMap map = marathon.m_MarathonMaps[i];
+							map.m_MapIndex = i + 1;
+							map.transform.parent = marathon.transform;
+							map.gameObject.SetActive(true);
+							map.m_BtnTake1 = Move(map.m_BtnTake1, marathon.m_BtnBonus20[i].gameObject);
+							map.m_BtnTake2 = Move(map.m_BtnTake2, marathon.m_BtnBonus40[i].gameObject);
+						}
+						// The offers shown before a run: a locked character or ride each.
 						string[][] offers = { new[] { "1", "CHAR2" }, new[] { "1", "CHAR3" }, new[] { "2", "RIDE6" }, new[] { "2", "RIDE16" } };
 						for (int i = 0; i < ui.Pop_vehicle.Length; i++)
 						{
 							ui.Pop_vehicle[i].character_vehicle = offers[i][0];
 							ui.Pop_vehicle[i].code = offers[i][1];
 						}
-						UIPopup_unlock_next next = (UIPopup_unlock_next)get(typeof(UIPopup_unlock_next));
-						next.prompt = new[] { "Candy Land is open!", "Ice Land is open!", "Desert is open!", "Volcano is open!" };
-						next.Money = new[] { "1000", "2000", "3000", "5000" };
 					},
 				}
 			},
 		};
+
+		// Objects lying over others under the finger (set by Wire): a tap on the key reaches the value.
+		public static readonly Dictionary<GameObject, GameObject> Covers = new Dictionary<GameObject, GameObject>();
 
 		// Where blank children of a class (or of one field) go, by the name of a table object.
 		public static readonly Dictionary<string, string> Places = new Dictionary<string, string>();
@@ -126,6 +185,11 @@ namespace UnityPlayer
 		{
 			{ "SceneManager.MenuPop_vehicle", "Pop_vehicle" }, { "UIPopupResult.Pop_vehicle", "Pop_vehicle" },
 			{ "UIManager.panel", "mapListPanel" }, { "UIMapManager.panel", "mapListPanel" },
+			// The rune-stone and breeding results (the run's result screen is popupResult).
+			{ "UIPopupFindRuneStone.popupResult", "popupRuneStoneResult" }, { "UIPopupRuneStoneBack.popupResult", "popupRuneStoneResult" },
+			{ "UIPopupHybridizationPlace.popupResult", "popupHybridResult" },
+			// The system popup's currency shop, not the lobby's shop page (menu/shopPanel).
+			{ "UISystemPopup.shopPanel", "currencyShop" },
 		};
 
 		// Lengths of arrays and lists the code indexes with fixed numbers.
@@ -137,14 +201,28 @@ namespace UnityPlayer
 			{ "UIMapManager.maps", 5 }, { "UIMapManager.new_map_tips", 5 },
 			{ "UINewShopItemSlot.checkBox", 8 }, { "UINewShopItemSlot.background", 8 }, { "UINewShopItemSlot.lblItemNum", 8 },
 			{ "UIShopPanel.itemSlots", 7 }, { "UIShopPanel.itemSlots_premium", 9 }, { "UIShopPanel.pnlCategories", 3 },
-			{ "UIMainShopManager.itemSlots", 7 },
+			{ "UIMainShopManager.itemSlots", 7 }, { "UISystemPopup.btns", 6 },
+			{ "UIPopupDrawLottery.objCard", 8 }, { "UIPopupDrawLottery.btnCard", 8 }, { "UIPopupDrawLottery.cardFace", 8 },
+			{ "UIPopupDrawLottery.item", 8 }, { "UIPopupDrawLottery.itemNumber", 8 }, { "UIPopupDrawLottery.lblItemName", 8 },
+			{ "UIPopupDrawLottery.objLight", 8 }, { "UIPopupDrawLottery.itemTry", 8 },
 			{ "UIPopupNewbieGuide.TriggerEventBtn", 2 }, { "UIPopupNewbieGuide.TriggerEventView", 13 },
 			{ "UIPopupNewbieGuide.PetBtn", 2 }, { "UIPopupNewbieGuide.PetView", 2 },
 			{ "UIPopupDailyReward.day", 7 }, { "UIPopupDailyReward.daySign", 7 },
 			{ "UIPopupResult.missionSlots", 3 }, { "UIPopupMission.missionSlots", 3 },
+			{ "UIPopupMarathon.m_BtnBonus20", 5 }, { "UIPopupMarathon.m_BtnBonus40", 5 }, { "UIPopupMarathon.m_MarathonMaps", 5 },
+			{ "UIPopupWREvent.RewardRes", 2 },
+			{ "UIPopupKillMonster.m_Days", 4 }, { "UIPopupKillMonster.m_Days_Finish", 4 }, { "UIPopupKillMonster.m_Days_MKNum", 4 },
 			// The run: 17 tiles cover the screen (PetLand reads lands[16]).
 			{ "Main.lands", 17 }, { "FlyCoin.wingAnimations", 2 },
 			{ "Vehicle.decos", 3 }, { "Devil.talks", 10 }, { "EffectManager.snowMats", 5 }, { "MainUIEffectManager.snowMats", 5 },
+			{ "UIPopupFindRuneStone.runeStoneFieldSlots", 4 }, { "UIPopupFindRuneStone_Book.slots", 3 },
+			{ "RuneStoneBookSlot.pnlIcons", 3 }, { "RuneStoneBookSlot.pnlSelect", 3 }, { "RuneStoneBookSlot.lblInfos", 3 },
+			{ "UIPopupRuneStoneBack.btnSelectedRuneStone_materials", 4 }, { "UIPopupRuneStoneBack.runeStoneSlotMaterials", 4 },
+			{ "UIPopupHybridizationPlace.hybridizationPlaceSlots", 4 },
+			// The character, vehicle and pet popups: a page of three cards, six relay cards, the pet
+			// detail's ability panels.
+			{ "UIPopupChangeCharcater.characterSlots", 3 }, { "UIPopupChangeVehicle.vehicleSlots", 3 },
+			{ "UIPopupChangeRelayCharacter.characterSlots", 6 }, { "UIPopupChangePet.pnlAbillities", 6 },
 		};
 
 		// Fields the code clones with Instantiate: kept under the inactive "Prefabs" holder. (Main's
@@ -206,9 +284,12 @@ namespace UnityPlayer
 			{ "Options.sound3", new[] { typeof(AudioSource) } }, { "Options.sound4", new[] { typeof(AudioSource) } },
 			{ "UIPopupLevelup", new[] { typeof(AudioSource) } }, { "UIPopup_unlock_next", new[] { typeof(AudioSource) } },
 			{ "UISystemPopupReward", new[] { typeof(AudioSource) } },
-			{ "UINewShopItemSlot.itemDragPanelContents", new[] { typeof(BoxCollider) } },
+			{ "UIPopupRankup", new[] { typeof(Animation) } },
+			{ "UINewShopItemSlot.itemDragPanelContents", new[] { typeof(BoxCollider) } }, { "UINewShopItemSlot.checkBox", new[] { typeof(BoxCollider) } },
 			// The first screen's terms box: a checkbox sprite on the button that LoadScene toggles.
 			{ "LoadScene.btnCheckBox", new[] { typeof(UICheckbox) } },
+			// The achievement list clones its row template.
+			{ "UIPopupAchievement.miss_Slot", new[] { typeof(AchievementList) } },
 		};
 
 		// Fields whose object the scene keeps hidden until the code shows it.
@@ -218,10 +299,11 @@ namespace UnityPlayer
 			"PrivilegeGiftManager.PopupPrivilegeGiftInput", "PrivilegeGiftManager.PopupPrivilegeGift",
 			"UIPopupNewbieGuide.RootTriggerventView", "UIPopupNewbieGuide.DialogueView", "UIPopupNewbieGuide.PlayGameDialogueView",
 			"UIPopupNewbieGuide.TriggerEventView", "UIPopupNewbieGuide.PetView", "UIPopupNewbieGuide.Tirggerbtn1_Arrow",
+			"UIPopupMarathon.m_BonusTip", "UIPopupKillMonster.m_BonusTip", "UIPopupChangePet.popupDetail",
 		};
 
 		// Classes named UIPopup* that are always-on controllers, not windows.
-		public static readonly HashSet<Type> NotPopups = new HashSet<Type> { typeof(UIPopupNewbieGuide) };
+		public static readonly HashSet<Type> NotPopups = new HashSet<Type> { typeof(UIPopupNewbieGuide), typeof(UIPopupMarathonMap) };
 
 		// Popups whose Awake runs at load (they hide themselves, or set their static in Start).
 		public static readonly HashSet<Type> AwakeAtLoad = new HashSet<Type>
@@ -245,18 +327,92 @@ namespace UnityPlayer
 			Places["SceneManager.btnPopupKillMonsterTipClose"] = ".popupKillMonsterTip";
 			Places["SceneManager.popupKillMonsterTipLabel"] = ".popupKillMonsterTip";
 			Places["TryOut.btn_close"] = ".popup_get_cv";
+			// The currency shop's widgets sit in its panel (UISystemPopup.shopPanel).
+			foreach (string f in new[] { "btns", "btnShopOk", "btnGoShoesShop", "btnGoGoldShop", "btnGoMoneyShop", "btnGoGiftShop", "btnCoupon", "lblMyGold", "lblMyMoney", "shopPanel_giftTitle", "shopPanel_hadMoneyGold" })
+				Places["UISystemPopup." + f] = ".shopPanel";
+			// The pet detail panel shows a pet won outside the pet popup too (lottery, daily reward,
+			// privilege gift), so it is no child of the popup.
+			Places["UIPopupChangePet.popupDetail"] = "menu";
 			Places["UIMapManager.maps"] = ".listGrid";
 			Places["UIMapManager.new_map_tips"] = ".listGrid";
 			foreach (string f in new[] { "inputPrivilegeGift", "btnOK_inputPanel", "btnClose_inputPanel" })
 				Places["PrivilegeGiftManager." + f] = ".PopupPrivilegeGiftInput";
 			foreach (string f in new[] { "btnOK_giftPanel", "pg_gold", "pg_money", "pg_item1", "pg_item2", "pg_item3", "pg_item4" })
 				Places["PrivilegeGiftManager." + f] = ".PopupPrivilegeGift";
+			foreach (string f in new[] { "btnRealreward", "RewardBntImage", "RewardText" })
+				Places["UIPopup_EventPanel." + f] = ".Real_reward";
+			foreach (string f in new[] { "m_BtnCloseTip", "m_BonusTipLabel", "m_BonusGold", "m_BonusGem" })
+				Places["UIPopupMarathon." + f] = ".m_BonusTip";
+			foreach (string f in new[] { "m_BtnBonusTipClose", "m_BonusTipLabel" })
+				Places["UIPopupKillMonster." + f] = ".m_BonusTip";
 			Places["UIPopupNewbieGuide.TriggerEventDialogueBtn"] = ".DialogueView";
 			Places["UIPopupNewbieGuide.lbl_Meun_duihua"] = ".DialogueView";
 			Places["UIPopupNewbieGuide.PlayGameTriggerEventDialogueBtn"] = ".PlayGameDialogueView";
 			Places["UIPopupNewbieGuide.lbl_Play_duihua"] = ".PlayGameDialogueView";
 			foreach (string f in new[] { "TriggerEventBtn", "TriggerEventView", "PetBtn", "PetView", "Tirggerbtn1_Arrow" })
 				Places["UIPopupNewbieGuide." + f] = ".RootTriggerventView";
+			// The rune-stone bag's pages: the buy and go buttons, the stone list, the reinforcement
+			// target and materials.
+			foreach (string f in new[] { "btnGoReinforcement", "btnGoExplore", "btnBuyRuneStone0", "btnBuyRuneStone1", "lblRuneStonePrice0", "lblRuneStonePrice1" })
+				Places["UIPopupRuneStoneBack." + f] = ".pnlListAll";
+			foreach (string f in new[] { "slots", "btnNext", "btnPrev" })
+				Places["UIPopupRuneStoneBack." + f] = ".pnlList";
+			foreach (string f in new[] { "btnSelectedRuneStone_target", "btnSelectedRuneStone_materials", "runeStoneSlot_target", "runeStoneSlotMaterials", "lblTargetRuneStoneExp",
+				"barTargetRuneStoneExp", "previewSlot", "barPreview_before", "barPreview_after", "lblPreviewInfoBefore", "lblPreviewInfoAfter", "lblPreviewExp", "lblPreviewName" })
+				Places["UIPopupRuneStoneBack." + f] = ".pnlSelectRuneStone";
+			// The breeding popup's pages: the pair and its fee, the ride list.
+			foreach (string f in new[] { "btnGoSelectTarget0", "btnGoSelectTarget1", "targetHybridSlot0", "targetHybridSlot1", "btnGoHybridization", "btnGoHybridizationPrimium", "pnlGoldPerHybrid", "pnlMoneyPerHybrid" })
+				Places["UIPopupHybridization." + f] = ".pnlMenu";
+			foreach (string f in new[] { "slots", "btnPagePrev", "btnPageNext" })
+				Places["UIPopupHybridization." + f] = ".pnlList";
+			Places["UIPopupHybridization.lblGoldPerHybrid"] = ".pnlGoldPerHybrid";
+			Places["UIPopupHybridization.lblMoneyPerHybrid"] = ".pnlMoneyPerHybrid";
+			// A zone's or a breeding room's countdown and instant price sit in their panels.
+			foreach (string c in new[] { "RuneStoneFieldSlot.", "HybridizationPlaceSlot." })
+			{
+				Places[c + "lblLeftTime"] = ".pnlLeftTime";
+				Places[c + "lblInstantPrice"] = ".pnlInstantComplete";
+			}
+			// The character and ride cards: prices in the price panel, the level-up price on its
+			// button, the trial time in its panel.
+			foreach (string c in new[] { "CharacterSlot", "VehicleSlot" })
+			{
+				Places[c + ".lblPrice"] = ".pnlPrice";
+				Places[c + ".lblLevelUpPrice"] = ".btnLevelUp";
+				Places[c + ".lblDC"] = ".pnlNamePanel";
+			}
+			Places["CharacterSlot.lblPrice_money_op"] = ".pnlPrice";
+			Places["VehicleSlot.lblPriceOp"] = ".pnlPrice";
+			Places["CharacterSlot.time_left"] = ".time_";
+			Places["VehicleSlot.lab_Time"] = ".time_s";
+			// The pet popup: the detail (summon result) view, the combine view and its list.
+			foreach (string f in new[] { "btnPopupClose", "btnPopupSelect", "btnPopupPetCancel", "btnGetProduct", "lblPetInfo", "nowPetSlot", "pnlSummon",
+				"pnlClass", "txtGetItem", "pnlNoAbillity", "lblSpecialAbillityInfo", "lblSpecialAbillityLeftTime", "pnlSummonTitleText",
+				"pnlCombineTitleText", "pnlSummonAmount10", "pnlAbillities", "pnlTitle" })
+				Places["UIPopupChangePet." + f] = ".popupDetail";
+			Places["UIPopupChangePet.summonPetSlotList"] = ".pnlSummonAmount10";
+			Places["UIPopupChangePet.btnPopupCloseAmount10"] = ".pnlSummonAmount10";
+			foreach (string f in new[] { "btnBuyCombine", "btnCombineStart", "btnCloseCombine", "btnSelectCombinePetTarget", "btnSelectCombinePetMaterial",
+				"lblCombineMoney", "lblCombineSuccessInfo", "combinePetSlotTarget", "combinePetSlotMaterial", "pnlCombinePetSlotTarget",
+				"pnlCombinePetSlotMaterial", "pnlCombinePoint", "pnlCombineItem" })
+				Places["UIPopupChangePet." + f] = ".pnlCombine";
+			foreach (string f in new[] { "cbxUseItem0", "cbxUseItem1", "btnBuyPrimium0", "btnBuyPrimium1", "lblPrimiumPrice0", "lblPrimiumPrice1",
+				"pnlOpLine0", "pnlOpLine1", "lblItemNum0", "lblItemNum1" })
+				Places["UIPopupChangePet." + f] = ".pnlCombineItem";
+			Places["UIPopupChangePet.btnCloseCombineList"] = ".pnlCombineList";
+			// The level-up popup: the before and after stat panels, the max-level panel, the prices on
+			// their buttons.
+			foreach (string f in new[] { "Background", "Icon", "Name", "Time", "Unit", "BounsLbl", "Bouns", "Slider" })
+			{
+				Places["UIPopupLevelup.prevStatus" + f] = ".prevStatusPanel";
+				Places["UIPopupLevelup.nextStatus" + f] = ".nextStatusPanel";
+			}
+			Places["UIPopupLevelup.prevattdis"] = Places["UIPopupLevelup.prevattdisNum"] = ".prevStatusPanel";
+			Places["UIPopupLevelup.nextattdis"] = Places["UIPopupLevelup.nextattdisNum"] = ".nextStatusPanel";
+			foreach (string f in new[] { "lbl_attdis", "lbl_attdisNum", "nowLVBounsLbl", "lbl_score" })
+				Places["UIPopupLevelup." + f] = ".maxLVPanel";
+			Places["UIPopupLevelup.lblLevelUpNeedGold"] = ".btnLevelUp";
+			Places["UIPopupLevelup.lblMaxLevlUpNeedRenminbi"] = ".btnMaxLevelUp";
 		}
 	}
 }

@@ -13,19 +13,37 @@ sealed class HostRun : AssemblyLoadContext, IDisposable
 
 	public string StartOutput { get; }
 
-	public HostRun(string prefsPath) : this(prefsPath, null) { }
-
-	// With a seed, the engine's Random (map blocks, items, golden monsters) draws the same every run.
-	public HostRun(string prefsPath, int? seed) : base(true)
+	public HostRun(string prefsPath) : base(true)
 	{
 		dir = AppContext.BaseDirectory;
 		host = LoadFromAssemblyPath(Path.Combine(dir, "UnityPlayer.dll")).GetType("UnityPlayer.Host", true);
-		if (seed.HasValue)
-			LoadFromAssemblyName(new AssemblyName("UnityEngine")).GetType("UnityEngine.Hosting.Engine", true).GetProperty("RandomSeed").SetValue(null, seed);
 		StartOutput = (string)Call("Start", prefsPath);
 	}
 
 	public string Run(string command) { return (string)Call("Run", command); }
+
+	// A test's own calls (no command does these): the Android side answers the next billing request
+	// paid; UnityEngine.Random starts again from seed.
+	public void Pay()
+	{
+		object android = host.GetProperty("Android").GetValue(null);
+		android.GetType().GetMethod("PayNext").Invoke(android, null);
+	}
+
+	public void Seed(int seed)
+	{
+		Type engine = LoadFromAssemblyName(new AssemblyName("UnityEngine")).GetType("UnityEngine.Hosting.Engine", true);
+		engine.GetProperty("RandomSeed").SetValue(null, (int?)seed);
+	}
+
+	// The ad service offers an advert (as the program's --ad option does).
+	public void OfferAd() { Call("OfferAd"); }
+
+	// The game server stand-in's address in this run.
+	public string ServerUrl
+	{
+		get { return (string)LoadFromAssemblyName(new AssemblyName("Game")).GetType("EpiServer", true).GetField("serverUrl").GetValue(null); }
+	}
 
 	public void Dispose()
 	{

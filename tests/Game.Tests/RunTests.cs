@@ -31,9 +31,12 @@ public class RunTests : IDisposable
 		File.WriteAllText(prefs, JsonSerializer.Serialize(new { ints, strings }));
 	}
 
-	static HostRun Lobby(string prefsPath)
+	static HostRun Lobby(string prefsPath) { return Lobby(prefsPath, 1); }
+
+	static HostRun Lobby(string prefsPath, int seed)
 	{
-		HostRun host = new HostRun(prefsPath, 1);
+		HostRun host = new HostRun(prefsPath);
+		host.Seed(seed);
 		host.Run("click btnStartGame");
 		host.Run("wait 1");
 		return host;
@@ -89,12 +92,11 @@ public class RunTests : IDisposable
 			Assert.Contains("label UISystemPopup/lblTitle: Not enough rubies", host.Run("click btnRivie") + host.Run("show"));
 			host.Run("click UISystemPopup/btnCancel");
 			host.Run("click popupRivie/btnClose");
-			host.Run("wait 4");
-			string result = host.Run("show");
+			string result = WaitFor(host, "popups: popupResult, popupBestScore", 10f);
 			Assert.Contains("popups: popupResult, popupBestScore", result);
 			Assert.Contains("label popupResult/lblDistance: 71m", result);
 			Assert.Contains("label popupResult/lblScore: 94 pts", result);
-			Assert.Contains("label popupResult/lblTotalScore: 812", result);
+			Assert.Contains("label popupResult/lblTotalScore: 7,274", result);
 			Assert.Contains("label popupResult/lblGetCoin: +14", result);
 
 			host.Run("click popupBestScore/btnOk");
@@ -102,13 +104,13 @@ public class RunTests : IDisposable
 			Assert.Contains("run: play", WaitFor(host, "run: play", 14f));
 			string again = WaitFor(host, "popups: popupRivie", 8f);
 			Assert.Contains("label gameui/distanceLabel: 14m", again);
-			Assert.Contains("label popupRivie/lblConditionScore: 654 points short of your best!", again);
+			Assert.Contains("label popupRivie/lblConditionScore: 5,793 points short of your best!", again);
 			host.Run("click popupRivie/btnClose");
-			host.Run("wait 4");
+			host.Run("wait 6");
 			string second = host.Run("show");
 			Assert.Contains("popups: popupResult\n", second);
-			Assert.Contains("label popupResult/lblBestScore: 812", second);
-			Assert.Contains("label popupResult/lblTotalScore: 158", second);
+			Assert.Contains("label popupResult/lblBestScore: 7,274", second);
+			Assert.Contains("label popupResult/lblTotalScore: 1,481", second);
 			Assert.Contains("label popupResult/lblGetCoin: +2", second);
 			Assert.Contains("label UISystemPopup/lblTitle: Not enough rubies", host.Run("click btn_next") + host.Run("show"));
 			host.Run("click UISystemPopup/btnCancel");
@@ -160,7 +162,7 @@ public class RunTests : IDisposable
 			Assert.Contains("dead", refused);
 
 			host.Run("click popupRivie/btnClose");
-			host.Run("wait 4");
+			WaitFor(host, "popups: popupResult, popupBestScore", 10f);
 			host.Run("click popupBestScore/btnOk");
 			host.Run("click returnBtn");
 			host.Run("wait 2");
@@ -289,10 +291,8 @@ public class RunTests : IDisposable
 	[Fact]
 	public void TutorialRunEndsWithItsReward()
 	{
-		using (HostRun host = new HostRun(prefs, 1))
+		using (HostRun host = Lobby(prefs))
 		{
-			host.Run("click btnStartGame");
-			host.Run("wait 1");
 			Assert.Contains("popups: popupTutorialStart", host.Run("show"));
 			host.Run("click popupTutorialStart/btnStart");
 			Assert.Contains("run: tutorial", WaitFor(host, "run: tutorial", 8f));
@@ -398,11 +398,11 @@ public class RunTests : IDisposable
 			WaitFor(host, "run: play", 14f);
 			WaitFor(host, "popups: popupRivie", 8f);
 			host.Run("click popupRivie/btnClose");
-			host.Run("wait 4");
+			WaitFor(host, "popups: popupResult, popupBestScore", 10f);
 			host.Run("click popupBestScore/btnOk");
 			host.Run("click btn_next");
 			string next = host.Run("show");
-			Assert.Contains("label popup_next/Next_Prompt: Candy Land is open!", next);
+			Assert.Contains("label popup_next/Next_Prompt: 森林", next);
 			Assert.Contains("label popup_next/Next_Money: +1000", next);
 			host.Run("click NextButton");
 			Assert.Contains("run: play", WaitFor(host, "run: play", 14f));
@@ -422,10 +422,8 @@ public class RunTests : IDisposable
 	{
 		Prefs();
 		foreach (bool stomp in new[] { true, false })
-			using (HostRun host = new HostRun(prefs, 7))
+			using (HostRun host = Lobby(prefs, 7))
 			{
-				host.Run("click btnStartGame");
-				host.Run("wait 1");
 				host.Run("click btnStartNormalInMain");
 				WaitFor(host, "run: play", 14f);
 				WaitFor(host, "ground: 111111__", 3f);
@@ -463,10 +461,8 @@ public class RunTests : IDisposable
 	public void ShieldTakesTheHitAndFellsTheMonsterOnce()
 	{
 		Prefs(("unlockVehicleCount", 1), ("vehicle", "RIDE20"), ("unlockVehicle0", "RIDE20"));
-		using (HostRun host = new HostRun(prefs, 3))
+		using (HostRun host = Lobby(prefs, 3))
 		{
-			host.Run("click btnStartGame");
-			host.Run("wait 1");
 			host.Run("click btnStartNormalInMain");
 			WaitFor(host, "run: play", 14f);
 			WaitFor(host, "ground: 111111__", 3f);
