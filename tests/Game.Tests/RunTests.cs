@@ -326,14 +326,23 @@ public class RunTests : IDisposable
 		}
 	}
 
-	// Skipping the tutorial gives its items but no rubies, and the next launch offers it no more.
+	// The tutorial can be skipped from its pause button: the run ends and the lobby gives the
+	// tutorial's items but no rubies; the next launch offers it no more. (Declining it before it
+	// starts is HostTests.EnterWith360LoginOnALaterLaunch.)
 	[Fact]
 	public void SkippingTheTutorial()
 	{
 		using (HostRun host = Lobby(prefs))
 		{
-			host.Run("click popupTutorialStart/btnCancel");
-			Assert.Contains("popups: popupTutorialReward", host.Run("show"));
+			host.Run("click popupTutorialStart/btnStart");
+			WaitFor(host, "run: tutorial", 8f);
+			host.Run("click pauseBtn");
+			Assert.Contains("label UISystemPopup/lblContent: Skip the tutorial?", host.Run("show"));
+			host.Run("click UISystemPopup/btnOk");
+			host.Run("wait 3");
+			string lobby = host.Run("show");
+			Assert.Contains("screen: menu", lobby);
+			Assert.Contains("popups: popupTutorialReward", lobby);
 			host.Run("click btnReward");
 			string skipped = host.Run("show");
 			Assert.Contains("popups: popupDR", skipped);
