@@ -199,7 +199,6 @@ public class Hurdle : FieldObject {
 										if(main.itemStatusManager.isShieldOn == true) {
 											main.itemStatusManager.StopShield();
 											Press();
-											Die();
 										}else {
 											if(main.player.isDied == false) {
 												if(isPressable) {
@@ -226,7 +225,6 @@ public class Hurdle : FieldObject {
 								if(main.itemStatusManager.isShieldOn == true) {
 									main.itemStatusManager.StopShield();
 									Press();
-									Die();
 								}else {
 									if(main.player.isDied == false) {
 										if(isPressable) {
@@ -252,7 +250,6 @@ public class Hurdle : FieldObject {
 								if(main.itemStatusManager.isShieldOn == true) {
 									main.itemStatusManager.StopShield();
 									Press();
-									Die();
 								}else {
 									if(main.player.isDied == false) {
 										if(isPressable) {

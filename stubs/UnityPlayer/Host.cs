@@ -49,6 +49,12 @@ namespace UnityPlayer
 			return Flush();
 		}
 
+		// The ad service offers an advert from now on (the program's --ad option); none by default.
+		public static void OfferAd()
+		{
+			server.Web.ad = new WebServices.Ad { id = "1", imgurl = "ad1.png", aosdlurl = "http://patch.example/app.apk" };
+		}
+
 		public static void Stop()
 		{
 			Finished = true;
@@ -81,7 +87,7 @@ namespace UnityPlayer
 				{
 					GameObject go = Find(rest);
 					if (go == null) break;
-					bool taken = verb == "click" ? UICamera.Click(go) : UICamera.Press(go, verb == "press");
+					bool taken = verb == "click" ? Tap(go) : UICamera.Press(go, verb == "press");
 					if (!taken) Print("not clickable: " + rest);
 					Frames(1);
 					break;
@@ -124,6 +130,20 @@ namespace UnityPlayer
 					break;
 			}
 			return Flush();
+		}
+
+		// A tap lands on the first collider under the finger: an object the scene lays over go
+		// (SceneTable.Covers) takes it while its collider is on; a ray cast meanwhile sees both.
+		static bool Tap(GameObject go)
+		{
+			GameObject front;
+			if (SceneTable.Covers.TryGetValue(go, out front) && UICamera.IsClickable(front)) Engine.UnderPointer.Add(front);
+			Engine.UnderPointer.Add(go);
+			Engine.TouchCount = 1;
+			bool taken = UICamera.Click(Engine.UnderPointer[0]);
+			Engine.TouchCount = 0;
+			Engine.UnderPointer.Clear();
+			return taken;
 		}
 
 		// A scene loaded at the end of the last frame shows after its first frame (its Starts), as in Unity.
@@ -204,8 +224,51 @@ namespace UnityPlayer
 
 		// ------------------------------------------------------------------ show
 
-		// The active screen: scene and screen state, open popups, labels with text, checkboxes,
-		// sliders and the objects that take clicks.
+		// The run's field, which the phone draws as sprites: the player and what is on screen ahead.
+		static void ShowRun()
+		{
+			Main main = Main.GetInstance();
+			if (main == null || main.player == null || main.mapData == null || main.mapData.Count == 0) return;
+			Player p = main.player;
+			string state = p.isDied == true ? "dead" : p.isDescent == true ? "descending" : p.isAir == true ? "in the air" : "on the ground";
+			string status = main.playStatus == Main.STATUS_TUTORIAL ? "tutorial" : main.playStatus == Main.STATUS_INTRO ? "intro" : main.playStatus == Main.STATUS_PLAY ? "play" : "over";
+			ItemStatusManager items = main.itemStatusManager;
+			List<string> on = new List<string>();
+			if (items.isBoosterOn == true) on.Add("booster");
+			if (items.isMagnetOn == true) on.Add("magnet");
+			if (items.isBombOn == true) on.Add("big");
+			if (items.isBridgeOn == true) on.Add("bridge");
+			if (items.isBigStarOn == true) on.Add("big star");
+			if (items.isShieldOn == true) on.Add("shield");
+			if (items.isGhostOn == true) on.Add("ghost");
+			if (items.isFever == true) on.Add("fever");
+			Print(string.Format(CultureInfo.InvariantCulture, "run: {0}  player x {1:0} y {2:0} {3}{4}", status, p.x, p.y, state, on.Count > 0 ? "  items: " + string.Join(", ", on) : ""));
+			// The tiles on screen, 79 wide from the left edge: the ground level (the player stands at y
+			// 240, 180, 120 on 1, 2, 3) or _ for a gap; footholds are listed with the y one stands at.
+			StringBuilder ground = new StringBuilder();
+			List<string> ahead = new List<string>();
+			for (int i = 0; i < main.lands.Length && main.mapStartIndex + i < main.mapData.Count; i++)
+			{
+				int tile = main.mapStartIndex + i;
+				int level = main.mapData[tile] > 900 ? main.mapData[tile] - 900 : main.mapData[tile];
+				ground.Append(level == 0 ? '_' : (char)('0' + level));
+				if (main.mapFootHoldData[tile] > -9)
+					ahead.Add(string.Format(CultureInfo.InvariantCulture, "foothold {0:0},{1:0}", main.lands[i].x, main.mapFootHoldData[tile] + 78));
+			}
+			Print(string.Format(CultureInfo.InvariantCulture, "ground: {0} from x {1:0}", ground, main.lands[0].x));
+			foreach (FieldObjectManager pool in new[] { main.hurdle1fFieldManager, main.hurdle2fFieldManager, main.tornadoFieldManager, main.icevoltFieldManager, main.cloudFieldManager, main.fireballFieldManager, main.coinFieldManager })
+				foreach (FieldObject o in pool.listFieldObjects)
+					if (o.x > p.x - 100 && o.x < 1170)
+					{
+						string name = o.GetType().Name.ToLowerInvariant() + (string.IsNullOrEmpty(o.type) ? "" : " " + o.type);
+						if (o is Hurdle && ((Hurdle)o).isDie) name += " down";
+						ahead.Add(string.Format(CultureInfo.InvariantCulture, "{0} {1:0},{2:0}", name, o.x, o.y));
+					}
+			if (ahead.Count > 0) Print("field: " + string.Join("; ", ahead));
+		}
+
+		// The active screen: scene and screen state, open popups, labels with text, sprites the code
+		// named, checkboxes, sliders and the objects that take clicks.
 		static void Show()
 		{
 			StringBuilder head = new StringBuilder("scene: " + Engine.LoadedScene);
@@ -213,6 +276,7 @@ namespace UnityPlayer
 			if (UIManager.GetInstance() != null && SceneManager.GetInstance() != null && SceneManager.GetInstance().status == SceneManager.STATUS_MENU)
 				head.Append("  page: " + UIManager.GetInstance().nowPageName);
 			Print(head.ToString());
+			if (SceneManager.GetInstance() != null && SceneManager.GetInstance().status == SceneManager.STATUS_GAME_PLAY) ShowRun();
 
 			List<string> popups = new List<string>(), lines = new List<string>(), buttons = new List<string>();
 			Dictionary<string, int> names = new Dictionary<string, int>();
@@ -232,6 +296,8 @@ namespace UnityPlayer
 				}
 				UILabel label = go.GetComponent<UILabel>();
 				if (label != null && label.text.Length > 0) lines.Add("label " + n.Key + ": " + label.text.Replace("\r", "").Replace("\n", " | "));
+				UISprite sp = go.GetComponent<UISprite>();
+				if (sp != null && sp.spriteName.Length > 0) lines.Add("sprite " + n.Key + ": " + sp.spriteName);
 				UICheckbox box = go.GetComponent<UICheckbox>();
 				if (box != null) lines.Add("checkbox " + n.Key + ": " + (box.isChecked ? "[x]" : "[ ]"));
 				UISlider slider = go.GetComponent<UISlider>();

@@ -6,6 +6,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Hosting;
 
 namespace UnityPlayer
 {
@@ -29,6 +30,14 @@ namespace UnityPlayer
 		static Obj O(string path, params Type[] types) { return new Obj { Path = path, Types = types }; }
 		static Obj O(Type type) { return new Obj { Path = type.Name, Types = new[] { type } }; }
 		static Obj Off(string path, params Type[] types) { return new Obj { Path = path, Types = types, Active = false }; }
+
+		// One object the scene names by two fields: the second takes the place of the first's blank.
+		static GameObject Move(GameObject blank, GameObject go)
+		{
+			go.transform.parent = blank.transform.parent;
+			UnityEngine.Object.DestroyImmediate(blank);
+			return go;
+		}
 
 		public static readonly Dictionary<string, Scene> Scenes = new Dictionary<string, Scene>
 		{
@@ -66,18 +75,21 @@ namespace UnityPlayer
 						O(typeof(EffectManager)), O(typeof(MainUIEffectManager)), O(typeof(PrefabManager)),
 						O(typeof(MapDataStrChamp)), O("menu/PrivilegeGiftManager", typeof(PrivilegeGiftManager)), O(typeof(AndroidManager)),
 						O("gameui/UICharAbilityDisplayer", typeof(UICharAbilityDisplayer)),
-						O("gameplay", typeof(Main)),
+						O("gameplay", typeof(Main)), O(typeof(MathDatas)),
 						O(typeof(UIManager)), O(typeof(SceneManager)),
 					},
 					Wire = get =>
 					{
-						// Each boost checkbox reports to UINewShopItemSlot.OnActivate1..8, the result and
-						// ranking tabs to their popup's OnActivate.
+						// The boost checkboxes Checkbox1..8 lie under the item strip's drag collider, which
+						// takes the tap; UINewShopItemSlot finds the box under the finger by name when
+						// the drag ends. The result and ranking tabs report to their popup's OnActivate.
 						UINewShopItemSlot slot = (UINewShopItemSlot)get(typeof(UINewShopItemSlot));
+						slot.itemDragPanelContents.draggablePanel = slot.itemDraggablePanel;
+						Covers.Clear();
 						for (int i = 0; i < slot.checkBox.Count; i++)
 						{
-							slot.checkBox[i].eventReceiver = slot.gameObject;
-							slot.checkBox[i].functionName = "OnActivate" + (i + 1);
+							slot.checkBox[i].name = "Checkbox" + (i + 1);
+							Covers[slot.checkBox[i].gameObject] = slot.itemDragPanelContents.gameObject;
 						}
 						UIPopupResult result = (UIPopupResult)get(typeof(UIPopupResult));
 						foreach (UICheckbox tab in new[] { result.cb_wr, result.cb_mission, result.cb_fr, result.cb_Event })
@@ -90,10 +102,69 @@ namespace UnityPlayer
 						UIPopupChangeVehicle rides = (UIPopupChangeVehicle)get(typeof(UIPopupChangeVehicle));
 						chars.viewerMoney.type = rides.viewerMoney.type = "MONEY";
 						chars.viewerGold.type = rides.viewerGold.type = "GOLD";
+						// The coin and ruby viewers of the lobby, the shop pages and the lottery.
+						UIManager ui = (UIManager)get(typeof(UIManager));
+						UIShopPanel shop = (UIShopPanel)get(typeof(UIShopPanel));
+						UIMainShopManager quick = (UIMainShopManager)get(typeof(UIMainShopManager));
+						UIPopupDrawLottery lottery = (UIPopupDrawLottery)get(typeof(UIPopupDrawLottery));
+						foreach (UIMoneyViewer v in new[] { ui.leftMoney, slot.moneyViewer, shop.viewerMoney, quick.viewerMoney, lottery.viewerMoney })
+							v.type = "MONEY";
+						foreach (UIMoneyViewer v in new[] { ui.leftGold, shop.viewerGold, quick.viewerGold, lottery.viewerGold })
+							v.type = "GOLD";
+						// The lottery's cards card1..8 hold a face and a back (the pick button); turning
+						// a card shows one and hides the other.
+						for (int i = 0; i < lottery.objCard.Count; i++)
+						{
+							GameObject card = lottery.objCard[i], face = lottery.cardFace[i], back = lottery.btnCard[i].gameObject;
+							card.name = "card" + (i + 1);
+							face.transform.parent = back.transform.parent = card.transform;
+							Engine.SetClipActive(card.animation.GetClip("card_rotation_toBack"), face, false);
+							Engine.SetClipActive(card.animation.GetClip("card_rotation_toBack"), back, true);
+							Engine.SetClipActive(card.animation.GetClip("card_rotation_toFace"), back, false);
+							Engine.SetClipActive(card.animation.GetClip("card_rotation_toFace"), face, true);
+						}
+						// Map rows are numbered from 1. The unlock popup's texts and bonus coins for maps
+						// 2-5 are the scene's own values, which the first commit does not hold: the map
+						// names of UIMapSlotScript.OnClickUnlock and round amounts stand in for them.
+						UIMapManager maps = (UIMapManager)get(typeof(UIMapManager));
+						for (int i = 0; i < maps.maps.Count; i++) maps.maps[i].mapSelectNum = i + 1;
+						UIPopup_unlock_next next = (UIPopup_unlock_next)get(typeof(UIPopup_unlock_next));
+						next.prompt = new[] { "森林", "城堡", "沙漠", "火山" };
+						next.Money = new[] { "1000", "2000", "3000", "4000" };
+						// The task popup's tabs (with their check marks) open on the mission tab.
+						foreach (UICheckbox tab in new[] { ui.popup_task.cbxCateOptions, ui.popup_task.cbxCateRecords })
+						{
+							GameObject mark = new GameObject("checkSprite");
+							mark.transform.parent = tab.transform;
+							tab.checkSprite = mark.AddComponent<UISprite>();
+						}
+						ui.popup_task.cbxCateRecords.startsChecked = false;
+						// The marathon's five map rows sit in its popup, map i+1 in row i, and each row's take
+						// buttons are the popup's bonus buttons of that map.
+						UIPopupMarathon marathon = (UIPopupMarathon)get(typeof(UIPopupMarathon));
+						for (int i = 0; i < marathon.m_MarathonMaps.Length; i++)
+						{
+							UIPopupMarathonMap map = marathon.m_MarathonMaps[i];
+							map.m_MapIndex = i + 1;
+							map.transform.parent = marathon.transform;
+							map.gameObject.SetActive(true);
+							map.m_BtnTake1 = Move(map.m_BtnTake1, marathon.m_BtnBonus20[i].gameObject);
+							map.m_BtnTake2 = Move(map.m_BtnTake2, marathon.m_BtnBonus40[i].gameObject);
+						}
+						// The offers shown before a run: a locked character or ride each.
+						string[][] offers = { new[] { "1", "CHAR2" }, new[] { "1", "CHAR3" }, new[] { "2", "RIDE6" }, new[] { "2", "RIDE16" } };
+						for (int i = 0; i < ui.Pop_vehicle.Length; i++)
+						{
+							ui.Pop_vehicle[i].character_vehicle = offers[i][0];
+							ui.Pop_vehicle[i].code = offers[i][1];
+						}
 					},
 				}
 			},
 		};
+
+		// Objects lying over others under the finger (set by Wire): a tap on the key reaches the value.
+		public static readonly Dictionary<GameObject, GameObject> Covers = new Dictionary<GameObject, GameObject>();
 
 		// Where blank children of a class (or of one field) go, by the name of a table object.
 		public static readonly Dictionary<string, string> Places = new Dictionary<string, string>();
@@ -118,6 +189,8 @@ namespace UnityPlayer
 			// The rune-stone and breeding results (the run's result screen is popupResult).
 			{ "UIPopupFindRuneStone.popupResult", "popupRuneStoneResult" }, { "UIPopupRuneStoneBack.popupResult", "popupRuneStoneResult" },
 			{ "UIPopupHybridizationPlace.popupResult", "popupHybridResult" },
+			// The system popup's currency shop, not the lobby's shop page (menu/shopPanel).
+			{ "UISystemPopup.shopPanel", "currencyShop" },
 		};
 
 		// Lengths of arrays and lists the code indexes with fixed numbers.
@@ -132,11 +205,19 @@ namespace UnityPlayer
 			{ "UIMapManager.maps", 5 }, { "UIMapManager.new_map_tips", 5 },
 			{ "UINewShopItemSlot.checkBox", 8 }, { "UINewShopItemSlot.background", 8 }, { "UINewShopItemSlot.lblItemNum", 8 },
 			{ "UIShopPanel.itemSlots", 7 }, { "UIShopPanel.itemSlots_premium", 9 }, { "UIShopPanel.pnlCategories", 3 },
-			{ "UIMainShopManager.itemSlots", 7 },
+			{ "UIMainShopManager.itemSlots", 7 }, { "UISystemPopup.btns", 6 },
+			{ "UIPopupDrawLottery.objCard", 8 }, { "UIPopupDrawLottery.btnCard", 8 }, { "UIPopupDrawLottery.cardFace", 8 },
+			{ "UIPopupDrawLottery.item", 8 }, { "UIPopupDrawLottery.itemNumber", 8 }, { "UIPopupDrawLottery.lblItemName", 8 },
+			{ "UIPopupDrawLottery.objLight", 8 }, { "UIPopupDrawLottery.itemTry", 8 },
 			{ "UIPopupNewbieGuide.TriggerEventBtn", 14 }, { "UIPopupNewbieGuide.TriggerEventView", 13 },
 			{ "UIPopupNewbieGuide.PetBtn", 2 }, { "UIPopupNewbieGuide.PetView", 2 },
 			{ "UIPopupDailyReward.day", 7 }, { "UIPopupDailyReward.daySign", 7 },
 			{ "UIPopupResult.missionSlots", 3 }, { "UIPopupMission.missionSlots", 3 },
+			{ "UIPopupMarathon.m_BtnBonus20", 5 }, { "UIPopupMarathon.m_BtnBonus40", 5 }, { "UIPopupMarathon.m_MarathonMaps", 5 },
+			{ "UIPopupWREvent.RewardRes", 2 },
+			{ "UIPopupKillMonster.m_Days", 4 }, { "UIPopupKillMonster.m_Days_Finish", 4 }, { "UIPopupKillMonster.m_Days_MKNum", 4 },
+			// The run: 17 tiles cover the screen (PetLand reads lands[16]).
+			{ "Main.lands", 17 }, { "FlyCoin.wingAnimations", 2 },
 			{ "Vehicle.decos", 3 }, { "Devil.talks", 10 }, { "EffectManager.snowMats", 5 }, { "MainUIEffectManager.snowMats", 5 },
 			{ "UIPopupFindRuneStone.runeStoneFieldSlots", 4 }, { "UIPopupFindRuneStone_Book.slots", 3 },
 			{ "RuneStoneBookSlot.pnlIcons", 3 }, { "RuneStoneBookSlot.pnlSelect", 3 }, { "RuneStoneBookSlot.lblInfos", 3 },
@@ -149,12 +230,46 @@ namespace UnityPlayer
 		};
 
 		// Fields the code clones with Instantiate: kept under the inactive "Prefabs" holder. (Main's
-		// player_src and vehicle_src are scene objects: the clones copy their bodies, set up in Awake.)
+		// player_src and vehicle_src are scene objects: the clones copy their bodies, set up in Awake;
+		// so is itemStatusManager_ori, whose clones sit beside it and run coroutines.)
 		public static readonly HashSet<string> Templates = new HashSet<string>
 		{
-			"Main.itemStatusManager_ori", "Main.advPanels",
+			"Main.advPanels",
 			"FieldObjectManager.targetObject", "FieldLabelManager.targetLabel", "PrefabManager.flyCoin",
 			"UIPopupChangePet.slotPrefab", "UIPopupAchievement.miss_Slot",
+		};
+
+		// The run's pools: each FieldObjectManager's template is of the class its pool hands out.
+		public static readonly Dictionary<string, Type> Kinds = new Dictionary<string, Type>
+		{
+			{ "coinFieldManager.targetObject", typeof(Coin) }, { "hurdle1fFieldManager.targetObject", typeof(Hurdle) },
+			{ "hurdle2fFieldManager.targetObject", typeof(Hurdle) }, { "tornadoFieldManager.targetObject", typeof(Hurdle) },
+			{ "icevoltFieldManager.targetObject", typeof(Hurdle) }, { "cloudFieldManager.targetObject", typeof(Cloud) },
+			{ "fireballFieldManager.targetObject", typeof(Fireball) }, { "effectFieldManager.targetObject", typeof(Effect) },
+			{ "effect3DFieldManager.targetObject", typeof(Particle3D) },
+		};
+
+		static Bounds Box(float x, float y, float width, float height) { return new Bounds(new Vector3(x, y, 0f), new Vector3(width, height, 1f)); }
+
+		// Hit boxes of the run's objects (their prefabs' colliders), keyed "Class.field" or "object.field".
+		// y grows upward. The player's y is the centre of its base box (Hurdle.Press puts its bottom on a
+		// stomped top): standing on level-1 ground y is 240, the feet at 190, and a jump lifts it about
+		// 206. Boxes: 0 base (hurdles, clouds, fireballs), 1 items (coins), 2 land (the tile under the
+		// right edge). A monster stands at tile y + 430: its box reaches down to the ground and up to
+		// 100 above a standing player's feet, so running into it kills and a jump lands on it. An ice
+		// bolt stands at tile y + 260; clouds, fireballs and coins have their pivot in their middle.
+		public static readonly Dictionary<string, Bounds[]> Boxes = new Dictionary<string, Bounds[]>
+		{
+			{ "Main.player_src", new[] { Box(0, 0, 60, 100), Box(0, 0, 80, 120), Box(0, 0, 40, 100) } },
+			{ "Main.vehicle_src", new[] { Box(0, 0, 80, 100), Box(0, 0, 100, 120), Box(0, 0, 60, 100) } },
+			{ "Main.petLand", new[] { Box(0, 0, 60, 60) } }, { "Main.petSky", new[] { Box(0, 0, 60, 60) } },
+			{ "coinFieldManager.targetObject", new[] { Box(0, 0, 40, 40) } },
+			{ "hurdle1fFieldManager.targetObject", new[] { Box(0, -390, 60, 100) } },
+			{ "hurdle2fFieldManager.targetObject", new[] { Box(40, -390, 140, 100) } },
+			{ "tornadoFieldManager.targetObject", new[] { Box(0, -390, 60, 100) } },
+			{ "icevoltFieldManager.targetObject", new[] { Box(0, -220, 40, 100) } },
+			{ "cloudFieldManager.targetObject", new[] { Box(0, 0, 120, 60) } },
+			{ "fireballFieldManager.targetObject", new[] { Box(0, 0, 60, 40) } },
 		};
 
 		// Components the scene gives objects besides the field's own class.
@@ -174,9 +289,11 @@ namespace UnityPlayer
 			{ "UIPopupLevelup", new[] { typeof(AudioSource) } }, { "UIPopup_unlock_next", new[] { typeof(AudioSource) } },
 			{ "UISystemPopupReward", new[] { typeof(AudioSource) } },
 			{ "UIPopupRankup", new[] { typeof(Animation) } },
-			{ "UINewShopItemSlot.itemDragPanelContents", new[] { typeof(BoxCollider) } },
+			{ "UINewShopItemSlot.itemDragPanelContents", new[] { typeof(BoxCollider) } }, { "UINewShopItemSlot.checkBox", new[] { typeof(BoxCollider) } },
 			// The first screen's terms box: a checkbox sprite on the button that LoadScene toggles.
 			{ "LoadScene.btnCheckBox", new[] { typeof(UICheckbox) } },
+			// The achievement list clones its row template.
+			{ "UIPopupAchievement.miss_Slot", new[] { typeof(AchievementList) } },
 		};
 
 		// Fields whose object the scene keeps hidden until the code shows it.
@@ -187,10 +304,11 @@ namespace UnityPlayer
 			"PrivilegeGiftManager.PopupPrivilegeGiftInput", "PrivilegeGiftManager.PopupPrivilegeGift",
 			"UIPopupNewbieGuide.RootTriggerventView", "UIPopupNewbieGuide.DialogueView", "UIPopupNewbieGuide.PlayGameDialogueView",
 			"UIPopupNewbieGuide.TriggerEventView", "UIPopupNewbieGuide.PetView", "UIPopupNewbieGuide.Tirggerbtn1_Arrow",
+			"UIPopupMarathon.m_BonusTip", "UIPopupKillMonster.m_BonusTip", "UIPopupChangePet.popupDetail",
 		};
 
 		// Classes named UIPopup* that are always-on controllers, not windows.
-		public static readonly HashSet<Type> NotPopups = new HashSet<Type> { typeof(UIPopupNewbieGuide) };
+		public static readonly HashSet<Type> NotPopups = new HashSet<Type> { typeof(UIPopupNewbieGuide), typeof(UIPopupMarathonMap) };
 
 		// Popups whose Awake runs at load (they hide themselves, or set their static in Start).
 		public static readonly HashSet<Type> AwakeAtLoad = new HashSet<Type>
@@ -211,6 +329,9 @@ namespace UnityPlayer
 		static SceneTable()
 		{
 			Places["UIManager"] = "menu";
+			// The player's trails are scene objects beside it (not in the cloned tree): Main.Init calls
+			// Sash.Init on them right after cloning the player, when only a started Sash has its points.
+			Places["Player.sash0"] = Places["Player.sash1"] = "gameplay";
 			foreach (string f in HudFields) Places["UIManager." + f] = "gameui";
 			foreach (string f in TitleFields) Places["SceneManager." + f] = "title";
 			Places["SceneManager.popupKillMonsterTip"] = "menu";
@@ -218,6 +339,12 @@ namespace UnityPlayer
 			Places["SceneManager.btnPopupKillMonsterTipClose"] = ".popupKillMonsterTip";
 			Places["SceneManager.popupKillMonsterTipLabel"] = ".popupKillMonsterTip";
 			Places["TryOut.btn_close"] = ".popup_get_cv";
+			// The currency shop's widgets sit in its panel (UISystemPopup.shopPanel).
+			foreach (string f in new[] { "btns", "btnShopOk", "btnGoShoesShop", "btnGoGoldShop", "btnGoMoneyShop", "btnGoGiftShop", "btnCoupon", "lblMyGold", "lblMyMoney", "shopPanel_giftTitle", "shopPanel_hadMoneyGold" })
+				Places["UISystemPopup." + f] = ".shopPanel";
+			// The pet detail panel shows a pet won outside the pet popup too (lottery, daily reward,
+			// privilege gift), so it is no child of the popup.
+			Places["UIPopupChangePet.popupDetail"] = "menu";
 			Places["UIMapManager.maps"] = ".listGrid";
 			Places["UIMapManager.new_map_tips"] = ".listGrid";
 			// The ranking panels: the world list inside wrPanel, the 360 friends' login and list panels
@@ -239,6 +366,12 @@ namespace UnityPlayer
 				Places["PrivilegeGiftManager." + f] = ".PopupPrivilegeGiftInput";
 			foreach (string f in new[] { "btnOK_giftPanel", "pg_gold", "pg_money", "pg_item1", "pg_item2", "pg_item3", "pg_item4" })
 				Places["PrivilegeGiftManager." + f] = ".PopupPrivilegeGift";
+			foreach (string f in new[] { "btnRealreward", "RewardBntImage", "RewardText" })
+				Places["UIPopup_EventPanel." + f] = ".Real_reward";
+			foreach (string f in new[] { "m_BtnCloseTip", "m_BonusTipLabel", "m_BonusGold", "m_BonusGem" })
+				Places["UIPopupMarathon." + f] = ".m_BonusTip";
+			foreach (string f in new[] { "m_BtnBonusTipClose", "m_BonusTipLabel" })
+				Places["UIPopupKillMonster." + f] = ".m_BonusTip";
 			Places["UIPopupNewbieGuide.TriggerEventDialogueBtn"] = ".DialogueView";
 			Places["UIPopupNewbieGuide.lbl_Meun_duihua"] = ".DialogueView";
 			Places["UIPopupNewbieGuide.PlayGameTriggerEventDialogueBtn"] = ".PlayGameDialogueView";

@@ -263,7 +263,7 @@ public class CharactersTests : IDisposable
 			host.Run("wait 2");
 			string summoned = host.Run("show");
 			Assert.Contains("label popupChangePet/lblMyMoney: 17,500", summoned);
-			Assert.Contains("label popupChangePet/popupDetail/nowPetSlot/lblName:", summoned);
+			Assert.Contains("label menu/popupDetail/nowPetSlot/lblName:", summoned);
 			host.Run("click btnPopupSelect");
 			string lobby = host.Run("show");
 			Assert.False(lobby.Contains("No sky pet") && lobby.Contains("No land pet"));

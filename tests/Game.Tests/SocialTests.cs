@@ -144,7 +144,7 @@ public class SocialTests : IDisposable
 			host.Run("wait 0.5");
 			host.Run("click TriggerEventBtn1");
 			string step3 = host.Run("show");
-			Assert.Contains("checkbox menu/mainPanel/UINewShopItemSlot/checkBox4: [x]", step3);
+			Assert.Contains("checkbox menu/mainPanel/UINewShopItemSlot/Checkbox5: [x]", step3);
 			Assert.Contains(" TriggerEventBtn2", step3);
 			host.Run("click TriggerEventBtn2");
 			host.Run("wait 1");
