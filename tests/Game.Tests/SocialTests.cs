@@ -15,18 +15,31 @@ public class SocialTests : IDisposable
 
 	public void Dispose() { File.Delete(prefs); }
 
-	// A later launch with these extra ints in PlayerPrefs.
-	HostRun Launch(string ints = "")
+	// A later launch with these extra ints in PlayerPrefs (and the run's random draws from seed).
+	HostRun Launch(string ints = "", int? seed = null)
 	{
 		File.WriteAllText(prefs, "{\"ints\":{\"tutorialStep\":1,\"LoadSignedDay\":99991231,\"isFirstPlayGame\":1,\"Newfeature\":2,\"xinshouyindao_view\":-1"
 			+ (ints.Length > 0 ? "," + ints : "") + "},\"strings\":{\"Version_gp\":\"1.3.0\"}}");
 		HostRun host = new HostRun(prefs);
+		if (seed.HasValue) host.Seed(seed.Value);
 		host.Run("click btnStartGame");
 		host.Run("wait 1");
 		return host;
 	}
 
 	static string Prefs(string path) { return File.ReadAllText(path); }
+
+	// Shows the screen every tenth of a second until it holds the text (or the time is up).
+	static string WaitFor(HostRun host, string text, float seconds)
+	{
+		string screen = host.Run("show");
+		for (float t = 0f; t < seconds && !screen.Contains(text); t += 0.1f)
+		{
+			host.Run("wait 0.1");
+			screen = host.Run("show");
+		}
+		return screen;
+	}
 
 	[Fact]
 	public void ViewTheWorldAndFriendRankings()
@@ -130,10 +143,42 @@ public class SocialTests : IDisposable
 		}
 	}
 
+	// A run beating the best score: the new record is shared (a screenshot handed to the Android side,
+	// channel Local), and the result's tabs show the world ranking with the new score, then the 360
+	// friends (asked with the best score).
 	[Fact]
-	public void FollowTheNewbieGuideToTheFirstRun()
+	public void ShareANewRecordAndSeeTheRankingsOnTheResult()
 	{
-		using (HostRun host = Launch("\"xinshouyindao_view\":0,\"money\":5000"))
+		using (HostRun host = Launch("", 1))
+		{
+			host.Run("click btnStartNormalInMain");
+			WaitFor(host, "popups: popupRivie", 40f);
+			host.Run("click popupRivie/btnClose");
+			string best = WaitFor(host, "popupBestScore", 20f);
+			const string Total = "label popupBestScore/lblTotalScore: ";
+			string total = best.Split('\n').First(l => l.StartsWith(Total)).Substring(Total.Length);
+			string shared = host.Run("click btnShare");
+			Assert.Contains("android got: screenshot", shared);
+			Assert.Contains("android answered: screenshot", shared);
+
+			host.Run("click popupBestScore/btnOk");
+			host.Run("click popupResult/cb_wr");
+			host.Run("wait 2");
+			string world = host.Run("show");
+			Assert.Contains("checkbox popupResult/cb_mission: [ ]", world);
+			Assert.DoesNotContain("missionPnl", world);
+			Assert.Contains("popupResult/wrPnl/wrPanel/wrPnl/myWRPanel1/lblPlayerScore0: " + total, world);
+			Assert.Contains("android got: friendlist:::" + total.Replace(",", ""), host.Run("click popupResult/cb_fr"));
+			Assert.DoesNotContain("popupResult/wrPnl/", host.Run("show"));
+		}
+	}
+
+	// The guide from its first words to its last step: a boost for the first run, the new record, the
+	// mission reward, back to the lobby, a ride to try, a character level-up and the max-level offer.
+	[Fact]
+	public void FollowTheNewbieGuide()
+	{
+		using (HostRun host = Launch("\"xinshouyindao_view\":0,\"money\":5000", 1))
 		{
 			Assert.Contains("label UIPopupNewbieGuide/DialogueView/lbl_Meun_duihua: ", host.Run("show"));
 			host.Run("click TriggerEventDialogueBtn");
@@ -143,13 +188,37 @@ public class SocialTests : IDisposable
 			host.Run("click TriggerEventBtn0");
 			host.Run("wait 0.5");
 			host.Run("click TriggerEventBtn1");
-			string step3 = host.Run("show");
-			Assert.Contains("checkbox menu/mainPanel/UINewShopItemSlot/Checkbox5: [x]", step3);
-			Assert.Contains(" TriggerEventBtn2", step3);
+			Assert.Contains("checkbox menu/mainPanel/UINewShopItemSlot/Checkbox5: [x]", host.Run("show"));
 			host.Run("click TriggerEventBtn2");
-			host.Run("wait 1");
-			Assert.Contains("screen: gameplay", host.Run("show"));
+			WaitFor(host, "popups: popupRivie", 40f);
+			host.Run("click popupRivie/btnClose");
+			string best = WaitFor(host, "popupBestScore", 20f);
+			Assert.Contains("label UIPopupNewbieGuide/PlayGameDialogueView/lbl_Play_duihua: 恭喜你创造新的纪录", best);
+
+			host.Run("click PlayGameTriggerEventDialogueBtn");
+			host.Run("click TriggerEventBtn3");
+			host.Run("click PlayGameTriggerEventDialogueBtn");
+			host.Run("click TriggerEventBtn4");
+			Assert.Contains("label UISystemPopup/rewardPanel/lblItemGot: You got rubies!", host.Run("show"));
+			host.Run("click TriggerEventBtn5");
+			host.Run("click TriggerEventBtn6");
+			host.Run("wait 2");
+			Assert.Contains("screen: menu", host.Run("show"));
+
+			host.Run("click TriggerEventBtn7");
+			Assert.Contains("label menu/lblVehicleName: Sky Horse", host.Run("show"));
+			foreach (int step in new[] { 9, 10, 11, 12 })
+			{
+				host.Run("click TriggerEventDialogueBtn");
+				host.Run("click TriggerEventBtn" + step);
+			}
+			Assert.Contains("label menu/lblCharLevel: Lv.1", host.Run("show"));
+			host.Run("click TriggerEventDialogueBtn");
+			host.Run("click TriggerEventBtn13");
+			Assert.Contains("popup_IAPConfirm", host.Run("show"));
+			host.Run("quit");
 		}
+		Assert.Contains("\"xinshouyindao_view\": -1", Prefs(prefs));
 	}
 
 	// The server's inbox holds two lives from friends (a test's own call): take one, then the rest.
