@@ -450,13 +450,13 @@ namespace UnityPlayer
 			UIPopupWorldRank_360 rank = (UIPopupWorldRank_360)get(typeof(UIPopupWorldRank_360));
 			rank.cb_wr.radioButtonRoot = rank.cb_fr.radioButtonRoot = rank.transform;
 			rank.cb_fr.isChecked = false;
-			WorldRankingRows(rank.wrpcm.wrPnl);
+			WorldRankingRows(rank.wrpcm);
 			// So are the result screen's tabs, the missions first.
 			UIPopupResult result = (UIPopupResult)get(typeof(UIPopupResult));
 			foreach (UICheckbox tab in new[] { result.cb_wr, result.cb_mission, result.cb_fr, result.cb_Event })
 				tab.radioButtonRoot = result.transform;
 			result.cb_wr.isChecked = result.cb_fr.isChecked = result.cb_Event.isChecked = false;
-			WorldRankingRows(result.wrPnl.GetComponent<wrPanelConnectManager>().wrPnl);
+			WorldRankingRows(result.wrPnl.GetComponent<wrPanelConnectManager>());
 			// The settings' two categories are one radio group, options first; the credits roll (its
 			// length is not known: 15 s) plays whenever the credits open.
 			UIPopupEtc etc = (UIPopupEtc)get(typeof(UIPopupEtc));
@@ -474,8 +474,13 @@ namespace UnityPlayer
 				guide.PetBtn[i].transform.parent = guide.PetView[i].transform;
 		}
 
-		static void WorldRankingRows(WorldRankingPanel p)
+		// The nickname input reports a failed refresh on its ranking panel's error panel.
+		static void WorldRankingRows(wrPanelConnectManager c)
 		{
+			WorldRankingPanel p = c.wrPnl;
+			p.inputNick.wrPanel = c.wrPanel;
+			p.inputNick.connectErr = c.connectErr;
+			p.inputNick.errText = c.errText;
 			for (int i = 0; i < 6; i++)
 			{
 				Transform row = new GameObject("myWRPanel" + (i + 1)).transform;

@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.Json;
 using Xunit;
 
 // Rankings, profile, settings and the newbie guide through the host program: each test starts on
@@ -15,11 +17,18 @@ public class SocialTests : IDisposable
 
 	public void Dispose() { File.Delete(prefs); }
 
-	// A later launch with these extra ints in PlayerPrefs (and the run's random draws from seed).
-	HostRun Launch(string ints = "", int? seed = null)
+	// A later launch with these PlayerPrefs ints over the usual ones (and the run's random draws from
+	// seed).
+	HostRun Launch(params (string, int)[] ints) { return Launch(null, ints); }
+
+	HostRun Launch(int? seed, params (string, int)[] ints)
 	{
-		File.WriteAllText(prefs, "{\"ints\":{\"tutorialStep\":1,\"LoadSignedDay\":99991231,\"isFirstPlayGame\":1,\"Newfeature\":2,\"xinshouyindao_view\":-1"
-			+ (ints.Length > 0 ? "," + ints : "") + "},\"strings\":{\"Version_gp\":\"1.3.0\"}}");
+		Dictionary<string, int> values = new Dictionary<string, int>
+		{
+			{ "tutorialStep", 1 }, { "LoadSignedDay", 99991231 }, { "isFirstPlayGame", 1 }, { "Newfeature", 2 }, { "xinshouyindao_view", -1 },
+		};
+		foreach ((string key, int value) in ints) values[key] = value;
+		File.WriteAllText(prefs, JsonSerializer.Serialize(new { ints = values, strings = new { Version_gp = "1.3.0" } }));
 		HostRun host = new HostRun(prefs);
 		if (seed.HasValue) host.Seed(seed.Value);
 		host.Run("click btnStartGame");
@@ -44,7 +53,7 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void ViewTheWorldAndFriendRankings()
 	{
-		using (HostRun host = Launch("\"recordScore\":1234,\"recordDistance\":5670"))
+		using (HostRun host = Launch(("recordScore", 1234), ("recordDistance", 5670)))
 		{
 			host.Run("click btnOpenInvite");
 			host.Run("wait 2");
@@ -71,7 +80,7 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void ChangeTheRankingNicknameAndViewAProfile()
 	{
-		using (HostRun host = Launch("\"recordScore\":1234,\"recordDistance\":5670"))
+		using (HostRun host = Launch(("recordScore", 1234), ("recordDistance", 5670)))
 		{
 			host.Run("click btnOpenInvite");
 			host.Run("wait 2");
@@ -105,7 +114,7 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void ChangeSettingsAndViewRecordsAndCredits()
 	{
-		using (HostRun host = Launch("\"recordScore\":1234,\"recordDistance\":5670,\"recordPlayCount\":3"))
+		using (HostRun host = Launch(("recordScore", 1234), ("recordDistance", 5670), ("recordPlayCount", 3)))
 		{
 			host.Run("click btnOpenEtc");
 			string options = host.Run("show");
@@ -149,7 +158,7 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void ShareANewRecordAndSeeTheRankingsOnTheResult()
 	{
-		using (HostRun host = Launch("", 1))
+		using (HostRun host = Launch(1))
 		{
 			host.Run("click btnStartNormalInMain");
 			WaitFor(host, "popups: popupRivie", 40f);
@@ -178,7 +187,7 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void FollowTheNewbieGuide()
 	{
-		using (HostRun host = Launch("\"xinshouyindao_view\":0,\"money\":5000", 1))
+		using (HostRun host = Launch(1, ("xinshouyindao_view", 0), ("money", 5000)))
 		{
 			Assert.Contains("label UIPopupNewbieGuide/DialogueView/lbl_Meun_duihua: ", host.Run("show"));
 			host.Run("click TriggerEventDialogueBtn");
@@ -219,6 +228,23 @@ public class SocialTests : IDisposable
 			host.Run("quit");
 		}
 		Assert.Contains("\"xinshouyindao_view\": -1", Prefs(prefs));
+	}
+
+	// A new-feature notice left open (Newfeature 1) shows again at the next launch; closing it opens
+	// the day's tasks and it stays closed.
+	[Fact]
+	public void TheNewFeatureNoticeLeadsToTheTasks()
+	{
+		using (HostRun host = Launch(("Newfeature", 1)))
+		{
+			Assert.Contains("popups: popupnewfeature\n", host.Run("show"));
+			host.Run("click popupnewfeature/btn_close");
+			string tasks = host.Run("show");
+			Assert.Contains("popup_task", tasks);
+			Assert.DoesNotContain("popupnewfeature", tasks);
+			host.Run("quit");
+		}
+		Assert.Contains("\"Newfeature\": 2", Prefs(prefs));
 	}
 
 	// The server's inbox holds two lives from friends (a test's own call): take one, then the rest.
