@@ -44,6 +44,7 @@ namespace GameServer
 			Port = port;
 			Player = new Player();
 			Web = new WebServices();
+			Player.web = Web;
 		}
 
 		public void Start()

@@ -78,8 +78,26 @@ namespace GameServer
 		public const double MinClientVersion = 1.0;
 		public static readonly Dictionary<string, int> GoldProducts = new Dictionary<string, int>()
 		{
-			{ "wr_gold_1", 50 }, { "wr_gold_2", 120 }, { "wr_gold_3", 195 }, { "wr_gold_4", 280 }, { "wr_gold_5", 450 },
+			{ "wr_gold_1", 50 }, { "wr_gold_2", 120 }, { "wr_gold_3", 195 }, { "wr_gold_4", 280 }, { "wr_gold_5", 450 }, { "wr_gold_sale", 100 },
 		};
+		/// <summary>
+		/// The promoted product (C_SpecialProduct) offered while offersSale is on and it is not bought
+		/// yet: a ruby pack sold for real money through the platform.
+		/// </summary>
+		public static readonly P_PromotionPopup Sale = new P_PromotionPopup()
+		{
+			productType = "GOLD", productId = "wr_gold_sale", productName = "100 rubies", icon = string.Empty, title = "Ruby sale",
+			text = "100 rubies for the price of 50", priceType = "price", priceText = "5.00",
+			options = new Dictionary<string, string>() { { "SHOPTITLE", "Ruby sale" }, { "SHOPTEXT", "100 rubies" }, { "DESCRIPTION", "10.00" } },
+		};
+		/// <summary>
+		/// The events (C_EventDatas) run while runsEvents is on. Attendance: REWARDS is "day=reward",
+		/// paid at the first sign-in of each day the player comes. The weekly world-ranking award: its
+		/// first week is open; its claim pays the line of the player's place in the world ranking
+		/// (1st, 2nd-10th, any other or none) and RCVRWD keeps the line taken, a digit a week.
+		/// </summary>
+		private const string AttendanceRewards = "1=MONEY:1000;2=GOLD:5;3=MONEY:3000";
+		private const string WRAwardWeek = "TXT1=1st place&RWD1=GOLD:50&TXT2=2nd-10th place&RWD2=GOLD:20&TXT3=Every other runner&RWD3=GOLD:5";
 		private static readonly string[] NormalPets = { "PET_N_001", "PET_N_002", "PET_N_003", "PET_N_004", "PET_N_005", "PET_N_006", "PET_N_007", "PET_N_008" };
 		private static readonly string[] PremiumPets = { "PET_P_001", "PET_P_002", "PET_P_003", "PET_P_004", "PET_P_005", "PET_P_006" };
 		private static readonly string[] RarePets = { "PET_R_001", "PET_R_002", "PET_R_003", "PET_R_004" };
@@ -123,6 +141,14 @@ namespace GameServer
 		public Dictionary<string, DateTime> sentLifeTimes = new Dictionary<string, DateTime>();
 		public List<string> invited = new List<string>();
 		public List<string> payments = new List<string>();
+		public bool offersSale;
+		public bool runsEvents;
+		public List<DateTime> attended = new List<DateTime>();
+		public string wrAwardTaken = "0000";
+		/// <summary>
+		/// The world ranking of the web services, for the award's lines.
+		/// </summary>
+		public WebServices web;
 		private ToS_PLAYGAME _lastPlay;
 		private int _serial;
 
@@ -182,6 +208,8 @@ namespace GameServer
 			sentLifeTimes.Clear();
 			invited.Clear();
 			payments.Clear();
+			attended.Clear();
+			wrAwardTaken = "0000";
 			_lastPlay = null;
 		}
 
@@ -253,6 +281,12 @@ namespace GameServer
 				Reset(packet.userId);
 			}
 			accessToken = Guid.NewGuid().ToString("N");
+			if (runsEvents && !attended.Contains(DateTime.Today))
+			{
+				attended.Add(DateTime.Today);
+				string reward = Entry(AttendanceRewards, ';', attended.Count.ToString());
+				if (reward != null) Grant(reward);
+			}
 			return JsonMapper.ToJson(new ToC_AUTH() { cmd = "auth", gameUrl = baseUrl + "game", accessToken = accessToken, valvotoPlatformViewUrl = string.Empty });
 		}
 
@@ -336,7 +370,18 @@ namespace GameServer
 			reply.C_RideDatas = new Dictionary<string, P_Ride>(rides);
 			reply.C_PetDatas = new Dictionary<string, P_Pet>(pets);
 			reply.C_LuckyPotion = luckyPotion;
-			// C_EventDatas stays null: this server runs no events (the lobby then shows no events button).
+			// C_EventDatas and C_SpecialProduct stay null unless the host turns them on (the lobby then
+			// shows no events or sale button). The lobby's button names the last event and opens the
+			// viewer on its first tab, attendance's: attendance comes last.
+			if (runsEvents)
+			{
+				reply.C_EventDatas = new Dictionary<string, Dictionary<string, string>>()
+				{
+					{ "EVT_WR_AWARD", new Dictionary<string, string>() { { "DESC", "Weekly world ranking award" }, { "EVT_VAL_MAX", "4" }, { "OPENED", "1" }, { "RCVRWD", wrAwardTaken }, { "RWD_SLOT_1", WRAwardWeek } } },
+					{ "EVT_ATTENDANCE", new Dictionary<string, string>() { { "TITLE", "Attendance" }, { "TEXT", "A reward for each day you come" }, { "REWARDS", AttendanceRewards }, { "ATTCNT", attended.Count.ToString() } } },
+				};
+			}
+			if (offersSale && !payments.Any(order => order.StartsWith(Sale.productId + ":"))) reply.C_SpecialProduct = Sale;
 			reply.C_RuneStoneDatas = new Dictionary<string, P_RuneStoneData>(runeStones);
 			reply.C_RuneStoneBook = new Dictionary<string, int>(runeBook);
 			reply.C_RuneStoneZones = new Dictionary<string, P_RuneStoneZone>();
@@ -697,6 +742,15 @@ namespace GameServer
 		private ToC_EVENT Event(ToS_EVENT packet)
 		{
 			if (string.IsNullOrEmpty(packet.eventCode)) throw new Refusal("no event");
+			if (packet.eventCode == "EVT_WR_AWARD")
+			{
+				if (!runsEvents || packet.eventValue != 1) throw new Refusal("no award this week");
+				if (wrAwardTaken[0] != '0') throw new Refusal("award received already");
+				int place = web.Place(userId);
+				int line = place == 1 ? 1 : place >= 2 && place <= 10 ? 2 : 3;
+				Grant(Entry(WRAwardWeek, '&', "RWD" + line));
+				wrAwardTaken = line + wrAwardTaken.Substring(1);
+			}
 			int count;
 			eventCounts.TryGetValue(packet.eventCode, out count);
 			eventCounts[packet.eventCode] = count + 1;
@@ -716,6 +770,14 @@ namespace GameServer
 			string reward = BoxRewards[_serial++ % BoxRewards.Length];
 			Grant(reward);
 			return new ToC_OPENREWARDBOX() { reward = reward };
+		}
+
+		/// <summary>
+		/// The value of key in "key=value" entries joined with separator, or null.
+		/// </summary>
+		private static string Entry(string entries, char separator, string key)
+		{
+			return entries.Split(separator).Select(entry => entry.Split('=')).Where(pair => pair[0] == key).Select(pair => pair[1]).FirstOrDefault();
 		}
 
 		/// <summary>

@@ -150,6 +150,14 @@ namespace GameServer
 			return _firstPosts.Where(records.ContainsKey).OrderByDescending(duid => Number(records[duid]["score"])).ToList();
 		}
 
+		/// <summary>
+		/// The device's place in the world ranking, 0 when it posted nothing.
+		/// </summary>
+		public int Place(string duid)
+		{
+			return Ranking().IndexOf(duid) + 1;
+		}
+
 		private JsonData Row(string duid, int rank)
 		{
 			JsonData row = new JsonData();

@@ -55,6 +55,12 @@ namespace UnityPlayer
 			server.Web.ad = new WebServices.Ad { id = "1", imgurl = "ad1.png", aosdlurl = "http://patch.example/app.apk" };
 		}
 
+		// The game server runs its events (the program's --events option) or offers its promoted
+		// product (--sale) from now on; neither by default.
+		public static void RunEvents() { server.Player.runsEvents = true; }
+
+		public static void OfferSale() { server.Player.offersSale = true; }
+
 		public static void Stop()
 		{
 			Finished = true;

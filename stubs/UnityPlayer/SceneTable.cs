@@ -4,6 +4,7 @@
 // through GetComponent or .animation, where a screen's widgets sit, templates the code clones).
 // Keys are "Class.field" (the field's owner) or "Class" (every object of that class).
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Hosting;
@@ -150,6 +151,23 @@ namespace UnityPlayer
 							map.m_BtnTake1 = Move(map.m_BtnTake1, marathon.m_BtnBonus20[i].gameObject);
 							map.m_BtnTake2 = Move(map.m_BtnTake2, marathon.m_BtnBonus40[i].gameObject);
 						}
+						// The events viewer: each tab's widgets sit in its panel pnlCate0..5.
+						UIPopupEventsViewer events = (UIPopupEventsViewer)get(typeof(UIPopupEventsViewer));
+						object[][] tabs =
+						{
+							new object[] { events.lblCate0Info0, events.lblCate0Info1, events.attendanceSlots },
+							new object[] { events.lblEventInfo, events.distanceSlots, events.pnlNowPosition, events.pnlNowPoaitionInfo, events.charSlot, events.vehicleSlot,
+								events.lblNowDistance, events.topPlayerFace, events.lblTopPlayerName, events.lblTopPlayerDistance, events.btnGoURL },
+							new object[] { events.lblCate2Info0, events.lblCate2Info1, events.btnCate2Link, events.moonlightrunSlots, events.moonlightrunSlots2 },
+							new object[] { events.imageCate3Content, events.btnCate3Link },
+							new object[] { events.lblCate4Info0, events.lblCate4Info1, events.lblCate4needStarNum, events.pnlCate4Ok, events.btnCate4Reward, events.btnCate4Link,
+								events.image4reward0, events.image4reward1, events.image4reward2, events.image4reward3 },
+							new object[] { events.lblCate5Info0, events.lblCate5Info1, events.pnlCate5Covers, events.cate5AwardSlots, events.btnCate5Link },
+						};
+						for (int i = 0; i < tabs.Length; i++)
+							foreach (object w in tabs[i])
+								foreach (object o in w as IEnumerable ?? new[] { w })
+									(o as GameObject ?? ((Component)o).gameObject).transform.parent = events.pnlCate[i].transform;
 						// The offers shown before a run: a locked character or ride each.
 						string[][] offers = { new[] { "1", "CHAR2" }, new[] { "1", "CHAR3" }, new[] { "2", "RIDE6" }, new[] { "2", "RIDE16" } };
 						for (int i = 0; i < ui.Pop_vehicle.Length; i++)
@@ -212,6 +230,11 @@ namespace UnityPlayer
 			{ "UIPopupMarathon.m_BtnBonus20", 5 }, { "UIPopupMarathon.m_BtnBonus40", 5 }, { "UIPopupMarathon.m_MarathonMaps", 5 },
 			{ "UIPopupWREvent.RewardRes", 2 },
 			{ "UIPopupKillMonster.m_Days", 4 }, { "UIPopupKillMonster.m_Days_Finish", 4 }, { "UIPopupKillMonster.m_Days_MKNum", 4 },
+			// The events viewer: six event tabs and panels, four big-star rewards, four award weeks of
+			// three lines each.
+			{ "UIPopupEventsViewer.cbxCate", 6 }, { "UIPopupEventsViewer.pnlCate", 6 }, { "UIPopupEventsViewer.btnCate4Reward", 4 },
+			{ "UIPopupEventsViewer.pnlCate5Covers", 4 }, { "UIPopupEventsViewer.cate5AwardSlots", 4 },
+			{ "UIPopupEventAwardSlot.lblAwardInfo", 3 }, { "UIPopupEventAwardSlot.lblAwardReward", 3 },
 			// The run: 17 tiles cover the screen (PetLand reads lands[16]).
 			{ "Main.lands", 17 }, { "FlyCoin.wingAnimations", 2 },
 			{ "Vehicle.decos", 3 }, { "Devil.talks", 10 }, { "EffectManager.snowMats", 5 }, { "MainUIEffectManager.snowMats", 5 },
@@ -303,7 +326,7 @@ namespace UnityPlayer
 		};
 
 		// Classes named UIPopup* that are always-on controllers, not windows.
-		public static readonly HashSet<Type> NotPopups = new HashSet<Type> { typeof(UIPopupNewbieGuide), typeof(UIPopupMarathonMap) };
+		public static readonly HashSet<Type> NotPopups = new HashSet<Type> { typeof(UIPopupNewbieGuide), typeof(UIPopupMarathonMap), typeof(UIPopupEventAwardSlot) };
 
 		// Popups whose Awake runs at load (they hide themselves, or set their static in Start).
 		public static readonly HashSet<Type> AwakeAtLoad = new HashSet<Type>

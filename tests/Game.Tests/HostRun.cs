@@ -39,6 +39,18 @@ sealed class HostRun : AssemblyLoadContext, IDisposable
 	// The ad service offers an advert (as the program's --ad option does).
 	public void OfferAd() { Call("OfferAd"); }
 
+	// The game server runs its events or offers its promoted product (the --events, --sale options).
+	public void RunEvents() { Call("RunEvents"); }
+
+	public void OfferSale() { Call("OfferSale"); }
+
+	// A test's own call: the platform's payment (PandoraManager) answers purchases paid.
+	public void PayPlatform()
+	{
+		Type pandora = LoadFromAssemblyName(new AssemblyName("Plugins")).GetType("PandoraManager", true);
+		pandora.GetField("paid").SetValue(pandora.GetProperty("instance").GetValue(null), true);
+	}
+
 	// The game server stand-in's address in this run.
 	public string ServerUrl
 	{

@@ -1,0 +1,73 @@
+using System;
+using System.IO;
+using Xunit;
+
+// The game server's events and promoted product through the host program (jobs 49 and 37): each test
+// starts on scene_loading from a later launch (the tutorial done, today signed in), with the server
+// running its events or offering its sale, and types what a user types, reading what show prints.
+public class EventsTests : IDisposable
+{
+	readonly string prefs = Path.Combine(Path.GetTempPath(), "events-" + Guid.NewGuid().ToString("N") + ".json");
+
+	public EventsTests()
+	{
+		File.WriteAllText(prefs, "{\"ints\":{\"tutorialStep\":1,\"Newfeature\":2,\"isFirstPlayGame\":1,\"LoadSignedDay\":" + DateTime.Today.ToString("yyyyMMdd") + "},\"strings\":{}}");
+	}
+
+	public void Dispose() { File.Delete(prefs); }
+
+	static string Lobby(HostRun host)
+	{
+		host.Run("click btnStartGame");
+		host.Run("wait 1");
+		return host.Run("show");
+	}
+
+	[Fact]
+	public void ClaimTheWeeklyAwardInTheEventsViewer()
+	{
+		using (HostRun host = new HostRun(prefs))
+		{
+			host.RunEvents();
+			Assert.Contains("label menu/lblEventName: EVT_ATTENDANCE", Lobby(host));
+			host.Run("click btnSpecialProduct");
+			host.Run("wait 2");
+			// The first day is attended; days 2 and 3 show their rewards.
+			Assert.Contains("label popupEventsViewer/pnlCate0/attendanceSlots0(Clone)/rewardIcon/lblQuentity: x5", host.Run("show"));
+			host.Run("click cbxCate5");
+			Assert.Contains("label popupEventsViewer/pnlCate5/cate5AwardSlots0/lblAwardInfo2: Every other runner", host.Run("show"));
+			// A player with no place in the world ranking takes the last line.
+			host.Run("click btnGetReward");
+			host.Run("wait 0.5");
+			string claimed = host.Run("show");
+			Assert.Contains("label popupEventsViewer/pnlCate5/cate5AwardSlots0/lblReceivedRewardInBtn: x5 received", claimed);
+			Assert.DoesNotContain("btnGetReward", claimed);
+		}
+	}
+
+	[Fact]
+	public void BuyThePromotedProductOnlyWhenThePlatformPays()
+	{
+		using (HostRun host = new HostRun(prefs))
+		{
+			host.OfferSale();
+			Assert.Contains("label menu/lblSpecialProductTitle: Ruby sale", Lobby(host));
+			host.Run("click btnSpecialProduct");
+			Assert.Contains("label popupSaleMarket/lblAfter: 5.00", host.Run("show"));
+			host.Run("click popupSaleMarket/btnBuy");
+			Assert.Contains("label UISystemPopup/lblContent: The purchase failed.", host.Run("show"));
+		}
+		using (HostRun host = new HostRun(prefs))
+		{
+			host.OfferSale();
+			host.PayPlatform();
+			Lobby(host);
+			host.Run("click btnSpecialProduct");
+			host.Run("click popupSaleMarket/btnBuy");
+			host.Run("wait 0.5");
+			string bought = host.Run("show");
+			Assert.Contains("label UISystemPopup/lblContent: You bought 100 rubies.", bought);
+			Assert.DoesNotContain("btnSpecialProduct", bought);
+		}
+	}
+}
