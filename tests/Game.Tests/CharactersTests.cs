@@ -12,14 +12,11 @@ public class CharactersTests : IDisposable
 
 	public void Dispose() { File.Delete(prefs); }
 
-	// ints and strings: more PlayerPrefs entries, as JSON members.
-	HostRun Lobby(string ints, string strings = "")
+	// A later launch with the free first pet taken, then more PlayerPrefs entries.
+	HostRun Lobby(params (string key, object value)[] values)
 	{
-		File.WriteAllText(prefs, "{\"ints\":{\"tutorialStep\":1,\"LoadSignedDay\":99999999,\"FirstPet\":3" + (ints == "" ? "" : ",") + ints + "},\"strings\":{" + strings + "}}");
-		HostRun host = new HostRun(prefs);
-		host.Run("click btnStartGame");
-		host.Run("wait 1");
-		return host;
+		HostRun.WritePrefs(prefs, [("LoadSignedDay", 99999999), ("FirstPet", 3), .. values]);
+		return HostRun.InLobby(prefs);
 	}
 
 	string Saved(string kind, string key)
@@ -35,7 +32,7 @@ public class CharactersTests : IDisposable
 	[Fact]
 	public void ChangeTheCharacter()
 	{
-		using (HostRun host = Lobby("\"unlockCharsCount\":2", "\"unlockChars0\":\"CHAR1\",\"unlockChars1\":\"CHAR3\",\"type\":\"CHAR1\""))
+		using (HostRun host = Lobby(("unlockCharsCount", 2), ("unlockChars0", "CHAR1"), ("unlockChars1", "CHAR3"), ("type", "CHAR1")))
 		{
 			host.Run("click changeCharacterBtn");
 			host.Run("click btnNext");
@@ -48,7 +45,7 @@ public class CharactersTests : IDisposable
 	[Fact]
 	public void BuyACharacter()
 	{
-		using (HostRun host = Lobby("\"money\":20000"))
+		using (HostRun host = Lobby(("money", 20000)))
 		{
 			host.Run("click changeCharacterBtn");
 			host.Run("click btnNext");
@@ -77,8 +74,8 @@ public class CharactersTests : IDisposable
 	[Fact]
 	public void SetTheRelayCharacter()
 	{
-		using (HostRun host = Lobby("\"unlockCharsCount\":3,\"unlockCharsLvCHAR2\":3,\"unlockCharsLvCHAR3\":7",
-			"\"unlockChars0\":\"CHAR1\",\"unlockChars1\":\"CHAR2\",\"unlockChars2\":\"CHAR3\",\"type\":\"CHAR1\",\"relayReadyCharacter\":\"CHAR2\""))
+		using (HostRun host = Lobby(("unlockCharsCount", 3), ("unlockCharsLvCHAR2", 3), ("unlockCharsLvCHAR3", 7),
+			("unlockChars0", "CHAR1"), ("unlockChars1", "CHAR2"), ("unlockChars2", "CHAR3"), ("type", "CHAR1"), ("relayReadyCharacter", "CHAR2")))
 		{
 			host.Run("click changeCharacterBtn");
 			host.Run("click btnSetRelay");
@@ -94,8 +91,8 @@ public class CharactersTests : IDisposable
 	[Fact]
 	public void LevelUpACharacterAndARide()
 	{
-		using (HostRun host = Lobby("\"money\":20000,\"gold\":100,\"unlockVehicleCount\":1,\"vehicleLevels0\":15",
-			"\"unlockVehicle0\":\"RIDE1\",\"vehicle\":\"RIDE1\""))
+		using (HostRun host = Lobby(("money", 20000), ("gold", 100), ("unlockVehicleCount", 1), ("vehicleLevels0", 15),
+			("unlockVehicle0", "RIDE1"), ("vehicle", "RIDE1")))
 		{
 			host.Run("click changeCharacterBtn");
 			host.Run("click btnNext");
@@ -128,8 +125,8 @@ public class CharactersTests : IDisposable
 	[Fact]
 	public void LevelUpRefusedWhenShortOrAtTheTop()
 	{
-		using (HostRun host = Lobby("\"money\":50,\"unlockCharsCount\":2,\"unlockCharsLvCHAR1\":25",
-			"\"unlockChars0\":\"CHAR1\",\"unlockChars1\":\"CHAR3\",\"type\":\"CHAR1\""))
+		using (HostRun host = Lobby(("money", 50), ("unlockCharsCount", 2), ("unlockCharsLvCHAR1", 25),
+			("unlockChars0", "CHAR1"), ("unlockChars1", "CHAR3"), ("type", "CHAR1")))
 		{
 			Assert.DoesNotContain("android got", host.Run("click btnOpenFindRuneStone") + host.Run("wait 0.1"));
 			host.Run("click changeCharacterBtn");
@@ -152,7 +149,7 @@ public class CharactersTests : IDisposable
 	[Fact]
 	public void MaxLevelACharacter()
 	{
-		using (HostRun host = Lobby("\"money\":100"))
+		using (HostRun host = Lobby(("money", 100)))
 		{
 			Assert.Contains("android answered: 0:::charfulllevelup:::CHAR1:::1", host.Run("click btnOpenFindRuneStone") + host.Run("wait 0.1"));
 			Assert.Contains("label menu/lblCharLevel: Lv.0", host.Run("show"));
@@ -170,7 +167,7 @@ public class CharactersTests : IDisposable
 	[Fact]
 	public void ChangeAndDismountTheRide()
 	{
-		using (HostRun host = Lobby("\"unlockVehicleCount\":2", "\"unlockVehicle0\":\"RIDE5\",\"unlockVehicle1\":\"RIDE1\",\"vehicle\":\"RIDE5\""))
+		using (HostRun host = Lobby(("unlockVehicleCount", 2), ("unlockVehicle0", "RIDE5"), ("unlockVehicle1", "RIDE1"), ("vehicle", "RIDE5")))
 		{
 			host.Run("click changeVehicleBtn");
 			host.Run("click btnNext");
@@ -185,7 +182,7 @@ public class CharactersTests : IDisposable
 	[Fact]
 	public void BuyARide()
 	{
-		using (HostRun host = Lobby("\"gold\":100"))
+		using (HostRun host = Lobby(("gold", 100)))
 		{
 			host.Run("click changeVehicleBtn");
 			host.Run("click btnNext");
@@ -210,7 +207,7 @@ public class CharactersTests : IDisposable
 	[Fact]
 	public void EvolveARide()
 	{
-		using (HostRun host = Lobby("\"unlockVehicleCount\":1,\"vehicleLevels4\":25", "\"unlockVehicle0\":\"RIDE5\",\"vehicle\":\"RIDE5\""))
+		using (HostRun host = Lobby(("unlockVehicleCount", 1), ("vehicleLevels4", 25), ("unlockVehicle0", "RIDE5"), ("vehicle", "RIDE5")))
 		{
 			host.Run("click changeVehicleBtn");
 			host.Run("click btnNext");
@@ -233,7 +230,7 @@ public class CharactersTests : IDisposable
 	[Fact]
 	public void ChangeThePets()
 	{
-		using (HostRun host = Lobby("", "\"unlockPetsLegend1\":\"PET_L_002\",\"unlockPetsLegend4\":\"PET_L_005\""))
+		using (HostRun host = Lobby(("unlockPetsLegend1", "PET_L_002"), ("unlockPetsLegend4", "PET_L_005")))
 		{
 			host.Run("click btnSub1");
 			host.Run("click " + Pets + "/btnSelectPet");
@@ -256,7 +253,7 @@ public class CharactersTests : IDisposable
 	[Fact]
 	public void SummonPets()
 	{
-		using (HostRun host = Lobby("\"money\":20000,\"gold\":100"))
+		using (HostRun host = Lobby(("money", 20000), ("gold", 100)))
 		{
 			host.Run("click btnSub1");
 			host.Run("click btnBuyPet");
@@ -281,7 +278,7 @@ public class CharactersTests : IDisposable
 	[Fact]
 	public void PurchasesRefusedWhenShort()
 	{
-		using (HostRun host = Lobby("\"money\":1000,\"gold\":10"))
+		using (HostRun host = Lobby(("money", 1000), ("gold", 10)))
 		{
 			host.Run("click changeCharacterBtn");
 			Assert.DoesNotContain("btnSetRelay", host.Run("show"));

@@ -11,17 +11,10 @@ public class EventsTests : IDisposable
 
 	public EventsTests()
 	{
-		File.WriteAllText(prefs, "{\"ints\":{\"tutorialStep\":1,\"Newfeature\":2,\"isFirstPlayGame\":1,\"LoadSignedDay\":" + DateTime.Today.ToString("yyyyMMdd") + "},\"strings\":{}}");
+		HostRun.WritePrefs(prefs, ("Newfeature", 2), ("isFirstPlayGame", 1));
 	}
 
 	public void Dispose() { File.Delete(prefs); }
-
-	static string Lobby(HostRun host)
-	{
-		host.Run("click btnStartGame");
-		host.Run("wait 1");
-		return host.Run("show");
-	}
 
 	[Fact]
 	public void ClaimTheWeeklyAwardInTheEventsViewer()
@@ -29,7 +22,7 @@ public class EventsTests : IDisposable
 		using (HostRun host = new HostRun(prefs))
 		{
 			host.RunEvents();
-			Assert.Contains("label menu/lblEventName: EVT_ATTENDANCE", Lobby(host));
+			Assert.Contains("label menu/lblEventName: EVT_ATTENDANCE", host.Lobby());
 			host.Run("click btnSpecialProduct");
 			host.Run("wait 2");
 			// The first day is attended; days 2 and 3 show their rewards.
@@ -51,7 +44,7 @@ public class EventsTests : IDisposable
 		using (HostRun host = new HostRun(prefs))
 		{
 			host.OfferSale();
-			Assert.Contains("label menu/lblSpecialProductTitle: Ruby sale", Lobby(host));
+			Assert.Contains("label menu/lblSpecialProductTitle: Ruby sale", host.Lobby());
 			host.Run("click btnSpecialProduct");
 			Assert.Contains("label popupSaleMarket/lblAfter: 5.00", host.Run("show"));
 			host.Run("click popupSaleMarket/btnBuy");
@@ -61,7 +54,7 @@ public class EventsTests : IDisposable
 		{
 			host.OfferSale();
 			host.PayPlatform();
-			Lobby(host);
+			host.Lobby();
 			host.Run("click btnSpecialProduct");
 			host.Run("click popupSaleMarket/btnBuy");
 			host.Run("wait 0.5");

@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Runtime.Loader;
+using System.Text.Json;
+using System.Text.RegularExpressions;
 
 // One run of the host program (stubs/UnityPlayer) with a clean process state: the host, the game and
 // the engine stand-in are loaded into a fresh load context, so their statics start anew. Driven with
@@ -21,6 +24,53 @@ sealed class HostRun : AssemblyLoadContext, IDisposable
 	}
 
 	public string Run(string command) { return (string)Call("Run", command); }
+
+	// Writes a later launch's PlayerPrefs file (the tutorial done, today signed in), then the values
+	// given, an int or a string each: a value given replaces its key's default.
+	public static void WritePrefs(string path, params (string key, object value)[] values)
+	{
+		Dictionary<string, int> ints = new Dictionary<string, int>
+		{
+			{ "tutorialStep", 1 }, { "LoadSignedDay", int.Parse(DateTime.Today.ToString("yyyyMMdd")) },
+		};
+		Dictionary<string, string> strings = new Dictionary<string, string>();
+		foreach ((string key, object value) in values)
+		{
+			if (value is int i) ints[key] = i;
+			else strings[key] = (string)value;
+		}
+		File.WriteAllText(path, JsonSerializer.Serialize(new { ints, strings }));
+	}
+
+	// A run of the prefs file taken into the lobby (UnityEngine.Random started from seed, if given).
+	public static HostRun InLobby(string prefsPath, int? seed = null)
+	{
+		HostRun host = new HostRun(prefsPath);
+		if (seed.HasValue) host.Seed(seed.Value);
+		host.Lobby();
+		return host;
+	}
+
+	// The start button on scene_loading and a second for the lobby; returns what show prints.
+	public string Lobby()
+	{
+		Run("click btnStartGame");
+		Run("wait 1");
+		return Run("show");
+	}
+
+	// Shows the screen every tenth of a second until it matches the pattern, a regular expression (or
+	// the time is up).
+	public string WaitFor(string pattern, float seconds)
+	{
+		string screen = Run("show");
+		for (float t = 0f; t < seconds && !Regex.IsMatch(screen, pattern); t += 0.1f)
+		{
+			Run("wait 0.1");
+			screen = Run("show");
+		}
+		return screen;
+	}
 
 	// A test's own calls (no command does these): the Android side answers the next billing request
 	// paid; UnityEngine.Random starts again from seed.

@@ -10,12 +10,6 @@ public class HostTests : IDisposable
 
 	public void Dispose() { File.Delete(prefs); }
 
-	static void EnterLobby(HostRun host)
-	{
-		host.Run("click btnStartGame");
-		host.Run("wait 1");
-	}
-
 	[Fact]
 	public void EnterTheGame()
 	{
@@ -46,7 +40,7 @@ public class HostTests : IDisposable
 	{
 		using (HostRun first = new HostRun(prefs))
 		{
-			EnterLobby(first);
+			first.Lobby();
 			first.Run("click popupTutorialStart/btnCancel");
 			first.Run("click btnReward");
 			first.Run("quit");
@@ -73,7 +67,7 @@ public class HostTests : IDisposable
 			host.Run("click btnNo");
 			Assert.Contains("popups: none", host.Run("show"));
 
-			EnterLobby(host);
+			host.Lobby();
 			host.Run("click btnExitGame");
 			Assert.Contains("label UISystemPopup/lblContent: Quit the game?", host.Run("show"));
 			host.Run("click UISystemPopup/btnCancel");
@@ -89,7 +83,7 @@ public class HostTests : IDisposable
 	{
 		using (HostRun host = new HostRun(prefs))
 		{
-			EnterLobby(host);
+			host.Lobby();
 			host.Run("click goShopInMainBtn");
 			string shop = host.Run("show");
 			Assert.Contains("page: PAGE_SHOP", shop);

@@ -14,21 +14,12 @@ public class JoinsTests : IDisposable
 
 	public JoinsTests()
 	{
-		File.WriteAllText(prefs, "{\"ints\":{\"tutorialStep\":1,\"xinshouyindao_view\":-1,\"xinshouyindao_btn\":-1,\"Newfeature\":2,"
-			+ "\"money\":50000,\"gold\":100,\"LoadSignedDay\":" + DateTime.Now.ToString("yyyyMMdd") + ",\"360CheckBox\":1,"
-			+ "\"unlockCharsCount\":1,\"unlockVehicleCount\":2},\"floats\":{},\"strings\":{\"unlockChars0\":\"CHAR1\",\"type\":\"CHAR1\","
-			+ "\"unlockVehicle0\":\"RIDE1\",\"unlockVehicle1\":\"RIDE2\"}}");
+		HostRun.WritePrefs(prefs, ("xinshouyindao_view", -1), ("xinshouyindao_btn", -1), ("Newfeature", 2), ("money", 50000), ("gold", 100),
+			("360CheckBox", 1), ("unlockCharsCount", 1), ("unlockVehicleCount", 2),
+			("unlockChars0", "CHAR1"), ("type", "CHAR1"), ("unlockVehicle0", "RIDE1"), ("unlockVehicle1", "RIDE2"));
 	}
 
 	public void Dispose() { File.Delete(prefs); }
-
-	HostRun EnterLobby()
-	{
-		HostRun host = new HostRun(prefs);
-		host.Run("click btnStartGame");
-		host.Run("wait 1");
-		return host;
-	}
 
 	static string Buttons(string shown)
 	{
@@ -40,7 +31,7 @@ public class JoinsTests : IDisposable
 	[Fact]
 	public void ExploreARuneStoneZone()
 	{
-		using (HostRun host = EnterLobby())
+		using (HostRun host = HostRun.InLobby(prefs))
 		{
 			host.Run("click goShopInMainBtn");
 			host.Run("click btnRuneStone");
@@ -68,7 +59,7 @@ public class JoinsTests : IDisposable
 	[Fact]
 	public void BuyReinforceAndEquipRuneStones()
 	{
-		using (HostRun host = EnterLobby())
+		using (HostRun host = HostRun.InLobby(prefs))
 		{
 			host.Run("click goShopInMainBtn");
 			host.Run("click btnRuneStone");
@@ -107,7 +98,7 @@ public class JoinsTests : IDisposable
 	[Fact]
 	public void MaxedStonesAreNotReinforcedAndPowerStonesNotEquipped()
 	{
-		using (HostRun host = EnterLobby())
+		using (HostRun host = HostRun.InLobby(prefs))
 		{
 			host.Run("click goShopInMainBtn");
 			host.Run("click btnRuneStone");
@@ -162,7 +153,7 @@ public class JoinsTests : IDisposable
 	[Fact]
 	public void BreedTwoRides()
 	{
-		using (HostRun host = EnterLobby())
+		using (HostRun host = HostRun.InLobby(prefs))
 		{
 			host.Run("click changeVehicleBtn");
 			host.Run("click btnGoHybrid");
@@ -195,7 +186,7 @@ public class JoinsTests : IDisposable
 	[Fact]
 	public void OpenTheInbox()
 	{
-		using (HostRun host = EnterLobby())
+		using (HostRun host = HostRun.InLobby(prefs))
 		{
 			host.Run("click btnOpenMessage");
 			string inbox = host.Run("show");
@@ -209,7 +200,7 @@ public class JoinsTests : IDisposable
 	[Fact]
 	public void SetTheChampionshipNickname()
 	{
-		using (HostRun host = EnterLobby())
+		using (HostRun host = HostRun.InLobby(prefs))
 		{
 			host.Run("click btnOpenChampSetting");
 			host.Run("type iptNickname Rex");

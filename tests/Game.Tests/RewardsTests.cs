@@ -18,23 +18,7 @@ public class RewardsTests : IDisposable
 	// A later launch: the tutorial and the first-play notices done, today signed in, then the values given.
 	void WritePrefs(params (string key, object value)[] values)
 	{
-		Dictionary<string, object> all = new Dictionary<string, object>
-		{
-			{ "tutorialStep", 1 }, { "Newfeature", 2 }, { "isFirstPlayGame", 1 }, { "LoadSignedDay", Day(0) },
-		};
-		foreach ((string key, object value) in values) all[key] = value;
-		List<string> ints = new List<string>(), strings = new List<string>();
-		foreach (KeyValuePair<string, object> p in all)
-			if (p.Value is string) strings.Add("\"" + p.Key + "\":\"" + p.Value + "\"");
-			else ints.Add("\"" + p.Key + "\":" + p.Value);
-		File.WriteAllText(prefs, "{\"ints\":{" + string.Join(",", ints) + "},\"strings\":{" + string.Join(",", strings) + "}}");
-	}
-
-	static string Lobby(HostRun host)
-	{
-		host.Run("click btnStartGame");
-		host.Run("wait 1");
-		return host.Run("show");
+		HostRun.WritePrefs(prefs, [("Newfeature", 2), ("isFirstPlayGame", 1), .. values]);
 	}
 
 	// ------------------------------------------------------------------ daily sign-in (job 40)
@@ -45,7 +29,7 @@ public class RewardsTests : IDisposable
 		WritePrefs(("LoadSignedDay", Day(-1)));
 		using (HostRun host = new HostRun(prefs))
 		{
-			Assert.Contains("popups: popupDR\n", Lobby(host));
+			Assert.Contains("popups: popupDR\n", host.Lobby());
 			host.Run("click popupDR/btnClose");
 			host.Run("wait 2");
 			string signed = host.Run("show");
@@ -54,7 +38,7 @@ public class RewardsTests : IDisposable
 			host.Run("quit");
 		}
 		using (HostRun host = new HostRun(prefs))
-			Assert.DoesNotContain("popupDR", Lobby(host));
+			Assert.DoesNotContain("popupDR", host.Lobby());
 	}
 
 	[Fact]
@@ -63,7 +47,7 @@ public class RewardsTests : IDisposable
 		WritePrefs(("LoadSignedDay", Day(-1)), ("ContinuousSignedDays", 3));
 		using (HostRun host = new HostRun(prefs))
 		{
-			Assert.Contains("popups: popupDR\n", Lobby(host));
+			Assert.Contains("popups: popupDR\n", host.Lobby());
 			host.Run("click popupDR/btnClose");
 			host.Run("wait 3.5");
 			string pet = host.Run("show");
@@ -76,7 +60,7 @@ public class RewardsTests : IDisposable
 		WritePrefs(("LoadSignedDay", Day(-1)), ("ContinuousSignedDays", 3), ("unlockPetscountPET_S_004", 1), ("unlockPetsSuperRare3", "PET_S_004"));
 		using (HostRun host = new HostRun(prefs))
 		{
-			Lobby(host);
+			host.Lobby();
 			host.Run("click popupDR/btnClose");
 			host.Run("wait 2");
 			string money = host.Run("show");
@@ -86,7 +70,7 @@ public class RewardsTests : IDisposable
 		WritePrefs(("LoadSignedDay", Day(-1)), ("ContinuousSignedDays", 6), ("NotFirst7Days", 1));
 		using (HostRun host = new HostRun(prefs))
 		{
-			Assert.Contains("popups: popupDR2\n", Lobby(host));
+			Assert.Contains("popups: popupDR2\n", host.Lobby());
 			host.Run("click popupDR2/btnClose");
 			host.Run("wait 2");
 			Assert.Contains("label menu/leftGold/lblValue: 30", host.Run("show"));
@@ -103,7 +87,7 @@ public class RewardsTests : IDisposable
 		WritePrefs(("H_current", 1));
 		using (HostRun host = new HostRun(prefs))
 		{
-			Lobby(host);
+			host.Lobby();
 			host.Run("click btnOpenMission");
 			Assert.Contains("label popupMission/missionSlots0/lblProgressValue: 1/1", host.Run("show"));
 			Assert.Contains("not clickable", host.Run("click popupMission/missionSlots1/btnReward"));
@@ -124,7 +108,7 @@ public class RewardsTests : IDisposable
 		WritePrefs(("MT25", 60));
 		using (HostRun host = new HostRun(prefs))
 		{
-			Lobby(host);
+			host.Lobby();
 			host.Run("click btnOpenMission");
 			host.Run("click cbxCateRecords");
 			Assert.Contains("not clickable", host.Run("click popup_Achievement/RootObj/AchievementList1/btnReward"));
@@ -139,7 +123,7 @@ public class RewardsTests : IDisposable
 		}
 		using (HostRun host = new HostRun(prefs))
 		{
-			Lobby(host);
+			host.Lobby();
 			host.Run("click btnOpenMission");
 			host.Run("click cbxCateRecords");
 			Assert.Contains("not clickable", host.Run("click popup_Achievement/RootObj/AchievementList2/btnReward"));
@@ -154,7 +138,7 @@ public class RewardsTests : IDisposable
 	{
 		using (HostRun host = new HostRun(prefs))
 		{
-			Lobby(host);
+			host.Lobby();
 			host.Run("click popupTutorialStart/btnCancel");
 			Assert.Contains("popups: popupTutorialReward", host.Run("show"));
 			host.Run("click btnReward");
@@ -171,7 +155,7 @@ public class RewardsTests : IDisposable
 		WritePrefs();
 		using (HostRun host = new HostRun(prefs))
 		{
-			Lobby(host);
+			host.Lobby();
 			host.Run("click btnPrivilegeGift");
 			host.Run("type inputPrivilegeGift 123456");
 			host.Run("click btnOK_inputPanel");
@@ -205,7 +189,7 @@ public class RewardsTests : IDisposable
 		WritePrefs(("weekIndexCleanData", week), ("weekCleanData", 1), ("MapSelectDistanceIndex1", 40000), ("MapSelectDistanceIndex2", 25000));
 		using (HostRun host = new HostRun(prefs))
 		{
-			Lobby(host);
+			host.Lobby();
 			host.Run("click btn_activity");
 			host.Run("click btnMarathon");
 			Assert.Contains("label popupMarathon/m_MarathonMaps1/m_MapDistanceLabel: 25000m", host.Run("show"));
@@ -231,7 +215,7 @@ public class RewardsTests : IDisposable
 		WritePrefs(("monster_k_3", 650), ("mkKillFinishDay", 1), ("mkResetNum" + DateTime.Now.Year + DateTime.Now.Month + DateTime.Now.Day, 1));
 		using (HostRun host = new HostRun(prefs))
 		{
-			Lobby(host);
+			host.Lobby();
 			host.Run("click btn_activity");
 			host.Run("click btnKillMonster");
 			string view = host.Run("show");
@@ -259,7 +243,7 @@ public class RewardsTests : IDisposable
 					FormUrlEncodedContent record = new FormUrlEncodedContent(new Dictionary<string, string> { { "nick", "p" + i }, { "score", (1000 - i * 100).ToString() } });
 					http.PostAsync(host.ServerUrl + "score/" + (i < 6 ? "other" + i : phone), record).Result.EnsureSuccessStatusCode();
 				}
-			Lobby(host);
+			host.Lobby();
 			host.Run("click btn_activity");
 			Assert.Contains("label popupEvent/Real_reward/RewardText: 虚拟物品奖励", host.Run("show"));
 			host.Run("click btnRealreward");
@@ -271,7 +255,7 @@ public class RewardsTests : IDisposable
 		}
 		using (HostRun host = new HostRun(prefs))
 		{
-			Lobby(host);
+			host.Lobby();
 			host.Run("click btn_activity");
 			Assert.Contains("not clickable", host.Run("click btnRealreward"));
 			Assert.Contains("label menu/leftGold/lblValue: 50", host.Run("show"));
@@ -284,7 +268,7 @@ public class RewardsTests : IDisposable
 		WritePrefs();
 		using (HostRun host = new HostRun(prefs))
 		{
-			Lobby(host);
+			host.Lobby();
 			host.Run("click btn_activity");
 			host.Run("click btnAD");
 			Assert.DoesNotContain("menu_AD", host.Run("show"));
@@ -292,7 +276,7 @@ public class RewardsTests : IDisposable
 		using (HostRun host = new HostRun(prefs))
 		{
 			host.OfferAd();
-			Assert.Contains("popups: menu_AD\n", Lobby(host));
+			Assert.Contains("popups: menu_AD\n", host.Lobby());
 			host.Run("click menu_AD/btnClose");
 			host.Run("click btn_activity");
 			host.Run("click btnAD");
@@ -307,7 +291,7 @@ public class RewardsTests : IDisposable
 		using (HostRun host = new HostRun(prefs))
 		{
 			// Nor does the lobby offer the events viewer: the server has sent no events.
-			Assert.DoesNotContain("btnSpecialProduct", Lobby(host));
+			Assert.DoesNotContain("btnSpecialProduct", host.Lobby());
 			host.Run("click btnOpenEtc");
 			host.Run("click btnEvent");
 			Assert.Contains("label UISystemPopup/lblContent: There is no event right now.", host.Run("show"));

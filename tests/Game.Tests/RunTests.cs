@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text.Json;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -18,41 +17,11 @@ public class RunTests : IDisposable
 	// A later launch's prefs: the given ints and strings on top of the ones every later launch has.
 	void Prefs(params (string key, object value)[] values)
 	{
-		Dictionary<string, int> ints = new Dictionary<string, int>
-		{
-			{ "360CheckBox", 1 }, { "tutorialStep", 1 }, { "xinshouyindao_view", -1 }, { "LoadSignedDay", 99991231 },
-		};
-		Dictionary<string, string> strings = new Dictionary<string, string> { { "type", "CHAR1" }, { "unlockChars0", "CHAR1" } };
-		foreach ((string key, object value) in values)
-		{
-			if (value is int i) ints[key] = i;
-			else strings[key] = (string)value;
-		}
-		File.WriteAllText(prefs, JsonSerializer.Serialize(new { ints, strings }));
+		HostRun.WritePrefs(prefs, [("360CheckBox", 1), ("xinshouyindao_view", -1), ("LoadSignedDay", 99991231),
+			("type", "CHAR1"), ("unlockChars0", "CHAR1"), .. values]);
 	}
 
-	static HostRun Lobby(string prefsPath) { return Lobby(prefsPath, 1); }
-
-	static HostRun Lobby(string prefsPath, int seed)
-	{
-		HostRun host = new HostRun(prefsPath);
-		host.Seed(seed);
-		host.Run("click btnStartGame");
-		host.Run("wait 1");
-		return host;
-	}
-
-	// Shows the screen every tenth of a second until it matches the pattern (or the time is up).
-	static string WaitFor(HostRun host, string pattern, float seconds)
-	{
-		string screen = host.Run("show");
-		for (float t = 0f; t < seconds && !Regex.IsMatch(screen, pattern); t += 0.1f)
-		{
-			host.Run("wait 0.1");
-			screen = host.Run("show");
-		}
-		return screen;
-	}
+	static HostRun Lobby(string prefsPath, int seed = 1) { return HostRun.InLobby(prefsPath, seed); }
 
 	// The start button loads the map, the intro plays and the run begins; a tap jumps the first gap,
 	// coins and the booster count up on the HUD until a fall ends the run. Without rubies the revive
@@ -67,9 +36,9 @@ public class RunTests : IDisposable
 		{
 			Assert.Contains("label menu/leftMoney/lblValue: 100", host.Run("show"));
 			host.Run("click btnStartNormalInMain");
-			Assert.Contains("run: intro", WaitFor(host, "run: intro", 8f));
-			Assert.Contains("run: play", WaitFor(host, "run: play", 8f));
-			string gap = WaitFor(host, "ground: 111111__", 2f);
+			Assert.Contains("run: intro", host.WaitFor("run: intro", 8f));
+			Assert.Contains("run: play", host.WaitFor("run: play", 8f));
+			string gap = host.WaitFor("ground: 111111__", 2f);
 			Assert.Contains("run: play  player x 125 y 240 on the ground", gap);
 			Assert.Contains("label gameui/distanceLabel: 7m", gap);
 			Assert.Contains("label gameui/scoreLabel: 11", gap);
@@ -85,14 +54,14 @@ public class RunTests : IDisposable
 			Assert.Contains("label gameui/scoreLabel: 22", booster);
 			Assert.Contains("label gameui/feverNumberLabel: 2%", booster);
 
-			string revive = WaitFor(host, "popups: popupRivie", 8f);
+			string revive = host.WaitFor("popups: popupRivie", 8f);
 			Assert.Contains("dead", revive);
 			Assert.Contains("label popupRivie/lblConditionScore: New best score!", revive);
 			Assert.Contains("label popupRivie/lblRemainCount: Revives left: 5", revive);
 			Assert.Contains("label UISystemPopup/lblTitle: Not enough rubies", host.Run("click btnRivie") + host.Run("show"));
 			host.Run("click UISystemPopup/btnCancel");
 			host.Run("click popupRivie/btnClose");
-			string result = WaitFor(host, "popups: popupResult, popupBestScore", 10f);
+			string result = host.WaitFor("popups: popupResult, popupBestScore", 10f);
 			Assert.Contains("popups: popupResult, popupBestScore", result);
 			Assert.Contains("label popupResult/lblDistance: 71m", result);
 			Assert.Contains("label popupResult/lblScore: 94 pts", result);
@@ -101,8 +70,8 @@ public class RunTests : IDisposable
 
 			host.Run("click popupBestScore/btnOk");
 			host.Run("click popupResult/btnLevelUp");
-			Assert.Contains("run: play", WaitFor(host, "run: play", 14f));
-			string again = WaitFor(host, "popups: popupRivie", 8f);
+			Assert.Contains("run: play", host.WaitFor("run: play", 14f));
+			string again = host.WaitFor("popups: popupRivie", 8f);
 			Assert.Contains("label gameui/distanceLabel: 14m", again);
 			Assert.Contains("label popupRivie/lblConditionScore: 5,793 points short of your best!", again);
 			host.Run("click popupRivie/btnClose");
@@ -135,8 +104,8 @@ public class RunTests : IDisposable
 		using (HostRun host = Lobby(prefs))
 		{
 			host.Run("click btnStartNormalInMain");
-			Assert.Contains("run: play", WaitFor(host, "run: play", 14f));
-			Assert.Contains("Revives left: 5", WaitFor(host, "popups: popupRivie", 8f));
+			Assert.Contains("run: play", host.WaitFor("run: play", 14f));
+			Assert.Contains("Revives left: 5", host.WaitFor("popups: popupRivie", 8f));
 			host.Run("click btnRivie");
 			string revived = host.Run("show");
 			Assert.Contains("popups: none", revived);
@@ -144,14 +113,14 @@ public class RunTests : IDisposable
 			Assert.DoesNotContain("dead", revived);
 			Assert.Contains("label gameui/distanceLabel: 14m", revived);
 
-			string second = WaitFor(host, "popups: popupRivie", 10f);
+			string second = host.WaitFor("popups: popupRivie", 10f);
 			Assert.Contains("label gameui/distanceLabel: 50m", second);
 			Assert.Contains("Revives left: 4", second);
 			host.Run("click btnRivie");
 			Assert.Contains("popups: none", host.Run("show"));
 
 			host.Run("wait 20");
-			string third = WaitFor(host, "popups: popupRivie", 10f);
+			string third = host.WaitFor("popups: popupRivie", 10f);
 			Assert.Contains("Revives left: 3", third);
 			string paid = host.Run("click btnRivie");
 			Assert.Contains("android got: buyrivive:::2", paid);
@@ -162,7 +131,7 @@ public class RunTests : IDisposable
 			Assert.Contains("dead", refused);
 
 			host.Run("click popupRivie/btnClose");
-			WaitFor(host, "popups: popupResult, popupBestScore", 10f);
+			host.WaitFor("popups: popupResult, popupBestScore", 10f);
 			host.Run("click popupBestScore/btnOk");
 			host.Run("click returnBtn");
 			host.Run("wait 2");
@@ -179,7 +148,7 @@ public class RunTests : IDisposable
 		using (HostRun host = Lobby(prefs))
 		{
 			host.Run("click btnStartNormalInMain");
-			Assert.Contains("label gameui/distanceLabel: 2m", WaitFor(host, "run: play", 14f));
+			Assert.Contains("label gameui/distanceLabel: 2m", host.WaitFor("run: play", 14f));
 			host.Run("click pauseBtn");
 			host.Run("wait 1");
 			string paused = host.Run("show");
@@ -198,8 +167,8 @@ public class RunTests : IDisposable
 
 			host.Run("click pauseBtn");
 			host.Run("click btnRestart");
-			Assert.Contains("label gameui/distanceLabel: 0m", WaitFor(host, "run: intro", 8f));
-			Assert.Contains("run: play", WaitFor(host, "run: play", 8f));
+			Assert.Contains("label gameui/distanceLabel: 0m", host.WaitFor("run: intro", 8f));
+			Assert.Contains("run: play", host.WaitFor("run: play", 8f));
 			host.Run("key Escape");
 			host.Run("click btnGoMenu");
 			host.Run("wait 2");
@@ -221,7 +190,7 @@ public class RunTests : IDisposable
 		{
 			Assert.Contains("label menu/lblVehicleName: Star Reindeer", host.Run("show"));
 			host.Run("click btnStartNormalInMain");
-			Assert.Contains("slider gameui/sldUseItemAbillity: 1.00", WaitFor(host, "run: play", 14f));
+			Assert.Contains("slider gameui/sldUseItemAbillity: 1.00", host.WaitFor("run: play", 14f));
 			host.Run("wait 0.2");
 			Assert.Contains("items: shield", host.Run("show"));
 			host.Run("press touchBtn");
@@ -236,7 +205,7 @@ public class RunTests : IDisposable
 			Assert.Contains("player x 125 y 515 descending", host.Run("show"));
 			host.Run("release touchBtn");
 			Assert.Contains("in the air", host.Run("show"));
-			Assert.DoesNotContain("big star", WaitFor(host, "on the ground", 2f));
+			Assert.DoesNotContain("big star", host.WaitFor("on the ground", 2f));
 
 			host.Run("click btnUseItemAbillity");
 			string item = host.Run("show");
@@ -263,15 +232,15 @@ public class RunTests : IDisposable
 			host.Run("click btnStartAttack");
 			Assert.Contains("label UIPopupNewbieGuide/DialogueView/lbl_Meun_duihua:", host.Run("show"));
 			host.Run("click btnStartAttack");
-			string play = WaitFor(host, "run: play", 14f);
+			string play = host.WaitFor("run: play", 14f);
 			Assert.Contains("AttacktouchBtn1 AttacktouchBtn2", play);
 			Assert.DoesNotContain(" touchBtn", play);
 
-			WaitFor(host, "ground: 111111__", 3f);
+			host.WaitFor("ground: 111111__", 3f);
 			Tap(host, "AttacktouchBtn1");
-			Assert.Contains("player x 125 y 120 on the ground", WaitFor(host, "ground: 333333", 6f));
+			Assert.Contains("player x 125 y 120 on the ground", host.WaitFor("ground: 333333", 6f));
 			Tap(host, "AttacktouchBtn1");
-			string monster = WaitFor(host, "hurdle normal0_0_attack 2", 4f);
+			string monster = host.WaitFor("hurdle normal0_0_attack 2", 4f);
 			Assert.Contains("label gameui/scoreLabel: 49", monster);
 			Tap(host, "AttacktouchBtn2");
 			string felled = host.Run("show");
@@ -279,9 +248,9 @@ public class RunTests : IDisposable
 			Assert.Contains("label gameui/scoreLabel: 99", felled);
 			Assert.Contains("label gameplay/targetLabel(Clone)/label: +50", felled);
 
-			WaitFor(host, "ground: 1{4,6}____1", 3f);
+			host.WaitFor("ground: 1{4,6}____1", 3f);
 			Tap(host, "AttacktouchBtn1");
-			string hit = WaitFor(host, "dead", 6f);
+			string hit = host.WaitFor("dead", 6f);
 			Assert.Matches("hurdle normal0_2_attack 1[0-9][0-9],630", hit);
 		}
 	}
@@ -295,7 +264,7 @@ public class RunTests : IDisposable
 		{
 			Assert.Contains("popups: popupTutorialStart", host.Run("show"));
 			host.Run("click popupTutorialStart/btnStart");
-			Assert.Contains("run: tutorial", WaitFor(host, "run: tutorial", 8f));
+			Assert.Contains("run: tutorial", host.WaitFor("run: tutorial", 8f));
 			List<string> talks = new List<string>();
 			string screen = host.Run("show");
 			for (int i = 0; i < 100 && !screen.Contains("popups: UISystemPopup"); i++)
@@ -335,7 +304,7 @@ public class RunTests : IDisposable
 		using (HostRun host = Lobby(prefs))
 		{
 			host.Run("click popupTutorialStart/btnStart");
-			WaitFor(host, "run: tutorial", 8f);
+			host.WaitFor("run: tutorial", 8f);
 			host.Run("click pauseBtn");
 			Assert.Contains("label UISystemPopup/lblContent: Skip the tutorial?", host.Run("show"));
 			host.Run("click UISystemPopup/btnOk");
@@ -365,7 +334,7 @@ public class RunTests : IDisposable
 		{
 			Assert.Contains("label menu/lblVehicleName: Sky Horse", host.Run("show"));
 			host.Run("click btnStartNormalInMain");
-			WaitFor(host, "run: play", 14f);
+			host.WaitFor("run: play", 14f);
 			host.Run("wait 3");
 			string revived = host.Run("show");
 			Assert.Contains("popups: none", revived);
@@ -391,7 +360,7 @@ public class RunTests : IDisposable
 			Assert.Contains("screen: menu", offer);
 			Assert.Contains("popups: Pop_vehicle3", offer);
 			host.Run("click Pop_vehicle3/btnColose");
-			Assert.Contains("run: play", WaitFor(host, "run: play", 14f));
+			Assert.Contains("run: play", host.WaitFor("run: play", 14f));
 		}
 	}
 
@@ -404,17 +373,17 @@ public class RunTests : IDisposable
 		using (HostRun host = Lobby(prefs))
 		{
 			host.Run("click btnStartNormalInMain");
-			WaitFor(host, "run: play", 14f);
-			WaitFor(host, "popups: popupRivie", 8f);
+			host.WaitFor("run: play", 14f);
+			host.WaitFor("popups: popupRivie", 8f);
 			host.Run("click popupRivie/btnClose");
-			WaitFor(host, "popups: popupResult, popupBestScore", 10f);
+			host.WaitFor("popups: popupResult, popupBestScore", 10f);
 			host.Run("click popupBestScore/btnOk");
 			host.Run("click btn_next");
 			string next = host.Run("show");
 			Assert.Contains("label popup_next/Next_Prompt: 森林", next);
 			Assert.Contains("label popup_next/Next_Money: +1000", next);
 			host.Run("click NextButton");
-			Assert.Contains("run: play", WaitFor(host, "run: play", 14f));
+			Assert.Contains("run: play", host.WaitFor("run: play", 14f));
 			host.Run("key Escape");
 			host.Run("click btnGoMenu");
 			host.Run("wait 2");
@@ -434,12 +403,12 @@ public class RunTests : IDisposable
 			using (HostRun host = Lobby(prefs, 7))
 			{
 				host.Run("click btnStartNormalInMain");
-				WaitFor(host, "run: play", 14f);
-				WaitFor(host, "ground: 111111__", 3f);
+				host.WaitFor("run: play", 14f);
+				host.WaitFor("ground: 111111__", 3f);
 				Tap(host, "touchBtn");
-				WaitFor(host, "ground: 333333", 6f);
+				host.WaitFor("ground: 333333", 6f);
 				Tap(host, "touchBtn");
-				string ahead = WaitFor(host, "hurdle normal0_0 [6-7][0-9][0-9],630", 4f);
+				string ahead = host.WaitFor("hurdle normal0_0 [6-7][0-9][0-9],630", 4f);
 				Assert.Contains("label gameui/scoreLabel: 44", ahead);
 				if (stomp)
 				{
@@ -449,14 +418,14 @@ public class RunTests : IDisposable
 					Assert.Contains("label gameui/scoreLabel: 99", felled);
 					Assert.Contains("in the air", felled);
 					// On the ground again, a jump lands on the footholds over the next gap.
-					WaitFor(host, "on the ground", 2f);
-					WaitFor(host, "foothold [2-5][0-9][0-9],408", 4f);
+					host.WaitFor("on the ground", 2f);
+					host.WaitFor("foothold [2-5][0-9][0-9],408", 4f);
 					Tap(host, "touchBtn");
-					Assert.Contains("player x 125 y 408 on the ground", WaitFor(host, "y 408 on the ground", 1f));
+					Assert.Contains("player x 125 y 408 on the ground", host.WaitFor("y 408 on the ground", 1f));
 				}
 				else
 				{
-					string hit = WaitFor(host, "dead", 2f);
+					string hit = host.WaitFor("dead", 2f);
 					Assert.Contains("dead", hit);
 					Assert.Matches("hurdle normal0_0 1[0-9][0-9],630", hit);
 					Assert.Contains("label gameui/scoreLabel: 49", hit);
@@ -473,12 +442,12 @@ public class RunTests : IDisposable
 		using (HostRun host = Lobby(prefs, 3))
 		{
 			host.Run("click btnStartNormalInMain");
-			WaitFor(host, "run: play", 14f);
-			WaitFor(host, "ground: 111111__", 3f);
+			host.WaitFor("run: play", 14f);
+			host.WaitFor("ground: 111111__", 3f);
 			Tap(host, "touchBtn");
-			WaitFor(host, "ground: 333333", 6f);
+			host.WaitFor("ground: 333333", 6f);
 			Tap(host, "touchBtn");
-			string ahead = WaitFor(host, "hurdle normal0_0 [6-7][0-9][0-9],630", 4f);
+			string ahead = host.WaitFor("hurdle normal0_0 [6-7][0-9][0-9],630", 4f);
 			Assert.Contains("items: magnet, shield", ahead);
 			Assert.Contains("label gameui/scoreLabel: 48", ahead);
 			host.Run("wait 0.5");

@@ -16,14 +16,10 @@ public class ShopTests : IDisposable
 
 	public void Dispose() { File.Delete(prefs); }
 
-	HostRun Launch(int money, int gold, string more = "", string strings = "")
+	HostRun Launch(int money, int gold, params (string key, object value)[] values)
 	{
-		File.WriteAllText(prefs, "{\"ints\":{\"tutorialStep\":1,\"LoadSignedDay\":99999999,\"money\":" + money + ",\"gold\":" + gold + more + "},"
-			+ "\"strings\":{" + strings + "}}");
-		HostRun host = new HostRun(prefs);
-		host.Run("click btnStartGame");
-		host.Run("wait 1");
-		return host;
+		HostRun.WritePrefs(prefs, [("LoadSignedDay", 99999999), ("money", money), ("gold", gold), .. values]);
+		return HostRun.InLobby(prefs);
 	}
 
 	// Job 6: ticking a boost not owned buys one, unticking refunds it, slot n and n+4 exclude each
@@ -72,8 +68,7 @@ public class ShopTests : IDisposable
 		}
 		using (HostRun host = new HostRun(prefs))
 		{
-			host.Run("click btnStartGame");
-			string lobby = host.Run("wait 1") + host.Run("show");
+			string lobby = host.Lobby();
 			Assert.Contains("label menu/leftMoney/lblValue: 4,000", lobby);
 			Assert.Contains("sprite " + Maps + "maps1/background: map_background_1", lobby);
 			Assert.Contains(Maps + "maps2/pnlPrice", lobby);
@@ -198,7 +193,7 @@ public class ShopTests : IDisposable
 	[Fact]
 	public void ShopPageSellsTheRideMaxLevelForRubies()
 	{
-		using (HostRun host = Launch(0, 30, ",\"unlockVehicleCount\":1", "\"vehicle\":\"RIDE1\",\"unlockVehicle0\":\"RIDE1\""))
+		using (HostRun host = Launch(0, 30, ("unlockVehicleCount", 1), ("vehicle", "RIDE1"), ("unlockVehicle0", "RIDE1")))
 		{
 			host.Run("click goShopInMainBtn");
 			string refused = host.Run("click btnLevelUpVehicle") + host.Run("show");

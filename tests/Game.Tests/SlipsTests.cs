@@ -36,8 +36,7 @@ public class SlipsTests : IDisposable
 				http.PostAsync(url + "score/" + (i < 20 ? "rival" + i : duid), new FormUrlEncodedContent(record)).Result.Dispose();
 			}
 
-			host.Run("click btnStartGame");
-			host.Run("wait 1");
+			host.Lobby();
 			host.Run("click btn_activity");
 			host.Run("click btnRealreward");
 			string reward = host.Run("show");

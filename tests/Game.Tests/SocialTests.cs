@@ -1,9 +1,7 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Text.Json;
 using Xunit;
 
 // Rankings, profile, settings and the newbie guide through the host program: each test starts on
@@ -23,32 +21,12 @@ public class SocialTests : IDisposable
 
 	HostRun Launch(int? seed, params (string, int)[] ints)
 	{
-		Dictionary<string, int> values = new Dictionary<string, int>
-		{
-			{ "tutorialStep", 1 }, { "LoadSignedDay", 99991231 }, { "isFirstPlayGame", 1 }, { "Newfeature", 2 }, { "xinshouyindao_view", -1 },
-		};
-		foreach ((string key, int value) in ints) values[key] = value;
-		File.WriteAllText(prefs, JsonSerializer.Serialize(new { ints = values, strings = new { Version_gp = "1.3.0" } }));
-		HostRun host = new HostRun(prefs);
-		if (seed.HasValue) host.Seed(seed.Value);
-		host.Run("click btnStartGame");
-		host.Run("wait 1");
-		return host;
+		HostRun.WritePrefs(prefs, [("LoadSignedDay", 99991231), ("isFirstPlayGame", 1), ("Newfeature", 2), ("xinshouyindao_view", -1),
+			("Version_gp", "1.3.0"), .. ints]);
+		return HostRun.InLobby(prefs, seed);
 	}
 
 	static string Prefs(string path) { return File.ReadAllText(path); }
-
-	// Shows the screen every tenth of a second until it holds the text (or the time is up).
-	static string WaitFor(HostRun host, string text, float seconds)
-	{
-		string screen = host.Run("show");
-		for (float t = 0f; t < seconds && !screen.Contains(text); t += 0.1f)
-		{
-			host.Run("wait 0.1");
-			screen = host.Run("show");
-		}
-		return screen;
-	}
 
 	[Fact]
 	public void ViewTheWorldAndFriendRankings()
@@ -142,8 +120,7 @@ public class SocialTests : IDisposable
 		}
 		using (HostRun host = new HostRun(prefs))
 		{
-			host.Run("click btnStartGame");
-			host.Run("wait 1");
+			host.Lobby();
 			host.Run("click btnOpenEtc");
 			string options = host.Run("show");
 			Assert.Contains("checkbox popupEtc/pnlCateOptions/cbxOptionSound: [ ]", options);
@@ -161,9 +138,9 @@ public class SocialTests : IDisposable
 		using (HostRun host = Launch(1))
 		{
 			host.Run("click btnStartNormalInMain");
-			WaitFor(host, "popups: popupRivie", 40f);
+			host.WaitFor("popups: popupRivie", 40f);
 			host.Run("click popupRivie/btnClose");
-			string best = WaitFor(host, "popupBestScore", 20f);
+			string best = host.WaitFor("popupBestScore", 20f);
 			const string Total = "label popupBestScore/lblTotalScore: ";
 			string total = best.Split('\n').First(l => l.StartsWith(Total)).Substring(Total.Length);
 			string shared = host.Run("click btnShare");
@@ -199,9 +176,9 @@ public class SocialTests : IDisposable
 			host.Run("click TriggerEventBtn1");
 			Assert.Contains("checkbox menu/mainPanel/UINewShopItemSlot/Checkbox5: [x]", host.Run("show"));
 			host.Run("click TriggerEventBtn2");
-			WaitFor(host, "popups: popupRivie", 40f);
+			host.WaitFor("popups: popupRivie", 40f);
 			host.Run("click popupRivie/btnClose");
-			string best = WaitFor(host, "popupBestScore", 20f);
+			string best = host.WaitFor("popupBestScore", 20f);
 			Assert.Contains("label UIPopupNewbieGuide/PlayGameDialogueView/lbl_Play_duihua: 恭喜你创造新的纪录", best);
 
 			host.Run("click PlayGameTriggerEventDialogueBtn");
