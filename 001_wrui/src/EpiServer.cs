@@ -878,6 +878,9 @@ public class EpiServer : MonoBehaviour
 		epi.GameUser me = epi.GAME_DATA.localUser;
 		if (reply.C_ItemDatas != null) me.items = reply.C_ItemDatas;
 		if (reply.C_CharacterDatas != null) me.characterData = reply.C_CharacterDatas;
+		if (reply.C_PlayerDatas != null) epi.GAME_DATA.playerDatas = reply.C_PlayerDatas;
+		if (reply.C_PetDatas != null) epi.GAME_DATA.petDatas = reply.C_PetDatas;
+		if (reply.C_RideDatas != null) epi.GAME_DATA.rideDatas = reply.C_RideDatas;
 		if (reply.C_PlayerDatas != null && reply.C_PlayerDatas.ContainsKey("LIFETICK"))
 		{
 			epi.GAME_DATA.lifeTickDate = DateTime.Now.AddSeconds(int.Parse(reply.C_PlayerDatas["LIFETICK"]));

@@ -156,6 +156,9 @@ public class PlayerInfo : MonoBehaviour
 
     public bool isBigStarEvent = false;
     public bool isServerDataReceived = false;
+    // The game server's coin and ruby totals at the last RefreshFromServerDatas, kept with the phone's.
+    private int lastServerMoney = 0;
+    private int lastServerGold = 0;
 	
 	public string relayReadyCharacter; // 릴레이로 넘어갈 캐릭터
 	
@@ -2136,6 +2139,8 @@ public class PlayerInfo : MonoBehaviour
         UIMapManager.GetInstance().SetMapRewardUI();
         money = PlayerPrefs.GetInt("money");
         gold = PlayerPrefs.GetInt("gold");
+        lastServerMoney = PlayerPrefs.GetInt("lastServerMoney");
+        lastServerGold = PlayerPrefs.GetInt("lastServerGold");
 
         bestScore = PlayerPrefs.GetInt("bestScore");
 		recordScore = PlayerPrefs.GetInt("recordScore");
@@ -2410,6 +2415,9 @@ public class PlayerInfo : MonoBehaviour
 		{
 			luckyPotion = "EMPTY";
 		}
+
+		// What the server replied before the phone's data was loaded (the sign-in) is taken now.
+		RefreshFromServerDatas();
 	}
 
     /// <summary>
@@ -2778,9 +2786,66 @@ public class PlayerInfo : MonoBehaviour
 	#endregion
 
 
+    /// <summary>
+    /// The phone keeps the coins and rubies: what the game server charged or paid since the last
+    /// refresh (the change in its totals) is taken here, and the pets and rides the server holds
+    /// that the phone does not own are added. Until the phone's data is loaded it waits for
+    /// LoadLocalDatas.
+    /// </summary>
     public void RefreshFromServerDatas()
     {
-        
+        if (!bAlreadyLoad)
+        {
+            return;
+        }
+
+        Dictionary<string, string> serverDatas = epi.GAME_DATA.playerDatas;
+        if (serverDatas != null && serverDatas.ContainsKey("MONEY") && serverDatas.ContainsKey("GOLD"))
+        {
+            int serverMoney = int.Parse(serverDatas["MONEY"]);
+            int serverGold = int.Parse(serverDatas["GOLD"]);
+            money += serverMoney - lastServerMoney;
+            gold += serverGold - lastServerGold;
+            lastServerMoney = serverMoney;
+            lastServerGold = serverGold;
+        }
+
+        if (epi.GAME_DATA.petDatas != null)
+        {
+            foreach (string code in epi.GAME_DATA.petDatas.Keys)
+            {
+                PetData data = GetPetData(code);
+                if (data == null || IsPetUnlock(code))
+                {
+                    continue;
+                }
+                switch (data.type)
+                {
+                    case "L": BuyLegendPet(code, 0); break;
+                    case "S": BuySuperRarePet(code, 0); break;
+                    case "R": BuyRarePet(code, 0); break;
+                    case "N": BuyNormalPet(code, 0); break;
+                    case "P":
+                        unlockPetsSuperlegend[data.index] = code;
+                        data.SetServerPetData(epi.GAME_DATA.petDatas[code]);
+                        break;
+                }
+            }
+        }
+
+        if (epi.GAME_DATA.rideDatas != null)
+        {
+            foreach (string code in epi.GAME_DATA.rideDatas.Keys)
+            {
+                if (!unlockVehicleDic.ContainsKey(code))
+                {
+                    unlockVehicleDic.Add(code, "Y");
+                    vehicleLevels[GetRideNum(code) - 1] = 0;
+                }
+            }
+        }
+
+        SaveLocalDatas();
     }
 
     /// <summary>
@@ -2795,6 +2860,9 @@ public class PlayerInfo : MonoBehaviour
 		
 		PlayerPrefs.SetInt("gold", gold);
 		
+        PlayerPrefs.SetInt("lastServerMoney", lastServerMoney);
+        PlayerPrefs.SetInt("lastServerGold", lastServerGold);
+
 		PlayerPrefs.SetInt("bestScore", bestScore);
 
         PlayerPrefs.SetString("type", type);

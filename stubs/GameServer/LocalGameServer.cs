@@ -1,12 +1,14 @@
 // Stands in for the game's servers on 127.0.0.1: the game server that EpiServer talks to (one
 // in-memory player, see Player.cs) and the web services the code calls with WWW (world ranking,
-// stats, payment cap, ads, event data, see WebServices.cs), all on one loopback port.
+// stats, payment cap, ads, event data, see WebServices.cs), all on one loopback port. What they
+// hold is kept in a state file, when one is given, and loaded from it at start.
 using System;
 using System.Collections.Specialized;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.Json;
 using System.Threading;
 using System.Web;
 
@@ -25,6 +27,8 @@ namespace GameServer
 
 		private readonly HttpListener _listener = new HttpListener();
 		private readonly object _lock = new object();
+		private static readonly JsonSerializerOptions StateOptions = new JsonSerializerOptions() { IncludeFields = true };
+		private readonly string _statePath;
 		private Thread _thread;
 
 		public int Port { get; private set; }
@@ -37,13 +41,25 @@ namespace GameServer
 		public WebServices Web { get; private set; }
 
 		/// <summary>
-		/// port 0 takes a free port.
+		/// What the servers keep: the game server's player and the web services' records.
 		/// </summary>
-		public LocalGameServer(int port = 0)
+		public class State
+		{
+			public Player player = new Player();
+			public WebServices web = new WebServices();
+		}
+
+		/// <summary>
+		/// port 0 takes a free port; statePath names the file that keeps the servers' state between
+		/// runs (loaded here when it exists, written after each answer), null for none.
+		/// </summary>
+		public LocalGameServer(int port = 0, string statePath = null)
 		{
 			Port = port;
-			Player = new Player();
-			Web = new WebServices();
+			_statePath = statePath;
+			State state = statePath != null && File.Exists(statePath) ? JsonSerializer.Deserialize<State>(File.ReadAllText(statePath), StateOptions) : new State();
+			Player = state.player;
+			Web = state.web;
 			Player.web = Web;
 		}
 
@@ -125,6 +141,10 @@ namespace GameServer
 							text = Player.Answer(fields["data"], Url);
 						}
 						body = Encoding.UTF8.GetBytes(text);
+						if (_statePath != null)
+						{
+							File.WriteAllText(_statePath, JsonSerializer.Serialize(new State() { player = Player, web = Web }, StateOptions));
+						}
 					}
 				}
 			}

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json.Serialization;
 using LitJson;
 
 namespace GameServer
@@ -18,7 +19,7 @@ namespace GameServer
 		public string locktype;
 		public int unlockvalue;
 		public int unlockvalueOP;
-		internal DateTime endTime;
+		[JsonInclude] internal DateTime endTime;
 	}
 
 	/// <summary>
@@ -32,7 +33,7 @@ namespace GameServer
 		public int unlockvalue;
 		public int goldPerHybrid;
 		public int moneyPerHybrid;
-		internal DateTime endTime;
+		[JsonInclude] internal DateTime endTime;
 	}
 
 	/// <summary>
@@ -55,13 +56,25 @@ namespace GameServer
 		public const int LevelUpMoney = 1000;
 		public const int RideGold = 20;
 		public const int EvolutionGold = 50;
-		public const int PetMoney = 1000;
+		public const int PetMoney = 2500;
 		public const int PremiumPetMoney = 3000;
 		public const int BestPetGold = 30;
 		public const int PetSlotGold = 30;
 		public const int CombineMoney = 1000;
+		/// <summary>
+		/// Each combine earns one legend point and one super legend point (C_CombinePetPoint); a
+		/// legend pet ("APOINT") or a super legend pet ("SPOINT") costs this many of them.
+		/// </summary>
+		public const int LegendPointPrice = 10;
+		public const int SuperLegendPointPrice = 20;
 		public const int RuneStoneMoney = 2000;
 		public const int RuneStoneGold = 20;
+		/// <summary>
+		/// A new rune stone's experience: this much a grade (the type's last digit), a power stone
+		/// PowerStoneExp. Reinforcing adds the materials' experience (the client's rates are all 1).
+		/// </summary>
+		public const int RuneStoneExpPerGrade = 30;
+		public const int PowerStoneExp = 90;
 		public const int SGradeRideGold = 100;
 		public const int BGradeRideMoney = 20000;
 		public const int LuckyPotionMoney = 2000;
@@ -101,6 +114,7 @@ namespace GameServer
 		private static readonly string[] NormalPets = { "PET_N_001", "PET_N_002", "PET_N_003", "PET_N_004", "PET_N_005", "PET_N_006", "PET_N_007", "PET_N_008" };
 		private static readonly string[] PremiumPets = { "PET_P_001", "PET_P_002", "PET_P_003", "PET_P_004", "PET_P_005", "PET_P_006" };
 		private static readonly string[] RarePets = { "PET_R_001", "PET_R_002", "PET_R_003", "PET_R_004" };
+		private static readonly string[] LegendPets = { "PET_L_002", "PET_L_005", "PET_L_006", "PET_L_007" };
 		private static readonly string[] StoneKinds = { "RSTA", "RSTB", "RSTC", "RSTD", "RSTE", "RSTF" };
 		private static readonly string[] GradeRides = { "RIDE7", "RIDE8", "RIDE9" };
 		/// <summary>
@@ -125,6 +139,7 @@ namespace GameServer
 		public string luckyPotion = "EMPTY";
 		public string msgBlock = "N";
 		public int petSlots = 1;
+		public Dictionary<string, int> petPoints = new Dictionary<string, int>();
 		public Dictionary<string, int> items = new Dictionary<string, int>();
 		public Dictionary<string, P_Character> characters = new Dictionary<string, P_Character>();
 		public Dictionary<string, P_Ride> rides = new Dictionary<string, P_Ride>();
@@ -141,16 +156,17 @@ namespace GameServer
 		public Dictionary<string, DateTime> sentLifeTimes = new Dictionary<string, DateTime>();
 		public List<string> invited = new List<string>();
 		public List<string> payments = new List<string>();
-		public bool offersSale;
-		public bool runsEvents;
+		[JsonIgnore] public bool offersSale;
+		[JsonIgnore] public bool runsEvents;
 		public List<DateTime> attended = new List<DateTime>();
 		public string wrAwardTaken = "0000";
 		/// <summary>
 		/// The world ranking of the web services, for the award's lines.
 		/// </summary>
-		public WebServices web;
+		[JsonIgnore] public WebServices web;
 		private ToS_PLAYGAME _lastPlay;
-		private int _serial;
+		[JsonInclude] private int _serial;
+		private readonly Random _random = new Random();
 
 		public Player()
 		{
@@ -158,15 +174,16 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// A new player: every character's record, the first zone and room open, the others locked.
+		/// A new player: no coins, rubies or points (the phone keeps the player's own), every
+		/// character's record, the first zone and room open, the others locked.
 		/// </summary>
 		private void Reset(string userId_p)
 		{
 			userId = userId_p;
 			accessToken = null;
 			agreed = false;
-			money = 50000;
-			gold = 100;
+			money = 0;
+			gold = 0;
 			life = LifeMax;
 			wrPoint = 0;
 			rewardBoxes = 0;
@@ -175,6 +192,7 @@ namespace GameServer
 			weekOpts = null;
 			luckyPotion = "EMPTY";
 			petSlots = 1;
+			petPoints.Clear();
 			items.Clear();
 			characters.Clear();
 			foreach (string code in Characters)
@@ -369,6 +387,7 @@ namespace GameServer
 			reply.C_CharacterDatas = characters.ToDictionary(pair => pair.Key, pair => new P_Character() { level = pair.Value.level, runeStone = pair.Value.runeStone });
 			reply.C_RideDatas = new Dictionary<string, P_Ride>(rides);
 			reply.C_PetDatas = new Dictionary<string, P_Pet>(pets);
+			reply.C_CombinePetPoint = new Dictionary<string, int>(petPoints);
 			reply.C_LuckyPotion = luckyPotion;
 			// C_EventDatas and C_SpecialProduct stay null unless the host turns them on (the lobby then
 			// shows no events or sale button). The lobby's button names the last event and opens the
@@ -412,10 +431,13 @@ namespace GameServer
 			}
 		}
 
+		/// <summary>
+		/// The phone keeps the coins and rubies and checks them before it asks, so the server
+		/// refuses nothing for its own totals: they count what it charged and paid (below zero too),
+		/// and the phone takes their change (PlayerInfo.RefreshFromServerDatas).
+		/// </summary>
 		private void Pay(int money_p, int gold_p)
 		{
-			if (money < money_p) throw new Refusal("not enough money");
-			if (gold < gold_p) throw new Refusal("not enough gold");
 			money -= money_p;
 			gold -= gold_p;
 		}
@@ -625,7 +647,8 @@ namespace GameServer
 
 		/// <summary>
 		/// type: "" one normal pet, "SET10" ten, "PRM" a premium pet, "SET10:PRM" ten, "BST" a
-		/// premium pet for gold, "SPOINT"/"APOINT" a normal pet for free.
+		/// premium pet for gold, "APOINT" a legend pet and "SPOINT" a super legend (premium) pet for
+		/// points.
 		/// </summary>
 		private ToC_BUYPET BuyPet(ToS_BUYPET packet)
 		{
@@ -639,8 +662,8 @@ namespace GameServer
 				case "PRM": Pay(PremiumPetMoney, 0); pool = PremiumPets; break;
 				case "SET10:PRM": Pay(PremiumPetMoney * 9, 0); pool = PremiumPets; count = 10; break;
 				case "BST": Pay(0, BestPetGold); pool = PremiumPets; break;
-				case "SPOINT":
-				case "APOINT": break;
+				case "APOINT": UsePoints(packet.type, LegendPointPrice); pool = LegendPets; break;
+				case "SPOINT": UsePoints(packet.type, SuperLegendPointPrice); pool = PremiumPets; break;
 				default: throw new Refusal("unknown pet type");
 			}
 			List<string> got = new List<string>();
@@ -651,13 +674,18 @@ namespace GameServer
 			return new ToC_BUYPET() { mode = type, newPetId = string.Join(",", got) };
 		}
 
+		private void UsePoints(string kind, int price)
+		{
+			if (petPoints.GetValueOrDefault(kind) < price) throw new Refusal("not enough points");
+			petPoints[kind] -= price;
+		}
+
 		/// <summary>
-		/// Pets come in turn from the pool, by the number of pets owned.
+		/// A pet drawn at random from the pool.
 		/// </summary>
 		private string AddPet(string[] pool)
 		{
-			int owned = pets.Values.Sum(pet => pet.count);
-			string code = pool[owned % pool.Length];
+			string code = pool[_random.Next(pool.Length)];
 			P_Pet have;
 			if (!pets.TryGetValue(code, out have))
 			{
@@ -695,6 +723,8 @@ namespace GameServer
 			material.count--;
 			if (material.count <= 0) pets.Remove(packet.materialPetId);
 			string newPet = AddPet(RarePets);
+			petPoints["APOINT"] = petPoints.GetValueOrDefault("APOINT") + 1;
+			petPoints["SPOINT"] = petPoints.GetValueOrDefault("SPOINT") + 1;
 			return new ToC_COMBINEPET() { mainPetId = packet.mainPetId, materialPetId = packet.materialPetId, useItem = packet.useItem, newPetId = newPet };
 		}
 
@@ -767,7 +797,7 @@ namespace GameServer
 		{
 			if (rewardBoxes <= 0) throw new Refusal("no reward box");
 			rewardBoxes--;
-			string reward = BoxRewards[_serial++ % BoxRewards.Length];
+			string reward = BoxRewards[_random.Next(BoxRewards.Length)];
 			Grant(reward);
 			return new ToC_OPENREWARDBOX() { reward = reward };
 		}
@@ -863,9 +893,8 @@ namespace GameServer
 			string[] products = new string[3];
 			for (int i = 0; i < products.Length; i++)
 			{
-				products[i] = BoxRewards[(_serial + i) % BoxRewards.Length];
+				products[i] = BoxRewards[_random.Next(BoxRewards.Length)];
 			}
-			_serial++;
 			Grant(products[packet.openBox]);
 			return new ToC_OPENWRPOINTBOX() { openBox = packet.openBox, productList = products, rewardPopups = new P_ActionPopup[0], wrPoint = wrPoint };
 		}
@@ -926,7 +955,7 @@ namespace GameServer
 			zone.status = "wait";
 			zone.charCode = null;
 			int index = zones.Keys.ToList().IndexOf(packet.zoneCode);
-			string stone = AddRuneStone(StoneKinds[index % StoneKinds.Length] + (1 + _serial % 3));
+			string stone = AddRuneStone(StoneKinds[index % StoneKinds.Length] + (1 + _random.Next(3)));
 			string power = AddRuneStone("POWER");
 			return new ToC_FINISHEXPLOREZONE() { zoneCode = packet.zoneCode, gainedRuneStoneId = stone, gainedPowerStoneId = power };
 		}
@@ -934,7 +963,8 @@ namespace GameServer
 		private string AddRuneStone(string type)
 		{
 			string id = NextId("RS");
-			runeStones[id] = new P_RuneStoneData() { type = type, exp = 0 };
+			int grade;
+			runeStones[id] = new P_RuneStoneData() { type = type, exp = int.TryParse(type.Substring(type.Length - 1), out grade) ? grade * RuneStoneExpPerGrade : PowerStoneExp };
 			if (type != "POWER" && type != "SUPER") runeBook[type] = 1;
 			return id;
 		}
@@ -948,7 +978,7 @@ namespace GameServer
 			if (packet.type == "NORMAL") { Pay(RuneStoneMoney, 0); grade = 1; }
 			else if (packet.type == "PREMIUM") { Pay(0, RuneStoneGold); grade = 3; }
 			else throw new Refusal("unknown rune stone");
-			string type = StoneKinds[_serial % StoneKinds.Length] + grade;
+			string type = StoneKinds[_random.Next(StoneKinds.Length)] + grade;
 			string id = AddRuneStone(type);
 			return new ToC_BUYRUNESTONE() { type = type, runeStoneId = id };
 		}
@@ -957,13 +987,13 @@ namespace GameServer
 		{
 			P_Character character;
 			if (packet.characterCode == null || !characters.TryGetValue(packet.characterCode, out character)) throw new Refusal("character not owned");
-			if (packet.runeStoneId == "none")
+			if (packet.runeStoneId == "none" || packet.runeStoneId == null)
 			{
 				character.runeStone = string.Empty;
 			}
 			else
 			{
-				if (packet.runeStoneId == null || !runeStones.ContainsKey(packet.runeStoneId)) throw new Refusal("no such rune stone");
+				if (!runeStones.ContainsKey(packet.runeStoneId)) throw new Refusal("no such rune stone");
 				foreach (P_Character other in characters.Values)
 				{
 					if (other.runeStone == packet.runeStoneId) other.runeStone = string.Empty;
@@ -974,8 +1004,7 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The materials (ids joined with ',') are used up; the target gains their experience and
-		/// 100 for each.
+		/// The materials (ids joined with ',') are used up; the target gains their experience.
 		/// </summary>
 		private ToC_RUNESTONELEVELUP RuneStoneLevelUp(ToS_RUNESTONELEVELUP packet)
 		{
@@ -990,7 +1019,7 @@ namespace GameServer
 			}
 			foreach (string id in materials.Distinct())
 			{
-				target.exp += runeStones[id].exp + 100;
+				target.exp += runeStones[id].exp;
 				runeStones.Remove(id);
 			}
 			return new ToC_RUNESTONELEVELUP() { targetRunestoneId = packet.targetRunestoneId, materialRunestoneIds = packet.materialRunestoneIds };

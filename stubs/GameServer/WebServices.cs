@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
+using System.Text.Json.Serialization;
 using LitJson;
 
 namespace GameServer
@@ -25,23 +26,25 @@ namespace GameServer
 			public string aosdlurl = string.Empty;
 			public string imgurl;
 		}
-		public Ad ad;
+		[JsonIgnore] public Ad ad;
 
-		// the ranking event: its number, notice version and date, its dates, its prizes by place
-		public int eventNumber = 1;
-		public string eventVersion = "110";
-		public string eventVersionTime = string.Empty;
-		public string eventDate = string.Empty;
-		public string eventTime = string.Empty;
-		public List<string> eventPrizes = new List<string>() { "1st prize", "2nd-5th prize" };
+		// the ranking event (settings, not kept with the records): its number, notice version and
+		// date, its dates (this week, Monday to Sunday), its prizes by place
+		private static readonly DateTime EventMonday = DateTime.Today.AddDays(-(((int)DateTime.Today.DayOfWeek + 6) % 7));
+		[JsonIgnore] public int eventNumber = 1;
+		[JsonIgnore] public string eventVersion = "110";
+		[JsonIgnore] public string eventVersionTime = EventMonday.ToString("yyyy.MM.dd");
+		[JsonIgnore] public string eventDate = EventMonday.ToString("M月d日") + "-" + EventMonday.AddDays(6).ToString("M月d日");
+		[JsonIgnore] public string eventTime = EventMonday.ToString("yyyy年M月d日") + "至" + EventMonday.AddDays(6).ToString("yyyy年M月d日");
+		[JsonIgnore] public List<string> eventPrizes = new List<string>() { "1st prize", "2nd-5th prize" };
 
 		/// <summary>
 		/// The best record posted to /score by each device id, in order of first post.
 		/// </summary>
 		public Dictionary<string, Dictionary<string, string>> records = new Dictionary<string, Dictionary<string, string>>();
 		public Dictionary<string, List<Dictionary<string, string>>> statsPosted = new Dictionary<string, List<Dictionary<string, string>>>();
-		private readonly List<string> _firstPosts = new List<string>();
-		private readonly Dictionary<string, int> _payments = new Dictionary<string, int>();
+		[JsonInclude] private List<string> _firstPosts = new List<string>();
+		[JsonInclude] private Dictionary<string, int> _payments = new Dictionary<string, int>();
 
 		public static bool IsImage(string path)
 		{

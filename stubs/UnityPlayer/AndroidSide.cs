@@ -2,8 +2,9 @@
 // AndroidJavaObject.Call("sendToEclipse", msg) and answers every message on the next frame through
 // UnitySendMessage("AndroidManager", "FromAndroidMsg", reply), as the phone would. At start it says
 // who it is (whoareyou). Billing is never paid: only a test's own PayNext() pays the next request;
-// the 360 friend list is empty unless a test's own SetFriends gives one.
+// the 360 friend ranking holds the player alone unless a test's own SetFriends gives friends.
 using System.Collections.Generic;
+using LitJson;
 using UnityEngine;
 using UnityEngine.Hosting;
 
@@ -32,7 +33,8 @@ namespace UnityPlayer
 		public void PayNext() { payNext = true; }
 
 		// For tests only: the 360 friends later friendlist answers list (a JSON array of rows with
-		// qid, nick, score, phone, rank, avatar and optionally src); none otherwise.
+		// qid, nick, score, phone, avatar and optionally src; ranked anew with the player); none
+		// otherwise.
 		public void SetFriends(string json) { friends = json; }
 
 		internal void Call(string method, object[] args)
@@ -47,7 +49,7 @@ namespace UnityPlayer
 		{
 			string kind = msg.Split(new[] { ":::" }, System.StringSplitOptions.None)[0];
 			if (kind == "login360") return "login360:::2";
-			if (kind == "friendlist") return "friendlist:::0:::{\"data\":{\"all\":" + friends + ",\"self\":{\"rank\":0}}}";
+			if (kind == "friendlist") return "friendlist:::0:::" + FriendRanking(msg);
 			if (System.Array.IndexOf(Billing, kind) >= 0)
 			{
 				bool paid = payNext;
@@ -56,6 +58,38 @@ namespace UnityPlayer
 				return (paid ? "9:::" : "0:::") + msg;
 			}
 			return msg;
+		}
+
+		// The 360 friend ranking of "friendlist:::<score>": the friends and the player's own row with
+		// the score sent, best score first, ranked 1, 2, ...; self is the player's rank.
+		string FriendRanking(string msg)
+		{
+			string[] parts = msg.Split(new[] { ":::" }, System.StringSplitOptions.None);
+			JsonData me = new JsonData();
+			me["qid"] = SystemInfo.deviceUniqueIdentifier;
+			me["nick"] = "我";
+			me["score"] = parts.Length > 1 ? parts[1] : "0";
+			me["phone"] = "";
+			me["avatar"] = "";
+			JsonData given = JsonMapper.ToObject(friends);
+			List<JsonData> rows = new List<JsonData> { me };
+			for (int i = 0; i < given.Count; i++) rows.Add(given[i]);
+			rows.Sort((a, b) => long.Parse(b["score"].ToString()).CompareTo(long.Parse(a["score"].ToString())));
+			JsonData all = new JsonData();
+			all.SetJsonType(JsonType.Array);
+			for (int i = 0; i < rows.Count; i++)
+			{
+				rows[i]["rank"] = i + 1;
+				all.Add(rows[i]);
+			}
+			JsonData self = new JsonData();
+			self["rank"] = rows.IndexOf(me) + 1;
+			JsonData data = new JsonData();
+			data["all"] = all;
+			data["self"] = self;
+			JsonData reply = new JsonData();
+			reply["data"] = data;
+			return reply.ToJson();
 		}
 
 		// Delivers the answers queued so far (called before each frame).

@@ -1,9 +1,9 @@
 // Stands in for the Unity player on the phone: sets up the engine stand-in (scenes from SceneTable,
-// PlayerPrefs file, Resources folder, the game server stand-in on loopback and the host mapping of
-// the code's fixed addresses, the Android side), loads scene_loading and runs frames while it takes
-// typed commands: click/press/release <path>, type <path> <text>, key <KeyCode>, wait <seconds>,
-// show, quit. A path is object names from a root joined with '/' (the second child of one name is
-// name#2, and so on), or a unique name.
+// PlayerPrefs file, Resources folder, the game server stand-in on loopback with its state file beside
+// the PlayerPrefs file, the host mapping of the code's fixed addresses, the Android side), loads
+// scene_loading and runs frames while it takes typed commands: click/press/release <path>,
+// type <path> <text>, key <KeyCode>, wait <seconds>, show, quit. A path is object names from a root
+// joined with '/' (the second child of one name is name#2, and so on), or a unique name.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -26,7 +26,7 @@ namespace UnityPlayer
 		// Starts the server stand-in and the game on scene_loading; returns what happened on the way.
 		public static string Start(string prefsPath)
 		{
-			server = new LocalGameServer(0);
+			server = new LocalGameServer(0, StatePath(prefsPath));
 			server.Start();
 			EpiServer.serverUrl = server.Url;
 			foreach (string host in new[] { "203.0.113.10", "203.0.113.20", "patch.example" })
@@ -48,6 +48,10 @@ namespace UnityPlayer
 			Frames(1);
 			return Flush();
 		}
+
+		// The file beside the PlayerPrefs file that keeps the game server's state and the web
+		// services' records between runs: my.json keeps them in my.server.json.
+		public static string StatePath(string prefsPath) { return Path.ChangeExtension(prefsPath, ".server.json"); }
 
 		// The ad service offers an advert from now on (the program's --ad option); none by default.
 		public static void OfferAd()

@@ -10,7 +10,7 @@ public class CharactersTests : IDisposable
 {
 	readonly string prefs = Path.Combine(Path.GetTempPath(), "chars-" + Guid.NewGuid().ToString("N") + ".json");
 
-	public void Dispose() { File.Delete(prefs); }
+	public void Dispose() { HostRun.Delete(prefs); }
 
 	// A later launch with the free first pet taken, then more PlayerPrefs entries.
 	HostRun Lobby(params (string key, object value)[] values)

@@ -14,7 +14,7 @@ public class EventsTests : IDisposable
 		HostRun.WritePrefs(prefs, ("Newfeature", 2), ("isFirstPlayGame", 1));
 	}
 
-	public void Dispose() { File.Delete(prefs); }
+	public void Dispose() { HostRun.Delete(prefs); }
 
 	[Fact]
 	public void ClaimTheWeeklyAwardInTheEventsViewer()
@@ -22,7 +22,10 @@ public class EventsTests : IDisposable
 		using (HostRun host = new HostRun(prefs))
 		{
 			host.RunEvents();
-			Assert.Contains("label menu/lblEventName: EVT_ATTENDANCE", host.Lobby());
+			// The first day's attendance reward, paid by the server at sign-in, reaches the phone.
+			string lobby = host.Lobby();
+			Assert.Contains("label menu/lblEventName: EVT_ATTENDANCE", lobby);
+			Assert.Contains("label menu/leftMoney/lblValue: 1,000", lobby);
 			host.Run("click btnSpecialProduct");
 			host.Run("wait 2");
 			// The first day is attended; days 2 and 3 show their rewards.
@@ -34,6 +37,7 @@ public class EventsTests : IDisposable
 			host.Run("wait 0.5");
 			string claimed = host.Run("show");
 			Assert.Contains("label popupEventsViewer/pnlCate5/cate5AwardSlots0/lblReceivedRewardInBtn: x5 received", claimed);
+			Assert.Contains("label menu/leftGold/lblValue: 5", claimed);
 			Assert.DoesNotContain("btnGetReward", claimed);
 		}
 	}
@@ -60,6 +64,7 @@ public class EventsTests : IDisposable
 			host.Run("wait 0.5");
 			string bought = host.Run("show");
 			Assert.Contains("label UISystemPopup/lblContent: You bought 100 rubies.", bought);
+			Assert.Contains("label menu/leftGold/lblValue: 100", bought);
 			Assert.DoesNotContain("btnSpecialProduct", bought);
 		}
 	}

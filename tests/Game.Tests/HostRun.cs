@@ -42,6 +42,13 @@ sealed class HostRun : AssemblyLoadContext, IDisposable
 		File.WriteAllText(path, JsonSerializer.Serialize(new { ints, strings }));
 	}
 
+	// Deletes the prefs file and the game server's state file the host keeps beside it.
+	public static void Delete(string path)
+	{
+		File.Delete(path);
+		File.Delete(Path.ChangeExtension(path, ".server.json"));
+	}
+
 	// A run of the prefs file taken into the lobby (UnityEngine.Random started from seed, if given).
 	public static HostRun InLobby(string prefsPath, int? seed = null)
 	{

@@ -8,7 +8,7 @@ public class HostTests : IDisposable
 {
 	readonly string prefs = Path.Combine(Path.GetTempPath(), "host-" + Guid.NewGuid().ToString("N") + ".json");
 
-	public void Dispose() { File.Delete(prefs); }
+	public void Dispose() { HostRun.Delete(prefs); }
 
 	[Fact]
 	public void EnterTheGame()

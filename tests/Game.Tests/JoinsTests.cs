@@ -19,7 +19,7 @@ public class JoinsTests : IDisposable
 			("unlockChars0", "CHAR1"), ("type", "CHAR1"), ("unlockVehicle0", "RIDE1"), ("unlockVehicle1", "RIDE2"));
 	}
 
-	public void Dispose() { File.Delete(prefs); }
+	public void Dispose() { HostRun.Delete(prefs); }
 
 	static string Buttons(string shown)
 	{
@@ -54,8 +54,8 @@ public class JoinsTests : IDisposable
 		}
 	}
 
-	// Buy two stones, reinforce one with the other, equip it: the stone info then offers to take
-	// it off.
+	// Buy two stones, reinforce one with the other (the result adds what the preview shows), equip
+	// it: the stone info then offers to take it off, which takes it off.
 	[Fact]
 	public void BuyReinforceAndEquipRuneStones()
 	{
@@ -78,9 +78,10 @@ public class JoinsTests : IDisposable
 			host.Run("click popupRuneStoneBack/pnlSelectRuneStone/0");
 			host.Run("wait 0.1");
 			host.Run("click popupRuneStoneBack/pnlList/slots0/btnClick");
+			Assert.Contains("slider popupRuneStoneBack/pnlSelectRuneStone/barPreview_after: 0.60", host.Run("show"));
 			host.Run("click btnStartReinforcement");
 			host.Run("wait 2");
-			Assert.Contains("label popupRuneStoneInfo/runeStone/lblLevel: [FFFFFF]Lv.2", host.Run("show"));
+			Assert.Contains("label popupRuneStoneInfo/lblRuneStoneExp: 60%", host.Run("show"));
 
 			host.Run("click popupRuneStoneInfo/0");
 			host.Run("click popupRuneStoneInfo/btnClose");
@@ -90,6 +91,32 @@ public class JoinsTests : IDisposable
 			host.Run("wait 0.1");
 			host.Run("click popupRuneStoneBack/pnlList/slots0/btnClick");
 			Assert.Contains(" btnTakeOff ", Buttons(host.Run("show")));
+			host.Run("click btnTakeOff");
+			host.Run("wait 0.1");
+			host.Run("click popupRuneStoneBack/pnlList/slots0/btnClick");
+			Assert.DoesNotContain("btnTakeOff", Buttons(host.Run("show")));
+		}
+	}
+
+	// A stone bought from the game server is paid from the phone's coins, and both stay after a
+	// relaunch: the server keeps its state beside the phone's.
+	[Fact]
+	public void ABoughtRuneStoneIsPaidAndKept()
+	{
+		using (HostRun host = HostRun.InLobby(prefs))
+		{
+			host.Run("click goShopInMainBtn");
+			host.Run("click btnRuneStone");
+			host.Run("click btnBuyRuneStone0");
+			Assert.Contains("label menu/leftMoney/lblValue: 48,000", host.Run("show"));
+		}
+		using (HostRun host = HostRun.InLobby(prefs))
+		{
+			host.Run("click goShopInMainBtn");
+			host.Run("click btnRuneStone");
+			string bag = host.Run("show");
+			Assert.Contains("label menu/leftMoney/lblValue: 48,000", bag);
+			Assert.Contains("label popupRuneStoneBack/pnlList/slots0/lblLevel: [FFFFFF]Lv.1", bag);
 		}
 	}
 

@@ -11,7 +11,7 @@ public class RewardsTests : IDisposable
 {
 	readonly string prefs = Path.Combine(Path.GetTempPath(), "rewards-" + Guid.NewGuid().ToString("N") + ".json");
 
-	public void Dispose() { File.Delete(prefs); }
+	public void Dispose() { HostRun.Delete(prefs); }
 
 	static int Day(int offset) { return int.Parse(DateTime.Today.AddDays(offset).ToString("yyyyMMdd")); }
 

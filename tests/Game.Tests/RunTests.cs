@@ -12,7 +12,7 @@ public class RunTests : IDisposable
 {
 	readonly string prefs = Path.Combine(Path.GetTempPath(), "run-" + Guid.NewGuid().ToString("N") + ".json");
 
-	public void Dispose() { File.Delete(prefs); }
+	public void Dispose() { HostRun.Delete(prefs); }
 
 	// A later launch's prefs: the given ints and strings on top of the ones every later launch has.
 	void Prefs(params (string key, object value)[] values)

@@ -14,7 +14,7 @@ public class ShopTests : IDisposable
 
 	readonly string prefs = Path.Combine(Path.GetTempPath(), "shop-" + Guid.NewGuid().ToString("N") + ".json");
 
-	public void Dispose() { File.Delete(prefs); }
+	public void Dispose() { HostRun.Delete(prefs); }
 
 	HostRun Launch(int money, int gold, params (string key, object value)[] values)
 	{

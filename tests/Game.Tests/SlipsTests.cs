@@ -16,7 +16,7 @@ public class SlipsTests : IDisposable
 {
 	readonly string prefs = Path.Combine(Path.GetTempPath(), "slips-" + Guid.NewGuid().ToString("N") + ".json");
 
-	public void Dispose() { File.Delete(prefs); }
+	public void Dispose() { HostRun.Delete(prefs); }
 
 	// The week's ranking event pays place 21 with code 100, two double-score cards; the kill event
 	// lists each day's kill target.

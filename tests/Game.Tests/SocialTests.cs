@@ -13,7 +13,7 @@ public class SocialTests : IDisposable
 
 	readonly string prefs = Path.Combine(Path.GetTempPath(), "social-" + Guid.NewGuid().ToString("N") + ".json");
 
-	public void Dispose() { File.Delete(prefs); }
+	public void Dispose() { HostRun.Delete(prefs); }
 
 	// A later launch with these PlayerPrefs ints over the usual ones (and the run's random draws from
 	// seed).
@@ -52,6 +52,8 @@ public class SocialTests : IDisposable
 			Assert.Contains("frListPnl/myListGrid/row/lblNick: Al", friends);
 			Assert.Contains("frListPnl/myListGrid/row/lblScore: 5,000", friends);
 			Assert.Contains("frListPnl/myListGrid/row1/lblNick: Bo", friends);
+			// The player's own row, with the best score the game sent, ranked among them.
+			Assert.Contains("frListPnl/myListGrid/row2/lblNick: 我", friends);
 		}
 	}
 

@@ -76,6 +76,14 @@ namespace epi
 		/// When the next life comes (C_PlayerDatas "LIFETICK").
 		/// </summary>
 		public static DateTime lifeTickDate = DateTime.MinValue;
+		/// <summary>
+		/// The server's totals (C_PlayerDatas: MONEY, GOLD, ...), pets (C_PetDatas) and rides
+		/// (C_RideDatas) of the last reply that held them; PlayerInfo.RefreshFromServerDatas brings
+		/// them to the phone.
+		/// </summary>
+		public static Dictionary<string, string> playerDatas;
+		public static Dictionary<string, P_Pet> petDatas;
+		public static Dictionary<string, P_Ride> rideDatas;
 
 		// playgame / finishgame
 		public static string usingItems;
