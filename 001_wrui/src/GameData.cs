@@ -447,9 +447,41 @@ public class GameData : MonoBehaviour {
     static private float AddScoreRuneStoneBonus_runeStoneScore;
     
     /// <summary>
-    /// This body is empty, so runeStoneScore and the relay rune totals stay at zero.
+    /// Counts only when the running character wears a stone of the given type: the stone's ability
+    /// at its level when the run started is the share of the score added. For example, 100 points
+    /// on a level 1 "RSTA3" stone (0.51) add 51.
     /// </summary>
     static public void AddScoreRuneStoneBonus(int originalScore_p, string runeStoneType_p) {
+        if (!epi.GAME_DATA.localUser.characterData.ContainsKey(PlayerInfo.GetInstance().nowPlayingChar)) {
+            return;
+        }
+        GameData.AddScoreRuneStoneBonus_runeStoneId = epi.GAME_DATA.localUser.characterData[PlayerInfo.GetInstance().nowPlayingChar].runeStone;
+        if (string.IsNullOrEmpty(GameData.AddScoreRuneStoneBonus_runeStoneId) ||
+            !GameData.runeStoneLevelsDic.ContainsKey(GameData.AddScoreRuneStoneBonus_runeStoneId)) {
+            return;
+        }
+        GameData.AddScoreRuneStoneBonus_runeStoneData = epi.GAME_DATA.runeStoneDatas[GameData.AddScoreRuneStoneBonus_runeStoneId];
+        if (GameData.AddScoreRuneStoneBonus_runeStoneData.type != runeStoneType_p) {
+            return;
+        }
+        // Each type's ability fills exactly one of its tables.
+        GameData.AddScoreRuneStoneBonus_abillity = PlayerInfo.GetInstance().runeStoneAbillities[runeStoneType_p];
+        RuneStoneAbillity a = GameData.AddScoreRuneStoneBonus_abillity;
+        float[] values = a.score_monster_small ?? a.score_monster_all ?? a.score_hurdle_all ?? a.score_star_normal ??
+            a.score_star_wing ?? a.score_star_all ?? a.score_fever_normal ?? a.score_fever_super ?? a.score_fever_all ??
+            a.score_dash_last ?? a.score_dash_start ?? a.score_dash_all ?? a.score_item_magnet ?? a.score_item_big ??
+            a.score_item_all ?? a.score_distance ?? a.score_getscore ?? a.score_totalscore;
+        GameData.AddScoreRuneStoneBonus_runeStoneLevelIndex = GameData.runeStoneLevelsDic[GameData.AddScoreRuneStoneBonus_runeStoneId] - 1;
+        GameData.AddScoreRuneStoneBonus_runeStoneScore = originalScore_p * values[GameData.AddScoreRuneStoneBonus_runeStoneLevelIndex];
+        if (!GameData.runeStoneScore.ContainsKey(runeStoneType_p)) {
+            GameData.runeStoneScore.Add(runeStoneType_p, 0f);
+        }
+        GameData.runeStoneScore[runeStoneType_p] += GameData.AddScoreRuneStoneBonus_runeStoneScore;
+        if (GameData.isRelay) {
+            GameData.runeStoneBonus_afterRelay += GameData.AddScoreRuneStoneBonus_runeStoneScore;
+        } else {
+            GameData.runeStoneBonus_beforeRelay += GameData.AddScoreRuneStoneBonus_runeStoneScore;
+        }
     }
     
     static public int GetNowScore() {

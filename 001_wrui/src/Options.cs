@@ -250,5 +250,14 @@ public class Options : MonoBehaviour
 
 	public void SetNotJoinChamp(bool isNotJoinChamp_p)
 	{
+		if (isNotJoinChamp_p)
+		{
+			isNotJoinChamp = "TRUE";
+		}
+		else
+		{
+			isNotJoinChamp = "FALSE";
+		}
+		FlushDatas();
 	}
 }

@@ -29,10 +29,6 @@ public class UIPopupMarathon : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // The weekly clear runs in Start, after the first OnEnable, so the first refresh can still
-        // show last week's data.
-        MarathonData.EveryWeekCleanAll();
-
         UIEventListener.Get(m_BtnClose.gameObject).onClick -= this.OnBtnCloseClick;
         UIEventListener.Get(m_BtnClose.gameObject).onClick += this.OnBtnCloseClick;
 
@@ -89,6 +85,8 @@ public class UIPopupMarathon : MonoBehaviour
 
     void OnEnable()
     {
+        // The weekly clear runs before the map rows, enabled after this popup, draw themselves.
+        MarathonData.EveryWeekCleanAll();
         RefreshProgress();
     }
 

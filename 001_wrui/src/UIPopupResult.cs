@@ -1110,6 +1110,7 @@ public class UIPopupResult : MonoBehaviour {
 	/// Go.
 	/// </param>
 	private void OnClockGoChampSetting(GameObject go) {
+		UIManager.GetInstance().popupChampSetting.Open();
 	}
 	
 	void Update() {

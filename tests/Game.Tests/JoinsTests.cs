@@ -133,6 +133,44 @@ public class JoinsTests : IDisposable
 		}
 	}
 
+	// A star rune (its kind set on the server, as a draw would) equipped on the runner adds 16% of the
+	// coins' points to the same seeded run's total, shown as the rune stone bonus.
+	[Fact]
+	public void AnEquippedRuneStoneAddsToTheRunsTotal()
+	{
+		string without = RunToTheResult(false);
+		Assert.Contains("label popupResult/lblRuneStoneBonus: 0 pts", without);
+		Assert.Contains("label popupResult/lblTotalScore: 1,481", without);
+		string with = RunToTheResult(true);
+		Assert.Contains("label popupResult/lblScore: 11 pts", with);
+		Assert.Contains("label popupResult/lblRuneStoneBonus: 2 pts", with);
+		Assert.Contains("label popupResult/lblTotalScore: 1,483", with);
+	}
+
+	string RunToTheResult(bool equipped)
+	{
+		using (HostRun host = HostRun.InLobby(prefs))
+		{
+			if (equipped)
+			{
+				host.Run("click goShopInMainBtn");
+				host.Run("click btnRuneStone");
+				host.Run("click btnBuyRuneStone0");
+				Field(ServerStones(host)[0], "type", "RSTB1");
+				host.Run("click popupRuneStoneResult/btnClose");
+				host.Run("click popupRuneStoneBack/pnlList/slots0/btnClick");
+				host.Run("click popupRuneStoneInfo/0");
+				host.Run("click popupRuneStoneInfo/btnClose");
+				host.Run("click popupRuneStoneBack/btnCloseCancel");
+			}
+			host.Seed(1);
+			host.Run("click btnStartNormalInMain");
+			host.WaitFor("popups: .*popupRivie", 20f);
+			host.Run("click popupRivie/btnClose");
+			return host.WaitFor("popupBestScore", 10f);
+		}
+	}
+
 	// The game server's rune stones, in the order bought (set up as a long-playing player's).
 	static IList ServerStones(HostRun host)
 	{
@@ -196,7 +234,7 @@ public class JoinsTests : IDisposable
 	}
 
 	// The championship nickname is sent on submit and comes back from the server on the next
-	// opening; a cancelled edit is not sent.
+	// opening; a cancelled edit is not sent. "Join" unticked stays unticked.
 	[Fact]
 	public void SetTheChampionshipNickname()
 	{
@@ -204,6 +242,7 @@ public class JoinsTests : IDisposable
 		{
 			host.Run("click btnOpenChampSetting");
 			host.Run("type iptNickname Rex");
+			host.Run("click cbxOptionJoinChamp");
 			host.Run("click popupChampSetting/btnCloseSubmit");
 			host.Run("click btnOpenChampSetting");
 			host.Run("type iptNickname Q");
@@ -212,7 +251,7 @@ public class JoinsTests : IDisposable
 			host.Run("wait 0.1");
 			string setting = host.Run("show");
 			Assert.Contains("label popupChampSetting/lblChecks0: R\nlabel popupChampSetting/lblChecks1: e\nlabel popupChampSetting/lblChecks2: x\n", setting);
-			Assert.Contains("checkbox popupChampSetting/cbxOptionJoinChamp: [x]", setting);
+			Assert.Contains("checkbox popupChampSetting/cbxOptionJoinChamp: [ ]", setting);
 		}
 	}
 }

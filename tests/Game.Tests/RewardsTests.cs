@@ -187,11 +187,8 @@ public class RewardsTests : IDisposable
 	{
 		int week = (int)(DateTime.Now - new DateTime(2015, 2, 9)).TotalDays / 7;
 		WritePrefs(("weekIndexCleanData", week), ("weekCleanData", 1), ("MapSelectDistanceIndex1", 40000), ("MapSelectDistanceIndex2", 25000));
-		using (HostRun host = new HostRun(prefs))
+		using (HostRun host = OpenMarathon())
 		{
-			host.Lobby();
-			host.Run("click btn_activity");
-			host.Run("click btnMarathon");
 			Assert.Contains("label popupMarathon/m_MarathonMaps1/m_MapDistanceLabel: 25000m", host.Run("show"));
 			Assert.Contains("not clickable", host.Run("click m_BtnBonus401"));
 
@@ -207,6 +204,22 @@ public class RewardsTests : IDisposable
 			Assert.Contains("label menu/leftGold/lblValue: 20", both);
 			Assert.Contains("not clickable", host.Run("click m_BtnBonus200"));
 		}
+		// The first opening in a new week clears last week's distances before the rows are drawn.
+		WritePrefs(("weekIndexCleanData", week - 1), ("weekCleanData", 1), ("MapSelectDistanceIndex2", 25000));
+		using (HostRun host = OpenMarathon())
+		{
+			Assert.Contains("label popupMarathon/m_MarathonMaps1/m_MapDistanceLabel: 0m", host.Run("show"));
+			Assert.Contains("not clickable", host.Run("click m_BtnBonus201"));
+		}
+	}
+
+	HostRun OpenMarathon()
+	{
+		HostRun host = new HostRun(prefs);
+		host.Lobby();
+		host.Run("click btn_activity");
+		host.Run("click btnMarathon");
+		return host;
 	}
 
 	[Fact]
