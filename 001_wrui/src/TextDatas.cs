@@ -62,41 +62,41 @@ public class TextDatas
 	/// </summary>
 	public Dictionary<string, string> CHAR_NAMES = new Dictionary<string, string>()
 	{
-		{ "CHAR1", "Chloe" },
-		{ "CHAR2", "Stella" },
-		{ "CHAR3", "Leo" },
-		{ "CHAR4", "Kylie" },
-		{ "CHAR5", "Luke" },
-		{ "CHAR6", "Lizardman" },
-		{ "CHAR7", "Wood Ear" },
-		{ "CHAR8", "Oddball" },
-		{ "CHAR9", "Scarlett" },
-		{ "CHAR10", "Lily" },
-		{ "CHAR11", "Daisy" },
-		{ "CHAR12", "Rare Chloe" },
-		{ "CHAR13", "Chris" },
-		{ "RIDE1", "Fenrir" },
-		{ "RIDE2", "Unicorn" },
-		{ "RIDE3", "Griffin" },
-		{ "RIDE4", "White Tiger" },
-		{ "RIDE5", "Faun" },
-		{ "RIDE6", "Dragon" },
-		{ "RIDE7", "Pegasus" },
-		{ "RIDE8", "Sky Lion" },
-		{ "RIDE9", "Axebeak" },
-		{ "RIDE10", "Smilodon" },
-		{ "RIDE11", "Elk" },
-		{ "RIDE12", "Manticore" },
-		{ "RIDE13", "Hippogriff" },
-		{ "RIDE14", "Hellhound" },
-		{ "RIDE15", "Nine-Tailed Fox" },
-		{ "RIDE16", "Black Dragon" },
-		{ "RIDE17", "Blue Dragon" },
-		{ "RIDE18", "Bone Dragon" },
-		{ "RIDE19", "Green Dragon" },
-		{ "RIDE20", "Star Reindeer" },
-		{ "RIDE21", "Moon Reindeer" },
-		{ "RIDE22", "Sky Horse" }
+		{ "CHAR1", "克洛伊" },
+		{ "CHAR2", "精灵公主" },
+		{ "CHAR3", "小怪物" },
+		{ "CHAR4", "战士少女" },
+		{ "CHAR5", "卢克" },
+		{ "CHAR6", "滴水蜥蜴人" },
+		{ "CHAR7", "木耳" },
+		{ "CHAR8", "怪人" },
+		{ "CHAR9", "花木兰" },
+		{ "CHAR10", "龙卷风" },
+		{ "CHAR11", "花仙子" },
+		{ "CHAR12", "稀有克洛伊" },
+		{ "CHAR13", "闪闪发光的恶魔小孩" },
+		{ "RIDE1", "芬里尔" },
+		{ "RIDE2", "独角兽" },
+		{ "RIDE3", "狮鹫" },
+		{ "RIDE4", "白虎" },
+		{ "RIDE5", "牧神" },
+		{ "RIDE6", "红龙" },
+		{ "RIDE7", "麒麟" },
+		{ "RIDE8", "空狮" },
+		{ "RIDE9", "战斧屠喙鹦" },
+		{ "RIDE10", "剑齿虎" },
+		{ "RIDE11", "灰熊" },
+		{ "RIDE12", "安库" },
+		{ "RIDE13", "兽鹫" },
+		{ "RIDE14", "地狱猎犬" },
+		{ "RIDE15", "九尾狐" },
+		{ "RIDE16", "黑龙" },
+		{ "RIDE17", "蓝龙" },
+		{ "RIDE18", "骨龙" },
+		{ "RIDE19", "绿龙" },
+		{ "RIDE20", "星伦" },
+		{ "RIDE21", "默悠" },
+		{ "RIDE22", "神域天马" }
 	};
 
 	/// <summary>
@@ -104,41 +104,41 @@ public class TextDatas
 	/// </summary>
 	public Dictionary<string, string> CHAR_INFOS = new Dictionary<string, string>()
 	{
-		{ "CHAR1", "The first runner. Bonus with special rune stones." },
-		{ "CHAR2", "Monster score x2." },
-		{ "CHAR3", "Star bonus x5." },
-		{ "CHAR4", "Start dash. Fever score x3." },
-		{ "CHAR5", "Start dash. Dash score x3." },
-		{ "CHAR6", "Long start dash. Star bonus x7." },
-		{ "CHAR7", "Start dash. Score x2 while a bomb is active." },
-		{ "CHAR8", "Start dash. Monster score x5." },
-		{ "CHAR9", "Start dash. Start dash score x2." },
-		{ "CHAR10", "Start dash. Star bonus x10. Big stars while using items." },
-		{ "CHAR11", "Start dash. Start dash score x4. Score x4 while using items." },
-		{ "CHAR12", "Long start dash. Star score x8. Distance score x5." },
-		{ "CHAR13", "Long start dash. Monster score x13. More golden monsters." },
-		{ "RIDE1", "A giant wolf that runs like the wind." },
-		{ "RIDE2", "A white horse with a single horn." },
-		{ "RIDE3", "Half eagle, half lion." },
-		{ "RIDE4", "A tiger with snow-white fur." },
-		{ "RIDE5", "A nimble forest spirit." },
-		{ "RIDE6", "A fire-breathing dragon." },
-		{ "RIDE7", "A winged horse." },
-		{ "RIDE8", "A lion that flies through the sky." },
-		{ "RIDE9", "A big bird with an axe-like beak." },
-		{ "RIDE10", "A cat with sabre teeth." },
-		{ "RIDE11", "A strong elk with wide antlers." },
-		{ "RIDE12", "A lion with a scorpion's tail." },
-		{ "RIDE13", "Half eagle, half horse." },
-		{ "RIDE14", "A hound from the fiery depths." },
-		{ "RIDE15", "A fox with nine tails." },
-		{ "RIDE16", "A dragon as dark as night." },
-		{ "RIDE17", "A dragon as blue as the sea." },
-		{ "RIDE18", "A dragon made of bones." },
-		{ "RIDE19", "A dragon as green as the forest." },
-		{ "RIDE20", "A reindeer that shines like a star." },
-		{ "RIDE21", "A reindeer that glows like the moon." },
-		{ "RIDE22", "A winged horse in summer colours." }
+		{ "CHAR1", "最初的跑者，装备特定符文石时有额外加成。" },
+		{ "CHAR2", "怪物得分x2。" },
+		{ "CHAR3", "星星奖励x5。" },
+		{ "CHAR4", "开始猛冲，狂热得分x3。" },
+		{ "CHAR5", "开始猛冲，冲刺得分x3。" },
+		{ "CHAR6", "超长开始猛冲，星星奖励x7。" },
+		{ "CHAR7", "开始猛冲，无敌巨人状态下得分x2。" },
+		{ "CHAR8", "开始猛冲，怪物得分x5。" },
+		{ "CHAR9", "开始猛冲，开始猛冲得分x2。" },
+		{ "CHAR10", "开始猛冲，星星奖励x10，使用道具时出现大星星。" },
+		{ "CHAR11", "开始猛冲，开始猛冲得分x4，使用道具时得分x4。" },
+		{ "CHAR12", "超长开始猛冲，星星得分x8，距离得分x5。" },
+		{ "CHAR13", "超长开始猛冲，怪物得分x13，出现更多黄金怪物。" },
+		{ "RIDE1", "奔跑如风的巨狼。" },
+		{ "RIDE2", "头顶独角的白马。" },
+		{ "RIDE3", "半鹰半狮的神兽。" },
+		{ "RIDE4", "毛色雪白的猛虎。" },
+		{ "RIDE5", "身手敏捷的森林精灵。" },
+		{ "RIDE6", "会喷火的巨龙。" },
+		{ "RIDE7", "背生双翼的神兽。" },
+		{ "RIDE8", "翱翔天空的狮子。" },
+		{ "RIDE9", "长着斧头般尖喙的大鸟。" },
+		{ "RIDE10", "长着长长剑齿的猛兽。" },
+		{ "RIDE11", "力大无穷的巨兽。" },
+		{ "RIDE12", "长着蝎子尾巴的狮子。" },
+		{ "RIDE13", "半鹰半马的神兽。" },
+		{ "RIDE14", "来自烈焰深渊的猎犬。" },
+		{ "RIDE15", "长着九条尾巴的狐狸。" },
+		{ "RIDE16", "漆黑如夜的巨龙。" },
+		{ "RIDE17", "湛蓝如海的巨龙。" },
+		{ "RIDE18", "由骸骨组成的巨龙。" },
+		{ "RIDE19", "翠绿如林的巨龙。" },
+		{ "RIDE20", "闪耀如星辰的驯鹿。" },
+		{ "RIDE21", "散发月光的驯鹿。" },
+		{ "RIDE22", "身披夏日色彩的天马。" }
 	};
 
 	/// <summary>
@@ -146,28 +146,28 @@ public class TextDatas
 	/// </summary>
 	public Dictionary<string, string> ITEM_NAMES = new Dictionary<string, string>()
 	{
-		{ "RE01", "Fenrir Essence" },
-		{ "RE02", "Unicorn Essence" },
-		{ "RE03", "Griffin Essence" },
-		{ "RE04", "White Tiger Essence" },
-		{ "RE05", "Faun Essence" },
-		{ "RE06", "Dragon Essence" },
-		{ "RE07", "Pegasus Essence" },
-		{ "RE08", "Sky Lion Essence" },
-		{ "RE09", "Axebeak Essence" },
-		{ "RE10", "Smilodon Essence" },
-		{ "RE11", "Elk Essence" },
-		{ "RE12", "Manticore Essence" },
-		{ "RE13", "Hippogriff Essence" },
-		{ "RE14", "Hellhound Essence" },
-		{ "RE15", "Nine-Tailed Fox Essence" },
-		{ "RE16", "Black Dragon Essence" },
-		{ "RE17", "Blue Dragon Essence" },
-		{ "RE18", "Bone Dragon Essence" },
-		{ "RE19", "Green Dragon Essence" },
-		{ "RE20", "Star Reindeer Essence" },
-		{ "RE21", "Moon Reindeer Essence" },
-		{ "RE22", "Sky Horse Essence" }
+		{ "RE01", "芬里尔精华" },
+		{ "RE02", "独角兽精华" },
+		{ "RE03", "狮鹫精华" },
+		{ "RE04", "白虎精华" },
+		{ "RE05", "牧神精华" },
+		{ "RE06", "红龙精华" },
+		{ "RE07", "麒麟精华" },
+		{ "RE08", "空狮精华" },
+		{ "RE09", "战斧屠喙鹦精华" },
+		{ "RE10", "剑齿虎精华" },
+		{ "RE11", "灰熊精华" },
+		{ "RE12", "安库精华" },
+		{ "RE13", "兽鹫精华" },
+		{ "RE14", "地狱猎犬精华" },
+		{ "RE15", "九尾狐精华" },
+		{ "RE16", "黑龙精华" },
+		{ "RE17", "蓝龙精华" },
+		{ "RE18", "骨龙精华" },
+		{ "RE19", "绿龙精华" },
+		{ "RE20", "星伦精华" },
+		{ "RE21", "默悠精华" },
+		{ "RE22", "神域天马精华" }
 	};
 
 	/// <summary>
@@ -175,11 +175,11 @@ public class TextDatas
 	/// </summary>
 	public Dictionary<string, string> GRADES = new Dictionary<string, string>()
 	{
-		{ "S", "Grade S" },
-		{ "A", "Grade A" },
-		{ "B", "Grade B" },
-		{ "C", "Grade C" },
-		{ "D", "Grade D" }
+		{ "S", "S级" },
+		{ "A", "A级" },
+		{ "B", "B级" },
+		{ "C", "C级" },
+		{ "D", "D级" }
 	};
 
 	/// <summary>
@@ -187,26 +187,26 @@ public class TextDatas
 	/// </summary>
 	public Dictionary<string, string> RUNESTONE_NAMES = new Dictionary<string, string>()
 	{
-		{ "RSTA1", "Small Monster Rune" },
-		{ "RSTA2", "Monster Rune" },
-		{ "RSTA3", "Obstacle Rune" },
-		{ "RSTB1", "Star Rune" },
-		{ "RSTB2", "Wing Rune" },
-		{ "RSTB3", "Star and Wing Rune" },
-		{ "RSTC1", "Fever Rune" },
-		{ "RSTC2", "Super Fever Rune" },
-		{ "RSTC3", "Grand Fever Rune" },
-		{ "RSTD1", "Last Dash Rune" },
-		{ "RSTD2", "Start Dash Rune" },
-		{ "RSTD3", "Dash Rune" },
-		{ "RSTE1", "Magnet Rune" },
-		{ "RSTE2", "Bomb Rune" },
-		{ "RSTE3", "Item Rune" },
-		{ "RSTF1", "Distance Rune" },
-		{ "RSTF2", "Score Rune" },
-		{ "RSTF3", "Total Score Rune" },
-		{ "POWER", "Power Stone" },
-		{ "SUPER", "Super Stone" }
+		{ "RSTA1", "小怪符文石" },
+		{ "RSTA2", "怪物符文石" },
+		{ "RSTA3", "障碍物符文石" },
+		{ "RSTB1", "星星符文石" },
+		{ "RSTB2", "飞星符文石" },
+		{ "RSTB3", "星星飞星符文石" },
+		{ "RSTC1", "狂热符文石" },
+		{ "RSTC2", "超级狂热符文石" },
+		{ "RSTC3", "终极狂热符文石" },
+		{ "RSTD1", "最后冲刺符文石" },
+		{ "RSTD2", "开始猛冲符文石" },
+		{ "RSTD3", "冲刺符文石" },
+		{ "RSTE1", "星磁铁符文石" },
+		{ "RSTE2", "无敌巨人符文石" },
+		{ "RSTE3", "道具符文石" },
+		{ "RSTF1", "距离符文石" },
+		{ "RSTF2", "得分符文石" },
+		{ "RSTF3", "总分符文石" },
+		{ "POWER", "强化石" },
+		{ "SUPER", "超级强化石" }
 	};
 
 	/// <summary>
@@ -215,48 +215,48 @@ public class TextDatas
 	/// </summary>
 	public Dictionary<string, string> ADVANCED_MISSION_INFO = new Dictionary<string, string>()
 	{
-		{ "MT01A", "Collect {1}{0}[-] boosters" },
-		{ "MT01B", "Collect {1}{0}[-] bridges" },
-		{ "MT01C", "Collect {1}{0}[-] magnets" },
-		{ "MT01D", "Collect {1}{0}[-] bombs" },
-		{ "MT02", "Collect {1}{0}[-] coins" },
-		{ "MT03", "Score {1}{0}[-] in one run" },
-		{ "MT031", "Score {1}{0}[-] in total" },
-		{ "MT04", "Run {1}{0}[-]m in one run" },
-		{ "MT041", "Run {1}{0}[-]m in total" },
-		{ "MT05", "Get {1}{0}[-] star bonuses" },
-		{ "MT06", "Collect {1}{0}[-] wing coins" },
-		{ "MT07", "Start fever {1}{0}[-] times" },
-		{ "MT08", "Jump {1}{0}[-] times in one run" },
-		{ "MT081", "Jump {1}{0}[-] times in total" },
-		{ "MT09", "Defeat {1}{0}[-] small monsters" },
-		{ "MT10", "Defeat {1}{0}[-] big monsters" },
-		{ "MT11A", "Smash {1}{0}[-] fireballs" },
-		{ "MT11B", "Smash {1}{0}[-] ice bolts" },
-		{ "MT11C", "Clear {1}{0}[-] clouds" },
-		{ "MT12A", "Get a {1}{0}[-] booster combo" },
-		{ "MT12B", "Get a {1}{0}[-] bridge combo" },
-		{ "MT12C", "Get a {1}{0}[-] magnet combo" },
-		{ "MT12D", "Get a {1}{0}[-] bomb combo" },
-		{ "MT13", "Get a {1}{0}[-] monster combo" },
-		{ "MT14", "Reach {1}{0}[-] as your weekly score" },
-		{ "MT15", "Fall during fever {1}{0}[-] times" },
-		{ "MT16A", "Collect {1}{0}[-] magnets during fever" },
-		{ "MT16B", "Collect {1}{0}[-] bombs during fever" },
-		{ "MT18A", "Smash {1}{0}[-] obstacles while giant" },
-		{ "MT18B", "Smash {1}{0}[-] obstacles while boosting" },
-		{ "MT19A", "Defeat {1}{0}[-] monsters while giant" },
-		{ "MT19B", "Defeat {1}{0}[-] monsters while boosting" },
-		{ "MT20", "Smash {1}{0}[-] fireballs on the volcano map" },
-		{ "MT21", "Defeat {1}{0}[-] monsters on the forest map" },
-		{ "MT22", "Clear {1}{0}[-] clouds on the desert map" },
-		{ "MT23", "Get {1}{0}[-] star bonuses with a magnet" },
-		{ "MT24", "Beat your best score {1}{0}[-] time(s)" },
-		{ "MT25", "Play {1}{0}[-] runs" },
-		{ "MT26", "Pass {1}{0}[-] friends" },
-		{ "MT27", "Run {1}{0}[-]m without items" },
-		{ "MT28", "Run {1}{0}[-]m after a shield saves you" },
-		{ "MT29", "Score {1}{0}[-] in the last spurt" }
+		{ "MT01A", "收集{1}{0}[-]个飞天" },
+		{ "MT01B", "收集{1}{0}[-]个云桥" },
+		{ "MT01C", "收集{1}{0}[-]个星磁铁" },
+		{ "MT01D", "收集{1}{0}[-]个无敌巨人" },
+		{ "MT02", "获取{1}{0}[-]金币" },
+		{ "MT03", "单局得{1}{0}[-]分以上" },
+		{ "MT031", "累积得{1}{0}[-]分" },
+		{ "MT04", "单局奔跑{1}{0}[-]米以上" },
+		{ "MT041", "累积跑{1}{0}[-]米" },
+		{ "MT05", "获得{1}{0}[-]次星星奖励" },
+		{ "MT06", "获得飞星{1}{0}[-]个" },
+		{ "MT07", "进入狂热{1}{0}[-]次" },
+		{ "MT08", "单局跳跃{1}{0}[-]次" },
+		{ "MT081", "累积跳跃{1}{0}[-]次" },
+		{ "MT09", "消灭小怪{1}{0}[-]只" },
+		{ "MT10", "消灭大怪{1}{0}[-]只" },
+		{ "MT11A", "消除火球{1}{0}[-]个" },
+		{ "MT11B", "消除冰锥{1}{0}[-]个" },
+		{ "MT11C", "消除毒云{1}{0}[-]个" },
+		{ "MT12A", "达成飞天{1}{0}[-]连击" },
+		{ "MT12B", "达成云桥{1}{0}[-]连击" },
+		{ "MT12C", "达成星磁铁{1}{0}[-]连击" },
+		{ "MT12D", "达成无敌巨人{1}{0}[-]连击" },
+		{ "MT13", "达成怪物{1}{0}[-]连击" },
+		{ "MT14", "本周得分达到{1}{0}[-]分" },
+		{ "MT15", "狂热中坠落{1}{0}[-]次" },
+		{ "MT16A", "狂热中收集{1}{0}[-]个星磁铁" },
+		{ "MT16B", "狂热中收集{1}{0}[-]个无敌巨人" },
+		{ "MT18A", "无敌巨人状态下撞碎障碍物{1}{0}[-]个" },
+		{ "MT18B", "飞天状态下撞碎障碍物{1}{0}[-]个" },
+		{ "MT19A", "无敌巨人状态下消灭怪物{1}{0}[-]只" },
+		{ "MT19B", "飞天状态下消灭怪物{1}{0}[-]只" },
+		{ "MT20", "在火山地图消除火球{1}{0}[-]个" },
+		{ "MT21", "在森林地图消灭怪物{1}{0}[-]只" },
+		{ "MT22", "在沙漠地图消除毒云{1}{0}[-]个" },
+		{ "MT23", "利用星磁铁获得{1}{0}[-]次星星奖励" },
+		{ "MT24", "更新最高纪录{1}{0}[-]次" },
+		{ "MT25", "开始游戏{1}{0}[-]次" },
+		{ "MT26", "超越{1}{0}[-]位好友" },
+		{ "MT27", "不使用道具奔跑{1}{0}[-]米" },
+		{ "MT28", "屏障保护后继续奔跑{1}{0}[-]米" },
+		{ "MT29", "利用最后冲刺获得{1}{0}[-]分" }
 	};
 
 	/// <summary>
@@ -265,27 +265,27 @@ public class TextDatas
 	/// </summary>
 	public Dictionary<string, string> LUCKYPOTION_INFO = new Dictionary<string, string>()
 	{
-		{ "LP001", "Start dash 6000m" },
-		{ "LP002", "Start dash 7000m" },
-		{ "LP003", "Start dash 8000m" },
-		{ "LP004", "Start dash 9000m" },
-		{ "LP005", "Start dash 10000m" },
-		{ "LP011", "Last spurt 5 seconds" },
-		{ "LP012", "Last spurt 6 seconds" },
-		{ "LP013", "Last spurt 7 seconds" },
-		{ "LP014", "Last spurt 8 seconds" },
-		{ "LP015", "Last spurt 9 seconds" },
-		{ "LP021", "Shield on relay" },
-		{ "LP031", "Relay dash 3 seconds" },
-		{ "LP032", "Relay dash 4 seconds" },
-		{ "LP033", "Relay dash 5 seconds" },
-		{ "LP034", "Relay dash 6 seconds" },
-		{ "LP035", "Relay dash 7 seconds" },
-		{ "LP041", "Star bonus +1" },
-		{ "LP042", "Star bonus +2" },
-		{ "LP043", "Star bonus +3" },
-		{ "LP044", "Star bonus +4" },
-		{ "LP045", "Star bonus +5" }
+		{ "LP001", "开始猛冲6000米" },
+		{ "LP002", "开始猛冲7000米" },
+		{ "LP003", "开始猛冲8000米" },
+		{ "LP004", "开始猛冲9000米" },
+		{ "LP005", "开始猛冲10000米" },
+		{ "LP011", "最后冲刺5秒" },
+		{ "LP012", "最后冲刺6秒" },
+		{ "LP013", "最后冲刺7秒" },
+		{ "LP014", "最后冲刺8秒" },
+		{ "LP015", "最后冲刺9秒" },
+		{ "LP021", "接力时获得屏障" },
+		{ "LP031", "接力冲刺3秒" },
+		{ "LP032", "接力冲刺4秒" },
+		{ "LP033", "接力冲刺5秒" },
+		{ "LP034", "接力冲刺6秒" },
+		{ "LP035", "接力冲刺7秒" },
+		{ "LP041", "星星奖励+1" },
+		{ "LP042", "星星奖励+2" },
+		{ "LP043", "星星奖励+3" },
+		{ "LP044", "星星奖励+4" },
+		{ "LP045", "星星奖励+5" }
 	};
 
 	/// <summary>
@@ -294,30 +294,30 @@ public class TextDatas
 	/// </summary>
 	public Dictionary<string, string[]> LEVELUP_DECO_CHAR = new Dictionary<string, string[]>()
 	{
-		{ "CHAR1", new string[] { "New look!" } },
-		{ "CHAR2", new string[] { "New look!" } },
-		{ "CHAR3", new string[] { "New look!" } },
-		{ "CHAR4", new string[] { "New look!" } },
-		{ "CHAR5", new string[] { "New look!" } },
-		{ "CHAR6", new string[] { "New look!" } },
-		{ "CHAR7", new string[] { "New look!" } },
-		{ "CHAR8", new string[] { "New look!" } },
-		{ "CHAR9", new string[] { "New look!" } },
-		{ "CHAR10", new string[] { "New look!" } },
-		{ "CHAR11", new string[] { "New look!" } },
+		{ "CHAR1", new string[] { "全新造型！" } },
+		{ "CHAR2", new string[] { "全新造型！" } },
+		{ "CHAR3", new string[] { "全新造型！" } },
+		{ "CHAR4", new string[] { "全新造型！" } },
+		{ "CHAR5", new string[] { "全新造型！" } },
+		{ "CHAR6", new string[] { "全新造型！" } },
+		{ "CHAR7", new string[] { "全新造型！" } },
+		{ "CHAR8", new string[] { "全新造型！" } },
+		{ "CHAR9", new string[] { "全新造型！" } },
+		{ "CHAR10", new string[] { "全新造型！" } },
+		{ "CHAR11", new string[] { "全新造型！" } },
 		{ "CHAR12", new string[] { "" } },
-		{ "CHAR13", new string[] { "New look!" } }
+		{ "CHAR13", new string[] { "全新造型！" } }
 	};
 
 	public Dictionary<string, string[]> LEVELUP_DECO_VEHICLE_EV1 = new Dictionary<string, string[]>()
 	{
-		{ "RIDE1", new string[] { "New look!" } },
-		{ "RIDE2", new string[] { "New look!" } },
-		{ "RIDE3", new string[] { "New look!" } },
-		{ "RIDE4", new string[] { "New look!" } },
-		{ "RIDE5", new string[] { "New look!" } },
-		{ "RIDE6", new string[] { "New look!" } },
-		{ "RIDE7", new string[] { "New look!" } },
+		{ "RIDE1", new string[] { "全新造型！" } },
+		{ "RIDE2", new string[] { "全新造型！" } },
+		{ "RIDE3", new string[] { "全新造型！" } },
+		{ "RIDE4", new string[] { "全新造型！" } },
+		{ "RIDE5", new string[] { "全新造型！" } },
+		{ "RIDE6", new string[] { "全新造型！" } },
+		{ "RIDE7", new string[] { "全新造型！" } },
 		{ "RIDE8", new string[] { "" } },
 		{ "RIDE9", new string[] { "" } },
 		{ "RIDE10", new string[] { "" } },
@@ -332,7 +332,7 @@ public class TextDatas
 		{ "RIDE19", new string[] { "" } },
 		{ "RIDE20", new string[] { "" } },
 		{ "RIDE21", new string[] { "" } },
-		{ "RIDE22", new string[] { "New look!" } }
+		{ "RIDE22", new string[] { "全新造型！" } }
 	};
 
 	/// <summary>
@@ -342,57 +342,57 @@ public class TextDatas
 	/// </summary>
 	public string[] PET_NAMES_NORMAL = new string[]
 	{
-		"Normal Pet 1", "Normal Pet 2", "Normal Pet 3", "Normal Pet 4", "Normal Pet 5",
-		"Normal Pet 6", "Normal Pet 7", "Normal Pet 8", "Normal Pet 9", "Normal Pet 10",
-		"Normal Pet 11", "Normal Pet 12", "Normal Pet 13", "Normal Pet 14", "Normal Pet 15",
-		"Normal Pet 16", "Normal Pet 17", "Normal Pet 18", "Normal Pet 19", "Normal Pet 20",
-		"Normal Pet 21", "Normal Pet 22", "Normal Pet 23"
+		"普通宠物1", "普通宠物2", "普通宠物3", "普通宠物4", "普通宠物5",
+		"普通宠物6", "普通宠物7", "普通宠物8", "普通宠物9", "普通宠物10",
+		"普通宠物11", "普通宠物12", "普通宠物13", "普通宠物14", "普通宠物15",
+		"普通宠物16", "普通宠物17", "普通宠物18", "普通宠物19", "普通宠物20",
+		"普通宠物21", "普通宠物22", "普通宠物23"
 	};
 
 	public string[] PET_NAMES_RARE = new string[]
 	{
-		"Rare Pet 1", "Rare Pet 2", "Rare Pet 3", "Rare Pet 4", "Rare Pet 5",
-		"Rare Pet 6", "Rare Pet 7", "Rare Pet 8", "Rare Pet 9", "Rare Pet 10",
-		"Rare Pet 11", "Rare Pet 12", "Rare Pet 13", "Rare Pet 14", "Rare Pet 15"
+		"稀有宠物1", "稀有宠物2", "稀有宠物3", "稀有宠物4", "稀有宠物5",
+		"稀有宠物6", "稀有宠物7", "稀有宠物8", "稀有宠物9", "稀有宠物10",
+		"稀有宠物11", "稀有宠物12", "稀有宠物13", "稀有宠物14", "稀有宠物15"
 	};
 
 	public string[] PET_NAMES_SUPERRARE = new string[]
 	{
-		"Super Rare Pet 1", "Super Rare Pet 2", "Super Rare Pet 3", "Super Rare Pet 4", "Super Rare Pet 5",
-		"Super Rare Pet 6", "Super Rare Pet 7", "Super Rare Pet 8", "Super Rare Pet 9", "Super Rare Pet 10",
-		"Super Rare Pet 11", "Super Rare Pet 12", "Super Rare Pet 13"
+		"超稀有宠物1", "超稀有宠物2", "超稀有宠物3", "超稀有宠物4", "超稀有宠物5",
+		"超稀有宠物6", "超稀有宠物7", "超稀有宠物8", "超稀有宠物9", "超稀有宠物10",
+		"超稀有宠物11", "超稀有宠物12", "超稀有宠物13"
 	};
 
 	public string[] PET_NAMES_LEGEND = new string[]
 	{
-		"Legend Pet 1", "Legend Pet 2", "Legend Pet 3", "Legend Pet 4", "Legend Pet 5",
-		"Legend Pet 6", "Legend Pet 7", "Legend Pet 8", "Legend Pet 9", "Legend Pet 10",
-		"Legend Pet 11", "Legend Pet 12", "Legend Pet 13", "Legend Pet 14", "Legend Pet 15"
+		"传奇宠物1", "传奇宠物2", "传奇宠物3", "传奇宠物4", "传奇宠物5",
+		"传奇宠物6", "传奇宠物7", "传奇宠物8", "传奇宠物9", "传奇宠物10",
+		"传奇宠物11", "传奇宠物12", "传奇宠物13", "传奇宠物14", "传奇宠物15"
 	};
 
 	public string[] PET_NAMES_LIMITED = new string[]
 	{
-		"Limited Pet 1", "Limited Pet 2", "Limited Pet 3", "Limited Pet 4", "Limited Pet 5",
-		"Limited Pet 6", "Limited Pet 7"
+		"限定宠物1", "限定宠物2", "限定宠物3", "限定宠物4", "限定宠物5",
+		"限定宠物6", "限定宠物7"
 	};
 
 	public string[] PET_NAMES_SUPERLEGEND = new string[]
 	{
-		"Super Legend Pet 1", "Super Legend Pet 2", "Super Legend Pet 3", "Super Legend Pet 4", "Super Legend Pet 5",
-		"Super Legend Pet 6", "Super Legend Pet 7", "Super Legend Pet 8", "Super Legend Pet 9", "Super Legend Pet 10",
-		"Super Legend Pet 11"
+		"超传奇宠物1", "超传奇宠物2", "超传奇宠物3", "超传奇宠物4", "超传奇宠物5",
+		"超传奇宠物6", "超传奇宠物7", "超传奇宠物8", "超传奇宠物9", "超传奇宠物10",
+		"超传奇宠物11"
 	};
 
 	/// <summary>
 	/// PET_NONE1 is the empty sky pet slot, PET_NONE2 the empty land pet slot.
 	/// </summary>
-	public string PET_NONE1 = "No sky pet";
-	public string PET_NONE2 = "No land pet";
-	public string VEHICLE_NONE = "No ride";
+	public string PET_NONE1 = "无天空宠物";
+	public string PET_NONE2 = "无陆地宠物";
+	public string VEHICLE_NONE = "无坐骑";
 	/// <summary>
 	/// Put in front of a character's name.
 	/// </summary>
-	public string maxLvStr = "Max Lv. ";
+	public string maxLvStr = "满级 ";
 
 	#endregion
 
@@ -403,12 +403,12 @@ public class TextDatas
 	/// </summary>
 	public static string[] strTipList = new string[]
 	{
-		"Tap to jump, and tap again in the air to jump higher.",
-		"Level up your character to earn more score.",
-		"Pets help you collect coins during a run.",
-		"A relay character takes over when you fall.",
-		"Collect stars in a row for a star bonus.",
-		"Rune stones raise your score when equipped."
+		"点击屏幕跳跃，在空中再次点击可以跳得更高。",
+		"提升角色等级可以获得更多得分。",
+		"宠物会在奔跑中帮你收集金币。",
+		"坠落时，接力角色会接替你继续奔跑。",
+		"连续收集星星可以获得星星奖励。",
+		"装备符文石可以提高得分。"
 	};
 
 	/// <summary>
@@ -417,23 +417,23 @@ public class TextDatas
 	/// </summary>
 	public static string[] strResultDieTipList1 = new string[]
 	{
-		"A booster or a bomb lets you smash through monsters.",
-		"A shield saves you from one hit.",
-		"Watch for obstacles ahead and jump early."
+		"使用飞天或无敌巨人可以撞飞怪物。",
+		"屏障可以帮你抵挡一次伤害。",
+		"注意前方的障碍物，提前起跳哦。"
 	};
 
 	public static string[] strResultDieTipList2 = new string[]
 	{
-		"Jump again in the air to cross wide gaps.",
-		"A bridge item covers the gaps for a while.",
-		"Some pets can save you from a fall."
+		"在空中再次跳跃可以越过宽阔的缺口。",
+		"云桥可以在一段时间内填补缺口。",
+		"有些宠物可以在坠落时救你。"
 	};
 
 	public static string[] strResultDieTipList3 = new string[]
 	{
-		"Watch out for fireballs!",
-		"A booster lets you smash through fireballs.",
-		"Some characters can destroy fireballs."
+		"小心火球！",
+		"使用飞天可以撞碎火球。",
+		"有些角色可以摧毁火球。"
 	};
 
 	#endregion
@@ -441,300 +441,300 @@ public class TextDatas
 	#region shop items
 
 	// ShopDatas.shopItems[0-8]
-	public static string ITEM_NAME_0 = "Start Dash";
-	public static string ITEM_NAME_1 = "Shield";
-	public static string ITEM_NAME_2 = "Last Spurt";
-	public static string ITEM_NAME_3 = "Relay";
-	public static string ITEM_NAME_4 = "Pet Egg";
-	public static string ITEM_NAME_5 = "Premium Pet Egg";
-	public static string ITEM_NAME_6 = "Lucky Potion";
-	public static string ITEM_NAME_7 = "Double Score";
-	public static string ITEM_NAME_8 = "Best Pet Egg";
+	public static string ITEM_NAME_0 = "开始猛冲";
+	public static string ITEM_NAME_1 = "屏障";
+	public static string ITEM_NAME_2 = "最后冲刺";
+	public static string ITEM_NAME_3 = "接力跑";
+	public static string ITEM_NAME_4 = "召唤符";
+	public static string ITEM_NAME_5 = "高级召唤符";
+	public static string ITEM_NAME_6 = "幸运药水";
+	public static string ITEM_NAME_7 = "双倍得分";
+	public static string ITEM_NAME_8 = "至尊召唤符";
 
-	public static string ITEM_INFO_0 = "Start the run with a dash.";
-	public static string ITEM_INFO_1 = "Start the run with a shield that saves you from one hit.";
-	public static string ITEM_INFO_2 = "Dash once more at the end of the run.";
-	public static string ITEM_INFO_3 = "Another character takes over when you fall.";
-	public static string ITEM_INFO_4 = "Hatch a random pet.";
-	public static string ITEM_INFO_5 = "Hatch a random pet with a better chance of a rare one.";
-	public static string ITEM_INFO_6 = "A random potion that helps your next run.";
-	public static string ITEM_INFO_7 = "Double the score of your next run.";
-	public static string ITEM_INFO_8 = "Hatch a random pet with the best chance of a rare one.";
+	public static string ITEM_INFO_0 = "开局时猛冲一段距离。";
+	public static string ITEM_INFO_1 = "开局时获得屏障，可以抵挡一次伤害。";
+	public static string ITEM_INFO_2 = "奔跑结束时再冲刺一次。";
+	public static string ITEM_INFO_3 = "坠落时由另一名角色接力奔跑。";
+	public static string ITEM_INFO_4 = "随机召唤一只宠物。";
+	public static string ITEM_INFO_5 = "随机召唤一只宠物，获得稀有宠物的几率更高。";
+	public static string ITEM_INFO_6 = "随机获得一瓶药水，助你下一局奔跑。";
+	public static string ITEM_INFO_7 = "下一局得分翻倍。";
+	public static string ITEM_INFO_8 = "随机召唤一只宠物，获得稀有宠物的几率最高。";
 
 	// ShopDatas.shopPremiumItems[0-9]
-	public static string ITEM_PREMIUM_NAME_0 = "Pet Egg";
-	public static string ITEM_PREMIUM_NAME_1 = "10 Pet Eggs";
-	public static string ITEM_PREMIUM_NAME_2 = "Premium Pet Egg";
-	public static string ITEM_PREMIUM_NAME_3 = "10 Premium Pet Eggs";
-	public static string ITEM_PREMIUM_NAME_4 = "Rune Stone";
-	public static string ITEM_PREMIUM_NAME_5 = "Premium Rune Stone";
-	public static string ITEM_PREMIUM_NAME_6 = "Combine Aid";
-	public static string ITEM_PREMIUM_NAME_7 = "Grade B Ride";
-	public static string ITEM_PREMIUM_NAME_8 = "Grade S Ride";
-	public static string ITEM_PREMIUM_NAME_9 = "Best Pet Egg";
+	public static string ITEM_PREMIUM_NAME_0 = "召唤符";
+	public static string ITEM_PREMIUM_NAME_1 = "10个召唤符";
+	public static string ITEM_PREMIUM_NAME_2 = "高级召唤符";
+	public static string ITEM_PREMIUM_NAME_3 = "10个高级召唤符";
+	public static string ITEM_PREMIUM_NAME_4 = "符文石";
+	public static string ITEM_PREMIUM_NAME_5 = "高级符文石";
+	public static string ITEM_PREMIUM_NAME_6 = "合成辅助剂";
+	public static string ITEM_PREMIUM_NAME_7 = "B级坐骑";
+	public static string ITEM_PREMIUM_NAME_8 = "S级坐骑";
+	public static string ITEM_PREMIUM_NAME_9 = "至尊召唤符";
 
-	public static string ITEM_PREMIUM_INFO_0 = "Hatch one random pet.";
-	public static string ITEM_PREMIUM_INFO_1 = "Hatch ten random pets.";
-	public static string ITEM_PREMIUM_INFO_2 = "Hatch one pet with a better chance of a rare one.";
-	public static string ITEM_PREMIUM_INFO_3 = "Hatch ten pets with a better chance of a rare one.";
-	public static string ITEM_PREMIUM_INFO_4 = "Get a random rune stone.";
-	public static string ITEM_PREMIUM_INFO_5 = "Get a random rune stone with a better chance of a good one.";
-	public static string ITEM_PREMIUM_INFO_6 = "Helps when combining pets.";
-	public static string ITEM_PREMIUM_INFO_7 = "Get a random grade B ride.";
-	public static string ITEM_PREMIUM_INFO_8 = "Get a random grade S ride.";
-	public static string ITEM_PREMIUM_INFO_9 = "Hatch one pet with the best chance of a rare one.";
+	public static string ITEM_PREMIUM_INFO_0 = "随机召唤一只宠物。";
+	public static string ITEM_PREMIUM_INFO_1 = "随机召唤十只宠物。";
+	public static string ITEM_PREMIUM_INFO_2 = "召唤一只宠物，获得稀有宠物的几率更高。";
+	public static string ITEM_PREMIUM_INFO_3 = "召唤十只宠物，获得稀有宠物的几率更高。";
+	public static string ITEM_PREMIUM_INFO_4 = "随机获得一颗符文石。";
+	public static string ITEM_PREMIUM_INFO_5 = "随机获得一颗符文石，获得优质符文石的几率更高。";
+	public static string ITEM_PREMIUM_INFO_6 = "合成宠物时使用的辅助道具。";
+	public static string ITEM_PREMIUM_INFO_7 = "随机获得一只B级坐骑。";
+	public static string ITEM_PREMIUM_INFO_8 = "随机获得一只S级坐骑。";
+	public static string ITEM_PREMIUM_INFO_9 = "召唤一只宠物，获得稀有宠物的几率最高。";
 
-	public static string ITEM_ALL = "All items";
-	public static string GOLD = "Rubies";
-	public static string MONEY = "Coins";
-	public static string LIFE = "Shoes";
-	public static string RUNESTONE_PREMIUM = "Premium Rune Stone";
-	public static string NEST_NORMAL = "Breeding Nest";
-	public static string RUNESTONE_ZONE = "Exploration Zone";
+	public static string ITEM_ALL = "全部道具";
+	public static string GOLD = "宝石";
+	public static string MONEY = "金币";
+	public static string LIFE = "跑鞋";
+	public static string RUNESTONE_PREMIUM = "高级符文石";
+	public static string NEST_NORMAL = "培育巢";
+	public static string RUNESTONE_ZONE = "探索区域";
 
-	public static string STARTPACK_A_NAME = "Starter Pack A";
-	public static string STARTPACK_B_NAME = "Starter Pack B";
-	public static string STARTPACK_PRICE = "Price {0}";
-	public static string STARTPACK_TIME_LABEL = "Ends in {0}";
-	public static string DAY_UNIT = "days";
-	public static string HOUR_UNIT = "h";
-	public static string MIN_UNIT = "m";
+	public static string STARTPACK_A_NAME = "新手礼包A";
+	public static string STARTPACK_B_NAME = "新手礼包B";
+	public static string STARTPACK_PRICE = "价格{0}";
+	public static string STARTPACK_TIME_LABEL = "{0}后结束";
+	public static string DAY_UNIT = "天";
+	public static string HOUR_UNIT = "小时";
+	public static string MIN_UNIT = "分钟";
 
 	#endregion
 
 	#region popups
 
-	public static string APPLICATION_CLOSE = "Quit the game?";
-	public static string DROPOUT_COMPLETE = "Your account has been removed.";
-	public static string LOGOUT_COMPLETE = "You have logged out.";
-	public static string GOTITLE = "Returning to the title screen.";
-	public static string POPUP_RESTART_APP = "Please restart the game.";
-	public static string PURCHASE_FAIL = "The purchase failed.";
-	public static string PURCHASE_SUCCESS = "You bought {0} rubies.";
-	public static string POPUP_FINISH_SEND_ERROR_AND_RESEND = "Could not send your result. Try again ({0} tries left).";
+	public static string APPLICATION_CLOSE = "确定要退出游戏吗？";
+	public static string DROPOUT_COMPLETE = "您的账号已删除。";
+	public static string LOGOUT_COMPLETE = "您已退出登录。";
+	public static string GOTITLE = "即将返回标题画面。";
+	public static string POPUP_RESTART_APP = "请重新启动游戏。";
+	public static string PURCHASE_FAIL = "购买失败。";
+	public static string PURCHASE_SUCCESS = "购买成功，获得{0}宝石。";
+	public static string POPUP_FINISH_SEND_ERROR_AND_RESEND = "成绩发送失败，请重试（还剩{0}次）。";
 
-	public static string POPUP_BUY_GOLD_TITLE = "Not enough rubies";
-	public static string POPUP_BUY_GOLD_CONTENT = "You do not have enough rubies. Go to the ruby shop?";
-	public static string POPUP_BUY_GOLD_CONFORM_CONTENT = "Buy {0} rubies?";
-	public static string POPUP_BUY_MONEY_TITLE = "Not enough coins";
-	public static string POPUP_BUY_MONEY_CONTENT = "You do not have enough coins. Go to the coin shop?";
-	public static string POPUP_BUY_MONEY_CONFORM_CONTENT = "Buy {0} coins?";
-	public static string POPUP_BUY_SHOES_CONFORM_CONTENT = "Buy {0} shoes for {1} rubies?";
-	public static string POPUP_BUY_STARTPACK_CONFORM_CONTENT = "Buy the {0}?";
-	public static string POPUP_BUY_ITEM_FORGOLD = "Buy {0} for {1} rubies?";
-	public static string POPUP_BUY_ITEM_FORMONEY = "Buy {0} for {1} coins?";
-	public static string POPUP_BUY_EVENTGOODS = "Buy this item for {0}?";
-	public static string POPUP_BUY_LUCKYPOTION = "Swap your lucky potion for a new one at {0}% of the price ({1} coins)?";
-	public static string POPUP_BUY_HYBRIDIZATION_COMPLETE = "Finish breeding now for {0} rubies?";
-	public static string POPUP_BUY_RUNESTONEZONE_COMPLETE = "Finish exploring now for {0} rubies?";
-	public static string SHOP_DISCOUNT_CHN_TEXT = "{0}/10 of the price";
+	public static string POPUP_BUY_GOLD_TITLE = "宝石不足";
+	public static string POPUP_BUY_GOLD_CONTENT = "您的宝石不足，是否前往宝石商店？";
+	public static string POPUP_BUY_GOLD_CONFORM_CONTENT = "确定购买{0}宝石吗？";
+	public static string POPUP_BUY_MONEY_TITLE = "金币不足";
+	public static string POPUP_BUY_MONEY_CONTENT = "您的金币不足，是否前往金币商店？";
+	public static string POPUP_BUY_MONEY_CONFORM_CONTENT = "确定购买{0}金币吗？";
+	public static string POPUP_BUY_SHOES_CONFORM_CONTENT = "确定花费{1}宝石购买{0}双跑鞋吗？";
+	public static string POPUP_BUY_STARTPACK_CONFORM_CONTENT = "确定购买{0}吗？";
+	public static string POPUP_BUY_ITEM_FORGOLD = "确定花费{1}宝石购买{0}吗？";
+	public static string POPUP_BUY_ITEM_FORMONEY = "确定花费{1}金币购买{0}吗？";
+	public static string POPUP_BUY_EVENTGOODS = "确定花费{0}购买此物品吗？";
+	public static string POPUP_BUY_LUCKYPOTION = "确定以原价{0}%的价格（{1}金币）更换一瓶新的幸运药水吗？";
+	public static string POPUP_BUY_HYBRIDIZATION_COMPLETE = "立即完成培育需要{0}宝石，确定吗？";
+	public static string POPUP_BUY_RUNESTONEZONE_COMPLETE = "立即完成探索需要{0}宝石，确定吗？";
+	public static string SHOP_DISCOUNT_CHN_TEXT = "{0}折";
 
-	public static string POPUP_REWARD_GETITEM = "You got {0}!";
-	public static string POPUP_REWARD_GETMONEY = "You got coins!";
-	public static string POPUP_REWARD_GETRUBY = "You got rubies!";
+	public static string POPUP_REWARD_GETITEM = "恭喜您获得{0}！";
+	public static string POPUP_REWARD_GETMONEY = "恭喜您获得金币！";
+	public static string POPUP_REWARD_GETRUBY = "恭喜您获得宝石！";
 
-	public static string POPUP_EVENT_BUTTON = "Open the event page?";
-	public static string POPUP_EVENT_BUTTON_NONE = "There is no event right now.";
-	public static string POPUP_EVENT_DISTANCE_REWARD_STEP = "You cannot claim this reward yet.";
+	public static string POPUP_EVENT_BUTTON = "是否打开活动页面？";
+	public static string POPUP_EVENT_BUTTON_NONE = "当前没有活动哦。";
+	public static string POPUP_EVENT_DISTANCE_REWARD_STEP = "还不能领取该奖励。";
 
-	public static string POPUP_AWAKE = "Send a wake-up call to {0}?";
-	public static string POPUP_BLOCK_SHOES = "Stop receiving shoes from this friend?";
-	public static string POPUP_UNBLOCK_SHOES = "Receive shoes from this friend again?";
-	public static string POPUP_MESSAGE_RECEIVE_ALL = "Receive all messages?";
-	public static string POPUP_MESSAGE_RECEIVE_ONE = "Receive the shoes from {0}?";
-	public static string POPUP_MESSAGE_RECEIVE_SEND_SUCCESS = "You sent shoes to {0}.";
-	public static string POPUP_MESSAGE_RECEIVE_SEND_FAIL = "You cannot send shoes to {0} yet.";
-	public static string POPUP_MESSAGE_RECEIVE_SEND_CANT = "{0} does not receive shoes.";
-	public static string GIFT_SEND = "Send a gift to {0}";
+	public static string POPUP_AWAKE = "确定要叫醒{0}吗？";
+	public static string POPUP_BLOCK_SHOES = "确定不再接收该好友赠送的跑鞋吗？";
+	public static string POPUP_UNBLOCK_SHOES = "确定重新接收该好友赠送的跑鞋吗？";
+	public static string POPUP_MESSAGE_RECEIVE_ALL = "确定领取全部消息吗？";
+	public static string POPUP_MESSAGE_RECEIVE_ONE = "确定领取{0}赠送的跑鞋吗？";
+	public static string POPUP_MESSAGE_RECEIVE_SEND_SUCCESS = "已向{0}赠送跑鞋。";
+	public static string POPUP_MESSAGE_RECEIVE_SEND_FAIL = "暂时还不能向{0}赠送跑鞋。";
+	public static string POPUP_MESSAGE_RECEIVE_SEND_CANT = "{0}不接收跑鞋。";
+	public static string GIFT_SEND = "向{0}赠送礼物";
 
-	public static string NOTICE_RELAY_RULE = "You need another character to use a relay.";
-	public static string NOTENOUGH_CP = "Not enough CP.";
-	public static string PET_COMBINE_FIRSTSELECT = "Choose the pets to combine first.";
-	public static string TUTORIAL_ISCANCEL = "Skip the tutorial?";
-	public static string POPUP_RANKUP = "You moved up {0} places!";
-	public static string POPUP_MISSION_TITLE = "Today's Mission";
+	public static string NOTICE_RELAY_RULE = "使用接力跑需要另一名角色。";
+	public static string NOTENOUGH_CP = "CP不足。";
+	public static string PET_COMBINE_FIRSTSELECT = "请先选择要合成的宠物。";
+	public static string TUTORIAL_ISCANCEL = "确定跳过新手教程吗？";
+	public static string POPUP_RANKUP = "您的排名上升了{0}位！";
+	public static string POPUP_MISSION_TITLE = "今日任务";
 
 	#endregion
 
 	#region breeding, evolution and level up
 
-	public static string HYBRID_NOT_ENOUGH_RIDE = "You have no {0} ride to breed.";
-	public static string HYBRID_USE_GOLD_ONCE = "{0} coins per breeding";
-	public static string HYBRID_USE_RUBY_ONCE = "{0} rubies per breeding";
-	public static string POPUP_HYBRID_USE_PRIMIUM_GOLD = "Breed for {0} rubies?";
-	public static string POPUP_HYBRID_USE_PRIMIUM_MONEY = "Breed for {0} coins?";
-	public static string NOTENOUGH_HYBRIDITEM = "You need {0} more materials. Each costs {2} rubies for a grade {1} ride.";
-	public static string NOTENOUGH_HYBRIDITEM_GO = "Level up for {0} rubies?";
-	public static string COMPLETE_HYBRID = "Breeding done!";
-	public static string TOCOMPLETE_HYBRIDIZATION = "Done in {0}";
+	public static string HYBRID_NOT_ENOUGH_RIDE = "没有可以培育的{0}坐骑。";
+	public static string HYBRID_USE_GOLD_ONCE = "每次培育{0}金币";
+	public static string HYBRID_USE_RUBY_ONCE = "每次培育{0}宝石";
+	public static string POPUP_HYBRID_USE_PRIMIUM_GOLD = "确定花费{0}宝石进行培育吗？";
+	public static string POPUP_HYBRID_USE_PRIMIUM_MONEY = "确定花费{0}金币进行培育吗？";
+	public static string NOTENOUGH_HYBRIDITEM = "还需要{0}个材料。{1}级坐骑的材料每个{2}宝石。";
+	public static string NOTENOUGH_HYBRIDITEM_GO = "确定花费{0}宝石升级吗？";
+	public static string COMPLETE_HYBRID = "培育完成！";
+	public static string TOCOMPLETE_HYBRIDIZATION = "{0}后完成";
 
 	// Shown over a locked ride in the breeding book (RIDE8-RIDE19).
-	public static string HYBRID_CHAR_MATERIAL_SKYLION = "Breed rides to get a Sky Lion.";
-	public static string HYBRID_CHAR_MATERIAL_AXEBEAK = "Breed rides to get an Axebeak.";
-	public static string HYBRID_CHAR_MATERIAL_SMILODON = "Breed rides to get a Smilodon.";
-	public static string HYBRID_CHAR_MATERIAL_ELK = "Breed rides to get an Elk.";
-	public static string HYBRID_CHAR_MATERIAL_MANTICORE = "Breed rides to get a Manticore.";
-	public static string HYBRID_CHAR_MATERIAL_HIPPOGRIFF = "Breed rides to get a Hippogriff.";
-	public static string HYBRID_CHAR_MATERIAL_HELLDOG = "Breed rides to get a Hellhound.";
-	public static string HYBRID_CHAR_MATERIAL_GOOMIHO = "Breed rides to get a Nine-Tailed Fox.";
-	public static string HYBRID_CHAR_MATERIAL_BLACKDRAGON = "Breed rides to get a Black Dragon.";
-	public static string HYBRID_CHAR_MATERIAL_BLUEDRAGON = "Breed rides to get a Blue Dragon.";
-	public static string HYBRID_CHAR_MATERIAL_BONEDRAGON = "Breed rides to get a Bone Dragon.";
-	public static string HYBRID_CHAR_MATERIAL_GREENDRAGON = "Breed rides to get a Green Dragon.";
+	public static string HYBRID_CHAR_MATERIAL_SKYLION = "培育坐骑可以获得空狮。";
+	public static string HYBRID_CHAR_MATERIAL_AXEBEAK = "培育坐骑可以获得战斧屠喙鹦。";
+	public static string HYBRID_CHAR_MATERIAL_SMILODON = "培育坐骑可以获得剑齿虎。";
+	public static string HYBRID_CHAR_MATERIAL_ELK = "培育坐骑可以获得灰熊。";
+	public static string HYBRID_CHAR_MATERIAL_MANTICORE = "培育坐骑可以获得安库。";
+	public static string HYBRID_CHAR_MATERIAL_HIPPOGRIFF = "培育坐骑可以获得兽鹫。";
+	public static string HYBRID_CHAR_MATERIAL_HELLDOG = "培育坐骑可以获得地狱猎犬。";
+	public static string HYBRID_CHAR_MATERIAL_GOOMIHO = "培育坐骑可以获得九尾狐。";
+	public static string HYBRID_CHAR_MATERIAL_BLACKDRAGON = "培育坐骑可以获得黑龙。";
+	public static string HYBRID_CHAR_MATERIAL_BLUEDRAGON = "培育坐骑可以获得蓝龙。";
+	public static string HYBRID_CHAR_MATERIAL_BONEDRAGON = "培育坐骑可以获得骨龙。";
+	public static string HYBRID_CHAR_MATERIAL_GREENDRAGON = "培育坐骑可以获得绿龙。";
 
-	public static string GET_THIS = "You got {0}!";
-	public static string GET_MONEY = "You got {0} coins!";
-	public static string LEVELUP_MATERIAL = "Use it to level up {0}.";
-	public static string LEVELUP_ENOUGH = "You have enough {0}, so you got coins instead.";
-	public static string LEVEL_INFO_INHYBRID_DETAILINFO_NORMAL = "Lv.{0}: bonus +{1}%";
-	public static string LEVEL_INFO_INHYBRID_DETAILINFO_EVOLUTION = "Evolved Lv.{0}: bonus +{1}%";
+	public static string GET_THIS = "恭喜您获得{0}！";
+	public static string GET_MONEY = "恭喜您获得{0}金币！";
+	public static string LEVELUP_MATERIAL = "可用于提升{0}的等级。";
+	public static string LEVELUP_ENOUGH = "{0}已足够，改为获得金币。";
+	public static string LEVEL_INFO_INHYBRID_DETAILINFO_NORMAL = "Lv.{0}：加成+{1}%";
+	public static string LEVEL_INFO_INHYBRID_DETAILINFO_EVOLUTION = "进化Lv.{0}：加成+{1}%";
 
-	public static string EVOLUTION_ING = "Evolving...";
-	public static string EVOLUTION_COMPLETE = "Evolution complete!";
-	public static string POPUP_EVOLUTION_INFO = "Evolving makes your ride stronger.";
-	public static string POPUP_EVOLUTION_INTRODUCE = "Choose a ride.";
+	public static string EVOLUTION_ING = "进化中...";
+	public static string EVOLUTION_COMPLETE = "进化完成！";
+	public static string POPUP_EVOLUTION_INFO = "进化可以让坐骑变得更强。";
+	public static string POPUP_EVOLUTION_INTRODUCE = "请选择坐骑。";
 
 	public static string LEVEL = "Lv.{0}";
 	public static string SHOP_MYINFO_LEVEL = "Lv.{0}";
-	public static string SHOP_MYINFO_EXTRAPERCENT = "Coin bonus +{0}%";
-	public static string LEVELUP_NEXT_BONUS_POINT = "Score bonus +{0}%";
-	public static string LEVELUP_NEXT_BONUS_MONEY = "Coin bonus +{0}%";
+	public static string SHOP_MYINFO_EXTRAPERCENT = "金币加成+{0}%";
+	public static string LEVELUP_NEXT_BONUS_POINT = "得分加成+{0}%";
+	public static string LEVELUP_NEXT_BONUS_MONEY = "金币加成+{0}%";
 
 	#endregion
 
 	#region rune stones
 
-	public static string INFO_RUNESTONE_ABILLITY_MONSTER_SMALL = "Small monster score +{0}%";
-	public static string INFO_RUNESTONE_ABILLITY_MONSTER_ALL = "Monster score +{0}%";
-	public static string INFO_RUNESTONE_ABILLITY_HURDLE_ALL = "Obstacle score +{0}%";
-	public static string INFO_RUNESTONE_ABILLITY_SCORE_STAR_NORMAL = "Star score +{0}%";
-	public static string INFO_RUNESTONE_ABILLITY_SCORE_STAR_WING = "Wing coin score +{0}%";
-	public static string INFO_RUNESTONE_ABILLITY_SCORE_STAR_ALL = "Star and wing coin score +{0}%";
-	public static string INFO_RUNESTONE_ABILLITY_SCORE_FEVER_NORMAL = "Fever score +{0}%";
-	public static string INFO_RUNESTONE_ABILLITY_SCORE_FEVER_SUPER = "Super fever score +{0}%";
-	public static string INFO_RUNESTONE_ABILLITY_SCORE_FEVER_ALL = "All fever score +{0}%";
-	public static string INFO_RUNESTONE_ABILLITY_SCORE_DASH_LAST = "Last dash distance +{0}%";
-	public static string INFO_RUNESTONE_ABILLITY_SCORE_DASH_START = "Start dash distance +{0}%";
-	public static string INFO_RUNESTONE_ABILLITY_SCORE_DASH_ALL = "Dash distance +{0}%";
-	public static string INFO_RUNESTONE_ABILLITY_SCORE_ITEM_MAGNET = "Magnet score +{0}%";
-	public static string INFO_RUNESTONE_ABILLITY_SCORE_ITEM_BIG = "Bomb score +{0}%";
-	public static string INFO_RUNESTONE_ABILLITY_SCORE_ITEM_ALL = "Item score +{0}%";
-	public static string INFO_RUNESTONE_ABILLITY_SCORE_DISTANCE = "Distance score +{0}%";
-	public static string INFO_RUNESTONE_ABILLITY_SCORE_GETSCORE = "Collected score +{0}%";
-	public static string INFO_RUNESTONE_ABILLITY_SCORE_TOTAL = "Total score +{0}%";
-	public static string INFO_RUNESTONE_BONUS_CHARACTER = "Bonus with {0}: +{1}%";
-	public static string INFO_RUNESTONE_LEVEL_UNLOCK = "Opens at rune stone level {0}";
-	public static string INFO_POWERSTONE = "Use it as material to power up a rune stone.";
-	public static string INFO_SUPERSTONE = "Use it as material to greatly power up a rune stone.";
-	public static string DONT_EQUIP_POWERSTONE = "A power stone cannot be equipped.";
-	public static string DONT_EQUIP_SUPERSTONE = "A super stone cannot be equipped.";
-	public static string DONT_EQUIP_ALREADYEQUIPPED = "This rune stone is already equipped.";
-	public static string DONT_REINFORCEMENT_FULLLEVEL = "This rune stone is at its top level.";
-	public static string POPUP_RUNESTONEZONE_COMPLETE = "You found a {0}!";
-	public static string COMPLETE_EXPLORE = "Exploring done!";
-	public static string TOCOMPLETE_RUNESTONE = "Done in {0}";
+	public static string INFO_RUNESTONE_ABILLITY_MONSTER_SMALL = "小怪得分+{0}%";
+	public static string INFO_RUNESTONE_ABILLITY_MONSTER_ALL = "怪物得分+{0}%";
+	public static string INFO_RUNESTONE_ABILLITY_HURDLE_ALL = "障碍物得分+{0}%";
+	public static string INFO_RUNESTONE_ABILLITY_SCORE_STAR_NORMAL = "星星得分+{0}%";
+	public static string INFO_RUNESTONE_ABILLITY_SCORE_STAR_WING = "飞星得分+{0}%";
+	public static string INFO_RUNESTONE_ABILLITY_SCORE_STAR_ALL = "星星和飞星得分+{0}%";
+	public static string INFO_RUNESTONE_ABILLITY_SCORE_FEVER_NORMAL = "狂热得分+{0}%";
+	public static string INFO_RUNESTONE_ABILLITY_SCORE_FEVER_SUPER = "超级狂热得分+{0}%";
+	public static string INFO_RUNESTONE_ABILLITY_SCORE_FEVER_ALL = "全部狂热得分+{0}%";
+	public static string INFO_RUNESTONE_ABILLITY_SCORE_DASH_LAST = "最后冲刺距离+{0}%";
+	public static string INFO_RUNESTONE_ABILLITY_SCORE_DASH_START = "开始猛冲距离+{0}%";
+	public static string INFO_RUNESTONE_ABILLITY_SCORE_DASH_ALL = "冲刺距离+{0}%";
+	public static string INFO_RUNESTONE_ABILLITY_SCORE_ITEM_MAGNET = "星磁铁得分+{0}%";
+	public static string INFO_RUNESTONE_ABILLITY_SCORE_ITEM_BIG = "无敌巨人得分+{0}%";
+	public static string INFO_RUNESTONE_ABILLITY_SCORE_ITEM_ALL = "道具得分+{0}%";
+	public static string INFO_RUNESTONE_ABILLITY_SCORE_DISTANCE = "距离得分+{0}%";
+	public static string INFO_RUNESTONE_ABILLITY_SCORE_GETSCORE = "收集得分+{0}%";
+	public static string INFO_RUNESTONE_ABILLITY_SCORE_TOTAL = "总得分+{0}%";
+	public static string INFO_RUNESTONE_BONUS_CHARACTER = "{0}装备时加成+{1}%";
+	public static string INFO_RUNESTONE_LEVEL_UNLOCK = "符文石达到{0}级时开启";
+	public static string INFO_POWERSTONE = "作为材料使用，可以强化符文石。";
+	public static string INFO_SUPERSTONE = "作为材料使用，可以大幅强化符文石。";
+	public static string DONT_EQUIP_POWERSTONE = "强化石无法装备。";
+	public static string DONT_EQUIP_SUPERSTONE = "超级强化石无法装备。";
+	public static string DONT_EQUIP_ALREADYEQUIPPED = "该符文石已经装备了。";
+	public static string DONT_REINFORCEMENT_FULLLEVEL = "该符文石已达到最高等级。";
+	public static string POPUP_RUNESTONEZONE_COMPLETE = "恭喜您获得{0}！";
+	public static string COMPLETE_EXPLORE = "探索完成！";
+	public static string TOCOMPLETE_RUNESTONE = "{0}后完成";
 	// Zone notes for RSZ02-RSZ04 when the server sends none.
-	public static string TMP0 = "Explore here to find rune stones.";
-	public static string TMP1 = "Explore here to find better rune stones.";
-	public static string TMP2 = "Explore here to find the best rune stones.";
+	public static string TMP0 = "在这里探索可以找到符文石。";
+	public static string TMP1 = "在这里探索可以找到更好的符文石。";
+	public static string TMP2 = "在这里探索可以找到最好的符文石。";
 
 	#endregion
 
 	#region pets
 
-	public static string INFO_PET_SKY = "Sky pet";
-	public static string INFO_PET_LAND = "Land pet";
-	public static string INFO_PET_STARTDASH = "Start dash +{0}s";
-	public static string INFO_PET_LASTSPURT = "Last spurt +{0}s";
-	public static string INFO_PET_REVIVE_LEFTFALL = "Saves you {0} time(s) when pushed off the screen";
-	public static string INFO_PET_REVIVE_DOWNFALL = "Saves you {0} time(s) when you fall";
-	public static string INFO_PET_WINGCOIN_MULTIPLE = "Wing coins x{0}";
-	public static string INFO_PET_WINGCOIN_PERCENT = "Wing coin chance +{0}%";
-	public static string INFO_PET_MONEYBONUS = "Coins +{0}%";
-	public static string INFO_PET_MAGNET = "Magnet {0}s";
-	public static string INFO_PET_BOOSTER = "Booster {0}s";
-	public static string INFO_PET_BRIDGE = "Bridge {0}s";
-	public static string INFO_PET_BOMB = "Bomb {0}s";
-	public static string INFO_PET_FEVERMAGNET = "Magnet during fever";
-	public static string INFO_PET_FEVERTIMEWINGCOINEFFECT_PERCENT = "Magnet during fever {0}%";
-	public static string INFO_PET_GOLDMONSTER_MULTIPLE = "Golden monsters x{0}";
-	public static string INFO_PET_REVIVENUM = "Revives you {0} time(s)";
-	public static string INFO_PET_SUPERFEVERPERCENT_MULTIPLE = "Super fever chance x{0}";
-	public static string INFO_PET_ADDSHIELDNUM = "Start with {0} more shield(s)";
-	public static string INFO_PET_BOMBITEMPERCENT_MULTIPLE = "Bomb item chance x{0}";
-	public static string INFO_PET_BOOSTERITEMPERCENT_MULTIPLE = "Booster item chance x{0}";
-	public static string INFO_PET_MAGICFEVER_PERCENT_SET = "Magic fever chance {0}%";
-	public static string INFO_PET_SHIELDNUM_WHEN_RELAY = "{0} shield(s) on relay";
-	public static string INFO_PET_BOMBTIME_WHEN_RELAY = "Bomb {0}s on relay";
-	public static string INFO_PET_SPECIAL_INFO = "Makes {0} x{1}";
-	public static string MYPETSLOTMSG = "Equipped";
+	public static string INFO_PET_SKY = "天空宠物";
+	public static string INFO_PET_LAND = "陆地宠物";
+	public static string INFO_PET_STARTDASH = "开始猛冲+{0}秒";
+	public static string INFO_PET_LASTSPURT = "最后冲刺+{0}秒";
+	public static string INFO_PET_REVIVE_LEFTFALL = "被挤出屏幕时救你{0}次";
+	public static string INFO_PET_REVIVE_DOWNFALL = "坠落时救你{0}次";
+	public static string INFO_PET_WINGCOIN_MULTIPLE = "飞星x{0}";
+	public static string INFO_PET_WINGCOIN_PERCENT = "飞星几率+{0}%";
+	public static string INFO_PET_MONEYBONUS = "金币+{0}%";
+	public static string INFO_PET_MAGNET = "星磁铁{0}秒";
+	public static string INFO_PET_BOOSTER = "飞天{0}秒";
+	public static string INFO_PET_BRIDGE = "云桥{0}秒";
+	public static string INFO_PET_BOMB = "无敌巨人{0}秒";
+	public static string INFO_PET_FEVERMAGNET = "狂热时附带星磁铁";
+	public static string INFO_PET_FEVERTIMEWINGCOINEFFECT_PERCENT = "狂热时附带星磁铁{0}%";
+	public static string INFO_PET_GOLDMONSTER_MULTIPLE = "黄金怪物x{0}";
+	public static string INFO_PET_REVIVENUM = "复活{0}次";
+	public static string INFO_PET_SUPERFEVERPERCENT_MULTIPLE = "超级狂热几率x{0}";
+	public static string INFO_PET_ADDSHIELDNUM = "开局额外获得{0}个屏障";
+	public static string INFO_PET_BOMBITEMPERCENT_MULTIPLE = "无敌巨人出现几率x{0}";
+	public static string INFO_PET_BOOSTERITEMPERCENT_MULTIPLE = "飞天出现几率x{0}";
+	public static string INFO_PET_MAGICFEVER_PERCENT_SET = "魔法狂热几率{0}%";
+	public static string INFO_PET_SHIELDNUM_WHEN_RELAY = "接力时获得{0}个屏障";
+	public static string INFO_PET_BOMBTIME_WHEN_RELAY = "接力时无敌巨人{0}秒";
+	public static string INFO_PET_SPECIAL_INFO = "产出{0}x{1}";
+	public static string MYPETSLOTMSG = "已装备";
 
 	#endregion
 
 	#region missions
 
 	// MissionData types 0-4: score, distance, monsters, star bonuses, wing coin bonuses.
-	public static string MISSION_TITLE_TYPE0 = "Score Mission";
-	public static string MISSION_TITLE_TYPE1 = "Distance Mission";
-	public static string MISSION_TITLE_TYPE2 = "Monster Mission";
-	public static string MISSION_TITLE_TYPE3 = "Star Mission";
-	public static string MISSION_TITLE_TYPE4 = "Wing Coin Mission";
-	public static string MISSION_CONTENT_TYPE0 = "Reach the target score in one run.";
-	public static string MISSION_CONTENT_TYPE1 = "Run the target distance in one run.";
-	public static string MISSION_CONTENT_TYPE2 = "Defeat the target number of monsters in one run.";
-	public static string MISSION_CONTENT_TYPE3 = "Get the target number of star bonuses in one run.";
-	public static string MISSION_CONTENT_TYPE4 = "Get the target number of wing coin bonuses in one run.";
-	public static string ADVANCEDMISSION_LEFTTIME = "{0} left";
-	public static string ADVANCEDMISSION_COMPLETE_TODAY = "Done for today";
+	public static string MISSION_TITLE_TYPE0 = "得分任务";
+	public static string MISSION_TITLE_TYPE1 = "距离任务";
+	public static string MISSION_TITLE_TYPE2 = "怪物任务";
+	public static string MISSION_TITLE_TYPE3 = "星星任务";
+	public static string MISSION_TITLE_TYPE4 = "飞星任务";
+	public static string MISSION_CONTENT_TYPE0 = "单局得分达到目标分数。";
+	public static string MISSION_CONTENT_TYPE1 = "单局奔跑达到目标距离。";
+	public static string MISSION_CONTENT_TYPE2 = "单局消灭目标数量的怪物。";
+	public static string MISSION_CONTENT_TYPE3 = "单局获得目标次数的星星奖励。";
+	public static string MISSION_CONTENT_TYPE4 = "单局获得目标次数的飞星奖励。";
+	public static string ADVANCEDMISSION_LEFTTIME = "剩余{0}";
+	public static string ADVANCEDMISSION_COMPLETE_TODAY = "今日已完成";
 
 	#endregion
 
 	#region scores, counts and times
 
-	public static string SCORE = "{0} pts";
-	public static string RESULT_SCORE = "{0} pts";
+	public static string SCORE = "{0}分";
+	public static string RESULT_SCORE = "{0}分";
 	public static string RESULT_DISTANCE = "{0}";
 	public static string INFO_MITER = "m";
-	public static string INFO_SCORE_CLASSIC = "Classic: {0}";
-	public static string INFO_SCORE_CHAMP = "Champion: {0}";
-	public static string INFO_RANK = "Rank {0}";
-	public static string INFO_FRIENDPOINT = "{0}/100 (today {1} left)";
-	public static string STAGE_NUM = "{0} runs";
+	public static string INFO_SCORE_CLASSIC = "经典：{0}";
+	public static string INFO_SCORE_CHAMP = "冠军：{0}";
+	public static string INFO_RANK = "第{0}名";
+	public static string INFO_FRIENDPOINT = "{0}/100（今日还剩{1}）";
+	public static string STAGE_NUM = "{0}局";
 	public static string NUM = "x{0}";
-	public static string NUM_REWARD = "{0} received";
-	public static string RIVIE_TEXT01 = "New best score!";
-	public static string RIVIE_TEXT02 = "{0} points short of your best!";
-	public static string RIVIE_REMAIN_COUNT_TEXT = "Revives left: {0}";
+	public static string NUM_REWARD = "{0}已领取";
+	public static string RIVIE_TEXT01 = "创造新纪录！";
+	public static string RIVIE_TEXT02 = "距离最高纪录还差{0}分！";
+	public static string RIVIE_REMAIN_COUNT_TEXT = "剩余复活次数：{0}";
 
-	public static string TIME_DAY_HOUR_MIN = "{0}d {1}h {2}m";
-	public static string TIME_HOUR_MIN = "{0}h {1}m";
-	public static string TIME_MIN = "{0}m";
-	public static string TIME_MIN_SEC = "{0}m {1}s";
-	public static string TIME_SEC = "{0}s";
+	public static string TIME_DAY_HOUR_MIN = "{0}天{1}小时{2}分钟";
+	public static string TIME_HOUR_MIN = "{0}小时{1}分钟";
+	public static string TIME_MIN = "{0}分钟";
+	public static string TIME_MIN_SEC = "{0}分{1}秒";
+	public static string TIME_SEC = "{0}秒";
 	public static string TIME_DIGITAL = "{0}:{1}:{2}";
 
-	public static string LOADING = "Loading...";
-	public static string START_GAME_LOAD = "Loading game data...";
-	public static string VER_INFO = "Version 1.3.0";
+	public static string LOADING = "正在努力加载中...";
+	public static string START_GAME_LOAD = "正在加载游戏数据...";
+	public static string VER_INFO = "版本：V1.3.0";
 
 	#endregion
 
 	#region tutorial
 
 	// TutorialManager steps, by run distance.
-	public static string TUTORIAL_TALK_0 = "Welcome! Let's learn how to run.";
-	public static string TUTORIAL_TALK_1 = "You run forward on your own.";
-	public static string TUTORIAL_TALK_2 = "Tap the screen to jump!";
-	public static string TUTORIAL_TALK_3 = "Tap again in the air to jump higher!";
-	public static string TUTORIAL_TALK_4 = "Jump over the gap!";
-	public static string TUTORIAL_TALK_5 = "Jump over the monster!";
-	public static string TUTORIAL_TALK_6 = "Well done!";
-	public static string TUTORIAL_TALK_7 = "Collect stars in a row for a star bonus.";
-	public static string TUTORIAL_TALK_8 = "Items help you on the way. Tap to go on.";
-	public static string TUTORIAL_TALK_9 = "Fill the gauge to start a fever!";
-	public static string TUTORIAL_TALK_10 = "If you fall, your relay character takes over.";
-	public static string TUTORIAL_TALK_11 = "Run as far as you can!";
-	public static string TUTORIAL_TALK_12 = "Almost there!";
+	public static string TUTORIAL_TALK_0 = "欢迎！一起来学习如何奔跑吧~~";
+	public static string TUTORIAL_TALK_1 = "角色会自动向前奔跑。";
+	public static string TUTORIAL_TALK_2 = "点击屏幕跳跃！";
+	public static string TUTORIAL_TALK_3 = "在空中再次点击可以跳得更高！";
+	public static string TUTORIAL_TALK_4 = "跳过缺口！";
+	public static string TUTORIAL_TALK_5 = "跳过怪物！";
+	public static string TUTORIAL_TALK_6 = "干得好！";
+	public static string TUTORIAL_TALK_7 = "连续收集星星可以获得星星奖励。";
+	public static string TUTORIAL_TALK_8 = "道具会在路上帮助你，点击继续。";
+	public static string TUTORIAL_TALK_9 = "集满能量槽即可进入狂热状态！";
+	public static string TUTORIAL_TALK_10 = "坠落时，接力角色会接替你。";
+	public static string TUTORIAL_TALK_11 = "尽可能跑得更远吧！";
+	public static string TUTORIAL_TALK_12 = "就快到了！";
 
 	#endregion
 }

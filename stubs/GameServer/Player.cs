@@ -86,9 +86,9 @@ namespace GameServer
 		/// </summary>
 		public static readonly P_PromotionPopup Sale = new P_PromotionPopup()
 		{
-			productType = "GOLD", productId = "wr_gold_sale", productName = "100 rubies", icon = string.Empty, title = "Ruby sale",
-			text = "100 rubies for the price of 50", priceType = "price", priceText = "5.00",
-			options = new Dictionary<string, string>() { { "SHOPTITLE", "Ruby sale" }, { "SHOPTEXT", "100 rubies" }, { "DESCRIPTION", "10.00" } },
+			productType = "GOLD", productId = "wr_gold_sale", productName = "100宝石", icon = string.Empty, title = "宝石特惠",
+			text = "只需50宝石的价格即可获得100宝石", priceType = "price", priceText = "5.00",
+			options = new Dictionary<string, string>() { { "SHOPTITLE", "宝石特惠" }, { "SHOPTEXT", "100宝石" }, { "DESCRIPTION", "10.00" } },
 		};
 		/// <summary>
 		/// The events (C_EventDatas) run while runsEvents is on. Attendance: REWARDS is "day=reward",
@@ -97,7 +97,7 @@ namespace GameServer
 		/// (1st, 2nd-10th, any other or none) and RCVRWD keeps the line taken, a digit a week.
 		/// </summary>
 		private const string AttendanceRewards = "1=MONEY:1000;2=GOLD:5;3=MONEY:3000";
-		private const string WRAwardWeek = "TXT1=1st place&RWD1=GOLD:50&TXT2=2nd-10th place&RWD2=GOLD:20&TXT3=Every other runner&RWD3=GOLD:5";
+		private const string WRAwardWeek = "TXT1=第1名&RWD1=GOLD:50&TXT2=第2-10名&RWD2=GOLD:20&TXT3=其他所有玩家&RWD3=GOLD:5";
 		private static readonly string[] NormalPets = { "PET_N_001", "PET_N_002", "PET_N_003", "PET_N_004", "PET_N_005", "PET_N_006", "PET_N_007", "PET_N_008" };
 		private static readonly string[] PremiumPets = { "PET_P_001", "PET_P_002", "PET_P_003", "PET_P_004", "PET_P_005", "PET_P_006" };
 		private static readonly string[] RarePets = { "PET_R_001", "PET_R_002", "PET_R_003", "PET_R_004" };
@@ -220,7 +220,7 @@ namespace GameServer
 		{
 			if (string.IsNullOrEmpty(data))
 			{
-				return Error("none", "5", "no request");
+				return Error("none", "5", "没有请求");
 			}
 			JsonData request = JsonMapper.ToObject(data);
 			string cmd = request.ContainsKey("cmd") && request["cmd"] != null ? request["cmd"].ToString() : string.Empty;
@@ -239,7 +239,7 @@ namespace GameServer
 				ToS_PACKETBASE packet = JsonMapper.ToObject<ToS_PACKETBASE>(data);
 				if (string.IsNullOrEmpty(packet.accessToken))
 				{
-					return Error(cmd, "5", "not signed in");
+					return Error(cmd, "5", "尚未登录");
 				}
 				if (packet.accessToken != accessToken || packet.userId != userId)
 				{
@@ -269,12 +269,12 @@ namespace GameServer
 		{
 			if (string.IsNullOrEmpty(packet.userId) || string.IsNullOrEmpty(packet.kakaoToken))
 			{
-				return Error("auth", "5", "sign in first");
+				return Error("auth", "5", "请先登录");
 			}
 			double version;
 			if (!double.TryParse(packet.clientVersion, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out version) || version < MinClientVersion)
 			{
-				return Error("auth", "2", "update required");
+				return Error("auth", "2", "请更新游戏");
 			}
 			if (packet.userId != userId)
 			{
@@ -317,7 +317,7 @@ namespace GameServer
 				case "systemalert": return new ToC_SYSTEMALERT() { systemAlertCode = JsonMapper.ToObject<ToS_SYSTEMALERT>(data).systemAlertCode };
 				case "removedata": return RemoveData();
 				case "openrewardbox": return OpenRewardBox();
-				case "openmissionbox": throw new Refusal("no mission box to open");
+				case "openmissionbox": throw new Refusal("没有可以打开的任务宝箱");
 				case "messagelist": return new ToC_MESSAGELIST() { messages = new Dictionary<string, P_Message>(messages) };
 				case "acceptmessage": return AcceptMessage(JsonMapper.ToObject<ToS_ACCEPTMESSAGE>(data));
 				case "sendmessage": return SendMessage(JsonMapper.ToObject<ToS_SENDMESSAGE>(data));
@@ -342,7 +342,7 @@ namespace GameServer
 				case "buy_bgrade_ride": return new ToC_BUY_BGRADE_RIDE() { rideCode = BuyGradeRide(BGradeRideMoney, 0) };
 				case "changeoption": return ChangeOption(JsonMapper.ToObject<ToS_CHANGEOPTION>(data));
 			}
-			throw new Refusal("unknown command " + cmd);
+			throw new Refusal("未知的指令 " + cmd);
 		}
 
 		/// <summary>
@@ -377,8 +377,8 @@ namespace GameServer
 			{
 				reply.C_EventDatas = new Dictionary<string, Dictionary<string, string>>()
 				{
-					{ "EVT_WR_AWARD", new Dictionary<string, string>() { { "DESC", "Weekly world ranking award" }, { "EVT_VAL_MAX", "4" }, { "OPENED", "1" }, { "RCVRWD", wrAwardTaken }, { "RWD_SLOT_1", WRAwardWeek } } },
-					{ "EVT_ATTENDANCE", new Dictionary<string, string>() { { "TITLE", "Attendance" }, { "TEXT", "A reward for each day you come" }, { "REWARDS", AttendanceRewards }, { "ATTCNT", attended.Count.ToString() } } },
+					{ "EVT_WR_AWARD", new Dictionary<string, string>() { { "DESC", "每周世界排行榜奖励" }, { "EVT_VAL_MAX", "4" }, { "OPENED", "1" }, { "RCVRWD", wrAwardTaken }, { "RWD_SLOT_1", WRAwardWeek } } },
+					{ "EVT_ATTENDANCE", new Dictionary<string, string>() { { "TITLE", "每日签到" }, { "TEXT", "每天登录都能领取奖励哦" }, { "REWARDS", AttendanceRewards }, { "ATTCNT", attended.Count.ToString() } } },
 				};
 			}
 			if (offersSale && !payments.Any(order => order.StartsWith(Sale.productId + ":"))) reply.C_SpecialProduct = Sale;
@@ -414,8 +414,8 @@ namespace GameServer
 
 		private void Pay(int money_p, int gold_p)
 		{
-			if (money < money_p) throw new Refusal("not enough money");
-			if (gold < gold_p) throw new Refusal("not enough gold");
+			if (money < money_p) throw new Refusal("金币不足");
+			if (gold < gold_p) throw new Refusal("宝石不足");
 			money -= money_p;
 			gold -= gold_p;
 		}
@@ -471,8 +471,8 @@ namespace GameServer
 
 		private ToC_PLAYGAME PlayGame(ToS_PLAYGAME packet)
 		{
-			if (!characters.ContainsKey(packet.characterCode ?? string.Empty)) throw new Refusal("character not owned");
-			if (life <= 0) throw new Refusal("no life left");
+			if (!characters.ContainsKey(packet.characterCode ?? string.Empty)) throw new Refusal("尚未拥有该角色");
+			if (life <= 0) throw new Refusal("跑鞋不足");
 			if (life == LifeMax) lifeTime = DateTime.Now.AddSeconds(LifeSeconds);
 			life--;
 			_lastPlay = packet;
@@ -503,7 +503,7 @@ namespace GameServer
 
 		private ToC_FINISHGAME FinishGame(ToS_FINISHGAME packet)
 		{
-			if (_lastPlay == null) throw new Refusal("no game started");
+			if (_lastPlay == null) throw new Refusal("游戏尚未开始");
 			stats["PLAY"] = (int.Parse(stats["PLAY"]) + 1).ToString();
 			stats["DIST"] = (int.Parse(stats["DIST"]) + packet.playDistance).ToString();
 			stats["BEAT"] = (int.Parse(stats["BEAT"]) + packet.beatCount).ToString();
@@ -532,7 +532,7 @@ namespace GameServer
 
 		private ToC_BUYLIFE BuyLife(ToS_BUYLIFE packet)
 		{
-			if (packet.lifeCount <= 0) throw new Refusal("bad count");
+			if (packet.lifeCount <= 0) throw new Refusal("数量错误");
 			Pay(0, packet.lifeCount * GoldPerLife);
 			life += packet.lifeCount;
 			return new ToC_BUYLIFE();
@@ -540,7 +540,7 @@ namespace GameServer
 
 		private ToC_BUYMONEY BuyMoney(ToS_BUYMONEY packet)
 		{
-			if (packet.moneyCount <= 0) throw new Refusal("bad count");
+			if (packet.moneyCount <= 0) throw new Refusal("数量错误");
 			Pay(0, (packet.moneyCount + MoneyPerGold - 1) / MoneyPerGold);
 			money += packet.moneyCount;
 			return new ToC_BUYMONEY();
@@ -555,10 +555,10 @@ namespace GameServer
 			int count = 1;
 			if (code.StartsWith("SET") && code.Contains(":"))
 			{
-				if (!int.TryParse(code.Substring(3, code.IndexOf(':') - 3), out count) || count <= 0) throw new Refusal("bad item");
+				if (!int.TryParse(code.Substring(3, code.IndexOf(':') - 3), out count) || count <= 0) throw new Refusal("道具错误");
 				code = code.Substring(code.IndexOf(':') + 1);
 			}
-			if (code.Length == 0) throw new Refusal("bad item");
+			if (code.Length == 0) throw new Refusal("道具错误");
 			Pay(count * ItemMoney, 0);
 			int have;
 			items.TryGetValue(code, out have);
@@ -575,7 +575,7 @@ namespace GameServer
 
 		private ToC_CHARACTERUNLOCK CharacterUnlock(ToS_CHARACTERUNLOCK packet)
 		{
-			if (string.IsNullOrEmpty(packet.characterCode) || characters.ContainsKey(packet.characterCode)) throw new Refusal("character already owned");
+			if (string.IsNullOrEmpty(packet.characterCode) || characters.ContainsKey(packet.characterCode)) throw new Refusal("已拥有该角色");
 			Pay(CharacterMoney, 0);
 			characters[packet.characterCode] = new P_Character() { level = "1", runeStone = string.Empty };
 			return new ToC_CHARACTERUNLOCK() { characterCode = packet.characterCode };
@@ -584,7 +584,7 @@ namespace GameServer
 		private ToC_CHARACTERLEVELUP CharacterLevelUp(ToS_CHARACTERLEVELUP packet)
 		{
 			P_Character character;
-			if (packet.characterCode == null || !characters.TryGetValue(packet.characterCode, out character)) throw new Refusal("character not owned");
+			if (packet.characterCode == null || !characters.TryGetValue(packet.characterCode, out character)) throw new Refusal("尚未拥有该角色");
 			int level = Level(character.level);
 			Pay(LevelUpMoney * level, 0);
 			character.level = (level + 1).ToString();
@@ -593,7 +593,7 @@ namespace GameServer
 
 		private ToC_RIDEUNLOCK RideUnlock(ToS_RIDEUNLOCK packet)
 		{
-			if (string.IsNullOrEmpty(packet.rideCode) || rides.ContainsKey(packet.rideCode)) throw new Refusal("ride already owned");
+			if (string.IsNullOrEmpty(packet.rideCode) || rides.ContainsKey(packet.rideCode)) throw new Refusal("已拥有该坐骑");
 			Pay(0, RideGold);
 			rides[packet.rideCode] = new P_Ride() { level = "1", evolution = "0" };
 			return new ToC_RIDEUNLOCK() { rideCode = packet.rideCode };
@@ -605,7 +605,7 @@ namespace GameServer
 		private ToC_RIDELEVELUP RideLevelUp(ToS_RIDELEVELUP packet)
 		{
 			P_Ride ride;
-			if (packet.rideCode == null || !rides.TryGetValue(packet.rideCode, out ride)) throw new Refusal("ride not owned");
+			if (packet.rideCode == null || !rides.TryGetValue(packet.rideCode, out ride)) throw new Refusal("尚未拥有该坐骑");
 			int level = Level(ride.level);
 			if (packet.useGold > 0) Pay(0, packet.useGold);
 			else Pay(LevelUpMoney * level, 0);
@@ -616,8 +616,8 @@ namespace GameServer
 		private ToC_RIDEEVOLUTION RideEvolution(ToS_RIDEEVOLUTION packet)
 		{
 			P_Ride ride;
-			if (packet.rideCode == null || !rides.TryGetValue(packet.rideCode, out ride)) throw new Refusal("ride not owned");
-			if (ride.evolution == "1") throw new Refusal("ride already evolved");
+			if (packet.rideCode == null || !rides.TryGetValue(packet.rideCode, out ride)) throw new Refusal("尚未拥有该坐骑");
+			if (ride.evolution == "1") throw new Refusal("该坐骑已经进化");
 			Pay(0, EvolutionGold);
 			ride.evolution = "1";
 			return new ToC_RIDEEVOLUTION() { rideCode = packet.rideCode };
@@ -641,7 +641,7 @@ namespace GameServer
 				case "BST": Pay(0, BestPetGold); pool = PremiumPets; break;
 				case "SPOINT":
 				case "APOINT": break;
-				default: throw new Refusal("unknown pet type");
+				default: throw new Refusal("未知的宠物类型");
 			}
 			List<string> got = new List<string>();
 			for (int i = 0; i < count; i++)
@@ -670,7 +670,7 @@ namespace GameServer
 
 		private ToC_ADDPETSLOT AddPetSlot()
 		{
-			if (petSlots >= 2) throw new Refusal("all pet slots open");
+			if (petSlots >= 2) throw new Refusal("宠物栏位已全部开启");
 			Pay(0, PetSlotGold);
 			petSlots++;
 			return new ToC_ADDPETSLOT() { totalPetSlot = petSlots };
@@ -682,13 +682,13 @@ namespace GameServer
 		private ToC_COMBINEPET CombinePet(ToS_COMBINEPET packet)
 		{
 			P_Pet main, material;
-			if (packet.mainPetId == null || !pets.TryGetValue(packet.mainPetId, out main)) throw new Refusal("pet not owned");
-			if (packet.materialPetId == null || !pets.TryGetValue(packet.materialPetId, out material)) throw new Refusal("pet not owned");
-			if (main == material && main.count < 2) throw new Refusal("pet not owned");
+			if (packet.mainPetId == null || !pets.TryGetValue(packet.mainPetId, out main)) throw new Refusal("尚未拥有该宠物");
+			if (packet.materialPetId == null || !pets.TryGetValue(packet.materialPetId, out material)) throw new Refusal("尚未拥有该宠物");
+			if (main == material && main.count < 2) throw new Refusal("尚未拥有该宠物");
 			if (!string.IsNullOrEmpty(packet.useItem))
 			{
 				int have;
-				if (!items.TryGetValue(packet.useItem, out have) || have <= 0) throw new Refusal("item not owned");
+				if (!items.TryGetValue(packet.useItem, out have) || have <= 0) throw new Refusal("尚未拥有该道具");
 				items[packet.useItem] = have - 1;
 			}
 			Pay(CombineMoney, 0);
@@ -701,7 +701,7 @@ namespace GameServer
 		private ToC_COLLECTPETPRODUCT CollectPetProduct(ToS_COLLECTPETPRODUCT packet)
 		{
 			P_Pet pet;
-			if (packet.petId == null || !pets.TryGetValue(packet.petId, out pet)) throw new Refusal("pet not owned");
+			if (packet.petId == null || !pets.TryGetValue(packet.petId, out pet)) throw new Refusal("尚未拥有该宠物");
 			money += 100 * pet.count;
 			return new ToC_COLLECTPETPRODUCT() { petId = packet.petId };
 		}
@@ -713,11 +713,11 @@ namespace GameServer
 		private ToC_PAYMENT Payment(ToS_PAYMENT packet)
 		{
 			string signed = packet.signedData ?? string.Empty;
-			if (string.IsNullOrEmpty(packet.signature) || !signed.Contains(":")) throw new Refusal("payment not signed");
-			if (payments.Contains(signed)) throw new Refusal("order already paid");
+			if (string.IsNullOrEmpty(packet.signature) || !signed.Contains(":")) throw new Refusal("支付未经验证");
+			if (payments.Contains(signed)) throw new Refusal("该订单已支付");
 			string product = signed.Substring(0, signed.LastIndexOf(':'));
 			int amount;
-			if (!GoldProducts.TryGetValue(product, out amount)) throw new Refusal("unknown product " + product);
+			if (!GoldProducts.TryGetValue(product, out amount)) throw new Refusal("未知的商品 " + product);
 			payments.Add(signed);
 
 			string giftUser = string.Empty;
@@ -741,11 +741,11 @@ namespace GameServer
 
 		private ToC_EVENT Event(ToS_EVENT packet)
 		{
-			if (string.IsNullOrEmpty(packet.eventCode)) throw new Refusal("no event");
+			if (string.IsNullOrEmpty(packet.eventCode)) throw new Refusal("当前没有活动");
 			if (packet.eventCode == "EVT_WR_AWARD")
 			{
-				if (!runsEvents || packet.eventValue != 1) throw new Refusal("no award this week");
-				if (wrAwardTaken[0] != '0') throw new Refusal("award received already");
+				if (!runsEvents || packet.eventValue != 1) throw new Refusal("本周没有奖励");
+				if (wrAwardTaken[0] != '0') throw new Refusal("奖励已领取");
 				int place = web.Place(userId);
 				int line = place == 1 ? 1 : place >= 2 && place <= 10 ? 2 : 3;
 				Grant(Entry(WRAwardWeek, '&', "RWD" + line));
@@ -765,7 +765,7 @@ namespace GameServer
 
 		private ToC_OPENREWARDBOX OpenRewardBox()
 		{
-			if (rewardBoxes <= 0) throw new Refusal("no reward box");
+			if (rewardBoxes <= 0) throw new Refusal("没有奖励宝箱");
 			rewardBoxes--;
 			string reward = BoxRewards[_serial++ % BoxRewards.Length];
 			Grant(reward);
@@ -804,7 +804,7 @@ namespace GameServer
 			foreach (string code in codes)
 			{
 				P_Message message;
-				if (code == null || !messages.TryGetValue(code, out message)) throw new Refusal("no such message");
+				if (code == null || !messages.TryGetValue(code, out message)) throw new Refusal("该消息不存在");
 				if (message.type == "LIFE") life++;
 				messages.Remove(code);
 			}
@@ -816,16 +816,16 @@ namespace GameServer
 		/// </summary>
 		private ToC_SENDMESSAGE SendMessage(ToS_SENDMESSAGE packet)
 		{
-			if (string.IsNullOrEmpty(packet.friendId) || packet.friendId == userId) throw new Refusal("no such friend");
+			if (string.IsNullOrEmpty(packet.friendId) || packet.friendId == userId) throw new Refusal("该好友不存在");
 			DateTime next;
-			if (sentLifeTimes.TryGetValue(packet.friendId, out next) && next > DateTime.Now) throw new Refusal("sent already");
+			if (sentLifeTimes.TryGetValue(packet.friendId, out next) && next > DateTime.Now) throw new Refusal("已经赠送过了");
 			sentLifeTimes[packet.friendId] = DateTime.Now.AddSeconds(SendLifeSeconds);
 			return new ToC_SENDMESSAGE() { friendId = packet.friendId, type = packet.type, msgCode = NextId(userId + ":M"), nextSendLifeTime = SendLifeSeconds };
 		}
 
 		private ToC_INVITEFREIND InviteFriend(ToS_INVITEFRIEND packet)
 		{
-			if (string.IsNullOrEmpty(packet.friendId) || invited.Contains(packet.friendId)) throw new Refusal("invited already");
+			if (string.IsNullOrEmpty(packet.friendId) || invited.Contains(packet.friendId)) throw new Refusal("已经邀请过了");
 			invited.Add(packet.friendId);
 			if (invited.Count % 10 == 0) rewardBoxes++;
 			return new ToC_INVITEFREIND() { invitedCount = invited.Count, invitePopupText = "{from} -> {to}" };
@@ -848,7 +848,7 @@ namespace GameServer
 		/// </summary>
 		private ToC_DETAILFRIENDDATA DetailFriendData(ToS_DETAILFRIENDDATA packet)
 		{
-			if (packet.friendId != userId) throw new Refusal("no such user");
+			if (packet.friendId != userId) throw new Refusal("该用户不存在");
 			return new ToC_DETAILFRIENDDATA() { friendType = packet.friendType, friendId = userId, bestScore = bestScore, wrBestScore = bestScore, wrMedalData = "CLASS:A,G:0,S:0,B:0,DESC:" };
 		}
 
@@ -857,8 +857,8 @@ namespace GameServer
 		/// </summary>
 		private ToC_OPENWRPOINTBOX OpenWRPointBox(ToS_OPENWRPOINTBOX packet)
 		{
-			if (packet.openBox < 0 || packet.openBox > 2) throw new Refusal("no such box");
-			if (wrPoint < WRPointBoxPrice) throw new Refusal("not enough WR points");
+			if (packet.openBox < 0 || packet.openBox > 2) throw new Refusal("该宝箱不存在");
+			if (wrPoint < WRPointBoxPrice) throw new Refusal("WR点数不足");
 			wrPoint -= WRPointBoxPrice;
 			string[] products = new string[3];
 			for (int i = 0; i < products.Length; i++)
@@ -874,20 +874,20 @@ namespace GameServer
 		{
 			if (locktype == "GOLD") Pay(0, value);
 			else if (locktype == "MONEY") Pay(value, 0);
-			else throw new Refusal("cannot be bought");
+			else throw new Refusal("无法购买");
 		}
 
 		private Zone GetZone(string code)
 		{
 			Zone zone;
-			if (code == null || !zones.TryGetValue(code, out zone)) throw new Refusal("no such zone");
+			if (code == null || !zones.TryGetValue(code, out zone)) throw new Refusal("该区域不存在");
 			return zone;
 		}
 
 		private ToC_UNLOCKSTONEZONE UnlockZone(ToS_UNLOCKSTONEZONE packet)
 		{
 			Zone zone = GetZone(packet.zoneCode);
-			if (zone.status != "locked") throw new Refusal("zone open already");
+			if (zone.status != "locked") throw new Refusal("该区域已开启");
 			Unlock(zone.locktype, zone.unlockvalueOP > 0 ? zone.unlockvalueOP : zone.unlockvalue);
 			zone.status = "wait";
 			zone.locktype = null;
@@ -897,9 +897,9 @@ namespace GameServer
 		private ToC_STARTEXPLOREZONE StartExplore(ToS_STARTEXPLOREZONE packet)
 		{
 			Zone zone = GetZone(packet.zoneCode);
-			if (zone.status != "wait") throw new Refusal("zone busy");
-			if (packet.characterCode == null || !characters.ContainsKey(packet.characterCode)) throw new Refusal("character not owned");
-			if (zones.Values.Any(other => other.status == "unlocking" && other.charCode == packet.characterCode)) throw new Refusal("character exploring");
+			if (zone.status != "wait") throw new Refusal("该区域正在探索中");
+			if (packet.characterCode == null || !characters.ContainsKey(packet.characterCode)) throw new Refusal("尚未拥有该角色");
+			if (zones.Values.Any(other => other.status == "unlocking" && other.charCode == packet.characterCode)) throw new Refusal("该角色正在探索中");
 			zone.status = "unlocking";
 			zone.charCode = packet.characterCode;
 			zone.endTime = DateTime.Now.AddSeconds(ExploreSeconds);
@@ -909,7 +909,7 @@ namespace GameServer
 		private ToC_INSTANTCOMPLETEZONE InstantCompleteZone(ToS_INSTANTCOMPLETEZONE packet)
 		{
 			Zone zone = GetZone(packet.zoneCode);
-			if (zone.status != "unlocking") throw new Refusal("zone not exploring");
+			if (zone.status != "unlocking") throw new Refusal("该区域没有在探索");
 			Pay(0, Math.Max(0, packet.useGold));
 			zone.endTime = DateTime.Now;
 			return new ToC_INSTANTCOMPLETEZONE() { zoneCode = packet.zoneCode, useGold = packet.useGold };
@@ -921,8 +921,8 @@ namespace GameServer
 		private ToC_FINISHEXPLOREZONE FinishExplore(ToS_FINISHEXPLOREZONE packet)
 		{
 			Zone zone = GetZone(packet.zoneCode);
-			if (zone.status != "unlocking") throw new Refusal("zone not exploring");
-			if (zone.endTime > DateTime.Now) throw new Refusal("exploring still");
+			if (zone.status != "unlocking") throw new Refusal("该区域没有在探索");
+			if (zone.endTime > DateTime.Now) throw new Refusal("探索尚未完成");
 			zone.status = "wait";
 			zone.charCode = null;
 			int index = zones.Keys.ToList().IndexOf(packet.zoneCode);
@@ -947,7 +947,7 @@ namespace GameServer
 			int grade;
 			if (packet.type == "NORMAL") { Pay(RuneStoneMoney, 0); grade = 1; }
 			else if (packet.type == "PREMIUM") { Pay(0, RuneStoneGold); grade = 3; }
-			else throw new Refusal("unknown rune stone");
+			else throw new Refusal("未知的符文石");
 			string type = StoneKinds[_serial % StoneKinds.Length] + grade;
 			string id = AddRuneStone(type);
 			return new ToC_BUYRUNESTONE() { type = type, runeStoneId = id };
@@ -956,14 +956,14 @@ namespace GameServer
 		private ToC_EQUIPRUNESTONE EquipRuneStone(ToS_EQUIPRUNESTONE packet)
 		{
 			P_Character character;
-			if (packet.characterCode == null || !characters.TryGetValue(packet.characterCode, out character)) throw new Refusal("character not owned");
+			if (packet.characterCode == null || !characters.TryGetValue(packet.characterCode, out character)) throw new Refusal("尚未拥有该角色");
 			if (packet.runeStoneId == "none")
 			{
 				character.runeStone = string.Empty;
 			}
 			else
 			{
-				if (packet.runeStoneId == null || !runeStones.ContainsKey(packet.runeStoneId)) throw new Refusal("no such rune stone");
+				if (packet.runeStoneId == null || !runeStones.ContainsKey(packet.runeStoneId)) throw new Refusal("该符文石不存在");
 				foreach (P_Character other in characters.Values)
 				{
 					if (other.runeStone == packet.runeStoneId) other.runeStone = string.Empty;
@@ -980,13 +980,13 @@ namespace GameServer
 		private ToC_RUNESTONELEVELUP RuneStoneLevelUp(ToS_RUNESTONELEVELUP packet)
 		{
 			P_RuneStoneData target;
-			if (packet.targetRunestoneId == null || !runeStones.TryGetValue(packet.targetRunestoneId, out target)) throw new Refusal("no such rune stone");
+			if (packet.targetRunestoneId == null || !runeStones.TryGetValue(packet.targetRunestoneId, out target)) throw new Refusal("该符文石不存在");
 			string[] materials = (packet.materialRunestoneIds ?? string.Empty).Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-			if (materials.Length == 0) throw new Refusal("no material");
+			if (materials.Length == 0) throw new Refusal("没有材料");
 			foreach (string id in materials)
 			{
-				if (id == packet.targetRunestoneId || !runeStones.ContainsKey(id)) throw new Refusal("no such rune stone");
-				if (characters.Values.Any(character => character.runeStone == id)) throw new Refusal("rune stone equipped");
+				if (id == packet.targetRunestoneId || !runeStones.ContainsKey(id)) throw new Refusal("该符文石不存在");
+				if (characters.Values.Any(character => character.runeStone == id)) throw new Refusal("该符文石已装备");
 			}
 			foreach (string id in materials.Distinct())
 			{
@@ -999,14 +999,14 @@ namespace GameServer
 		private Room GetRoom(string code)
 		{
 			Room room;
-			if (code == null || !rooms.TryGetValue(code, out room)) throw new Refusal("no such room");
+			if (code == null || !rooms.TryGetValue(code, out room)) throw new Refusal("该培育巢不存在");
 			return room;
 		}
 
 		private ToC_UNLOCKHYBRIDROOM UnlockRoom(ToS_UNLOCKHYBRIDROOM packet)
 		{
 			Room room = GetRoom(packet.roomCode);
-			if (room.status != "locked") throw new Refusal("room open already");
+			if (room.status != "locked") throw new Refusal("该培育巢已开启");
 			Unlock(room.locktype, room.unlockvalue);
 			room.status = "wait";
 			room.locktype = null;
@@ -1016,8 +1016,8 @@ namespace GameServer
 		private ToC_STARTHYBRIDRIDES StartHybrid(ToS_STARTHYBRIDRIDES packet)
 		{
 			Room room = GetRoom(packet.roomCode);
-			if (room.status != "wait") throw new Refusal("room busy");
-			if (string.IsNullOrEmpty(packet.rideCode1) || string.IsNullOrEmpty(packet.rideCode2)) throw new Refusal("two rides needed");
+			if (room.status != "wait") throw new Refusal("该培育巢正在培育中");
+			if (string.IsNullOrEmpty(packet.rideCode1) || string.IsNullOrEmpty(packet.rideCode2)) throw new Refusal("需要两只坐骑");
 			Pay(room.moneyPerHybrid, room.goldPerHybrid);
 			room.status = "unlocking";
 			room.statusType = packet.rideCode1 + "+" + packet.rideCode2;
@@ -1028,7 +1028,7 @@ namespace GameServer
 		private ToC_INSTANTCOMPLETERIDES InstantCompleteRoom(ToS_INSTANTCOMPLETERIDES packet)
 		{
 			Room room = GetRoom(packet.roomCode);
-			if (room.status != "unlocking") throw new Refusal("room not racing");
+			if (room.status != "unlocking") throw new Refusal("该培育巢没有在培育");
 			Pay(0, Math.Max(0, packet.useGold));
 			room.endTime = DateTime.Now;
 			return new ToC_INSTANTCOMPLETERIDES() { roomCode = packet.roomCode, useGold = packet.useGold };
@@ -1041,8 +1041,8 @@ namespace GameServer
 		private ToC_FINISHHYBRIDRIDES FinishHybrid(ToS_FINISHHYBRIDRIDES packet)
 		{
 			Room room = GetRoom(packet.roomCode);
-			if (room.status != "unlocking") throw new Refusal("room not racing");
-			if (room.endTime > DateTime.Now) throw new Refusal("racing still");
+			if (room.status != "unlocking") throw new Refusal("该培育巢没有在培育");
+			if (room.endTime > DateTime.Now) throw new Refusal("培育尚未完成");
 			string item = "RE" + room.statusType.Split('+')[0].Replace("RIDE", string.Empty).PadLeft(2, '0');
 			int have;
 			items.TryGetValue(item, out have);
@@ -1068,7 +1068,7 @@ namespace GameServer
 		private string BuyGradeRide(int money_p, int gold_p)
 		{
 			string code = GradeRides.FirstOrDefault(ride => !rides.ContainsKey(ride));
-			if (code == null) throw new Refusal("all rides owned");
+			if (code == null) throw new Refusal("已拥有全部坐骑");
 			Pay(money_p, gold_p);
 			rides[code] = new P_Ride() { level = "1", evolution = "0" };
 			return code;

@@ -33,7 +33,7 @@ namespace GameServer
 		public string eventVersionTime = string.Empty;
 		public string eventDate = string.Empty;
 		public string eventTime = string.Empty;
-		public List<string> eventPrizes = new List<string>() { "1st prize", "2nd-5th prize" };
+		public List<string> eventPrizes = new List<string>() { "一等奖", "第2-5名奖品" };
 
 		/// <summary>
 		/// The best record posted to /score by each device id, in order of first post.

@@ -37,7 +37,7 @@ public class CharactersTests : IDisposable
 			host.Run("click changeCharacterBtn");
 			host.Run("click btnNext");
 			host.Run("click " + Chars + "2/btnSelect");
-			Assert.Contains("label menu/lblCharName: Leo", host.Run("show"));
+			Assert.Contains("label menu/lblCharName: 小怪物", host.Run("show"));
 		}
 		Assert.Equal("CHAR3", Saved("strings", "type"));
 	}
@@ -52,7 +52,7 @@ public class CharactersTests : IDisposable
 			host.Run("click btnNext");
 			host.Run("click " + Chars + "0/btnSelect");
 			string bought = host.Run("show");
-			Assert.Contains("label menu/lblCharName: Stella", bought);
+			Assert.Contains("label menu/lblCharName: 精灵公主", bought);
 			Assert.Contains("label popupChangeChartacter/viewerMoney/lblValue: 10,000", bought);
 
 			// Lily is sold for real money: the Android side's unpaid answer leaves her locked.
@@ -62,7 +62,7 @@ public class CharactersTests : IDisposable
 			Assert.Contains("label " + Chars + "0/pnlPrice/lblPrice: 12.00", host.Run("show"));
 			host.Pay();
 			Assert.Contains("android answered: 9:::buychar:::CHAR10", host.Run("click " + Chars + "0/btnSelect") + host.Run("wait 0.1"));
-			Assert.Contains("label menu/lblCharName: Lily", host.Run("show"));
+			Assert.Contains("label menu/lblCharName: 龙卷风", host.Run("show"));
 		}
 		Assert.Equal("CHAR10", Saved("strings", "type"));
 		Assert.Equal("10000", Saved("ints", "money"));
@@ -102,7 +102,7 @@ public class CharactersTests : IDisposable
 			host.Run("click popupLevelup/btnLevelUp");
 			host.Run("wait 2");
 			string character = host.Run("show");
-			Assert.Contains("label popupLevelup/lblTitle: Chloe Lv.1", character);
+			Assert.Contains("label popupLevelup/lblTitle: 克洛伊 Lv.1", character);
 			Assert.Contains("label popupChangeChartacter/viewerMoney/lblValue: 19,900", character);
 			host.Run("click popupLevelup/btnClose");
 
@@ -113,7 +113,7 @@ public class CharactersTests : IDisposable
 			host.Run("click popupLevelup/btnLevelUp");
 			host.Run("wait 2");
 			string ride = host.Run("show");
-			Assert.Contains("label popupLevelup/lblTitle: Fenrir Lv.16", ride);
+			Assert.Contains("label popupLevelup/lblTitle: 芬里尔 Lv.16", ride);
 			Assert.Contains("label popupChangeVehicle/viewerGold/lblValue: 96", ride);
 		}
 		Assert.Equal("1", Saved("ints", "unlockCharsLvCHAR1"));
@@ -134,8 +134,8 @@ public class CharactersTests : IDisposable
 			host.Run("click " + Chars + "2/btnLevelUp");
 			host.Run("click popupLevelup/btnLevelUp");
 			string refused = host.Run("show");
-			Assert.Contains("label UISystemPopup/lblContent: You do not have enough coins", refused);
-			Assert.Contains("label popupLevelup/lblTitle: Leo Lv.0", refused);
+			Assert.Contains("label UISystemPopup/lblContent: 您的金币不足", refused);
+			Assert.Contains("label popupLevelup/lblTitle: 小怪物 Lv.0", refused);
 			host.Run("click UISystemPopup/btnCancel");
 			host.Run("click popupLevelup/btnClose");
 			host.Run("click btnNext");
@@ -158,7 +158,7 @@ public class CharactersTests : IDisposable
 			host.Run("wait 2");
 			string paid = host.Run("show");
 			Assert.Contains("label menu/lblCharLevel: Lv.25", paid);
-			Assert.Contains("label popupLevelup/lblTitle: Chloe Lv.25", paid);
+			Assert.Contains("label popupLevelup/lblTitle: 克洛伊 Lv.25", paid);
 		}
 		Assert.Equal("25", Saved("ints", "unlockCharsLvCHAR1"));
 	}
@@ -172,9 +172,9 @@ public class CharactersTests : IDisposable
 			host.Run("click changeVehicleBtn");
 			host.Run("click btnNext");
 			host.Run("click " + Rides + "2/btnSelect");
-			Assert.Contains("label menu/lblVehicleName: Fenrir", host.Run("show"));
+			Assert.Contains("label menu/lblVehicleName: 芬里尔", host.Run("show"));
 			host.Run("click " + Rides + "2/btnSelect");
-			Assert.Contains("label menu/lblVehicleName: No ride", host.Run("show"));
+			Assert.Contains("label menu/lblVehicleName: 无坐骑", host.Run("show"));
 		}
 		Assert.Equal("", Saved("strings", "vehicle"));
 	}
@@ -188,16 +188,16 @@ public class CharactersTests : IDisposable
 			host.Run("click btnNext");
 			host.Run("click " + Rides + "0/btnSelect");
 			string bought = host.Run("show");
-			Assert.Contains("label menu/lblVehicleName: Faun", bought);
+			Assert.Contains("label menu/lblVehicleName: 牧神", bought);
 			Assert.Contains("label popupChangeVehicle/viewerGold/lblValue: 0", bought);
 
 			// The White Tiger is sold for real money.
 			Assert.Contains("android answered: 0:::buyride:::RIDE4", host.Run("click " + Rides + "1/btnSelect") + host.Run("wait 0.1"));
-			Assert.Contains("label menu/lblVehicleName: Faun", host.Run("show"));
+			Assert.Contains("label menu/lblVehicleName: 牧神", host.Run("show"));
 			host.Pay();
 			host.Run("click " + Rides + "1/btnSelect");
 			host.Run("wait 0.1");
-			Assert.Contains("label menu/lblVehicleName: White Tiger", host.Run("show"));
+			Assert.Contains("label menu/lblVehicleName: 白虎", host.Run("show"));
 		}
 		Assert.Equal("RIDE4", Saved("strings", "vehicle"));
 		Assert.Equal("2", Saved("ints", "unlockVehicleCount"));
@@ -238,11 +238,11 @@ public class CharactersTests : IDisposable
 			host.Run("click " + Pets + "#6/btnSelectPet");
 			host.Run("click btnPopupSelect");
 			string both = host.Run("show");
-			Assert.Contains("label menu/lblPetSkyName: Legend Pet 2", both);
-			Assert.Contains("label menu/lblPetLandName: Legend Pet 5", both);
+			Assert.Contains("label menu/lblPetSkyName: 传奇宠物2", both);
+			Assert.Contains("label menu/lblPetLandName: 传奇宠物5", both);
 			host.Run("click " + Pets + "#6/btnSelectPet");
 			host.Run("click btnPopupPetCancel");
-			Assert.Contains("label menu/lblPetLandName: No land pet", host.Run("show"));
+			Assert.Contains("label menu/lblPetLandName: 无陆地宠物", host.Run("show"));
 		}
 		Assert.Equal("PET_L_002", Saved("strings", "pet2"));
 		Assert.Equal("", Saved("strings", "pet"));
@@ -263,7 +263,7 @@ public class CharactersTests : IDisposable
 			Assert.Contains("label menu/popupDetail/nowPetSlot/lblName:", summoned);
 			host.Run("click btnPopupSelect");
 			string lobby = host.Run("show");
-			Assert.False(lobby.Contains("No sky pet") && lobby.Contains("No land pet"));
+			Assert.False(lobby.Contains("无天空宠物") && lobby.Contains("无陆地宠物"));
 
 			host.Run("click btnBuyPetPremium");
 			host.Run("wait 2");
@@ -283,24 +283,24 @@ public class CharactersTests : IDisposable
 			host.Run("click changeCharacterBtn");
 			Assert.DoesNotContain("btnSetRelay", host.Run("show"));
 			host.Run("click " + Chars + "2/btnSelect");
-			Assert.Contains("label UISystemPopup/lblContent: You do not have enough coins", host.Run("show"));
+			Assert.Contains("label UISystemPopup/lblContent: 您的金币不足", host.Run("show"));
 			host.Run("click UISystemPopup/btnCancel");
 			host.Run("click popupChangeChartacter/btnCloseCancel");
 
 			host.Run("click changeVehicleBtn");
 			host.Run("click " + Rides + "1/btnSelect");
-			Assert.Contains("label UISystemPopup/lblContent: You do not have enough rubies", host.Run("show"));
+			Assert.Contains("label UISystemPopup/lblContent: 您的宝石不足", host.Run("show"));
 			host.Run("click UISystemPopup/btnCancel");
 			host.Run("click popupChangeVehicle/btnCloseCancel");
 
 			host.Run("click btnSub1");
 			host.Run("click btnBuyPet");
 			string pet = host.Run("show");
-			Assert.Contains("label UISystemPopup/lblContent: You do not have enough coins", pet);
+			Assert.Contains("label UISystemPopup/lblContent: 您的金币不足", pet);
 			Assert.DoesNotContain("popupDetail", pet);
 			host.Run("click UISystemPopup/btnCancel");
 			host.Run("click btnBuyPetPremium");
-			Assert.Contains("label UISystemPopup/lblContent: You do not have enough rubies", host.Run("show"));
+			Assert.Contains("label UISystemPopup/lblContent: 您的宝石不足", host.Run("show"));
 		}
 		Assert.Equal("1000", Saved("ints", "money"));
 		Assert.Equal("10", Saved("ints", "gold"));

@@ -28,12 +28,12 @@ public class EventsTests : IDisposable
 			// The first day is attended; days 2 and 3 show their rewards.
 			Assert.Contains("label popupEventsViewer/pnlCate0/attendanceSlots0(Clone)/rewardIcon/lblQuentity: x5", host.Run("show"));
 			host.Run("click cbxCate5");
-			Assert.Contains("label popupEventsViewer/pnlCate5/cate5AwardSlots0/lblAwardInfo2: Every other runner", host.Run("show"));
+			Assert.Contains("label popupEventsViewer/pnlCate5/cate5AwardSlots0/lblAwardInfo2: 其他所有玩家", host.Run("show"));
 			// A player with no place in the world ranking takes the last line.
 			host.Run("click btnGetReward");
 			host.Run("wait 0.5");
 			string claimed = host.Run("show");
-			Assert.Contains("label popupEventsViewer/pnlCate5/cate5AwardSlots0/lblReceivedRewardInBtn: x5 received", claimed);
+			Assert.Contains("label popupEventsViewer/pnlCate5/cate5AwardSlots0/lblReceivedRewardInBtn: x5已领取", claimed);
 			Assert.DoesNotContain("btnGetReward", claimed);
 		}
 	}
@@ -44,11 +44,11 @@ public class EventsTests : IDisposable
 		using (HostRun host = new HostRun(prefs))
 		{
 			host.OfferSale();
-			Assert.Contains("label menu/lblSpecialProductTitle: Ruby sale", host.Lobby());
+			Assert.Contains("label menu/lblSpecialProductTitle: 宝石特惠", host.Lobby());
 			host.Run("click btnSpecialProduct");
 			Assert.Contains("label popupSaleMarket/lblAfter: 5.00", host.Run("show"));
 			host.Run("click popupSaleMarket/btnBuy");
-			Assert.Contains("label UISystemPopup/lblContent: The purchase failed.", host.Run("show"));
+			Assert.Contains("label UISystemPopup/lblContent: 购买失败。", host.Run("show"));
 		}
 		using (HostRun host = new HostRun(prefs))
 		{
@@ -59,7 +59,7 @@ public class EventsTests : IDisposable
 			host.Run("click popupSaleMarket/btnBuy");
 			host.Run("wait 0.5");
 			string bought = host.Run("show");
-			Assert.Contains("label UISystemPopup/lblContent: You bought 100 rubies.", bought);
+			Assert.Contains("label UISystemPopup/lblContent: 购买成功，获得100宝石。", bought);
 			Assert.DoesNotContain("btnSpecialProduct", bought);
 		}
 	}

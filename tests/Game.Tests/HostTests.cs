@@ -69,11 +69,11 @@ public class HostTests : IDisposable
 
 			host.Lobby();
 			host.Run("click btnExitGame");
-			Assert.Contains("label UISystemPopup/lblContent: Quit the game?", host.Run("show"));
+			Assert.Contains("label UISystemPopup/lblContent: 确定要退出游戏吗？", host.Run("show"));
 			host.Run("click UISystemPopup/btnCancel");
 			Assert.DoesNotContain("UISystemPopup", host.Run("show"));
 			host.Run("key Escape");
-			Assert.Contains("label UISystemPopup/lblContent: Quit the game?", host.Run("show"));
+			Assert.Contains("label UISystemPopup/lblContent: 确定要退出游戏吗？", host.Run("show"));
 			Assert.Contains("the application quit", host.Run("click btnOk") + host.Run("wait 1"));
 		}
 	}

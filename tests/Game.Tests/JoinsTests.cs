@@ -40,17 +40,17 @@ public class JoinsTests : IDisposable
 			host.Run("wait 0.1");
 			host.Run("click popupSelectChar/0");
 			host.Run("click btnAccept");
-			Assert.Contains("runeStoneFieldSlots0/pnlLeftTime/lblLeftTime: Done in 59m", host.Run("show"));
+			Assert.Contains("runeStoneFieldSlots0/pnlLeftTime/lblLeftTime: 59分", host.Run("show"));
 
 			host.Run("click popupFindRuneStone/runeStoneFieldSlots0/btnSelect");
-			Assert.Contains("label UISystemPopup/lblContent: Finish exploring now for ", host.Run("show"));
+			Assert.Contains("label UISystemPopup/lblContent: 立即完成探索需要", host.Run("show"));
 			host.Run("click UISystemPopup/btnOk");
-			Assert.Contains("runeStoneFieldSlots0/pnlLeftTime/lblLeftTime: Exploring done!", host.Run("show"));
+			Assert.Contains("runeStoneFieldSlots0/pnlLeftTime/lblLeftTime: 探索完成！", host.Run("show"));
 
 			host.Run("click popupFindRuneStone/runeStoneFieldSlots0/btnSelect");
 			string result = host.Run("show");
 			Assert.Contains("popups: popupFindRuneStone, popupRuneStoneResult", result);
-			Assert.Contains("label popupRuneStoneResult/lblName: You found a ", result);
+			Assert.Contains("label popupRuneStoneResult/lblName: 恭喜您获得", result);
 		}
 	}
 
@@ -65,7 +65,7 @@ public class JoinsTests : IDisposable
 			host.Run("click btnRuneStone");
 			host.Run("click btnBuyRuneStone0");
 			string bought = host.Run("show");
-			Assert.Contains("label popupRuneStoneResult/lblName: You found a ", bought);
+			Assert.Contains("label popupRuneStoneResult/lblName: 恭喜您获得", bought);
 			Assert.Contains("label popupRuneStoneBack/pnlList/slots0/lblLevel: [FFFFFF]Lv.1", bought);
 			host.Run("click popupRuneStoneResult/btnClose");
 			host.Run("click btnBuyRuneStone0");
@@ -117,7 +117,7 @@ public class JoinsTests : IDisposable
 			host.Run("wait 0.1");
 			string bag = host.Run("show");
 			Assert.Contains("label popupRuneStoneBack/pnlList/slots0/lblLevel: [FF0000]Lv.40", bag);
-			Assert.Contains("label popupRuneStoneBack/pnlList/slots0(Clone)/lblLevel: Power Stone", bag);
+			Assert.Contains("label popupRuneStoneBack/pnlList/slots0(Clone)/lblLevel: 强化石", bag);
 
 			host.Run("click btnGoReinforcement");
 			host.Run("click btnSelectedRuneStone_target");
@@ -129,7 +129,7 @@ public class JoinsTests : IDisposable
 			host.Run("wait 0.1");
 			host.Run("click popupRuneStoneBack/pnlList/slots0(Clone)/btnClick");
 			host.Run("click popupRuneStoneInfo/0");
-			Assert.Contains("label UISystemPopup/lblContent: A power stone cannot be equipped.", host.Run("show"));
+			Assert.Contains("label UISystemPopup/lblContent: 强化石无法装备。", host.Run("show"));
 		}
 	}
 
@@ -157,7 +157,7 @@ public class JoinsTests : IDisposable
 		{
 			host.Run("click changeVehicleBtn");
 			host.Run("click btnGoHybrid");
-			Assert.Contains("label popupHybridizationPlace/hybridizationPlaceSlots0/lblInfo: 3000 coins per breeding", host.Run("show"));
+			Assert.Contains("label popupHybridizationPlace/hybridizationPlaceSlots0/lblInfo: 每次培育3000金币", host.Run("show"));
 			host.Run("click popupHybridizationPlace/hybridizationPlaceSlots0/btnSelect");
 			host.Run("click btnGoSelectTarget0");
 			host.Run("wait 0.5");
@@ -165,20 +165,20 @@ public class JoinsTests : IDisposable
 			host.Run("click btnGoSelectTarget1");
 			host.Run("wait 0.5");
 			string partners = host.Run("show");
-			Assert.Contains("label popupHybridization/pnlList/slots0/lblInfo: Lv.0 Unicorn", partners);
-			Assert.DoesNotContain("Fenrir", partners);
+			Assert.Contains("label popupHybridization/pnlList/slots0/lblInfo: Lv.0 独角兽", partners);
+			Assert.DoesNotContain("芬里尔", partners);
 			host.Run("click popupHybridization/pnlList/slots0/btnSelect");
 			host.Run("click btnGoHybridizationPrimium");
-			Assert.Contains("label UISystemPopup/lblContent: Breed for 3000 coins?", host.Run("show"));
+			Assert.Contains("label UISystemPopup/lblContent: 确定花费3000金币进行培育吗？", host.Run("show"));
 			host.Run("click UISystemPopup/btnOk");
 			host.Run("wait 2.1");
-			Assert.Contains("hybridizationPlaceSlots0/pnlLeftTime/lblLeftTime: Done in 59m", host.Run("show"));
+			Assert.Contains("hybridizationPlaceSlots0/pnlLeftTime/lblLeftTime: 59分", host.Run("show"));
 
 			host.Run("click popupHybridizationPlace/hybridizationPlaceSlots0/btnSelect");
 			host.Run("click UISystemPopup/btnOk");
-			Assert.Contains("hybridizationPlaceSlots0/pnlLeftTime/lblLeftTime: Breeding done!", host.Run("show"));
+			Assert.Contains("hybridizationPlaceSlots0/pnlLeftTime/lblLeftTime: 培育完成！", host.Run("show"));
 			host.Run("click popupHybridizationPlace/hybridizationPlaceSlots0/btnSelect");
-			Assert.Contains("label popupHybridResult/lblName: You got [B21010]Fenrir Essence[-]!", host.Run("show"));
+			Assert.Contains("label popupHybridResult/lblName: 恭喜您获得[B21010]芬里尔精华[-]！", host.Run("show"));
 		}
 	}
 

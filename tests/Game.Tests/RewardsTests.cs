@@ -51,8 +51,8 @@ public class RewardsTests : IDisposable
 			host.Run("click popupDR/btnClose");
 			host.Run("wait 3.5");
 			string pet = host.Run("show");
-			Assert.Contains("label menu/popupDetail/nowPetSlot/lblName: [042D6D]Super Rare Pet 4[-]", pet);
-			Assert.Contains("label menu/lblPetLandName: Super Rare Pet 4", pet);
+			Assert.Contains("label menu/popupDetail/nowPetSlot/lblName: [042D6D]超稀有宠物4[-]", pet);
+			Assert.Contains("label menu/lblPetLandName: 超稀有宠物4", pet);
 			host.Run("click btnPopupClose");
 			Assert.Contains("popups: popupMission, popup_task\n", host.Run("wait 0.1") + host.Run("show"));
 		}
@@ -96,7 +96,7 @@ public class RewardsTests : IDisposable
 			string reward = host.Run("show");
 			Assert.Contains("label UISystemPopup/rewardPanel/lblItemQuentity: +10", reward);
 			Assert.Contains("label menu/leftGold/lblValue: 10", reward);
-			Assert.Contains("label popupMission/missionSlots0/lblInfo: Score [FFE648]5000[-] in one run", reward);
+			Assert.Contains("label popupMission/missionSlots0/lblInfo: 单局得[FFE648]5000[-]分以上", reward);
 			host.Run("click UISystemPopup/rewardPanel/btnClose");
 			Assert.Contains("not clickable", host.Run("click popupMission/missionSlots0/btnReward"));
 		}
@@ -294,7 +294,7 @@ public class RewardsTests : IDisposable
 			Assert.DoesNotContain("btnSpecialProduct", host.Lobby());
 			host.Run("click btnOpenEtc");
 			host.Run("click btnEvent");
-			Assert.Contains("label UISystemPopup/lblContent: There is no event right now.", host.Run("show"));
+			Assert.Contains("label UISystemPopup/lblContent: 当前没有活动哦。", host.Run("show"));
 		}
 	}
 }

@@ -56,15 +56,15 @@ public class RunTests : IDisposable
 
 			string revive = host.WaitFor("popups: popupRivie", 8f);
 			Assert.Contains("dead", revive);
-			Assert.Contains("label popupRivie/lblConditionScore: New best score!", revive);
-			Assert.Contains("label popupRivie/lblRemainCount: Revives left: 5", revive);
-			Assert.Contains("label UISystemPopup/lblTitle: Not enough rubies", host.Run("click btnRivie") + host.Run("show"));
+			Assert.Contains("label popupRivie/lblConditionScore: 创造新纪录！", revive);
+			Assert.Contains("label popupRivie/lblRemainCount: 剩余复活次数：5", revive);
+			Assert.Contains("label UISystemPopup/lblTitle: 宝石不足", host.Run("click btnRivie") + host.Run("show"));
 			host.Run("click UISystemPopup/btnCancel");
 			host.Run("click popupRivie/btnClose");
 			string result = host.WaitFor("popups: popupResult, popupBestScore", 10f);
 			Assert.Contains("popups: popupResult, popupBestScore", result);
 			Assert.Contains("label popupResult/lblDistance: 71m", result);
-			Assert.Contains("label popupResult/lblScore: 94 pts", result);
+			Assert.Contains("label popupResult/lblScore: 94分", result);
 			Assert.Contains("label popupResult/lblTotalScore: 7,274", result);
 			Assert.Contains("label popupResult/lblGetCoin: +14", result);
 
@@ -73,7 +73,7 @@ public class RunTests : IDisposable
 			Assert.Contains("run: play", host.WaitFor("run: play", 14f));
 			string again = host.WaitFor("popups: popupRivie", 8f);
 			Assert.Contains("label gameui/distanceLabel: 14m", again);
-			Assert.Contains("label popupRivie/lblConditionScore: 5,793 points short of your best!", again);
+			Assert.Contains("label popupRivie/lblConditionScore: 距离最高纪录还差5,793分！", again);
 			host.Run("click popupRivie/btnClose");
 			host.Run("wait 6");
 			string second = host.Run("show");
@@ -81,7 +81,7 @@ public class RunTests : IDisposable
 			Assert.Contains("label popupResult/lblBestScore: 7,274", second);
 			Assert.Contains("label popupResult/lblTotalScore: 1,481", second);
 			Assert.Contains("label popupResult/lblGetCoin: +2", second);
-			Assert.Contains("label UISystemPopup/lblTitle: Not enough rubies", host.Run("click btn_next") + host.Run("show"));
+			Assert.Contains("label UISystemPopup/lblTitle: 宝石不足", host.Run("click btn_next") + host.Run("show"));
 			host.Run("click UISystemPopup/btnCancel");
 
 			host.Run("click returnBtn");
@@ -105,7 +105,7 @@ public class RunTests : IDisposable
 		{
 			host.Run("click btnStartNormalInMain");
 			Assert.Contains("run: play", host.WaitFor("run: play", 14f));
-			Assert.Contains("Revives left: 5", host.WaitFor("popups: popupRivie", 8f));
+			Assert.Contains("剩余复活次数：5", host.WaitFor("popups: popupRivie", 8f));
 			host.Run("click btnRivie");
 			string revived = host.Run("show");
 			Assert.Contains("popups: none", revived);
@@ -115,13 +115,13 @@ public class RunTests : IDisposable
 
 			string second = host.WaitFor("popups: popupRivie", 10f);
 			Assert.Contains("label gameui/distanceLabel: 50m", second);
-			Assert.Contains("Revives left: 4", second);
+			Assert.Contains("剩余复活次数：4", second);
 			host.Run("click btnRivie");
 			Assert.Contains("popups: none", host.Run("show"));
 
 			host.Run("wait 20");
 			string third = host.WaitFor("popups: popupRivie", 10f);
-			Assert.Contains("Revives left: 3", third);
+			Assert.Contains("剩余复活次数：3", third);
 			string paid = host.Run("click btnRivie");
 			Assert.Contains("android got: buyrivive:::2", paid);
 			Assert.Contains("android answered: 0:::buyrivive:::2", paid);
@@ -188,7 +188,7 @@ public class RunTests : IDisposable
 		Prefs(("unlockVehicleCount", 1), ("vehicle", "RIDE20"), ("unlockVehicle0", "RIDE20"));
 		using (HostRun host = Lobby(prefs))
 		{
-			Assert.Contains("label menu/lblVehicleName: Star Reindeer", host.Run("show"));
+			Assert.Contains("label menu/lblVehicleName: 星伦", host.Run("show"));
 			host.Run("click btnStartNormalInMain");
 			Assert.Contains("slider gameui/sldUseItemAbillity: 1.00", host.WaitFor("run: play", 14f));
 			host.Run("wait 0.2");
@@ -278,8 +278,8 @@ public class RunTests : IDisposable
 				host.Run("wait 0.5");
 				screen = host.Run("show");
 			}
-			Assert.Contains("Jump over the monster!", talks);
-			Assert.Contains("label UISystemPopup/rewardPanel/lblItemGot: You got rubies!", screen);
+			Assert.Contains("跳过怪物！", talks);
+			Assert.Contains("label UISystemPopup/rewardPanel/lblItemGot: 恭喜您获得宝石！", screen);
 			Assert.Contains("label UISystemPopup/rewardPanel/lblItemQuentity: +20", screen);
 
 			host.Run("click UISystemPopup/rewardPanel/btnClose");
@@ -306,7 +306,7 @@ public class RunTests : IDisposable
 			host.Run("click popupTutorialStart/btnStart");
 			host.WaitFor("run: tutorial", 8f);
 			host.Run("click pauseBtn");
-			Assert.Contains("label UISystemPopup/lblContent: Skip the tutorial?", host.Run("show"));
+			Assert.Contains("label UISystemPopup/lblContent: 确定跳过新手教程吗？", host.Run("show"));
 			host.Run("click UISystemPopup/btnOk");
 			host.Run("wait 3");
 			string lobby = host.Run("show");
@@ -332,7 +332,7 @@ public class RunTests : IDisposable
 			("vehicleLevels21", 25), ("vehicleEvolutionLevels21", 1), ("RIDE22", DateTime.Now.AddMinutes(20).ToString()));
 		using (HostRun host = Lobby(prefs))
 		{
-			Assert.Contains("label menu/lblVehicleName: Sky Horse", host.Run("show"));
+			Assert.Contains("label menu/lblVehicleName: 神域天马", host.Run("show"));
 			host.Run("click btnStartNormalInMain");
 			host.WaitFor("run: play", 14f);
 			host.Run("wait 3");
@@ -344,7 +344,7 @@ public class RunTests : IDisposable
 		Prefs(("unlockVehicleCount", 1), ("vehicle", "RIDE22"), ("unlockVehicle0", "RIDE22"), ("tryVehicleCount", 1),
 			("vehicleLevels21", 25), ("vehicleEvolutionLevels21", 1), ("RIDE22", DateTime.Now.AddMinutes(-1).ToString()));
 		using (HostRun host = Lobby(prefs))
-			Assert.Contains("label menu/lblVehicleName: No ride", host.Run("show"));
+			Assert.Contains("label menu/lblVehicleName: 无坐骑", host.Run("show"));
 	}
 
 	// Every fourth start, three minutes after the tutorial, a start button shows the offer of a

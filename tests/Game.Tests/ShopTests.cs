@@ -42,7 +42,7 @@ public class ShopTests : IDisposable
 			Assert.Contains(Boosts + "moneyViewer/lblValue: 3,000", untick);
 			string relay = host.Run("click Checkbox3") + host.Run("show");
 			Assert.Contains("checkbox " + Boosts + "Checkbox3: [ ]", relay);
-			Assert.Contains("You need another character to use a relay.", relay);
+			Assert.Contains("使用接力跑需要另一名角色。", relay);
 		}
 	}
 
@@ -155,7 +155,7 @@ public class ShopTests : IDisposable
 		{
 			host.Run("click btnShouChongLibao");
 			Assert.Contains("android answered: 0:::shouchonglibao", host.Run("click popup_firstBigGift/btnBuy"));
-			Assert.Contains("label menu/lblVehicleName: No ride", host.Run("show"));
+			Assert.Contains("label menu/lblVehicleName: 无坐骑", host.Run("show"));
 			host.Pay();
 			host.Run("click btnShouChongLibao");
 			Assert.Contains("android answered: 9:::shouchonglibao", host.Run("click popup_firstBigGift/btnBuy"));
@@ -180,7 +180,7 @@ public class ShopTests : IDisposable
 			host.Run("click btnCard1");
 			string pick = host.Run("wait 4") + host.Run("show");
 			Assert.Contains("label popupDrawLottery/lblItemName1: 召唤符", pick);
-			Assert.Contains("label menu/popupDetail/lblPetInfo: Land pet", pick);
+			Assert.Contains("label menu/popupDetail/lblPetInfo: 陆地宠物", pick);
 			host.Run("click btnPopupClose");
 			string rubies = host.Run("click popupDrawLottery/btnBuyX5") + host.Run("show");
 			Assert.Contains("popupDrawLottery/viewerGold/lblValue: 80", rubies);
@@ -197,7 +197,7 @@ public class ShopTests : IDisposable
 		{
 			host.Run("click goShopInMainBtn");
 			string refused = host.Run("click btnLevelUpVehicle") + host.Run("show");
-			Assert.Contains("You do not have enough rubies.", refused);
+			Assert.Contains("您的宝石不足", refused);
 			Assert.Contains("label menu/lblVehicleLevel: Lv.0", refused);
 			host.Pay();
 			Assert.Contains("android answered: 9:::buyruby:::50", host.Run("click UISystemPopup/btnOk"));
@@ -216,16 +216,16 @@ public class ShopTests : IDisposable
 		{
 			string boost = host.Run("click Checkbox1") + host.Run("show");
 			Assert.Contains("checkbox " + Boosts + "Checkbox1: [ ]", boost);
-			Assert.Contains("You do not have enough coins.", boost);
+			Assert.Contains("您的金币不足", boost);
 			Assert.Contains("UISystemPopup/currencyShop/btns0/lblNum: 5,000", host.Run("click UISystemPopup/btnOk") + host.Run("show"));
-			Assert.Contains("You do not have enough rubies.", host.Run("click btns0") + host.Run("show"));
+			Assert.Contains("您的宝石不足", host.Run("click btns0") + host.Run("show"));
 			Assert.Contains("android answered: 0:::buyruby:::50", host.Run("click UISystemPopup/btnOk"));
 			host.Run("click btnShopOk");
 			string map = host.Run("click " + Maps + "maps1/pnlPrice") + host.Run("show");
-			Assert.Contains("You do not have enough rubies.", map);
+			Assert.Contains("您的宝石不足", map);
 			host.Run("click UISystemPopup/btnCancel");
 			host.Run("click btnOpenDrawLottery");
-			Assert.Contains("You do not have enough coins.", host.Run("click popupDrawLottery/btnBuy") + host.Run("show"));
+			Assert.Contains("您的金币不足", host.Run("click popupDrawLottery/btnBuy") + host.Run("show"));
 			host.Run("click UISystemPopup/btnCancel");
 			string after = host.Run("show");
 			Assert.Contains("label menu/leftMoney/lblValue: 50", after);

@@ -107,7 +107,7 @@ public class SocialTests : IDisposable
 			Assert.Contains("checkbox popupEtc/cbxCateOptions: [ ]", records);
 			Assert.Contains("label popupEtc/pnlCateRecords/lblScore: 1,234", records);
 			Assert.Contains("label popupEtc/pnlCateRecords/lblDistance: 567m", records);
-			Assert.Contains("label popupEtc/pnlCateRecords/lblPlayCount: 3 runs", records);
+			Assert.Contains("label popupEtc/pnlCateRecords/lblPlayCount: 3局", records);
 			Assert.DoesNotContain("pnlCateOptions", records);
 
 			host.Run("click popupEtc/cbxCateOptions");
@@ -185,14 +185,14 @@ public class SocialTests : IDisposable
 			host.Run("click TriggerEventBtn3");
 			host.Run("click PlayGameTriggerEventDialogueBtn");
 			host.Run("click TriggerEventBtn4");
-			Assert.Contains("label UISystemPopup/rewardPanel/lblItemGot: You got rubies!", host.Run("show"));
+			Assert.Contains("label UISystemPopup/rewardPanel/lblItemGot: 恭喜您获得宝石！", host.Run("show"));
 			host.Run("click TriggerEventBtn5");
 			host.Run("click TriggerEventBtn6");
 			host.Run("wait 2");
 			Assert.Contains("screen: menu", host.Run("show"));
 
 			host.Run("click TriggerEventBtn7");
-			Assert.Contains("label menu/lblVehicleName: Sky Horse", host.Run("show"));
+			Assert.Contains("label menu/lblVehicleName: 神域天马", host.Run("show"));
 			foreach (int step in new[] { 9, 10, 11, 12 })
 			{
 				host.Run("click TriggerEventDialogueBtn");
