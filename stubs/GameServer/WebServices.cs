@@ -36,7 +36,7 @@ namespace GameServer
 		[JsonIgnore] public string eventVersionTime = EventMonday.ToString("yyyy.MM.dd");
 		[JsonIgnore] public string eventDate = EventMonday.ToString("M月d日") + "-" + EventMonday.AddDays(6).ToString("M月d日");
 		[JsonIgnore] public string eventTime = EventMonday.ToString("yyyy年M月d日") + "至" + EventMonday.AddDays(6).ToString("yyyy年M月d日");
-		[JsonIgnore] public List<string> eventPrizes = new List<string>() { "1st prize", "2nd-5th prize" };
+		[JsonIgnore] public List<string> eventPrizes = new List<string>() { "一等奖", "第2-5名奖品" };
 
 		/// <summary>
 		/// The best record posted to /score by each device id, in order of first post.
