@@ -78,6 +78,9 @@ namespace UnityPlayer
 						O("gameui/UICharAbilityDisplayer", typeof(UICharAbilityDisplayer)),
 						O("gameplay", typeof(Main)), O(typeof(MathDatas)),
 						O(typeof(UIManager)), O(typeof(SceneManager)),
+						// The help window: PlayerInfo's version window (shown once after an update); closing
+						// it shows the new-feature notice (its version_newfeature).
+						Off("popupHelp", typeof(UIPopupHelp)),
 					},
 					Wire = get =>
 					{
@@ -204,6 +207,7 @@ namespace UnityPlayer
 		{
 			{ "SceneManager.MenuPop_vehicle", "Pop_vehicle" }, { "UIPopupResult.Pop_vehicle", "Pop_vehicle" },
 			{ "UIManager.panel", "mapListPanel" }, { "UIMapManager.panel", "mapListPanel" },
+			{ "PlayerInfo.version_window", "popupHelp" }, { "UIPopupHelp.version_newfeature", "popupnewfeature" },
 			// The rune-stone and breeding results (the run's result screen is popupResult).
 			{ "UIPopupFindRuneStone.popupResult", "popupRuneStoneResult" }, { "UIPopupRuneStoneBack.popupResult", "popupRuneStoneResult" },
 			{ "UIPopupHybridizationPlace.popupResult", "popupHybridResult" },

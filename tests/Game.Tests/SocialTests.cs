@@ -15,14 +15,14 @@ public class SocialTests : IDisposable
 
 	public void Dispose() { File.Delete(prefs); }
 
-	// A later launch with these PlayerPrefs ints over the usual ones (and the run's random draws from
-	// seed).
-	HostRun Launch(params (string, int)[] ints) { return Launch(null, ints); }
+	// A later launch with these PlayerPrefs ints or strings over the usual ones (and the run's random
+	// draws from seed).
+	HostRun Launch(params (string, object)[] values) { return Launch(null, values); }
 
-	HostRun Launch(int? seed, params (string, int)[] ints)
+	HostRun Launch(int? seed, params (string, object)[] values)
 	{
 		HostRun.WritePrefs(prefs, [("LoadSignedDay", 99991231), ("isFirstPlayGame", 1), ("Newfeature", 2), ("xinshouyindao_view", -1),
-			("Version_gp", "1.3.0"), .. ints]);
+			("Version_gp", "1.3.0"), .. values]);
 		return HostRun.InLobby(prefs, seed);
 	}
 
@@ -222,6 +222,21 @@ public class SocialTests : IDisposable
 			host.Run("quit");
 		}
 		Assert.Contains("\"Newfeature\": 2", Prefs(prefs));
+	}
+
+	// After an update (an older saved version) the help window shows; closing it shows the new-feature
+	// notice and the day's tasks.
+	[Fact]
+	public void AfterAnUpdateTheHelpWindowLeadsToTheNewFeatures()
+	{
+		using (HostRun host = Launch(("Version_gp", "1.2.0")))
+		{
+			Assert.Contains("popups: popupHelp\n", host.Run("show"));
+			host.Run("click popupHelp/btnClose");
+			string after = host.Run("show");
+			Assert.Contains("popupnewfeature", after);
+			Assert.Contains("popup_task", after);
+		}
 	}
 
 	// The server's inbox holds two lives from friends (a test's own call): take one, then the rest.
