@@ -115,6 +115,13 @@ namespace UnityPlayer
 							v.type = "MONEY";
 						foreach (UIMoneyViewer v in new[] { ui.leftGold, shop.viewerGold, quick.viewerGold, lottery.viewerGold })
 							v.type = "GOLD";
+						// The shop's CP and premium slots sit in their category panels, which the shop shows and hides;
+						// its category tabs are one radio group, the normal one first.
+						Into(shop.pnlCategories[1], shop.itemSlots_cp, shop.itemNums_cp, shop.itemAmounts_cp);
+						Into(shop.pnlCategories[2], shop.itemSlots_premium, shop.itemNums_premium, shop.itemAmounts_premium);
+						foreach (UICheckbox tab in new[] { shop.cbxCateNormal, shop.cbxCateCpmarket, shop.cbxCatePremiumMarket })
+							tab.radioButtonRoot = shop.transform;
+						shop.cbxCateCpmarket.isChecked = shop.cbxCatePremiumMarket.isChecked = false;
 						// The lottery's cards card1..8 hold a face and a back (the pick button); turning
 						// a card shows one and hides the other.
 						for (int i = 0; i < lottery.objCard.Count; i++)
@@ -135,14 +142,18 @@ namespace UnityPlayer
 						UIPopup_unlock_next next = (UIPopup_unlock_next)get(typeof(UIPopup_unlock_next));
 						next.prompt = new[] { "森林", "城堡", "沙漠", "火山" };
 						next.Money = new[] { "1000", "2000", "3000", "4000" };
-						// The task popup's tabs (with their check marks) open on the mission tab.
+						// The task popup's tabs (with their check marks) are one radio group and open on the
+						// mission tab.
 						foreach (UICheckbox tab in new[] { ui.popup_task.cbxCateOptions, ui.popup_task.cbxCateRecords })
 						{
+							tab.radioButtonRoot = ui.popup_task.transform;
 							GameObject mark = new GameObject("checkSprite");
 							mark.transform.parent = tab.transform;
 							tab.checkSprite = mark.AddComponent<UISprite>();
 						}
 						ui.popup_task.cbxCateRecords.startsChecked = false;
+						// Its mission list and achievements are its two pages.
+						Into(ui.popup_task.gameObject, ui.popup_task.popup_mission, ui.popup_task.popup_Achievement);
 						// The marathon's five map rows sit in its popup, map i+1 in row i, and each row's take
 						// buttons are the popup's bonus buttons of that map.
 						UIPopupMarathon marathon = (UIPopupMarathon)get(typeof(UIPopupMarathon));
@@ -168,10 +179,16 @@ namespace UnityPlayer
 								events.image4reward0, events.image4reward1, events.image4reward2, events.image4reward3 },
 							new object[] { events.lblCate5Info0, events.lblCate5Info1, events.pnlCate5Covers, events.cate5AwardSlots, events.btnCate5Link },
 						};
-						for (int i = 0; i < tabs.Length; i++)
-							foreach (object w in tabs[i])
-								foreach (object o in w as IEnumerable ?? new[] { w })
-									(o as GameObject ?? ((Component)o).gameObject).transform.parent = events.pnlCate[i].transform;
+						for (int i = 0; i < tabs.Length; i++) Into(events.pnlCate[i], tabs[i]);
+						// Its category boxes are one radio group, as are the currency shop's tabs (rubies first).
+						foreach (UICheckbox tab in events.cbxCate) tab.radioButtonRoot = events.transform;
+						UISystemPopup system = (UISystemPopup)get(typeof(UISystemPopup));
+						foreach (UICheckbox tab in new[] { system.btnGoShoesShop, system.btnGoGoldShop, system.btnGoMoneyShop })
+							tab.radioButtonRoot = system.shopPanel.transform;
+						system.btnGoShoesShop.isChecked = system.btnGoMoneyShop.isChecked = false;
+						// The kill-count window reads today's kills in its Awake at load (a run saves them) and
+						// is hidden until opened.
+						get(typeof(UIPopupKillMonster)).gameObject.AddComponent<HiddenAfterAwake>();
 						// The offers shown before a run: a locked character or ride each.
 						string[][] offers = { new[] { "1", "CHAR2" }, new[] { "1", "CHAR3" }, new[] { "2", "RIDE6" }, new[] { "2", "RIDE16" } };
 						for (int i = 0; i < ui.Pop_vehicle.Length; i++)
@@ -183,6 +200,20 @@ namespace UnityPlayer
 				}
 			},
 		};
+
+		// Puts widgets (objects, components or arrays of them) in a panel.
+		static void Into(GameObject panel, params object[] widgets)
+		{
+			foreach (object w in widgets)
+				foreach (object o in w as IEnumerable ?? new[] { w })
+					(o as GameObject ?? ((Component)o).gameObject).transform.parent = panel.transform;
+		}
+
+		// Hides its object at load, after the Awake of the components made before it.
+		sealed class HiddenAfterAwake : MonoBehaviour
+		{
+			void Awake() { gameObject.SetActive(false); }
+		}
 
 		// Objects lying over others under the finger (set by Wire): a tap on the key reaches the value.
 		public static readonly Dictionary<GameObject, GameObject> Covers = new Dictionary<GameObject, GameObject>();
@@ -327,7 +358,7 @@ namespace UnityPlayer
 		public static readonly HashSet<string> InactiveAtLoad = new HashSet<string>
 		{
 			"WorldRankingPanel.inputNick", "WorldRankingPanel.wrPreviewPanel",
-			"SceneManager.popupKillMonsterTip", "UIManager.popupCover", "TryOut.popup_get_cv",
+			"SceneManager.popupKillMonsterTip", "SceneManager.popupSummon", "UIManager.popupCover", "TryOut.popup_get_cv",
 			"PrivilegeGiftManager.PopupPrivilegeGiftInput", "PrivilegeGiftManager.PopupPrivilegeGift",
 			"UIPopupNewbieGuide.RootTriggerventView", "UIPopupNewbieGuide.DialogueView", "UIPopupNewbieGuide.PlayGameDialogueView",
 			"UIPopupNewbieGuide.TriggerEventView", "UIPopupNewbieGuide.PetView", "UIPopupNewbieGuide.Tirggerbtn1_Arrow",
@@ -337,10 +368,11 @@ namespace UnityPlayer
 		// Classes named UIPopup* that are always-on controllers, not windows.
 		public static readonly HashSet<Type> NotPopups = new HashSet<Type> { typeof(UIPopupNewbieGuide), typeof(UIPopupMarathonMap), typeof(UIPopupEventAwardSlot) };
 
-		// Popups whose Awake runs at load (they hide themselves, or set their static in Start).
+		// Popups whose Awake runs at load (they hide themselves, or set their static in Start, or Wire
+		// hides them after it).
 		public static readonly HashSet<Type> AwakeAtLoad = new HashSet<Type>
 		{
-			typeof(UIPopupNewbieGuide), typeof(UIPopupRivie), typeof(UIPopup_IAPconfirm), typeof(UIPopup_EventPanel),
+			typeof(UIPopupNewbieGuide), typeof(UIPopupRivie), typeof(UIPopup_IAPconfirm), typeof(UIPopup_EventPanel), typeof(UIPopupKillMonster),
 		};
 
 		// Plug-in components whose fields the scene sets too.

@@ -25,15 +25,16 @@ sealed class HostRun : AssemblyLoadContext, IDisposable
 
 	public string Run(string command) { return (string)Call("Run", command); }
 
-	// Writes a later launch's PlayerPrefs file (the tutorial done, today signed in), then the values
-	// given, an int or a string each: a value given replaces its key's default.
+	// Writes a later launch's PlayerPrefs file (the tutorial done, today signed in, this version's
+	// help seen), then the values given, an int or a string each: a value given replaces its key's
+	// default.
 	public static void WritePrefs(string path, params (string key, object value)[] values)
 	{
 		Dictionary<string, int> ints = new Dictionary<string, int>
 		{
 			{ "tutorialStep", 1 }, { "LoadSignedDay", int.Parse(DateTime.Today.ToString("yyyyMMdd")) },
 		};
-		Dictionary<string, string> strings = new Dictionary<string, string>();
+		Dictionary<string, string> strings = new Dictionary<string, string> { { "Version_gp", "1.3.0" } };
 		foreach ((string key, object value) in values)
 		{
 			if (value is int i) ints[key] = i;

@@ -54,7 +54,7 @@ public class RewardsTests : IDisposable
 			Assert.Contains("label menu/popupDetail/nowPetSlot/lblName: [042D6D]Super Rare Pet 4[-]", pet);
 			Assert.Contains("label menu/lblPetLandName: Super Rare Pet 4", pet);
 			host.Run("click btnPopupClose");
-			Assert.Contains("popups: popupMission, popup_task\n", host.Run("wait 0.1") + host.Run("show"));
+			Assert.Contains("popups: popup_task, popup_task/popupMission\n", host.Run("wait 0.1") + host.Run("show"));
 		}
 		// A player who has that pet already gets 2500 coins, then the task list.
 		WritePrefs(("LoadSignedDay", Day(-1)), ("ContinuousSignedDays", 3), ("unlockPetscountPET_S_004", 1), ("unlockPetsSuperRare3", "PET_S_004"));
@@ -65,7 +65,7 @@ public class RewardsTests : IDisposable
 			host.Run("wait 2");
 			string money = host.Run("show");
 			Assert.Contains("label menu/leftMoney/lblValue: 2,500", money);
-			Assert.Contains("popups: popupMission, popup_task\n", money);
+			Assert.Contains("popups: popup_task, popup_task/popupMission\n", money);
 		}
 		WritePrefs(("LoadSignedDay", Day(-1)), ("ContinuousSignedDays", 6), ("NotFirst7Days", 1));
 		using (HostRun host = new HostRun(prefs))
@@ -89,16 +89,16 @@ public class RewardsTests : IDisposable
 		{
 			host.Lobby();
 			host.Run("click btnOpenMission");
-			Assert.Contains("label popupMission/missionSlots0/lblProgressValue: 1/1", host.Run("show"));
-			Assert.Contains("not clickable", host.Run("click popupMission/missionSlots1/btnReward"));
+			Assert.Contains("label popup_task/popupMission/missionSlots0/lblProgressValue: 1/1", host.Run("show"));
+			Assert.Contains("not clickable", host.Run("click popup_task/popupMission/missionSlots1/btnReward"));
 
-			host.Run("click popupMission/missionSlots0/btnReward");
+			host.Run("click popup_task/popupMission/missionSlots0/btnReward");
 			string reward = host.Run("show");
 			Assert.Contains("label UISystemPopup/rewardPanel/lblItemQuentity: +10", reward);
 			Assert.Contains("label menu/leftGold/lblValue: 10", reward);
-			Assert.Contains("label popupMission/missionSlots0/lblInfo: Score [FFE648]5000[-] in one run", reward);
+			Assert.Contains("label popup_task/popupMission/missionSlots0/lblInfo: Score [FFE648]5000[-] in one run", reward);
 			host.Run("click UISystemPopup/rewardPanel/btnClose");
-			Assert.Contains("not clickable", host.Run("click popupMission/missionSlots0/btnReward"));
+			Assert.Contains("not clickable", host.Run("click popup_task/popupMission/missionSlots0/btnReward"));
 		}
 	}
 
@@ -111,14 +111,14 @@ public class RewardsTests : IDisposable
 			host.Lobby();
 			host.Run("click btnOpenMission");
 			host.Run("click cbxCateRecords");
-			Assert.Contains("not clickable", host.Run("click popup_Achievement/RootObj/AchievementList1/btnReward"));
-			host.Run("click popup_Achievement/RootObj/AchievementList2/btnReward");
+			Assert.Contains("not clickable", host.Run("click popup_task/popup_Achievement/RootObj/AchievementList1/btnReward"));
+			host.Run("click popup_task/popup_Achievement/RootObj/AchievementList2/btnReward");
 			string claimed = host.Run("show");
 			Assert.Contains("label menu/achReward/lblNumber: +5", claimed);
 			Assert.Contains("label menu/leftGold/lblValue: 5", claimed);
 			Assert.Contains("label popup_task/labNumber: (1/30)", claimed);
 			host.Run("click menu/achReward/btnClose");
-			Assert.Contains("not clickable", host.Run("click popup_Achievement/RootObj/AchievementList2/btnReward"));
+			Assert.Contains("not clickable", host.Run("click popup_task/popup_Achievement/RootObj/AchievementList2/btnReward"));
 			host.Run("quit");
 		}
 		using (HostRun host = new HostRun(prefs))
@@ -126,7 +126,7 @@ public class RewardsTests : IDisposable
 			host.Lobby();
 			host.Run("click btnOpenMission");
 			host.Run("click cbxCateRecords");
-			Assert.Contains("not clickable", host.Run("click popup_Achievement/RootObj/AchievementList2/btnReward"));
+			Assert.Contains("not clickable", host.Run("click popup_task/popup_Achievement/RootObj/AchievementList2/btnReward"));
 			Assert.Contains("label menu/leftGold/lblValue: 5", host.Run("show"));
 		}
 	}
@@ -216,6 +216,12 @@ public class RewardsTests : IDisposable
 		using (HostRun host = new HostRun(prefs))
 		{
 			host.Lobby();
+			// A run left from its pause menu keeps the kills saved earlier today, the view unopened.
+			host.Run("click btnStartNormalInMain");
+			host.WaitFor("run: play", 14f);
+			host.Run("click pauseBtn");
+			host.Run("click btnGoMenu");
+			host.Run("wait 2");
 			host.Run("click btn_activity");
 			host.Run("click btnKillMonster");
 			string view = host.Run("show");

@@ -21,8 +21,7 @@ public class SocialTests : IDisposable
 
 	HostRun Launch(int? seed, params (string, object)[] values)
 	{
-		HostRun.WritePrefs(prefs, [("LoadSignedDay", 99991231), ("isFirstPlayGame", 1), ("Newfeature", 2), ("xinshouyindao_view", -1),
-			("Version_gp", "1.3.0"), .. values]);
+		HostRun.WritePrefs(prefs, [("LoadSignedDay", 99991231), ("isFirstPlayGame", 1), ("Newfeature", 2), ("xinshouyindao_view", -1), .. values]);
 		return HostRun.InLobby(prefs, seed);
 	}
 
