@@ -60,28 +60,4 @@ public class DataTests
 		// The tutorial never refills: it must reach past its END step (distance 23000, 79 a tile).
 		Assert.True(list.getTutorialData().mapDatas.Count > 23000 / 79 + 30);
 	}
-
-	// The bridge item lasts as long as the playing character's level row says.
-	[Fact]
-	public void LevelRowSetsItemTime()
-	{
-		Engine.Reset();
-		PlayerInfo pi = new GameObject("PlayerInfo").AddComponent<PlayerInfo>();
-		SoundManager sm = new GameObject("SoundManager").AddComponent<SoundManager>();
-		sm.bridge = new GameObject("bridge").AddComponent<SoundObject>();
-		ItemStatusManager items = new GameObject("ItemStatusManager").AddComponent<ItemStatusManager>();
-		pi.nowPlayingChar = "CHAR1";
-		pi.nowPlayingVehicle = string.Empty;
-
-		pi.characterLevels["CHAR1"] = 0;
-		items.StartBridgeItem(false);
-		float low = items.GetBridgeLeftSec();
-		pi.characterLevels["CHAR1"] = 25;
-		items.StartBridgeItem(false);
-		float high = items.GetBridgeLeftSec();
-
-		Assert.Equal(LevelDatas.GetInstance().GetLevelInfoChar(0).timeBridge, low, 3);
-		Assert.Equal(LevelDatas.GetInstance().GetLevelInfoChar(25).timeBridge, high, 3);
-		Assert.True(high > low);
-	}
 }

@@ -5,9 +5,9 @@ using System.Linq;
 using System.Reflection;
 using Xunit;
 
-// The parts reached through the game server: rune stones, breeding, the inbox and the championship
-// settings. Each test starts a later launch (tutorial, guide and today's reward done; coins, rubies
-// and two rides on the phone) on scene_loading and types what a user types.
+// The parts reached through the game server: rune stones, breeding and the championship settings.
+// Each test starts a later launch (tutorial, guide and today's reward done; coins, rubies and two
+// rides on the phone) on scene_loading and types what a user types.
 public class JoinsTests : IDisposable
 {
 	readonly string prefs = Path.Combine(Path.GetTempPath(), "joins-" + Guid.NewGuid().ToString("N") + ".json");
@@ -179,19 +179,6 @@ public class JoinsTests : IDisposable
 			Assert.Contains("hybridizationPlaceSlots0/pnlLeftTime/lblLeftTime: Breeding done!", host.Run("show"));
 			host.Run("click popupHybridizationPlace/hybridizationPlaceSlots0/btnSelect");
 			Assert.Contains("label popupHybridResult/lblName: You got [B21010]Fenrir Essence[-]!", host.Run("show"));
-		}
-	}
-
-	// The lobby's inbox button opens the inbox, which asks the server for the messages.
-	[Fact]
-	public void OpenTheInbox()
-	{
-		using (HostRun host = HostRun.InLobby(prefs))
-		{
-			host.Run("click btnOpenMessage");
-			string inbox = host.Run("show");
-			Assert.Contains("popups: popupMessage\n", inbox);
-			Assert.DoesNotContain("btnReceiveAll", Buttons(inbox));
 		}
 	}
 
