@@ -646,8 +646,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// type: "" one normal pet, "SET10" ten, "PRM" a premium pet, "SET10:PRM" ten, "BST" a
-		/// premium pet for gold, "APOINT" a legend pet and "SPOINT" a super legend (premium) pet for
+		/// type: "" one normal pet (free while the player holds no pet, as the shop's first pet),
+		/// "SET10" ten, "PRM" a premium pet, "SET10:PRM" ten, "BST" a premium pet for gold, "APOINT" a legend pet and "SPOINT" a super legend (premium) pet for
 		/// points.
 		/// </summary>
 		private ToC_BUYPET BuyPet(ToS_BUYPET packet)
@@ -657,8 +657,8 @@ namespace GameServer
 			int count = 1;
 			switch (type)
 			{
-				case "": Pay(PetMoney, 0); break;
-				case "SET10": Pay(PetMoney * 9, 0); count = 10; break;
+				case "": Pay(pets.Count == 0 ? 0 : PetMoney, 0); break;
+				case "SET10": Pay(PetMoney * 10, 0); count = 10; break;
 				case "PRM": Pay(PremiumPetMoney, 0); pool = PremiumPets; break;
 				case "SET10:PRM": Pay(PremiumPetMoney * 9, 0); pool = PremiumPets; count = 10; break;
 				case "BST": Pay(0, BestPetGold); pool = PremiumPets; break;

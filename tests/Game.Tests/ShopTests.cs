@@ -188,6 +188,22 @@ public class ShopTests : IDisposable
 		}
 	}
 
+	// Job 26: the shop's pet egg goes through the game server; a new player's first egg is free
+	// there as on the phone, and the pet is owned.
+	[Fact]
+	public void BuyTheFirstPetEggInTheShop()
+	{
+		using (HostRun host = Launch(1288, 0, ("FirstPet", 0)))
+		{
+			host.Run("click goShopInMainBtn");
+			host.Run("click " + Shop + "itemSlots4");
+			string bought = host.Run("click " + Shop + "btnBuyItem") + host.Run("wait 2") + host.Run("show");
+			Assert.Contains(Shop + "viewerMoney/lblValue: 1,288", bought);
+			Assert.Contains("label menu/popupDetail/nowPetSlot/lblName: [E0A571]普通宠物", bought);
+		}
+		Assert.Matches("\"unlockPetsNormal[0-9]+\": \"PET_N_", File.ReadAllText(prefs));
+	}
+
 	// The shop page sells a ride's max level for rubies, priced as a character's (it was free):
 	// short, the ruby shop is offered; with the rubies bought the ride reaches level 25.
 	[Fact]
