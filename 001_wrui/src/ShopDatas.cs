@@ -700,8 +700,7 @@ public class ShopDatas : MonoBehaviour
             petPrice = 2500;
         }
 
-        // Overwritten two lines below; the value stored is 100000.
-        petPricePremiumAmount10 = 25000;
+        petPriceAmount10 = 25000;
         petPricePremium = 20;
         petPricePremiumAmount10 = 100000;
         petPriceBest = 29;

@@ -204,6 +204,24 @@ public class ShopTests : IDisposable
 		Assert.Matches("\"unlockPetsNormal[0-9]+\": \"PET_N_", File.ReadAllText(prefs));
 	}
 
+	// Ten eggs, the shop's second buy of a launch with the box ticked, are checked and charged at the
+	// 25,000 the shop shows (the phone checked them at 50,000).
+	[Fact]
+	public void BuyTenPetEggsInTheShop()
+	{
+		using (HostRun host = Launch(32500, 0, ("FirstPet", 3)))
+		{
+			host.Run("click goShopInMainBtn");
+			host.Run("click " + Shop + "itemSlots4");
+			host.Run("click " + Shop + "btnBuyItem");
+			host.Run("click " + Shop + "cbxAmount10");
+			host.Run("click " + Shop + "itemSlots4");
+			string bought = host.Run("click " + Shop + "btnBuyItem") + host.Run("wait 2") + host.Run("show");
+			Assert.Contains(Shop + "viewerMoney/lblValue: 7,500", bought);
+			Assert.DoesNotContain("UISystemPopup", bought);
+		}
+	}
+
 	// The shop page sells a ride's max level for rubies, priced as a character's (it was free):
 	// short, the ruby shop is offered; with the rubies bought the ride reaches level 25.
 	[Fact]
