@@ -42,9 +42,8 @@ public class ActivityMonsterKill
 			int nowM = System.DateTime.Now.Month;
 			int nowD = System.DateTime.Now.Day;
 		
-			// Parts are concatenated without separators, so different dates can form the same key
-			// and skip a reset.
-			string keyDayUnique = m_DayReset + nowY + nowM + nowD;
+			// Month and day are zero-padded, so each date forms its own key.
+			string keyDayUnique = m_DayReset + nowY + nowM.ToString("D2") + nowD.ToString("D2");
 		
 			// Resets kills and both today flags at most once per calendar day.
 			if(!PlayerPrefs.HasKey(keyDayUnique) || PlayerPrefs.GetInt(keyDayUnique) == 0)
