@@ -131,15 +131,15 @@ public class AdvancedMissionManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Ignored while tutorialStep is 0. Indexing "H", "M" and "L" directly throws if a tier was
-    /// left out because its saved index passed the end of its table.
+    /// Ignored while tutorialStep is 0. A tier left out because its saved index passed the end
+    /// of its table is skipped.
     /// </summary>
     public void ProgressMissionData(string type_p, int value_p, bool isMaximumValue_p = false)
     {
         if (PlayerInfo.GetInstance().tutorialStep == 0)
             return;
 
-		if(todayList["H"].type == type_p)
+		if(todayList.ContainsKey("H") && todayList["H"].type == type_p)
 		{
 			todayList["H"].SetProgressedValue(value_p, isMaximumValue_p);
 			
@@ -147,14 +147,14 @@ public class AdvancedMissionManager : MonoBehaviour
 			PlayerPrefs.SetInt("H_current", todayList["H"].current);
 		}
 		
-		if(todayList["M"].type == type_p)
+		if(todayList.ContainsKey("M") && todayList["M"].type == type_p)
 		{
 			todayList["M"].SetProgressedValue(value_p, isMaximumValue_p);
 			
 			PlayerPrefs.SetInt("M_current", todayList["M"].current);
 		}
 		
-		if(todayList["L"].type == type_p)
+		if(todayList.ContainsKey("L") && todayList["L"].type == type_p)
 		{
 			todayList["L"].SetProgressedValue(value_p, isMaximumValue_p);
 			
@@ -285,10 +285,16 @@ public class AdvancedMissionManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Throws if any of the three tiers is absent from todayList.
+    /// A tier absent from todayList is reported as 0.
     /// </summary>
     public string GetMissionProgress()
     {
-        return string.Format("H:{0},M:{1},L:{2}", todayList["H"].GetProgressedValue(), todayList["M"].GetProgressedValue(), todayList["L"].GetProgressedValue());
+        return string.Format("H:{0},M:{1},L:{2}", GetTierProgress("H"), GetTierProgress("M"), GetTierProgress("L"));
+    }
+
+    private int GetTierProgress(string level_p)
+    {
+        AdvancedMissionData data;
+        return todayList.TryGetValue(level_p, out data) ? data.GetProgressedValue() : 0;
     }
 }
