@@ -55,6 +55,7 @@ public class Devil : FieldObject{
 		}
 		
 		if(isStart && main.player != null){
+			SetPosition();
 			CheckMap();
 			CheckRemoveTalk();
 		}
