@@ -28,6 +28,8 @@ public class FaceDownLoadTexture : MonoBehaviour {
 		}
 	}
 	public static bool isStackDownload;
+	bool mDownloading;
+	bool mResumeDownload;
 	/// <summary>
 	/// Empties the queue and clears the busy flag, so a download left running by a previous screen
 	/// does not block the next one.
@@ -59,7 +61,7 @@ public class FaceDownLoadTexture : MonoBehaviour {
 
 	public void ready()
 	{
-		if(ut.material != null)
+		if(mTex != null && ut.material != null && ut.material.mainTexture == mTex)
 			DestroyImmediate(ut.material.mainTexture);
 		
 		ut.enabled = false;
@@ -175,10 +177,12 @@ public class FaceDownLoadTexture : MonoBehaviour {
 		// Set before the request so nextDown cannot start a second download while this one is
 		// pending.
 		isStackDownload = true;
+		mDownloading = true;
 		
 		WWW www = new WWW(url);
 				
 		yield return www;
+		mDownloading = false;
 		
 		// When the url changes during the download, the result is thrown away and the cell queues
 		// itself again with the new url.
@@ -192,9 +196,10 @@ public class FaceDownLoadTexture : MonoBehaviour {
 		{
 			// Pictures 30 pixels wide or less are not cached or shown, but the queue still moves
 			// on.
-			if(www.texture != null && www.texture.width > 30)
+			Texture2D tex = www.texture;
+			if(tex != null && tex.width > 30)
 			{
-				mTex = www.texture;
+				mTex = tex;
 				
 				PhotoPool.instance.setTexture(url, www.texture);
 				
@@ -222,6 +227,7 @@ public class FaceDownLoadTexture : MonoBehaviour {
 			}
 			else
 			{
+				if(tex != null) DestroyImmediate(tex);
 				www.Dispose();
 
 				isStackDownload = false;
@@ -239,5 +245,26 @@ public class FaceDownLoadTexture : MonoBehaviour {
 	{
 		if(mMat != null) DestroyImmediate(mMat);
 		if(mTex != null) DestroyImmediate(mTex);
+	}
+
+	void OnDisable()
+	{
+		if(mDownloading)
+		{
+			StopAllCoroutines();
+			mDownloading = false;
+			isStackDownload = false;
+			mResumeDownload = true;
+			nextDown();
+		}
+	}
+
+	void OnEnable()
+	{
+		if(mResumeDownload)
+		{
+			mResumeDownload = false;
+			addStack();
+		}
 	}
 }
