@@ -86,7 +86,9 @@ public class Fireball : FieldObject {
 				}
 			}
 			
-			if (main.isAllKilling) {
+			if (isChecked) {
+				// Already destroyed by the attack range check above.
+			} else if (main.isAllKilling) {
 				Die();
 			} else {
 				// Ghost without bomb, or the last boost, lets the player pass through with no
