@@ -152,6 +152,7 @@ public class LoadScene : MonoBehaviour {
         // bCheck360Login blocks repeated login requests until Update sees a result.
         if (bCheck360Login == false)
         {
+            PlayerPrefs.SetInt("360LoginSuccess", 0);
             strCallBack360 = AndroidManager.ANDROID_SEND_LOGIN360;
             AndroidManager.Instance.sendToAndroid(strCallBack360);
 
