@@ -23,6 +23,10 @@ public class MathDatas : MonoBehaviour
 
 	private static int multiNumberIndex = 0;
 
+	private static bool boolIntSet = false;
+
+	private static bool multiNumberSet = false;
+
 	public static float GetRoundOneDeciamlPlace(float f_p)
 	{
 		return Mathf.Round(f_p * 10f) * 0.1f;
@@ -131,10 +135,11 @@ public class MathDatas : MonoBehaviour
 			_sin[a] = Mathf.Sin((float)a * 0.017453292f);
 			_cos[a] = Mathf.Cos((float)a * 0.017453292f);
 		}
-		// The index doubles as the "already set" flag, so if Random picks 0 the values are rolled
-		// again on the next Init, changing the encodings of values already stored.
-		if (boolIntIndex == 0)
+		// A separate flag marks the values as set, so they are rolled only once and the encodings
+		// of values already stored stay valid.
+		if (!boolIntSet)
 		{
+			boolIntSet = true;
 			boolIntIndex = Random.Range(0, boolIntList.Length);
 			for (int i = 0; i < boolIntList.Length; i++)
 			{
@@ -142,8 +147,9 @@ public class MathDatas : MonoBehaviour
 			}
 			boolFalseInt = Random.Range(600000, 900000);
 		}
-		if (multiNumberIndex == 0)
+		if (!multiNumberSet)
 		{
+			multiNumberSet = true;
 			// Uses boolIntList.Length, which equals multiIntList.Length (both 10), so the index
 			// stays in range.
 			multiNumberIndex = Random.Range(0, boolIntList.Length);
