@@ -1726,7 +1726,7 @@ public class Player : FieldObject
 
     public string GetAniStatus()
     {
-        if (vehicle != string.Empty)
+        if (vehicle == string.Empty)
         {
             try
             {
