@@ -73,9 +73,8 @@ public class MapDataList : MonoBehaviour
 		
 		for(int i = 0; i < arr.Length; i++)
 		{
-			// Lines starting with "//" are skipped as comments. Any non-empty line must have at
-			// least two characters for Substring(0,2).
-			if(arr[i].Length > 0 && arr[i].Substring(0,2) != "//")
+			// Empty lines and lines starting with "//" are skipped as comments.
+			if(arr[i].Length > 0 && !arr[i].StartsWith("//"))
 				MapDataStr.GetInstance().mapDataList.Add(arr[i]);
 		}
 
@@ -90,7 +89,7 @@ public class MapDataList : MonoBehaviour
 		
 		for(int i = 0; i < arr.Length; i++)
 		{
-			if(arr[i].Length > 0 && arr[i].Substring(0,2) != "//")
+			if(arr[i].Length > 0 && !arr[i].StartsWith("//"))
 				MapDataStr.GetInstance().feverDataList.Add(arr[i]);
 		}
 
@@ -104,7 +103,7 @@ public class MapDataList : MonoBehaviour
 
 		for(int i = 0; i < arr.Length; i++)
 		{
-			if(arr[i].Length > 0 && arr[i].Substring(0,2) != "//")
+			if(arr[i].Length > 0 && !arr[i].StartsWith("//"))
 				MapDataStr.GetInstance().superfeverList.Add(arr[i]);
 		}
 
@@ -123,7 +122,7 @@ public class MapDataList : MonoBehaviour
 
 		for (int i = 0; i < arr.Length; i++) 
 		{
-			if (arr [i].Length > 0 && arr [i].Substring (0, 2) != "//")
+			if (arr [i].Length > 0 && !arr [i].StartsWith ("//"))
 				MapDataStrChamp.GetInstance ().mapDataList.Add (arr [i]);
 		}
 	}

@@ -142,7 +142,7 @@ public class ResourceManager : MonoBehaviour {
         for (int i = 0; i < split.Length; i++)
         {
             // Empty lines and lines starting with "//" are skipped.
-            if (split[i].Length > 0 && split[i].Substring(0, 2) != "//")
+            if (split[i].Length > 0 && !split[i].StartsWith("//"))
                 MapDataStr.GetInstance().mapDataList.Add(split[i]);
         }
         //fever
@@ -150,14 +150,14 @@ public class ResourceManager : MonoBehaviour {
         split = text0.Split('\r');
         for (int i = 0; i < split.Length; i++)
         {
-            if (split[i].Length > 0 && split[i].Substring(0, 2) != "//")
+            if (split[i].Length > 0 && !split[i].StartsWith("//"))
                 MapDataStr.GetInstance().feverDataList.Add(split[i]);
         }
         MapDataStr.GetInstance().superfeverList = new List<string>();
         split = text1.Split('\r');
         for (int i = 0; i < split.Length; i++)
         {
-            if (split[i].Length > 0 && split[i].Substring(0, 2) != "//")
+            if (split[i].Length > 0 && !split[i].StartsWith("//"))
                 MapDataStr.GetInstance().superfeverList.Add(split[i]);
         }
 		
@@ -166,7 +166,7 @@ public class ResourceManager : MonoBehaviour {
         split = text.Split('\r');
         for (int i = 0; i < split.Length; i++)
         {
-            if (split[i].Length > 0 && split[i].Substring(0, 2) != "//")
+            if (split[i].Length > 0 && !split[i].StartsWith("//"))
                 MapDataStrChamp.GetInstance().mapDataList.Add(split[i]);
         }
 		
