@@ -174,7 +174,7 @@ public class SceneManager : MonoBehaviour {
 	/// </summary>
 	public void RefreshLanguageAtlas()
 	{
-		UISprite[] uiSprites = rootObject.GetComponentsInChildren<UISprite> ();
+		UISprite[] uiSprites = rootObject.GetComponentsInChildren<UISprite> (true);
 
 		for (int i = 0; i < uiSprites.Length; i++) {
 			if(uiSprites[i].atlas == atlasLangKOR1 ||
