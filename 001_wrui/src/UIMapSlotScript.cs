@@ -45,7 +45,9 @@ public class UIMapSlotScript : MonoBehaviour {
         gameObject.SetActive(true);
         // Runs before the branches below, so their sprite and panel states override what
         // RefreshSelect sets.
-        RefreshSelect(isUnlock_p);
+        if (mapSelectNum == PlayerPrefs.GetInt("mapSelect")) {
+            RefreshSelect(isUnlock_p);
+        }
 		
 		//init
 		if (isUnlock_p == false) {
