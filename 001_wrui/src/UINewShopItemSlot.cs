@@ -414,23 +414,25 @@ public class UINewShopItemSlot : MonoBehaviour {
 	/// </summary>
 	public IEnumerator scrollAnim1()
 	{		
-		while( itemDraggablePanel.horizontalScrollBar.scrollValue != 1f )
+		while( !Mathf.Approximately( itemDraggablePanel.horizontalScrollBar.scrollValue, 1f ) )
 		{	
 			dragMove1 = true;			
 			itemDraggablePanel.horizontalScrollBar.scrollValue = Mathf.Lerp(itemDraggablePanel.horizontalScrollBar.scrollValue, 1f, 0.1f);
 			yield return new WaitForSeconds(0.01f);
 		}
+		itemDraggablePanel.horizontalScrollBar.scrollValue = 1f;
 		dragMove1 = false;
 	}
 	
 	public IEnumerator scrollAnim2()
 	{
-		while( itemDraggablePanel.horizontalScrollBar.scrollValue != 0f )
+		while( !Mathf.Approximately( itemDraggablePanel.horizontalScrollBar.scrollValue + 1f, 1f ) )
 		{
 			dragMove2 = true;
 			itemDraggablePanel.horizontalScrollBar.scrollValue = Mathf.Lerp(itemDraggablePanel.horizontalScrollBar.scrollValue, 0f, 0.1f);
 			yield return new WaitForSeconds(0.01f);
 		}
+		itemDraggablePanel.horizontalScrollBar.scrollValue = 0f;
 		dragMove2 = false;
 	}
 	
