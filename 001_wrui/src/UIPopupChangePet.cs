@@ -72,7 +72,7 @@ public class UIPopupChangePet : UIPopupBase
 	public GameObject pnlCombinePetSlotMaterial;
 	public GameObject pnlCombinePoint;
 	public GameObject pnlCombineItem;
-	public int absoluteBuyAmount = 1;
+	public int absoluteBuyAmount = -1;
 
 	public UICheckbox cbxUseItem0;
 	public UICheckbox cbxUseItem1;
