@@ -65,7 +65,7 @@ public class UIPopupChangeRelayCharacter : MonoBehaviour
 		this.btnNext.gameObject.SetActive(false);
 		// 列表当前位置
 		int i = 0;
-		for (int j = 0; j < unlockCharsCount; j++) {
+		for (int j = 0; j < unlockCharsCount && i < this.characterSlots.Length; j++) {
 			
 			string charCode = PlayerPrefs.GetString("unlockChars" + j);
 			
