@@ -821,11 +821,9 @@ public class UIPopupDrawLottery : MonoBehaviour
 												if (cardName == "card8 (UnityEngine.GameObject)")
 												{
 													// Uses the shop atlas only when the roll is at or
-													// above 91.1 and the reward is not coins. Note that
-													// 91.1 sits inside the 86.75 to 91.75 coin band and
-													// below the 91.75 relay band, so the relay item from
-													// 91.75 onward also gets the shop atlas.
-													if (roll >= 91.1f && spriteName != "money")
+													// above 96.75, where the character and mount bands
+													// start, and the reward is not coins.
+													if (roll >= 96.75f && spriteName != "money")
 													{
 														this.item[7].atlas = this.UIs_shop_CV;
 													}
@@ -842,7 +840,7 @@ public class UIPopupDrawLottery : MonoBehaviour
 											}
 											else
 											{
-												if (roll >= 91.1f && spriteName != "money")
+												if (roll >= 96.75f && spriteName != "money")
 												{
 													this.item[6].atlas = this.UIs_shop_CV;
 												}
@@ -859,7 +857,7 @@ public class UIPopupDrawLottery : MonoBehaviour
 										}
 										else
 										{
-											if (roll >= 91.1f && spriteName != "money")
+											if (roll >= 96.75f && spriteName != "money")
 											{
 												this.item[5].atlas = this.UIs_shop_CV;
 											}
@@ -876,7 +874,7 @@ public class UIPopupDrawLottery : MonoBehaviour
 									}
 									else
 									{
-										if (roll >= 91.1f && spriteName != "money")
+										if (roll >= 96.75f && spriteName != "money")
 										{
 											this.item[4].atlas = this.UIs_shop_CV;
 										}
@@ -893,7 +891,7 @@ public class UIPopupDrawLottery : MonoBehaviour
 								}
 								else
 								{
-									if (roll >= 91.1f && spriteName != "money")
+									if (roll >= 96.75f && spriteName != "money")
 									{
 										this.item[3].atlas = this.UIs_shop_CV;
 									}
@@ -910,7 +908,7 @@ public class UIPopupDrawLottery : MonoBehaviour
 							}
 							else
 							{
-								if (roll >= 91.1f && spriteName != "money")
+								if (roll >= 96.75f && spriteName != "money")
 								{
 									this.item[2].atlas = this.UIs_shop_CV;
 								}
@@ -927,7 +925,7 @@ public class UIPopupDrawLottery : MonoBehaviour
 						}
 						else
 						{
-							if (roll >= 91.1f && spriteName != "money")
+							if (roll >= 96.75f && spriteName != "money")
 							{
 								this.item[1].atlas = this.UIs_shop_CV;
 							}
@@ -944,7 +942,7 @@ public class UIPopupDrawLottery : MonoBehaviour
 					}
 					else
 					{
-						if (roll >= 91.1f && spriteName != "money")
+						if (roll >= 96.75f && spriteName != "money")
 						{
 							this.item[0].atlas = this.UIs_shop_CV;
 						}
