@@ -58,6 +58,14 @@ public class UIPopupEventsViewer : UIPopupBase
 		new UnityEngine.Vector3(    446.0f, 228.0f, 0.0f),
 	};
 	
+	private UnityEngine.Vector3 GetCategoryCbxPos(int index) {
+		if(index < categoryCbxPos.Length)
+			return categoryCbxPos[index];
+		int last = categoryCbxPos.Length - 1;
+		UnityEngine.Vector3 step = categoryCbxPos[last] - categoryCbxPos[last - 1];
+		return categoryCbxPos[last] + step * (index - last);
+	}
+	
 	#region Attendance
 	public AdvertisementImageDownLoader imageCate3Button;
 	public AdvertisementImageDownLoader imageCate3Content;
@@ -258,14 +266,14 @@ public class UIPopupEventsViewer : UIPopupBase
 		}
 
 		// Tabs are packed left to right in the fixed order below, and only for events present in
-		// eventDatas. categoryCbxPos holds four places, so a fifth present event throws
-		// IndexOutOfRange.
+		// eventDatas. categoryCbxPos holds four places; further tabs continue at the same
+		// spacing.
 		int cateIndex = 0;
 
 		if(epi.GAME_DATA.eventDatas.ContainsKey("EVT_ATTENDANCE")) {
 			isOpen = true;
 			cbxCate[0].gameObject.SetActive(true);
-			cbxCate[0].gameObject.transform.localPosition = categoryCbxPos[cateIndex];
+			cbxCate[0].gameObject.transform.localPosition = GetCategoryCbxPos(cateIndex);
 			cateIndex++;
 		} else {
 			cbxCate[0].gameObject.SetActive(false);
@@ -274,7 +282,7 @@ public class UIPopupEventsViewer : UIPopupBase
 		if(epi.GAME_DATA.eventDatas.ContainsKey("EVT_DAY300")) {
 			isOpen = true;
 			cbxCate[1].gameObject.SetActive(true);
-			cbxCate[1].gameObject.transform.localPosition = categoryCbxPos[cateIndex];
+			cbxCate[1].gameObject.transform.localPosition = GetCategoryCbxPos(cateIndex);
 			cateIndex++;
 		} else {
 			cbxCate[1].gameObject.SetActive(false);
@@ -283,7 +291,7 @@ public class UIPopupEventsViewer : UIPopupBase
 		if(epi.GAME_DATA.eventDatas.ContainsKey("EVT_MOONLIGHTRUN")) {
 			isOpen = true;
 			cbxCate[2].gameObject.SetActive(true);
-			cbxCate[2].gameObject.transform.localPosition = categoryCbxPos[cateIndex];
+			cbxCate[2].gameObject.transform.localPosition = GetCategoryCbxPos(cateIndex);
 			cateIndex++;
 		} else {
 			cbxCate[2].gameObject.SetActive(false);
@@ -292,7 +300,7 @@ public class UIPopupEventsViewer : UIPopupBase
 		if(epi.GAME_DATA.eventDatas.ContainsKey("EVT_NORMAL")) {
 			isOpen = true;
 			cbxCate[3].gameObject.SetActive(true);
-			cbxCate[3].gameObject.transform.localPosition = categoryCbxPos[cateIndex];
+			cbxCate[3].gameObject.transform.localPosition = GetCategoryCbxPos(cateIndex);
 			cateIndex++;
 		} else {
 			cbxCate[3].gameObject.SetActive(false);
@@ -301,7 +309,7 @@ public class UIPopupEventsViewer : UIPopupBase
 		if(epi.GAME_DATA.eventDatas.ContainsKey("EVT_BIGSTAR")) {
 			isOpen = true;
 			cbxCate[4].gameObject.SetActive(true);
-			cbxCate[4].gameObject.transform.localPosition = categoryCbxPos[cateIndex];
+			cbxCate[4].gameObject.transform.localPosition = GetCategoryCbxPos(cateIndex);
 			cateIndex++;
 		} else {
 			cbxCate[4].gameObject.SetActive(false);
@@ -310,7 +318,7 @@ public class UIPopupEventsViewer : UIPopupBase
 		if(epi.GAME_DATA.eventDatas.ContainsKey("EVT_WR_AWARD")) {
 			isOpen = true;
 			cbxCate[5].gameObject.SetActive(true);
-			cbxCate[5].gameObject.transform.localPosition = categoryCbxPos[cateIndex];
+			cbxCate[5].gameObject.transform.localPosition = GetCategoryCbxPos(cateIndex);
 			cateIndex++;
 		} else {
 			cbxCate[5].gameObject.SetActive(false);
