@@ -27,8 +27,8 @@ public class UIPopupFindRuneStone_Result : MonoBehaviour
 		_gainedRuneStoneId = epi.GAME_DATA.runeStoneGetId;
 		_gainedPowerStone = epi.GAME_DATA.runeStoneGetId_powerStone;
 		
-		// Opens nothing when neither a rune stone nor a power stone was gained.
-		if (string.IsNullOrEmpty(_gainedRuneStoneId) && string.IsNullOrEmpty(_gainedPowerStone))
+		// Opens nothing when no rune stone was gained.
+		if (string.IsNullOrEmpty(_gainedRuneStoneId))
 		{
 			return;
 		}
