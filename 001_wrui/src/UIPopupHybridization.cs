@@ -507,12 +507,14 @@ public class UIPopupHybridization : UIPopupBase
     private void OnGoSelectTarget0(GameObject go)
     {
         _targetSlotNum = 0;
+        _startIndex = 0;
         Refresh(TYPE_LIST);
     }
 
     private void OnGoSelectTarget1(GameObject go)
     {
         _targetSlotNum = 1;
+        _startIndex = 0;
         Refresh(TYPE_LIST);
     }
 
