@@ -82,13 +82,13 @@ public class UIPopupLastRanking : UIPopupBase
                         switch (temp2[0])
                         {
                             case "C":
-                                friends[i].weekOptionsList[0] = temp2[1];
+                                friends[i].myLastWeekOptsList[0] = temp2[1];
                                 break;
                             case "R":
-                                friends[i].weekOptionsList[1] = temp2[1];
+                                friends[i].myLastWeekOptsList[1] = temp2[1];
                                 break;
                             case "P":
-                                friends[i].weekOptionsList[2] = temp2[1];
+                                friends[i].myLastWeekOptsList[2] = temp2[1];
                                 break;
                         }
                     }
