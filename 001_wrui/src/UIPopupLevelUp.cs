@@ -415,6 +415,11 @@ public class UIPopupLevelup : MonoBehaviour
                 StartCoroutine(StutusPanelAnimationEvolution(playerInfo.GetVehicleLevel(_code), isRefresh));
             }
         }
+        // With no preview shown, no status coroutine runs, so close is enabled here instead.
+        if (!charView.gameObject.activeSelf && !vehicleView.gameObject.activeSelf)
+        {
+            btnClose.isEnabled = true;
+        }
 
         // Buttons depend on level and evolution. Below 25 the popup offers a single level-up and a
         // paid jump to max level. A character at 25, or an evolved pet at 25, shows the completed
