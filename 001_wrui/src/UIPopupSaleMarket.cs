@@ -53,9 +53,8 @@ public class UIPopupSaleMarket : MonoBehaviour
 		this.lblTitle.text	= this.promotionPopupData.title;
 		this.lblText.text	= this.promotionPopupData.text;
 
-		// The indexer throws if DESCRIPTION is missing, unlike DUETIME below, which checks
-		// ContainsKey first.
-		if(this.promotionPopupData.options["DESCRIPTION"] != null)
+		// DESCRIPTION is checked with ContainsKey first, like DUETIME below.
+		if(this.promotionPopupData.options.ContainsKey("DESCRIPTION") && this.promotionPopupData.options["DESCRIPTION"] != null)
 		{
 			this.lblBefore.text	= this.promotionPopupData.options["DESCRIPTION"];
 			this.lblAfter.text 	= this.promotionPopupData.priceText;
