@@ -27,7 +27,7 @@ public class Vehicle : FieldObject
 	{
 		if(ani.IsDownloadComplete() && decos[0].ani.IsDownloadComplete() 
 			&& decos[1].ani.IsDownloadComplete() && decos[2].ani.IsDownloadComplete()
-			&& wing.ani.IsDownloadComplete() && decowing.ani.IsDownloadComplete()) return true;
+			&& (!isWing || wing.ani.IsDownloadComplete()) && (!isWingDeco || decowing.ani.IsDownloadComplete())) return true;
 		else return false;
 	}
 	
@@ -41,7 +41,7 @@ public class Vehicle : FieldObject
 	public void Init(string type_p, int decoLevel_p, int evolutionLevel_p)
 	{
 		// Clears every load flag before new sprites are requested, so IsLoadComplete reports false
-		// until all six animations finish again.
+		// until every requested animation finishes again.
 		ani.isDownloadComplete = false;
 
         decos[0].ani.isDownloadComplete = false;
