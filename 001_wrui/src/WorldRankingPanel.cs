@@ -28,6 +28,10 @@ public class WorldRankingPanel : MonoBehaviour {
 	public bool nickDataPostOK;
 	private float nick_x = 115.5285f;
 
+	private static bool IsMissing(JsonData row, string key) {
+		return !((IDictionary)row).Contains(key) || row[key] == null;
+	}
+
 
 	// Use this for initialization
 	void Start () {
@@ -161,46 +165,47 @@ public class WorldRankingPanel : MonoBehaviour {
 			}
 			
 			// add local dummy data for the sixth row - start
-			if( jd[5]["duid"] == null ) {
+			while( jd.Count < 6 ) { jd.Add( new JsonData() ); }
+			if( IsMissing(jd[5], "duid") ) {
 				jd[5]["duid"] = SystemInfo.deviceUniqueIdentifier;
 			}
-			if( jd[5]["rank"] == null ) {
+			if( IsMissing(jd[5], "rank") ) {
 				jd[5]["rank"] = 6;
 			}
-			if( jd[5]["nick"] == null ) {
+			if( IsMissing(jd[5], "nick") ) {
 				jd[5]["nick"] = "Player";
 			}
-			if( jd[5]["score"] == null ) {
+			if( IsMissing(jd[5], "score") ) {
 				jd[5]["score"] = 0;
 			}
-			if( jd[5]["dist"] == null ) {
+			if( IsMissing(jd[5], "dist") ) {
 				jd[5]["dist"] = 0;
 			}
-			if( jd[5]["chrid"] == null ) {
+			if( IsMissing(jd[5], "chrid") ) {
 				jd[5]["chrid"] = "CHAR1";
 			}
-			if( jd[5]["chrlv"] == null ) {
+			if( IsMissing(jd[5], "chrlv") ) {
 				jd[5]["chrlv"] = 0;
 			}
-			if( jd[5]["ridid"] == null ) {
+			if( IsMissing(jd[5], "ridid") ) {
 				jd[5]["ridid"] = "";
 			}
-			if( jd[5]["ridlv"] == null ) {
+			if( IsMissing(jd[5], "ridlv") ) {
 				jd[5]["ridlv"] = 0;
 			}
-			if( jd[5]["pt1id"] == null ) {
+			if( IsMissing(jd[5], "pt1id") ) {
 				jd[5]["pt1id"] = "";
 			}
-			if( jd[5]["pt2id"] == null ) {
+			if( IsMissing(jd[5], "pt2id") ) {
 				jd[5]["pt2id"] = "";
 			}
-			if( jd[5]["ridev"] == null ) {
+			if( IsMissing(jd[5], "ridev") ) {
 				jd[5]["ridev"] = 0;
 			}
-			if( jd[5]["rune"] == null ) {
+			if( IsMissing(jd[5], "rune") ) {
 				jd[5]["rune"] = "";
 			}
-			if( jd[5]["map"] == null ) {
+			if( IsMissing(jd[5], "map") ) {
 				jd[5]["map"] = 1;
 			}
 			// add dummy data for the sixth row - end
