@@ -135,8 +135,8 @@ public class wrPanelConnectManager : MonoBehaviour {
         yield break;
     }
     /// <summary>
-    /// dataGetOK uses the same codes as dataPostOK. A success hides the error panel but does not
-    /// hide netLoadingPanel.
+    /// dataGetOK uses the same codes as dataPostOK. A success hides the error panel and
+    /// netLoadingPanel.
     /// </summary>
     IEnumerator WaitForDataGetOK()
     {
@@ -164,6 +164,7 @@ public class wrPanelConnectManager : MonoBehaviour {
         {
             connectErr.SetActive(false);
             errText.text = string.Empty;
+            netLoadingPanel.SetActive(false);
             yield break;
         }
         yield break;
