@@ -75,6 +75,14 @@ public class ShopTests : IDisposable
 		}
 	}
 
+	// With two maps owned, the saved first map shows selected when the list is filled.
+	[Fact]
+	public void MapListShowsTheSavedSelection()
+	{
+		using (HostRun host = Launch(0, 0, ("isUnlockedMap", 2), ("mapSelect", 1)))
+			Assert.Contains("sprite " + Maps + "maps0/background: map_background_1", host.Run("show"));
+	}
+
 	// Job 30: boosts one or ten at a time, and the lucky potion at the price the shop shows, also
 	// with a double-score boost (2000 coins) bought on the boost strip.
 	[Fact]
@@ -219,6 +227,20 @@ public class ShopTests : IDisposable
 			string bought = host.Run("click " + Shop + "btnBuyItem") + host.Run("wait 2") + host.Run("show");
 			Assert.Contains(Shop + "viewerMoney/lblValue: 7,500", bought);
 			Assert.DoesNotContain("UISystemPopup", bought);
+		}
+	}
+
+	// Ten eggs as a launch's first buy are ten, not one.
+	[Fact]
+	public void BuyTenPetEggsAsTheFirstBuy()
+	{
+		using (HostRun host = Launch(25000, 0, ("FirstPet", 3)))
+		{
+			host.Run("click goShopInMainBtn");
+			host.Run("click " + Shop + "cbxAmount10");
+			host.Run("click " + Shop + "itemSlots4");
+			string bought = host.Run("click " + Shop + "btnBuyItem") + host.Run("wait 2") + host.Run("show");
+			Assert.Contains(Shop + "viewerMoney/lblValue: 0", bought);
 		}
 	}
 
