@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using Xunit;
 
-// The game server's events and promoted product through the host program (jobs 49 and 37): each test
+// The game server's events and promoted product through the host program: each test
 // starts on scene_loading from a later launch (the tutorial done, today signed in), with the server
 // running its events or offering its sale, and types what a user types, reading what show prints.
 public class EventsTests : IDisposable

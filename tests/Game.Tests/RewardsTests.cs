@@ -21,7 +21,7 @@ public class RewardsTests : IDisposable
 		HostRun.WritePrefs(prefs, [("Newfeature", 2), ("isFirstPlayGame", 1), .. values]);
 	}
 
-	// ------------------------------------------------------------------ daily sign-in (job 40)
+	// ------------------------------------------------------------------ daily sign-in
 
 	[Fact]
 	public void ClaimTheDailySignInReward()

@@ -22,7 +22,7 @@ public class ShopTests : IDisposable
 		return HostRun.InLobby(prefs);
 	}
 
-	// Job 6: ticking a boost not owned buys one, unticking refunds it, slot n and n+4 exclude each
+	// Ticking a boost not owned buys one, unticking refunds it, slot n and n+4 exclude each
 	// other, the relay boost needs a second character. The tap lands on the item strip, which finds
 	// the box under the finger.
 	[Fact]
@@ -46,7 +46,7 @@ public class ShopTests : IDisposable
 		}
 	}
 
-	// Jobs 4 and 5: only owned maps are selected; the next map is bought for 20 rubies, its popup
+	// Only owned maps are selected; the next map is bought for 20 rubies, its popup
 	// grants the bonus coins and leads into a run there.
 	[Fact]
 	public void SelectAndUnlockAMap()
@@ -83,7 +83,7 @@ public class ShopTests : IDisposable
 			Assert.Contains("sprite " + Maps + "maps0/background: map_background_1", host.Run("show"));
 	}
 
-	// Job 30: boosts one or ten at a time, and the lucky potion at the price the shop shows, also
+	// Boosts one or ten at a time, and the lucky potion at the price the shop shows, also
 	// with a double-score boost (2000 coins) bought on the boost strip.
 	[Fact]
 	public void BuyBoostsAndTheLuckyPotionInTheShop()
@@ -105,7 +105,7 @@ public class ShopTests : IDisposable
 		}
 	}
 
-	// Job 31: the ruby packs go to the Android side; unpaid grants nothing, paid grants the pack.
+	// The ruby packs go to the Android side; unpaid grants nothing, paid grants the pack.
 	[Fact]
 	public void BuyRubies()
 	{
@@ -122,7 +122,7 @@ public class ShopTests : IDisposable
 		}
 	}
 
-	// Job 32: a coin pack costs rubies.
+	// A coin pack costs rubies.
 	[Fact]
 	public void ExchangeRubiesForCoins()
 	{
@@ -135,7 +135,7 @@ public class ShopTests : IDisposable
 		}
 	}
 
-	// Job 35: the big gift pack, unpaid then paid: 10000 coins, 100 rubies, 5 of each potion.
+	// The big gift pack, unpaid then paid: 10000 coins, 100 rubies, 5 of each potion.
 	[Fact]
 	public void BuyTheBigGiftPack()
 	{
@@ -154,7 +154,7 @@ public class ShopTests : IDisposable
 		}
 	}
 
-	// Job 36: the first-purchase pack, unpaid then paid: 5 of boosts 1-4 and the ride RIDE3 at
+	// The first-purchase pack, unpaid then paid: 5 of boosts 1-4 and the ride RIDE3 at
 	// level 25; its button goes.
 	[Fact]
 	public void BuyTheFirstPurchasePack()
@@ -174,7 +174,7 @@ public class ShopTests : IDisposable
 		}
 	}
 
-	// Job 38: a coin draw costs 5000 and gives one pick; this pick draws a pet, shown in the pet
+	// A coin draw costs 5000 and gives one pick; this pick draws a pet, shown in the pet
 	// detail. A ruby draw costs 20 and gives three picks.
 	[Fact]
 	public void DrawTheLottery()
@@ -196,7 +196,7 @@ public class ShopTests : IDisposable
 		}
 	}
 
-	// Job 26: the shop's pet egg goes through the game server; a new player's first egg is free
+	// The shop's pet egg goes through the game server; a new player's first egg is free
 	// there as on the phone, and the pet is owned.
 	[Fact]
 	public void BuyTheFirstPetEggInTheShop()

@@ -9,7 +9,7 @@ using UnityEngine;
 using UnityEngine.Hosting;
 using Xunit;
 
-// The slips of issue 13 whose mend a job's result rests on. The event panel is driven through the
+// The slips whose mend a job's result rests on. The event panel is driven through the
 // host; the run's scoring, fever and item odds through the game's own objects, joined as Main joins
 // them, on the engine stand-in.
 public class SlipsTests : IDisposable
