@@ -27,7 +27,7 @@ public class DataTests
 	public void MapFilesLoadIntoARun()
 	{
 		Engine.Reset();
-		Engine.ResourcesPath = Path.Combine(RepoRoot(), "001_wrui", "Resources");
+		Engine.ResourcesPath = Path.Combine(RepoRoot(), "Resources");
 		new GameObject("MapDataStrChamp").AddComponent<MapDataStrChamp>();
 		MapDataList list = new GameObject("MapDataList").AddComponent<MapDataList>();
 
