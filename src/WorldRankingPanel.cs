@@ -29,7 +29,7 @@ public class WorldRankingPanel : MonoBehaviour {
 	private float nick_x = 115.5285f;
 
 	private static bool IsMissing(JsonData row, string key) {
-		return !((IDictionary)row).Contains(key) || row[key] == null;
+		return !row.ContainsKey(key) || row[key] == null;
 	}
 
 
