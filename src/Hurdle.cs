@@ -173,8 +173,9 @@ public class Hurdle : FieldObject {
 				}
 			}
 			
-			// isChecked is set before the reaction, so each hurdle resolves at most one contact.
-			if (HitTest(main.player) && main.player.isLastBoosting == false) {
+			// isChecked is set before the reaction, so each hurdle resolves at most one contact; one
+			// the attack has just killed has none.
+			if (isDie == false && HitTest(main.player) && main.player.isLastBoosting == false) {
 				isChecked = true;
 				if (isSpring) {
 					ani.Play("spring0_1");

@@ -43,16 +43,16 @@ public class UIPetSelectPanelInMain : MonoBehaviour {
 
         } else {
             this.pnlBuyPetSlot.gameObject.SetActive(false);
-            // With two slots the overlays are crossed: sub2 follows pet and sub1 follows pet2.
+            // With two slots sub1 follows pet and sub2 follows pet2.
             if (playerInfo.pet == string.Empty) {
-                this.pnlUnselectedSub2.gameObject.SetActive(true);
-            } else {
-                this.pnlUnselectedSub2.gameObject.SetActive(false);
-            }
-            if (playerInfo.pet2 == string.Empty) {
                 this.pnlUnselectedSub1.gameObject.SetActive(true);
             } else {
                 this.pnlUnselectedSub1.gameObject.SetActive(false);
+            }
+            if (playerInfo.pet2 == string.Empty) {
+                this.pnlUnselectedSub2.gameObject.SetActive(true);
+            } else {
+                this.pnlUnselectedSub2.gameObject.SetActive(false);
             }
         }
     }

@@ -143,6 +143,32 @@ public class SlipsTests : IDisposable
 		}
 	}
 
+	// In the attack mode a monster that the runner lands on while the attack reaches it is killed
+	// by the attack alone: one score, and the runner lives.
+	[Fact]
+	public void AttackKillsAMonsterOnceAndSparesTheRunner()
+	{
+		Main main = NewRun();
+		Player.GameType = 1;
+		Player.AttackDistance = 200;
+		try
+		{
+			Hurdle monster = Field<Hurdle>("monster");
+			monster.animations = new Animation[0];
+			monster.Init(main.player.x, 0, "normal0_0_attack");
+			monster.InitScore(50);
+			monster.y = main.player.y;
+			monster.MoveAndUpdate(0, main.hurdle1fFieldManager);
+			Assert.Equal(50, GameData.GetScore());
+			Assert.False(main.player.isDied);
+		}
+		finally
+		{
+			Player.GameType = 0;
+			Player.AttackDistance = 0;
+		}
+	}
+
 	// The first fever of a run rolls a super fever at the first tier, 10%.
 	[Fact]
 	public void FirstFeverRollsTheFirstSuperFeverTier()
