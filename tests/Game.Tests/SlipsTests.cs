@@ -151,6 +151,8 @@ public class SlipsTests : IDisposable
 		Main main = NewRun();
 		Player.GameType = 1;
 		Player.AttackDistance = 200;
+		// A seed with which the kill drops no wing coin, as the run here has no coin field.
+		Engine.RandomSeed = 2;
 		try
 		{
 			Hurdle monster = Field<Hurdle>("monster");
@@ -166,6 +168,7 @@ public class SlipsTests : IDisposable
 		{
 			Player.GameType = 0;
 			Player.AttackDistance = 0;
+			Engine.RandomSeed = null;
 		}
 	}
 
